@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ClientCommon;
 using the_nine_define;
 
 public partial class GameDataManager : MonoBehaviour

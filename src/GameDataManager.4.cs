@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using the_nine_define;
 using System;
 using System.IO;
-using ObjectExtensions;
 
 public partial class GameDataManager: MonoBehaviour {
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using the_nine_define;
-using ClientCommon;
 using System.IO;
 
 public partial class GameDataManager : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using ClientCommon;
 using the_nine_define;
 
 public partial class GameDataManager : MonoBehaviour
@@ -12,6 +11,9 @@ public partial class GameDataManager : MonoBehaviour
     /// GetChapterIndex returns.
     /// </summary>
     public Dictionary<E_CHAPTER_LEVEL, List<DTChapterInfo>> m_dicDTChapterInfo = new Dictionary<E_CHAPTER_LEVEL, List<DTChapterInfo>>();
+    /// <summary>
+    /// Total number of chapters across all chapter levels.
+    /// </summary>
     public int m_nTotalChapterCount = 0;
 
     /// <summary>

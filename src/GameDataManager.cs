@@ -21,31 +21,6 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public Dictionary<E_ABILITY_TYPE, DTAbilityTextInfo> m_listDTAbilityTextInfo = new Dictionary<E_ABILITY_TYPE, DTAbilityTextInfo>();
 
-	public List<DTAiPartyRaidStageInfo> m_listDTAiPartyRaidStageInfo = new List<DTAiPartyRaidStageInfo>();
-	public Dictionary<int, List<DTAiPartyRaidStageGroupInfo>> m_dicAiPartyRaidStageInfo = new Dictionary<int, List<DTAiPartyRaidStageGroupInfo>>();
-
-	Dictionary<int, DTBattleTutorialCharacterInfo> m_dicTutorialCharacterInfo = new Dictionary<int, DTBattleTutorialCharacterInfo>();
-	List<DTBattleTutorialCharacterInfo> m_listTutorialCharacterInfo = new List<DTBattleTutorialCharacterInfo>();
-
-	Dictionary<int, DTBattleTutorialTalk> m_dicTutorialTalkInfo = new Dictionary<int, DTBattleTutorialTalk>();
-	List<DTBattleTutorialTalk> m_listTutorialTalkInfo = new List<DTBattleTutorialTalk>();
-
-	Dictionary<int, DTBattleTutorialStageInfo> m_dicTutorialStageInfo = new Dictionary<int, DTBattleTutorialStageInfo>();
-
-	public Dictionary<int, DTBattleReadyItemInfo> m_listDTBattleReadyItemInfo = new Dictionary<int, DTBattleReadyItemInfo>();
-
-	public Dictionary<int, List<BattleWaveInfoEx>> m_dicDTBattleWaveInfo = new Dictionary<int, List<BattleWaveInfoEx>>();
-	Dictionary<int, DTBattleWaveMonsterInfo> m_dicBattleWaveMonsterInfo = new Dictionary<int, DTBattleWaveMonsterInfo>();
-	Dictionary<int, DTBuffInfo> m_dicBufferInfo = new Dictionary<int, DTBuffInfo>();
-
-	public List<DTChallengeWinFixReward> m_listDTChallengeWinFixReward = new List<DTChallengeWinFixReward>();
-
-	public Dictionary<E_CHAPTER_LEVEL, List<DTChapterInfo>> m_dicDTChapterInfo = new Dictionary<E_CHAPTER_LEVEL, List<DTChapterInfo>>();
-	/// <summary>
-	/// Total number of chapters across all chapter levels.
-	/// </summary>
-	public int m_nTotalChapterCount = 0;
-
 	public Dictionary<E_CHAR_TYPE, List<DTCharSubSuperArmourInfo>> m_dicDTCharSubSuperArmourInfo = new Dictionary<E_CHAR_TYPE, List<DTCharSubSuperArmourInfo>>();
 
 	public Dictionary<int, DTCharacterExpInfo> m_dicDTCharacterExpInfo = new Dictionary<int, DTCharacterExpInfo>();

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using ClientCommon;
 using the_nine_define;
 
 public partial class GameDataManager : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ClientCommon;
 using the_nine_define;
 using System.IO;
 

@@ -1,4 +1,3 @@
-using the_nine_messages_game_user;
 using the_nine_messages_result;
 using UnityEngine;
 using System.Collections;

@@ -1,0 +1,79 @@
+// The start: does the engine's part. It registers the scene table, loads "Logo" as the game does,
+// runs the frame loop and delivers typed commands as the engine delivers input:
+//   click <object>        a click on the object of that name (its OnClick)
+//   type <object> <text>  text typed into that object (its OnInput)
+//   wait <frames>         lets that many frames pass
+//   quit
+// The engine's log goes to standard output. With input from a file or pipe, the program ends
+// after the last command and --idle frames (150 unless given).
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Example
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int idle = 150;
+			for (int i = 0; i + 1 < args.Length; i++)
+				if (args[i] == "--idle") idle = int.Parse(args[i + 1]);
+
+			Scenes.Register();
+			SceneManager.LoadScene("Logo");
+			EngineLoop.Frame();
+
+			if (Console.IsInputRedirected)
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null && !Application.quitRequested)
+					if (!Command(line)) return 0;
+				for (int i = 0; i < idle && !Application.quitRequested; i++) EngineLoop.Frame();
+				return 0;
+			}
+
+			BlockingCollection<string> lines = new BlockingCollection<string>();
+			new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+			while (!lines.IsCompleted && !Application.quitRequested)
+			{
+				string line;
+				if (lines.TryTake(out line, (int)(Time.captureDeltaTime * 1000)))
+				{
+					if (!Command(line)) return 0;
+				}
+				else EngineLoop.Frame();
+			}
+			return 0;
+		}
+
+		/// <summary>Runs one command, then one frame; false on quit.</summary>
+		static bool Command(string line)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0 || words[0].StartsWith("#")) return true;
+			switch (words[0])
+			{
+				case "quit":
+					return false;
+				case "wait":
+					EngineLoop.Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
+					return true;
+				case "click":
+				case "type":
+					GameObject go = words.Length > 1 ? GameObject.Find(words[1]) : null;
+					if (go == null) Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''"));
+					else if (words[0] == "click") go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
+					break;
+				default:
+					Console.WriteLine("commands: click <object> | type <object> <text> | wait <frames> | quit");
+					return true;
+			}
+			EngineLoop.Frame();
+			return true;
+		}
+	}
+}

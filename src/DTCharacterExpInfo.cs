@@ -1,0 +1,8 @@
+/// <summary>
+/// Total experience needed to reach a character level, keyed by level.
+/// </summary>
+[System.Serializable]
+public class DTCharacterExpInfo
+{
+	public long			m_lExp;
+}

@@ -1,0 +1,46 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Money table row: the money's name and its icons in two sizes. No parser fills it yet.
+/// </summary>
+[Serializable]
+public class DTMoneyInfo
+{
+	public int _nTid;
+	public int _nTidForName;
+	public int _nIconAtlasId01;
+	public string _strIconName01;
+	public int _nIconAtlasId02;
+	public string _strIconName02;
+
+	public int nTid
+	{
+		get			{ return _nTid; }
+	}
+
+	public int nIconAtlasId01
+	{
+		get			{ return Base64.SecureInt(_nIconAtlasId01); }
+	}
+
+	public string strIconName01
+	{
+		get			{ return Base64.Decode(_strIconName01); }
+	}
+
+	public int nIconAtlasId02
+	{
+		get			{ return Base64.SecureInt(_nIconAtlasId02); }
+	}
+
+	public string strIconName02
+	{
+		get			{ return Base64.Decode(_strIconName02); }
+	}
+
+	public string GetName()
+	{
+		return GameDataManager.GetClass().GetText(Base64.SecureInt(_nTidForName));
+	}
+}

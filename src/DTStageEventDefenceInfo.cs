@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Event defence stage table row.
+/// </summary>
+[System.Serializable]
+public class DTStageEventDefenceInfo
+{
+	public int		_nRaidBattleWaveTid;	// : 레이드 웨이브 Tid
+
+	public int nRaidBattleWaveTid
+	{
+		get			{ return Base64.SecureInt(_nRaidBattleWaveTid); }
+	}
+}

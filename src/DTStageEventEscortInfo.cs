@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Event escort stage table row.
+/// </summary>
+[System.Serializable]
+public class DTStageEventEscortInfo
+{
+	public int		_nRaidBattleWaveTid;	// : 레이드 웨이브 Tid
+
+	public int nRaidBattleWaveTid
+	{
+		get			{ return Base64.SecureInt(_nRaidBattleWaveTid); }
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Infinity tower stage table row.
+/// </summary>
+[System.Serializable]
+public class DTStageTowerInfo
+{
+	public int		_raidBattleWaveGroupTid;	// : 레이드 웨이브 그룹 Tid
+
+	public int raidBattleWaveGroupTid
+	{
+		get			{ return Base64.SecureInt(_raidBattleWaveGroupTid); }
+	}
+}

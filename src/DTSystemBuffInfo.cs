@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// System buff table row. No file reads a member of it yet.
+/// </summary>
+[System.Serializable]
+public class DTSystemBuffInfo
+{
+}

@@ -1,0 +1,44 @@
+public enum AREA_TYPE { START, END }
+
+public enum CAM_USE_TYPE { DEFAULT, START_EVENT, BOSS_EVENT, BOSS_DIE, MASTER_EVENT, MASTER_DIE, CLEAR_EVENT, FAIL_EVENT }
+
+/// <summary>
+/// Unity layer numbers, as E_GAME_LAYER gives them.
+/// </summary>
+public enum CHARACTER_LAYER { PLAYER = 8, MONSTER = 9 }
+
+public enum E_AI_TYPE { STAY, NORMAL_BATTLE, FOLLOW_TARGET, PARTY_BATTLE, CHECK_SKILL_DELAY, OPEN_FIELD_MOVE_NEXT_RANDOM_POINT, OPEN_FIELD_OTHER_USER_BATTLE, WORLD_RAID_OTHER }
+
+public enum E_AREA_EVENT_TYPE { TEXT_VIEW, SEQUENCE_ANI }
+
+public enum E_BGM_TYPE { STAGE }
+
+public enum E_BattleModeType { }
+
+public enum E_CHARACTER_TYPE { HERO }
+
+public enum E_COLLISION_LAYER { UI_CHECK_LAYER = 5 }
+
+public enum E_LAYER_NUM { CHARACTER = 8, REMOTE_CHARACTER = 19 }
+
+public enum E_LOBBY_SCENE_UI_SUB_TYPE { NONE }
+
+public enum E_Lobby_Sub_UI_Type { }
+
+public enum E_SIMPLE_TEXT_ENUM { ITEM_INFO_ATK, ITEM_INFO_DEF }
+
+public enum E_SKILL_SLOT { BASE }
+
+public enum E_TRASURE_BOX_MOTION_TYPE { IDLE, OPEN_0, OPEN_1 }
+
+public enum eChat_Message_Group { Normal, Common, Guild, Circle, BroadCast_Acquire_Item }
+
+public enum eChat_Message_Type { Normal, Chat, Whisper, Guild, Guild_Chat, System_Noti, Channel_Changed, Get_Equip_Item, Get_Jewel_Item, Get_SkillBook_Item }
+
+public enum eChat_Tab { Normal, Guild }
+
+public enum eMain_Tutorial_Steps { Scenario, Equip_Skill2, Use_Jewel, Use_Soul_Stone, Weapon_Levelup, Party_Raid }
+
+public enum eTutorial_Condition { Scene_Type, Lobby_Sub_UI_Type, Battle_Mode_Type, Battle_State, Progress_Quest, Complete_Quest }
+
+public enum ePortraitPosition { Center, Right }

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// The addresses of the game's servers.
+/// </summary>
+public class GatewayManager : MonoBehaviour
+{
+	static GatewayManager s_Instance = null;
+
+	/// <summary>
+	/// Where the asset bundles are downloaded from: a server on this machine.
+	/// </summary>
+	public string m_strResUrl = "http://localhost/AssetBundles/";
+
+	void OnDestroy()
+	{
+		s_Instance = null;
+	}
+
+	public static GatewayManager GetClass()
+	{
+		if (s_Instance == null)
+		{
+			s_Instance = FindObjectOfType(typeof(GatewayManager)) as GatewayManager;
+		}
+
+		if (s_Instance == null)
+		{
+			GameObject go = new GameObject("GatewayManager");
+			s_Instance = go.AddComponent(typeof(GatewayManager)) as GatewayManager;
+			DontDestroyOnLoad(go);
+		}
+
+		return s_Instance;
+	}
+
+	public string GetResUrl()
+	{
+		return m_strResUrl;
+	}
+
+	/// <summary>
+	/// A query string with the current time, so that each request address differs.
+	/// </summary>
+	public string GetUnixTime()
+	{
+		return "?t=" + System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+}

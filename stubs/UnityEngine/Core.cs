@@ -1,0 +1,156 @@
+// Stand-in for the Unity engine's services: Time (simulated: one frame is captureDeltaTime of game
+// time), Debug (the engine's log, printed to standard output), Application, Screen, PlayerPrefs
+// (kept in memory), coroutine yield instructions and the inspector attributes.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		/// <summary>The game time one frame stands for.</summary>
+		public static float captureDeltaTime = 1f / 30f;
+		public static float timeScale = 1f;
+		public static float fixedDeltaTime = 0.02f;
+		public static int frameCount { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get { return captureDeltaTime; } }
+		public static float time { get; private set; }
+		public static float unscaledTime { get { return realtimeSinceStartup; } }
+		public static float realtimeSinceStartup { get; private set; }
+		public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
+		static float s_levelLoadTime;
+
+		internal static void Advance()
+		{
+			frameCount++;
+			deltaTime = captureDeltaTime * timeScale;
+			time += deltaTime;
+			realtimeSinceStartup += captureDeltaTime;
+		}
+		internal static void LevelLoaded() { s_levelLoadTime = time; }
+		internal static void Reset()
+		{
+			frameCount = 0;
+			deltaTime = 0f;
+			time = realtimeSinceStartup = s_levelLoadTime = 0f;
+			timeScale = 1f;
+		}
+	}
+
+	public static class Debug
+	{
+		/// <summary>Where the log goes; standard output unless a test listens.</summary>
+		public static Action<string> logger = Console.WriteLine;
+		public static bool isDebugBuild { get { return true; } }
+		public static void Log(object message) { logger(Convert.ToString(message)); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+		public static void LogWarning(object message) { logger("Warning: " + message); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { logger("Error: " + message); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+		public static void LogException(Exception e) { logger("Exception: " + e); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+	}
+
+	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, Thai = 38, Unknown = 42 }
+
+	public static class Application
+	{
+		public static bool isPlaying { get { return true; } }
+		public static bool isEditor { get { return false; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		public static string version = "1.0.0";
+		public static int targetFrameRate = -1;
+		public static bool runInBackground;
+		public static string persistentDataPath { get { return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-persistent"); } }
+		public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
+		/// <summary>Set by Quit; the example ends its loop when it is.</summary>
+		public static bool quitRequested;
+		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
+		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
+	}
+
+	public static class Screen
+	{
+		public static int width = 1280, height = 720;
+		public static bool fullScreen;
+		public static int sleepTimeout;
+		public static float dpi { get { return 96f; } }
+		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+	}
+
+	/// <summary>Kept in memory for the run.</summary>
+	public static class PlayerPrefs
+	{
+		static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
+		public static void DeleteKey(string key) { s_values.Remove(key); }
+		public static void DeleteAll() { s_values.Clear(); }
+		public static void Save() { }
+		public static void SetInt(string key, int value) { s_values[key] = value; }
+		public static void SetFloat(string key, float value) { s_values[key] = value; }
+		public static void SetString(string key, string value) { s_values[key] = value; }
+		public static int GetInt(string key, int defaultValue = 0) { object v; return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { object v; return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { object v; return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour m_owner;
+		internal IEnumerator m_routine;
+		internal string m_methodName;
+		internal object m_wait;
+		internal int m_frame;
+		internal float m_until;
+		internal bool m_done;
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float m_seconds;
+		public WaitForSeconds(float seconds) { m_seconds = seconds; }
+	}
+
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return keepWaiting; }
+		public void Reset() { }
+	}
+
+	public class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		public float waitTime;
+		readonly float m_until;
+		public WaitForSecondsRealtime(float time) { waitTime = time; m_until = Time.realtimeSinceStartup + time; }
+		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; }
+		public float progress { get; internal set; }
+		public bool allowSceneActivation = true;
+		public int priority;
+	}
+
+	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+	public sealed class SerializeField : Attribute { }
+	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string item) { } }
+}

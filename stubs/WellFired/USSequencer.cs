@@ -1,0 +1,39 @@
+// Stand-in for the WellFired uSequencer cut-scene player: a sequence plays for its Duration of
+// game time, then stops and reports PlaybackFinished. Its timelines (animation, sound, camera)
+// are not played.
+using UnityEngine;
+
+namespace WellFired
+{
+	public class USSequencer : MonoBehaviour
+	{
+		public delegate void PlaybackDelegate(USSequencer sequencer);
+
+		public PlaybackDelegate PlaybackFinished;
+		/// <summary>Length of the sequence in seconds.</summary>
+		public float Duration = 1f;
+		public float RunningTime { get; private set; }
+		public bool IsPlaying { get; private set; }
+
+		public void Play()
+		{
+			IsPlaying = true;
+		}
+
+		public void Stop()
+		{
+			IsPlaying = false;
+			RunningTime = 0f;
+		}
+
+		void Update()
+		{
+			if (!IsPlaying) return;
+			RunningTime += Time.deltaTime;
+			if (RunningTime < Duration) return;
+			RunningTime = Duration;
+			IsPlaying = false;
+			if (PlaybackFinished != null) PlaybackFinished(this);
+		}
+	}
+}
