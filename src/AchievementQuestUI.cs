@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SimpleDebug;
 
 public class AchievementQuestUI : ChildUIBase
 {

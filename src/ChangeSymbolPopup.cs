@@ -1,7 +1,6 @@
 using UnityEngine;
 using the_nine_define;
 using the_nine_messages_result;
-using the_nine_messages_game_emblem;
 using Message;
 using the_nine_network;
 using System.Collections.Generic;

@@ -22,7 +22,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
-using VacuumShaders.TerrainToMesh;
 
 using JsonFx.Json;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using the_nine_define;
 using StageGimmick;
-using UT;
 using StageTable;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FunMessage;
 using messages;
 
 public partial class Character : MonoBehaviour

@@ -4,8 +4,6 @@ using System;
 
 using the_nine_messages_game;
 using the_nine_define;
-using UnityGoodies.Analytics;
-using sharedSerialization;
 
 public partial class Character : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using Common.Protocol;
 using the_nine_messages_game;
 using the_nine_define;
 using DtData;
-using RPGPackage.Test;
 
 public partial class Character : MonoBehaviour
 {

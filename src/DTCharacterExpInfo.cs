@@ -4,5 +4,6 @@
 [System.Serializable]
 public class DTCharacterExpInfo
 {
+	public int			m_nLevel;
 	public long			m_lExp;
 }

@@ -5,6 +5,7 @@
 [System.Serializable]
 public class DTCharacterInfo
 {
+	public int								_nTid;				// : 캐릭터 Tid (plain; job + 1)
 	public the_nine_define.E_CHAR_JOB_TYPE	m_charJobType;
 	public int								_nTidCharName;
 	public int								_nCharResTid;

@@ -5,6 +5,7 @@
 [System.Serializable]
 public class DTClanMark
 {
+	public int			_nTid;				// : part tid (main 11.., background 1100.., outline 110000..)
 	public int			_nType;
 	public int			_nIconAtlasResTid;
 	public string		_nIconName;

@@ -4,6 +4,8 @@
 [System.Serializable]
 public class DTItemComposeInfo
 {
+	public the_nine_define.E_CATEGORY_TYPE	m_category;
+	public the_nine_define.E_ITEM_GRADE		m_grade;
 	public int			_costValue;
 
 	public int costValue

@@ -2,12 +2,13 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Money table row: the money's name and its icons in two sizes. No parser fills it yet.
+/// Money table row: the money's type, its name and its icons in two sizes.
 /// </summary>
 [Serializable]
 public class DTMoneyInfo
 {
 	public int _nTid;
+	public the_nine_define.E_MONEY_TYPE m_moneyType;	// : GetDTMoneyInfoByType's key
 	public int _nTidForName;
 	public int _nIconAtlasId01;
 	public string _strIconName01;

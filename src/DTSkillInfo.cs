@@ -6,7 +6,7 @@ using UnityEngine;
 /// entry per attack index.
 /// </summary>
 [System.Serializable]
-public class DTSkillInfo
+public class DTSkillInfo : DTSkillbaseInfo
 {
 	public int												_nTid;
 	public int												_nTidForName;				// : 이름 Text Tid

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Skill base table row. No file reads a member of it yet.
+/// The base of the skill table row (DTSkillInfo derives from it): what GetSkillInfo returns. No
+/// file reads a member of it yet.
 /// </summary>
 [System.Serializable]
 public class DTSkillbaseInfo

@@ -6,5 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public class DTStageClearReward
 {
+	public int				_nTid;					// : Tid (plain)
 	public DTRewardInfo[]	m_arrRewardItem;		// : 보상 아이템들
 }

@@ -6,6 +6,7 @@ using UnityEngine;
 [System.Serializable]
 public class DTStageEventEscortInfo
 {
+	public int		_nTid;					// : 스테이지 Tid (plain)
 	public int		_nRaidBattleWaveTid;	// : 레이드 웨이브 Tid
 
 	public int nRaidBattleWaveTid

@@ -1,16 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Weapon blessing table row for one soul stone type and level. nNeedExpForLvUp is cumulative
-/// exp, so the exp of one level is the difference between two rows.
+/// Weapon blessing table row for one soul stone type and level, keyed by tid and grouped by type.
+/// nNeedExpForLvUp is cumulative exp, so the exp of one level is the difference between two rows.
 /// </summary>
 [System.Serializable]
 public class DTWeaponBlessingInfo
 {
-	public int		_nTidForName;			// : 이름 Text Tid
-	public int		_nLv;					// : 레벨
-	public string	_fAbilityValue;			// : 능력치 값
-	public int		_nNeedExpForLvUp;		// : 레벨업 누적 경험치
+	public int									_nTid;					// : Tid (plain)
+	public the_nine_define.E_SOULSTONE_TYPE		m_soulStoneType;		// : 영혼석 타입
+	public int									_nTidForName;			// : 이름 Text Tid
+	public int									_nLv;					// : 레벨
+	public string								_fAbilityValue;			// : 능력치 값
+	public int									_nNeedExpForLvUp;		// : 레벨업 누적 경험치
 
 	public int nTidForName
 	{

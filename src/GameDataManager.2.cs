@@ -18,7 +18,7 @@ public partial class GameDataManager : MonoBehaviour
     public Dictionary<int, List<DTAiPartyRaidStageGroupInfo>> m_dicAiPartyRaidStageInfo = new Dictionary<int, List<DTAiPartyRaidStageGroupInfo>>();
 
     /// <summary>
-    /// The first line is a header and is discarded. A row with fewer than 23 columns throws
+    /// The first line is a header and is discarded. A row with fewer than 22 columns throws
     /// IndexOutOfRange, and a non-numeric enum column throws from int.Parse.
     /// </summary>
     public void ParserDTAiPartyRaidStageInfo(object obj)

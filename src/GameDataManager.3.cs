@@ -193,7 +193,7 @@ public partial class GameDataManager : MonoBehaviour
             for (int ii = 0; ii < 4; ii++ )
             {
                 _townGroup = Value.GetInt(ref _data[_index++], true);
-                if (_townGroup != 0)
+                if (Base64.SecureInt(_townGroup) != 0)
                     _read.m_nTownTids.Add(_townGroup);
             }
 
@@ -239,14 +239,14 @@ public partial class GameDataManager : MonoBehaviour
             for (int ii = 0; ii < 5; ii++ )
             {
                 _sound = Value.GetInt(ref _data[_index++], true);
-                if (_sound != 0)
+                if (Base64.SecureInt(_sound) != 0)
                     _read.m_listPositiveSoundFx.Add(_sound);
             }
             
             for (int ii = 0; ii < 3; ii++)
             {
                 _sound = Value.GetInt(ref _data[_index++], true);
-                if (_sound != 0)
+                if (Base64.SecureInt(_sound) != 0)
                     _read.m_listNagativeSoundFx.Add(_sound);
             }
             // NPCs are kept in a list, not keyed, so duplicate Tids load without error and the
@@ -917,16 +917,16 @@ public partial class GameDataManager : MonoBehaviour
 
             // A group keeps its quests in file order; GetDTQuestListByGroup sorts them by step
             // when read.
-            if (m_dicQuestByGroup.ContainsKey(_info._nGroup))
+            if (m_dicQuestByGroup.ContainsKey(_info.nGroup))
             {
-                m_dicQuestByGroup[_info._nGroup].Add(_info);
+                m_dicQuestByGroup[_info.nGroup].Add(_info);
             }
             else
             {
                 List<DTQuestInfo> _list = new List<DTQuestInfo>();
                 _list.Add(_info);
 
-                m_dicQuestByGroup.Add(_info._nGroup, _list);
+                m_dicQuestByGroup.Add(_info.nGroup, _list);
             }
 
             // A row whose quest type value is not defined in E_QUEST_TYPE has no list here, and

@@ -119,12 +119,12 @@ public partial class GameDataManager: MonoBehaviour {
                 kInfo.m_CreatePosIndex[j] = Value.GetInt(ref splitString[i++], true);
             }
 
-            if (m_dicDTRaidBattleWaveInfo.ContainsKey(kInfo._nGroupTid))
+            if (m_dicDTRaidBattleWaveInfo.ContainsKey(Base64.SecureInt(kInfo._nGroupTid)))
             {
                 RaidBattleWaveAreaInfo findAreaInfo = null;
                 // The loop does not stop at a match. If two areas in one group share an index, the
                 // last one receives the wave.
-                foreach (var item in m_dicDTRaidBattleWaveInfo[kInfo._nGroupTid])
+                foreach (var item in m_dicDTRaidBattleWaveInfo[Base64.SecureInt(kInfo._nGroupTid)])
                 {
                     if (item._nAreaIndex == kInfo._nAreaNum)
                     {
@@ -143,18 +143,18 @@ public partial class GameDataManager: MonoBehaviour {
                 areaInfo._nAreaIndex = kInfo._nAreaNum;
 
                 areaInfo.m_listDTRaidBattleWaveInfos.Add(kInfo);
-                m_dicDTRaidBattleWaveInfo[kInfo._nGroupTid].Add(areaInfo);
+                m_dicDTRaidBattleWaveInfo[Base64.SecureInt(kInfo._nGroupTid)].Add(areaInfo);
             }
             else
             {
                 // The first row of a group creates the group's area list.
-                m_dicDTRaidBattleWaveInfo[kInfo._nGroupTid] = new List<RaidBattleWaveAreaInfo>();
+                m_dicDTRaidBattleWaveInfo[Base64.SecureInt(kInfo._nGroupTid)] = new List<RaidBattleWaveAreaInfo>();
 
                 RaidBattleWaveAreaInfo areaInfo = new RaidBattleWaveAreaInfo();
                 areaInfo._nAreaIndex = kInfo._nAreaNum;
                 areaInfo.m_listDTRaidBattleWaveInfos.Add(kInfo);
 
-                m_dicDTRaidBattleWaveInfo[kInfo._nGroupTid].Add(areaInfo);
+                m_dicDTRaidBattleWaveInfo[Base64.SecureInt(kInfo._nGroupTid)].Add(areaInfo);
             }
         }
         reader.Close();

@@ -113,7 +113,7 @@ public partial class GameDataManager : MonoBehaviour
         {
             foreach (int stageTid in chapterData._StageTIDs)
             {
-                if (stageTid == nStageTID)
+                if (Base64.SecureInt(stageTid) == nStageTID)
                 {
                     result = chapterData;
                     break;

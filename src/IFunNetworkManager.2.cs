@@ -9,8 +9,6 @@ using the_nine_messages;
 using the_nine_messages_game_event;
 using the_nine_messages_game;
 using the_nine_messages_game_friend;
-using the_nine_messages_game_user;
-using the_nine_messages_game_exp;
 
 using the_nine_define;
 

@@ -7,35 +7,21 @@ using Fun;
 
 using the_nine_define;
 using the_nine_messages;
-using the_nine_messages_admin_cheat;
 using the_nine_messages_game;
 using the_nine_messages_game_async_pvp;
-using the_nine_messages_game_consume_item;
 using the_nine_messages_game_cheat;
 using the_nine_messages_game_mail;
 using the_nine_messages_game_market;
-using the_nine_messages_game_monster;
 using the_nine_messages_game_quest;
-using the_nine_messages_game_regular_item;
-using the_nine_messages_game_item_pkg;
 using the_nine_messages_game_skill;
-using the_nine_messages_game_stage;
-using the_nine_messages_game_tutorial;
-using the_nine_messages_game_weapon_equip;
-using the_nine_messages_game_gacha;
-using the_nine_messages_game_raid;
 using the_nine_messages_game_town;
 using the_nine_messages_game_event;
-using the_nine_messages_game_df;
 using the_nine_messages_result;
-using the_nine_messages_game_pvp;
 
 using funapi.network.fun_message;
-using funapi.network.internal_message;
 using funapi.service.multicast_message;
 
 
-using funapi.management.data_container;
 using funapi.service;
 
 

@@ -9,7 +9,6 @@ using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_item;
 using the_nine_messages_result;
-using the_nine_messages_battle;
 
 /// <summary>
 /// Popup for setting gems into the eight sockets of an equipment item. Init builds eight fixed

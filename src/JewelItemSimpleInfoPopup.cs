@@ -1,4 +1,3 @@
-using Teldetec.Framework.Stage;
 using the_nine_define;
 using the_nine_messages_game_item;
 using UnityEngine;

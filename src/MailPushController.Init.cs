@@ -1,9 +1,6 @@
-using master18;
 using System.Collections.Generic;
 using the_nine_define;
-using the_nine_messages_common;
 using the_nine_messages_game;
-using the_nine_messages_game_ingame;
 using the_nine_messages_game_mail;
 using the_nine_messages_result;
 using UnityEngine;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using NRandom = the_nine_numeric_random;
 using the_nine_messages_game_friend;
-using the_nine_messages_game_result;
 using the_nine_game_channel;
 
 /// <summary>

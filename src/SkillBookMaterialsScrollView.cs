@@ -2,10 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
 using the_nine_define;
-using the_nine_messages_item;
 using the_nine_messages_game;
 using the_nine_messages_result;
-using the_nine_messages_game_purchase;
 using the_nine_messages_game_skillbook;
 
 /// <summary>

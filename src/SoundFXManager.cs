@@ -31,6 +31,12 @@ public class SoundFXManager : MonoBehaviour
 
 	public void LoadSoundAsset()
 	{
+		if (MainGameManager.GetClass().m_bLocalResLoadMode == true)
+		{
+			LoadFx();
+			return;
+		}
+
 		// Entry 0 of the FX table supplies the bundle name, so all FX clips are assumed to share
 		// that bundle.
 		DTResourcesInfo ResInfo = GameDataManager.GetClass().GetDTResourcesInfo(GameDataManager.GetClass().m_listDTFxSoundInfo[0].nResUid);

@@ -444,7 +444,8 @@ namespace the_nine_define
 
 	/// <summary>
 	/// Item grade. NONE is 0 and the grades count up from 1; the lottery card lights effect N for
-	/// grade N (Normal 1 to Legend 6), and a skill book of GRADE_N reads the exp row of grade N + 1.
+	/// grade N (Normal 1 to Legend 6), a skill book of GRADE_N reads the exp row of grade N + 1,
+	/// and GetGradeText gives the six grades' texts for GRADE_01 to GRADE_06.
 	/// </summary>
 	public enum E_ITEM_GRADE
 	{
@@ -472,13 +473,13 @@ namespace the_nine_define
 		GRADE_6 = 6,
 		GRADE_7 = 7,
 
-		GRADE_01,
-		GRADE_02,
-		GRADE_03,
-		GRADE_04,
-		GRADE_05,
-		GRADE_06,
-		ARA,
+		GRADE_01 = 1,
+		GRADE_02 = 2,
+		GRADE_03 = 3,
+		GRADE_04 = 4,
+		GRADE_05 = 5,
+		GRADE_06 = 6,
+		ARA = 14,
 		DEFAULT,
 		E_ITEM_GRADE_NONE,
 		E_ITEM_GRADE_COMMON,

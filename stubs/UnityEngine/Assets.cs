@@ -19,12 +19,47 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 	public class Texture2D : Texture { }
+	/// <summary>Keeps the shader properties set on it (colours, numbers, texture offsets and scales);
+	/// one never set reads as zero.</summary>
 	public class Material : Object
 	{
 		public Texture mainTexture;
+		/// <summary>The draw order; 2000 is the engine's opaque geometry queue.</summary>
+		public int renderQueue = 2000;
+		Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
+		Dictionary<string, float> m_floats = new Dictionary<string, float>();
+		Dictionary<string, Vector2> m_offsets = new Dictionary<string, Vector2>();
+		Dictionary<string, Vector2> m_scales = new Dictionary<string, Vector2>();
+
+		public Color GetColor(string name) { Color c; return m_colors.TryGetValue(name, out c) ? c : default(Color); }
+		public void SetColor(string name, Color value) { m_colors[name] = value; }
+		public float GetFloat(string name) { float f; return m_floats.TryGetValue(name, out f) ? f : 0f; }
+		public void SetFloat(string name, float value) { m_floats[name] = value; }
+		public Vector2 GetTextureOffset(string name) { Vector2 v; return m_offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
+		public void SetTextureOffset(string name, Vector2 value) { m_offsets[name] = value; }
+		public void SetTextureScale(string name, Vector2 value) { m_scales[name] = value; }
+
+		/// <summary>A renderer's own copy, as the engine makes on first use of Renderer.material.</summary>
+		internal Material Copy()
+		{
+			return new Material
+			{
+				name = name + " (Instance)",
+				mainTexture = mainTexture,
+				renderQueue = renderQueue,
+				m_colors = new Dictionary<string, Color>(m_colors),
+				m_floats = new Dictionary<string, float>(m_floats),
+				m_offsets = new Dictionary<string, Vector2>(m_offsets),
+				m_scales = new Dictionary<string, Vector2>(m_scales),
+			};
+		}
 	}
 	public class AudioClip : Object { }
-	public class AnimationClip : Object { }
+	public class AnimationClip : Object
+	{
+		/// <summary>In seconds; a placeholder clip lasts one second.</summary>
+		public float length = 1f;
+	}
 
 	public class AudioSource : Behaviour
 	{
@@ -129,6 +164,8 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public AssetBundle assetBundle { get { return null; } }
+		/// <summary>Images aren't decoded: a blank texture once something was downloaded.</summary>
+		public Texture2D texture { get { return bytes == null ? null : new Texture2D(); } }
 		public bool isDone { get { return true; } }
 		public override bool keepWaiting { get { return false; } }
 		public void Dispose() { }

@@ -55,6 +55,8 @@ namespace UnityEngine
 		public static void LogException(Exception e) { logger("Exception: " + e); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+		/// <summary>Would pause the editor: there is none.</summary>
+		public static void DebugBreak() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -64,6 +66,8 @@ namespace UnityEngine
 	{
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
+		/// <summary>While a scene load waits to be carried out.</summary>
+		public static bool isLoadingLevel { get { return SceneManagement.SceneManager.isLoading; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string version = "1.0.0";

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop. It holds the scene's objects and runs each frame as
-// the engine does: pending Start calls, Update, Invoke calls and coroutines, LateUpdate, then
-// destroys and scene loads. The example (or a test) drives it with
-// Frame(); time is simulated, one frame being Time.captureDeltaTime of game time.
+// the engine does: pending Start calls, Update, the engine's own component work (navigation,
+// triggers), Invoke calls and coroutines, LateUpdate, then destroys and scene loads. The example
+// (or a test) drives it with Frame(); time is simulated, one frame being Time.captureDeltaTime of
+// game time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,6 +22,10 @@ namespace UnityEngine
 		static List<GameObject> s_loading;
 
 		class InvokeCall { public MonoBehaviour owner; public string method; public float at, repeat; }
+
+		/// <summary>The engine's own per-frame work on its components (navigation agents moving,
+		/// trigger messages between colliders), run after Update.</summary>
+		internal static event Action EngineUpdate;
 
 		internal static void Register(GameObject go)
 		{
@@ -165,6 +170,7 @@ namespace UnityEngine
 			}
 			Broadcast("FixedUpdate");
 			Broadcast("Update");
+			if (EngineUpdate != null) EngineUpdate();
 			foreach (InvokeCall call in s_invokes.ToArray())
 			{
 				if (call.at > Time.time || !s_invokes.Contains(call)) continue;

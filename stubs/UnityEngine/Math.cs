@@ -248,6 +248,7 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(Rect source) : this(source.x, source.y, source.width, source.height) { }
 		public float xMin { get { return x; } }
 		public float yMin { get { return y; } }
 		public float xMax { get { return x + width; } }
@@ -317,6 +318,8 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 		/// <summary>Float range: max is inclusive.</summary>
 		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
+		/// <summary>The older name of Range.</summary>
+		public static float RandomRange(float min, float max) { return Range(min, max); }
 		public static Vector2 insideUnitCircle { get { double a = s_random.NextDouble() * Math.PI * 2, r = Math.Sqrt(s_random.NextDouble()); return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r)); } }
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's UnityEngine.SceneManagement. Scenes are not files here: the
 // program that hosts the game (the example) registers its scene table, a builder per scene name.
+// A scene loaded additively can be unloaded again: its root objects are destroyed.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +21,11 @@ namespace UnityEngine.SceneManagement
 		static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
 		static readonly List<KeyValuePair<string, AsyncOperation>> s_pending = new List<KeyValuePair<string, AsyncOperation>>();
 		static Scene s_active = new Scene { name = "", buildIndex = -1 };
+		/// <summary>The root objects each scene loaded additively created.</summary>
+		static readonly Dictionary<string, List<GameObject>> s_additive = new Dictionary<string, List<GameObject>>();
+
+		/// <summary>Whether a load waits to be carried out.</summary>
+		internal static bool isLoading { get { return s_pending.Count > 0; } }
 
 		/// <summary>The host's scene table: the builder creates the scene's root objects.</summary>
 		public static void AddScene(string name, Action build)
@@ -61,19 +67,34 @@ namespace UnityEngine.SceneManagement
 				if (!additive)
 				{
 					EngineLoop.UnloadScene();
+					s_additive.Clear();
 					s_active = new Scene { name = name, buildIndex = s_names.IndexOf(name) };
 				}
 				Debug.Log("Scene loaded: " + name);
 				Time.LevelLoaded();
+				List<GameObject> before = additive ? EngineLoop.Objects() : null;
 				EngineLoop.LoadScene(s_builders[name]);
+				if (additive)
+					s_additive[name] = EngineLoop.Objects().FindAll(go => go.transform.parent == null && !before.Contains(go));
 				op.progress = 1f;
 				op.isDone = true;
 			}
 		}
 
+		/// <summary>Destroys the objects of a scene loaded additively.</summary>
+		public static bool UnloadScene(string name)
+		{
+			List<GameObject> roots;
+			if (!s_additive.TryGetValue(name, out roots)) return false;
+			s_additive.Remove(name);
+			foreach (GameObject go in roots) Object.Destroy(go);
+			return true;
+		}
+
 		internal static void Reset()
 		{
 			s_pending.Clear();
+			s_additive.Clear();
 			s_active = new Scene { name = "", buildIndex = -1 };
 		}
 	}

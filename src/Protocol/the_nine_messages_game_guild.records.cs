@@ -1,0 +1,37 @@
+using ProtoBuf;
+using System.Collections.Generic;
+
+namespace the_nine_messages_game_guild
+{
+	[ProtoContract]
+	public class PbufGuild : IExtensible
+	{
+		[ProtoMember(1)] public PbufGuildInfo info { get; set; }
+		[ProtoMember(2)] public string master_name { get; set; }
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[ProtoContract]
+	public class PbufGuildInfo : IExtensible
+	{
+		[ProtoMember(1)] public string uuid { get; set; }
+		[ProtoMember(2)] public string name { get; set; }
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[ProtoContract]
+	public class PbufGuildMember : IExtensible
+	{
+		[ProtoMember(1)] public int grade { get; set; }
+		[ProtoMember(2)] public int level { get; set; }
+		[ProtoMember(3)] public int point { get; set; }
+		[ProtoMember(4)] public long last_login { get; set; }
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+}

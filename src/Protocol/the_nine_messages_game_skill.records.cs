@@ -1,0 +1,57 @@
+using ProtoBuf;
+using System.Collections.Generic;
+
+namespace the_nine_messages_game_skill
+{
+	[ProtoContract]
+	public class MapSkillPresetEntry : IExtensible
+	{
+		[ProtoMember(1)] public the_nine_define.E_SKILL_PRESET_TYPE key { get; set; }
+		[ProtoMember(2)] public PbufSkillPreset value { get; set; }
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[ProtoContract]
+	public class MapSkillSlotEntry : IExtensible
+	{
+		[ProtoMember(1)] public int key { get; set; }
+		[ProtoMember(2)] public PbufSkillSlot value { get; set; }
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[ProtoContract]
+	public class PbufSkill : IExtensible
+	{
+		[ProtoMember(1)] public int tid { get; set; }
+		[ProtoMember(2)] public the_nine_define.E_SKILL_TYPE type { get; set; }
+		[ProtoMember(3)] public int ability_type { get; set; }
+		[ProtoMember(4)] public float ability_value { get; set; }
+		[ProtoMember(5)] public int cost { get; set; }
+		[ProtoMember(6)] public List<the_nine_messages_game_item.MapEquipSlotEntry> map_equip_slot { get; } = new List<the_nine_messages_game_item.MapEquipSlotEntry>();
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[ProtoContract]
+	public class PbufSkillPreset : IExtensible
+	{
+		[ProtoMember(1)] public List<MapSkillSlotEntry> map_skill_preset { get; } = new List<MapSkillSlotEntry>();
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[ProtoContract]
+	public class PbufSkillSlot : IExtensible
+	{
+		[ProtoMember(1)] public List<int> skills { get; } = new List<int>();
+
+		IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for NGUI's UIDrawCall: here only its kinds of clipping, which a panel names.
+using UnityEngine;
+
+public class UIDrawCall : MonoBehaviour
+{
+	/// <summary>How a panel cuts its content: not at all, or to its rectangle.</summary>
+	public enum Clipping { None, SoftClip }
+}
