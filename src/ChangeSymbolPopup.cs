@@ -1,8 +1,6 @@
 using UnityEngine;
 using the_nine_define;
 using the_nine_messages_result;
-using Message;
-using the_nine_network;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using the_nine_define;
-using StageGimmick;
-using StageTable;
 
 /// <summary>
 /// キャラクター基底クラス

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using messages;
 
 public partial class Character : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DownloadContent;
 
 // 캐릭터는 타입으로 유저인지 봇인지 몬스터인지 판단해서 로직을 수행한다.
 //Charater기준 좌표계  ,          z+

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Common.Protocol;
 using the_nine_messages_game;
 using the_nine_define;
-using DtData;
 
 public partial class Character : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using the_nine;
 
 /// <summary>
 /// One chat line as received or sent; the flag for the local sender picks the color and text

@@ -1,5 +1,4 @@
 using UnityEngine;
-using the_nine;
 
 public class CommonInfo
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using the_nine_define;
 using System.Collections.Generic;
 using the_nine_messages_game_friend;
-using the_nine_frames_inven;
 using the_nine_messages_result;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Message;
 using the_nine_define;
-using the_nine_network;
 using the_nine_messages_result;
 using the_nine_messages_game_guild;
 using System.Text.RegularExpressions;

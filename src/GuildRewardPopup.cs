@@ -1,6 +1,5 @@
 using UnityEngine;
 using the_nine_define;
-using Message;
 
 /// <summary>
 /// Shows a currency reward with its amount. Closing runs the callback given to Show.

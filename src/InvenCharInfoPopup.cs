@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 using the_nine_messages_game;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using the_nine;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using the_nine_conditions;
 using the_nine_messages_game_market;
 
 /// <summary>

@@ -4,6 +4,7 @@ using the_nine_messages_game;
 using the_nine_messages_game_mail;
 using the_nine_messages_result;
 using UnityEngine;
+using WellFired;
 using E_CATEGORY_TYPE = the_nine_define.E_CATEGORY_TYPE;
 
 /// <summary>

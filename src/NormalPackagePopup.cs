@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using the_nine_messages_game_market;
-using the_nine_conditions;
 using the_nine_define;
 
 /// <summary>

@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 
-using NRandom = the_nine_numeric_random;
 using the_nine_messages_game_friend;
-using the_nine_game_channel;
 
 /// <summary>
 /// One list of party candidates; slot_type decides whether it shows friends (NORMAL) or recommended

@@ -6,12 +6,6 @@ using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_sync_pvp;
-using the_nine_table_game;
-using the_nine_table_game_common;
-using the_nine_table_game_evolve_color;
-using the_nine_table_game_item;
-using the_nine_table_game_level;
-using the_nine_table_game_sys;
 using JsonFx.Json;
 using SimpleJSON;
 

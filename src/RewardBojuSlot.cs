@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NRandom = the_nine_numeric_random;
 using System;
 
  public class RewardBojuSlot : MonoBehaviour 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using the_nine_define;
-using DTDefine;
 
 /// <summary>
 /// Popup that opens a treasure chest: checks inventory space, requests the open from the server,
