@@ -90,7 +90,7 @@ public class AlarmPopup : SystemCommonPopupBase
 				}
 				if (null != SoundFXManager.GetClass())
 				{
-					SoundFXManager.GetClass().PlayFx(54000113L);
+					SoundFXManager.GetClass().PlayFx(54000113);
 				}
 			}
 		}

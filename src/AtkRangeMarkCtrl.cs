@@ -25,10 +25,10 @@ public class AtkRangeMarkCtrl : MonoBehaviour {
 
 	public void ShowAtkRangeMArk(
 		bool bShow,
-		the_nine_define.E_SKILL_APPLY_CHECK_TARGET_TYPE checkType,
-		float fAngle, 
-		float fLenght,
-		float fWidth
+		the_nine_define.E_SKILL_APPLY_CHECK_TARGET_TYPE checkType = default(the_nine_define.E_SKILL_APPLY_CHECK_TARGET_TYPE),
+		float fAngle = 0f, 
+		float fLenght = 0f,
+		float fWidth = 0f
 		)
 	{
 		if(m_atkRangeMarks == null)

@@ -108,7 +108,7 @@ public class AutoEquipConfirm : MonoBehaviour
 			string text2 = "[FF0000]";
 			lbl_gapCombatPower.text = $"{text2}({UtilityEx.SetCountComma(num)})";
 		}
-		lbl_noticeMsg.text = GameDataManager.GetClass().GetText(29332L);
+		lbl_noticeMsg.text = GameDataManager.GetClass().GetText(29332);
 	}
 
 	private void Hide()

@@ -4,7 +4,7 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 
-public class BannerManager : Singleton<BannerManager>
+public partial class BannerManager : Singleton<BannerManager>
 {
     protected override void OnStart()
     {

@@ -107,7 +107,7 @@ public class CInvenItemScrollView : MonoBehaviour
 				else {
 					// A nonzero grade keeps only items of exactly that grade, then applies the
 					// same class rule.
-					if (equipInfo.m_grade == (HERO_GRADE)nowClassifyGrade)
+					if (equipInfo.m_grade == (E_ITEM_GRADE)nowClassifyGrade)
 					{
 						if (!isOnlyMyType)
 						{

@@ -5,71 +5,9 @@ using the_nine_define;
 /// <summary>
 /// キャラクター基底クラス
 /// </summary>
-public class Character : MonoBehaviour
+public partial class Character : MonoBehaviour
 {
-  // ベースとなるレイヤー
-  [HideInInspector]
-  public int m_nBaseLayer;
-
-  public bool m_bGodMod = false;
-
-  // ダイナミックボーンオブジェクト
-  [HideInInspector]
-  public DynamicBone	m_dynamicBone;
-
-  public Character m_charHoldSkillTarget = null;
-
-  GauageCtrl		m_hpGauageCtrl;			// UIのHP用ゲージ制御クラス
-
-  public List<StiffenInfo> m_listStiffenTime = new List<StiffenInfo>();
-
-  StartCamCtrl		m_startCamCtrl;
-  
-  public CharacterController	m_characterConteroller;
-  public UnityEngine.NavMeshAgent	m_navMesh;
-
-  [HideInInspector]
-  public GameObject[]	m_objPartyPos;
-
-  [HideInInspector]
-  public SkinnedMeshRenderer[]	m_skinnedMeshs;
-  MeshRenderer[]		m_meshs;
-
-  public Light		m_lightForMotion;
-
-  public BoneLinks m_boneLinks;
-  Transform	m_transformForRoot;
-
-  // キャラクターの基本情報
-  float m_fCharBaseRadius;
-  float m_fCharBaseHight;
-  Vector3 m_charBaseCenter;
-  
-	// リストでの情報index
-	public int m_nCharListIndex;
-
-  // 自キャラ用
-  public AtkRangeMarkCtrl m_atkRangeMarkCtrl;
-
-  // 線
-  LineRenderer m_line;
-
-  public System.Collections.Generic.List<CharSubEvenet> m_listCharSubEvent
-  = new List<CharSubEvenet>();
-
-  public Character m_objTarget;
-  public CapsuleCollider	m_capsuleCollider;
-
-  public E_CHAR_TYPE		m_charType;
-  public CAniMotionCtrl		m_aniMotionCtrl;
-
-  public Transform	m_transform;
-  public CharStatus	m_charStatus;
-
-  // DIcでのデータ
-  public Dictionary<E_CHAR_MOTION_STATE, MotionStateInfo> m_dicMotionStateInfo;
-
-  public AiController	m_aiController;
+  // The fields this part uses are declared once, in Character.cs.
 
   /// <summary>
   /// Returns the event buff for the current content type as a fraction: a stored value of 15

@@ -184,7 +184,7 @@ public class ChatMessageItem
 /// Bounded queue of chat lines shared between threads; AddMessage and GetMessages hold _lock while
 /// touching the queue.
 /// </summary>
-public class ChatMessageItemList
+public partial class ChatMessageItemList
 {
     Queue<ChatMessageItem> _messages = new Queue<ChatMessageItem>();
     int _maxCacheCount = 50;

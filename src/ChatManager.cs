@@ -11,7 +11,7 @@ using funapi.service.multicast_message;
 /// Chat over multicast channels "normal_N" and "guild_uuid", with per-group message caches and a
 /// queue of system notices.
 /// </summary>
-public class
+public partial class
 ChatManager : Singleton<ChatManager>
 {
 	public const string kNormalChannel_Prefix = "normal";

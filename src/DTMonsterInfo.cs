@@ -42,6 +42,11 @@ public class DTMonsterInfo
 	public int _nDropExp;
 	public int _nDropGold;
 
+	public int nTid
+	{
+		get			{ return _nTid; }
+	}
+
 	public int nTidForName
 	{
 		get			{ return Base64.SecureInt(_nTidForName); }

@@ -13,21 +13,29 @@ public enum E_AREA_EVENT_TYPE { TEXT_VIEW, SEQUENCE_ANI }
 
 public enum E_BGM_TYPE { STAGE }
 
-public enum E_BattleModeType { }
-
-public enum E_CHARACTER_TYPE { HERO }
+/// <summary>
+/// The joypad's name for the player's own character.
+/// </summary>
+public static class E_CHARACTER_TYPE { public const E_CHAR_TYPE HERO = E_CHAR_TYPE.MINE; }
 
 public enum E_COLLISION_LAYER { UI_CHECK_LAYER = 5 }
 
-public enum E_LAYER_NUM { CHARACTER = 8, REMOTE_CHARACTER = 19 }
+/// <summary>
+/// Unity layer numbers: real-time players' characters stand on E_GAME_LAYER.IGNORE_RIPPLE_RAYCAST.
+/// </summary>
+public enum E_LAYER_NUM { CHARACTER = 8, REMOTE_CHARACTER = 25 }
 
-public enum E_LOBBY_SCENE_UI_SUB_TYPE { NONE }
-
-public enum E_Lobby_Sub_UI_Type { }
+/// <summary>
+/// The treasure box's name for "no lobby screen open".
+/// </summary>
+public static class E_LOBBY_SCENE_UI_SUB_TYPE { public const E_LOBBY_UI_SUB_TYPE NONE = E_LOBBY_UI_SUB_TYPE.NONE; }
 
 public enum E_SIMPLE_TEXT_ENUM { ITEM_INFO_ATK, ITEM_INFO_DEF }
 
-public enum E_SKILL_SLOT { BASE }
+/// <summary>
+/// Skill slot indexes: -1 is the basic attack chain (Character.RunUseSkill).
+/// </summary>
+public static class E_SKILL_SLOT { public const int BASE = -1; }
 
 public enum E_TRASURE_BOX_MOTION_TYPE { IDLE, OPEN_0, OPEN_1 }
 

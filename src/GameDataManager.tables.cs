@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -74,6 +75,7 @@ public partial class GameDataManager : MonoBehaviour
 			new KeyValuePair<string, DeleFuncObject>("TabooWord", ParserTabooWord),
 			new KeyValuePair<string, DeleFuncObject>("TabooNickName", ParserTabooNickName),
 			new KeyValuePair<string, DeleFuncObject>("DTMonsterInfo", ParserDTMonsterInfo),
+			new KeyValuePair<string, DeleFuncObject>("DTCollectInfo", ParserDTCollectInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTNPCInfo", ParserDTNPCInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTOpenFieldBossBalanceInfo", ParserDTOpenFieldBossBalanceInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTOpenFieldBossInfo", ParserDTOpenFieldBossInfo),
@@ -131,6 +133,26 @@ public partial class GameDataManager : MonoBehaviour
 	string ReplaceCharacter(string strText)
 	{
 		return strText.Replace("\\n", "\n");
+	}
+
+	/// <summary>
+	/// Two columns: tid, collect motion type. A repeated tid throws from Dictionary.Add.
+	/// </summary>
+	public void ParserDTCollectInfo(object obj)
+	{
+		StringReader reader = new StringReader((string)obj);
+
+		// The first line is a header row and is discarded.
+		string strLine = reader.ReadLine();
+		while ((strLine = reader.ReadLine()) != null)
+		{
+			string[] strArray = strLine.Split(',');
+			DTCollectInfo info = new DTCollectInfo();
+			info._nTid = Value.GetInt(ref strArray[0], true);
+			info._nCollectMotionType = Value.GetInt(ref strArray[1], true);
+			m_listDTCollectInfo.Add(info.nTid, info);
+		}
+		reader.Close();
 	}
 
 	public DTContentsTimeInfo GetDTContentsTimeInfo(int nTid)

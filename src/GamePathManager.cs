@@ -12,7 +12,7 @@ public class PathInfoEx
 /// <summary>
 /// The patch: which asset bundles the resource server holds, and their dependencies.
 /// </summary>
-public class GamePathManager : MonoBehaviour
+public partial class GamePathManager : MonoBehaviour
 {
 	static GamePathManager s_Instance = null;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The addresses of the game's servers.
 /// </summary>
-public class GatewayManager : MonoBehaviour
+public partial class GatewayManager : MonoBehaviour
 {
 	static GatewayManager s_Instance = null;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using the_nine_define;
 using the_nine_messages_game;
 
 /// <summary>

@@ -275,14 +275,14 @@ public class LobbySceneManager : MonoBehaviour {
         PbufAccountInven pbufAccountInven = MainGameManager.GetClass().NetUserInfoMine.Inven;
         PbufCharacter pbufcharSelect = MainGameManager.GetClass().NetUserInfoMine.User.GetSelectedCharacter();
 
-        PbufEquipItem pbufUseEquip = pbufAccountInven.GetEquipItem((E_CHAR_CLASS)pbufcharSelect.class_type, E_EQUIP_TYPE.WEAPON, pbufcharSelect);
+        PbufEquipItem pbufUseEquip = pbufAccountInven.GetEquipItem((E_CHAR_JOB_TYPE)pbufcharSelect.class_type, E_EQUIP_TYPE.WEAPON, pbufcharSelect);
 
         DTCharacterInfo dtCharInfo = null;
         DTResourcesInfo dtResInfo = null;
 
         dtCharInfo = GameDataManager.GetClass().GetDTCharacterInfo((int)pbufcharSelect.char_id);
 
-        pbufUseEquip = pbufAccountInven.GetEquipItem((E_CHAR_CLASS)pbufcharSelect.class_type, E_EQUIP_TYPE.HAND, pbufcharSelect);
+        pbufUseEquip = pbufAccountInven.GetEquipItem((E_CHAR_JOB_TYPE)pbufcharSelect.class_type, E_EQUIP_TYPE.HAND, pbufcharSelect);
 
         if (pbufUseEquip != null)
         {

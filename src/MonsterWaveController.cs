@@ -12,7 +12,7 @@ using System;
 /// current battle mode, Update feeds m_listCreateBuffer into live monsters in m_listMonster, and
 /// the end of the last wave or a boss death sends the clear request for the mode.
 /// </summary>
-public class MonsterWaveController : MonoBehaviour
+public partial class MonsterWaveController : MonoBehaviour
 {
     [HideInInspector]
     public float   m_fGoNextWaveGapTime;

@@ -9,7 +9,7 @@ using Toast.Gamebase.GamebaseResponse.Launching;
 using Toast.Gamebase.GamebaseResponse.Push;
 using Toast.Gamebase.GamebaseResponse.Purchase;
 
-public class NativePlatformManager : MonoBehaviour
+public partial class NativePlatformManager : MonoBehaviour
 {
 	//-----------------------------------------------
 	// Cloud Define

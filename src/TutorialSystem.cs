@@ -145,14 +145,14 @@ public class TutorialCondition
         {
             // Only matches inside the lobby scene and when the lobby UI manager exists.
             if(MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null &&
-                LobbySceneUIManager.GetClass().m_nowSelectUISubType == (E_Lobby_Sub_UI_Type)_param)
+                LobbySceneUIManager.GetClass().m_nowSelectUISubType == (E_LOBBY_UI_SUB_TYPE)_param)
             {
                 return true;
             }
         }
         else if (_eCondition == eTutorial_Condition.Battle_Mode_Type)
         {
-            if(BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleModeType == (E_BattleModeType)_param)
+            if(BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleModeType == (E_BATTLE_MODE_TYPE)_param)
             {
                 return true;
             }
@@ -160,7 +160,7 @@ public class TutorialCondition
         else if(_eCondition == eTutorial_Condition.Battle_State)
         {
             if(BattleSceneManager.GetClass() != null && 
-                BattleSceneManager.GetClass().m_battleState == (BattleSceneManager.BATTLE_STATE)_param)
+                BattleSceneManager.GetClass().m_battleState == (E_BATTLE_STATE)_param)
             {
                 return true;
             }

@@ -175,7 +175,11 @@ public enum E_BATTLE_MODE_TYPE
   EVENT_BATTLE_MOVING_DEFENSE,
   ELITE_DUNGEON,
   INFINITI_TOWER,
-  WORLD_RAID
+  WORLD_RAID,
+  // Other names the battle code uses for the normal stage battle.
+  SOLO = NORMAL,
+  BASE = NORMAL,
+  STAGE = NORMAL
 }
 
 public enum E_BATTLE_STATE
@@ -246,11 +250,17 @@ public enum E_CHAR_MOTION_STATE : int
 	COLLECTING_2,
 	PVP_INTRO,
 	LOBBY_TOWN_WARP,
+	KO_START,
 	/// <summary>
 	/// OTHER is pinned at 100, so states added above it keep sequential numbers and stay clear of
 	/// it.
 	/// </summary>
-	OTHER = 100
+	OTHER = 100,
+	/// <summary>
+	/// No state: never keyed as a motion.
+	/// </summary>
+	NONE = -1,
+	UNUSE = NONE
 }
 
 public enum E_CHAR_TYPE
@@ -264,7 +274,14 @@ public enum E_CHAR_TYPE
 	STONE,
 	OPEN_FIELD_OTHER,
   DEFENSE_TARGET,
-  WORLD_RAID_OTHER
+  WORLD_RAID_OTHER,
+  // Other names the code uses: the player's own character, party members, real-time players.
+  USER = MINE,
+  OWNER = MINE,
+  PLAYER = MINE,
+  MASTER = MINE,
+  PARTY = PARTY_NET,
+  REAL_TIME = REAL_TIME_OTHER_NET
 }
 
 public enum E_CLEAR_DIRECTION_SUB_INFO_TYPE : int
@@ -334,7 +351,8 @@ public enum E_FRIEND_TAP : int
 public enum E_FX_CONTROLLER_TYPE
 {
 	ALPHA,
-	UV
+	UV,
+	ALPHA_RATE = ALPHA
 }
 public enum E_FX_EVENT
 {
@@ -369,7 +387,8 @@ public enum E_GAME_LAYER
 	COLLECT_OBJECT = 21,
 	GROUND_BASE = 22,
 	LOTTERY_UI = 23,
-	CHAR_VIEW = 24
+	CHAR_VIEW = 24,
+	IGNORE_RIPPLE_RAYCAST = 25
 }
 
 public enum E_GUILD_POSITION
@@ -398,6 +417,7 @@ public enum E_LOBBY_UI_SUB_TYPE
 	/// </summary>
 	NONE = -1,
 	BASE,
+	MAIN = BASE,
 	INVEN,
 	STAGE_SELECT,
 	WEAPON_BLESSING,
@@ -460,6 +480,7 @@ public enum E_MARKET_TYPE
   GOOGLE = 0,
   ONE,
   IOS,
+  GOOGLE_MARKET = GOOGLE,
 }
 
 public enum E_MOTION_CAM_TYPE
@@ -537,7 +558,8 @@ public enum E_OPTION_VIEW_WING_STATE : int
 {
 	VIEW_MINE = 0,
 	HIDE_ALL,
-	VIEW_ALL
+	VIEW_ALL,
+	VIEW_MINI = VIEW_MINE
 }
 
 public enum E_QUEST_TALK_ACTION_TYPE
@@ -688,6 +710,7 @@ public enum E_SERVER_ADDRESS_TYPE
 
 public enum E_SERVER_LIST_UI_STEP
 {
+	NONE,
 	START,
 	NOW_SERVER,
 	SERVER_LIST

@@ -18,4 +18,20 @@ public static partial class UtilityEx
 	{
 		return fValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
 	}
+
+	/// <summary>
+	/// Content that opens only on some days and hours: the contents day table has rows for it.
+	/// </summary>
+	public static bool IsTimeLimitContent(this the_nine_define.E_CONTENT_TYPE contentType)
+	{
+		return GameDataManager.GetClass().m_listDTContentsDayInfo.Exists(info => info.m_contentsType == contentType);
+	}
+
+	/// <summary>
+	/// The top grade, which no grade-up goes past.
+	/// </summary>
+	public static bool IsFinalGrade(this the_nine_define.E_ITEM_GRADE grade)
+	{
+		return grade >= the_nine_define.E_ITEM_GRADE.MYTH;
+	}
 }

@@ -201,9 +201,12 @@ namespace the_nine_define
 		KEY
 	}
 
-	public enum E_BUFF_BASIC_ABILITY
+	/// <summary>
+	/// The buff table's empty ability slot, compared with E_ABILITY_TYPE.
+	/// </summary>
+	public static class E_BUFF_BASIC_ABILITY
 	{
-		NONE = 0
+		public const E_ABILITY_TYPE NONE = (E_ABILITY_TYPE)0;
 	}
 
 	public enum E_BULLET_TYPE
@@ -298,9 +301,6 @@ namespace the_nine_define
 		Hard
 	}
 
-	public enum E_CHAR_CLASS
-	{
-	}
 
 	/// <summary>
 	/// The playable jobs come first and run from 0: job values index the per-character arrays in
@@ -544,18 +544,30 @@ namespace the_nine_define
 	{
 	}
 
-	public enum E_QUEST_GOAL_TYPE
+	/// <summary>
+	/// Another name the achievement screen uses for quest goals.
+	/// </summary>
+	public static class E_QUEST_GOAL_TYPE
 	{
-		QUEST_GOAL_MAX_FATIGUE,
-		QUEST_GOAL_MAX_ABILITY_VALUE,
-		QUEST_GOAL_MAX_LUCKY_VALUE
+		public const E_QUEST_GOALTYPE QUEST_GOAL_MAX_FATIGUE = E_QUEST_GOALTYPE.QUEST_GOAL_MAX_FATIGUE;
+		public const E_QUEST_GOALTYPE QUEST_GOAL_MAX_ABILITY_VALUE = E_QUEST_GOALTYPE.QUEST_GOAL_MAX_ABILITY_VALUE;
+		public const E_QUEST_GOALTYPE QUEST_GOAL_MAX_LUCKY_VALUE = E_QUEST_GOALTYPE.QUEST_GOAL_MAX_LUCKY_VALUE;
 	}
 
+	/// <summary>
+	/// The quest table's goal column. QuestManager counts goals numbered from 0; the goals of the
+	/// special screens (event battles, maximum stats) stand apart from 100.
+	/// </summary>
 	public enum E_QUEST_GOALTYPE
 	{
 		AREA_POINT,
 		COLLECT,
-		TALK
+		TALK,
+		EVENT_DEFENSE = 100,
+		EVENT_DEFENSE_MOVING,
+		QUEST_GOAL_MAX_FATIGUE,
+		QUEST_GOAL_MAX_ABILITY_VALUE,
+		QUEST_GOAL_MAX_LUCKY_VALUE
 	}
 
 	public enum E_QUEST_LIMIT_TYPE
@@ -734,19 +746,22 @@ namespace the_nine_define
 		E_USER_KICKOUT_ONESTORE_COUPON_PACKAGE_PAYMENT_FAIL
 	}
 
-	public enum GOAL_TYPE
+	/// <summary>
+	/// Another name the special stage popup uses for quest goals.
+	/// </summary>
+	public static class GOAL_TYPE
 	{
-		EVENT_DEFENSE,
-		EVENT_DEFENSE_MOVING
+		public const E_QUEST_GOALTYPE EVENT_DEFENSE = E_QUEST_GOALTYPE.EVENT_DEFENSE;
+		public const E_QUEST_GOALTYPE EVENT_DEFENSE_MOVING = E_QUEST_GOALTYPE.EVENT_DEFENSE_MOVING;
 	}
 
-	public enum HERO_GRADE
-	{
-	}
 
-	public enum itemCategory
+	/// <summary>
+	/// The empty reward slot, compared with E_CATEGORY_TYPE.
+	/// </summary>
+	public static class itemCategory
 	{
-		E_IC_NONE = 0
+		public const E_CATEGORY_TYPE E_IC_NONE = E_CATEGORY_TYPE.NONE;
 	}
 
 	public enum SOUND_FX_IDX

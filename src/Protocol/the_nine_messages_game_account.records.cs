@@ -40,6 +40,9 @@ namespace the_nine_messages_game_account
 	[ProtoContract]
 	public class PbufTicket : IExtensible
 	{
+		[ProtoMember(1)] public the_nine_define.E_TICKET_TYPE type { get; set; }
+		[ProtoMember(2)] public int count { get; set; }
+
 		IExtension extensionObject;
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}

@@ -18,7 +18,29 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
+	public class Texture2D : Texture
+	{
+		/// <summary>The image file it was loaded from.</summary>
+		internal byte[] m_data;
+		public Texture2D() { }
+		public Texture2D(int width, int height) { }
+	}
+
+	/// <summary>Image files are kept as they are: nothing is decoded or drawn.</summary>
+	public static class ImageConversion
+	{
+		/// <summary>False for data that is no PNG or JPEG file.</summary>
+		public static bool LoadImage(this Texture2D tex, byte[] data)
+		{
+			bool png = data.Length > 4 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G';
+			bool jpg = data.Length > 2 && data[0] == 0xFF && data[1] == 0xD8;
+			if (!png && !jpg) return false;
+			tex.m_data = data;
+			return true;
+		}
+
+		public static byte[] EncodeToPNG(this Texture2D tex) { return tex.m_data ?? new byte[0]; }
+	}
 	/// <summary>Keeps the shader properties set on it (colours, numbers, texture offsets and scales);
 	/// one never set reads as zero.</summary>
 	public class Material : Object
@@ -164,8 +186,17 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
 		public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 		public AssetBundle assetBundle { get { return null; } }
-		/// <summary>Images aren't decoded: a blank texture once something was downloaded.</summary>
-		public Texture2D texture { get { return bytes == null ? null : new Texture2D(); } }
+		/// <summary>Images aren't decoded: the texture keeps the downloaded image file.</summary>
+		public Texture2D texture
+		{
+			get
+			{
+				if (bytes == null) return null;
+				Texture2D tex = new Texture2D();
+				tex.LoadImage(bytes);
+				return tex;
+			}
+		}
 		public bool isDone { get { return true; } }
 		public override bool keepWaiting { get { return false; } }
 		public void Dispose() { }

@@ -1,0 +1,260 @@
+using UnityEngine;
+using the_nine_messages_game;
+
+/// <summary>
+/// Scene-wide singleton of the battle scenes: the battle mode (from the requested scene), the
+/// battle state, the battle camera and the play time. On start it puts the player's side on the
+/// field and starts the areas. GetClass is null before Awake and after OnDestroy.
+/// </summary>
+public class BattleSceneManager : MonoBehaviour
+{
+	static BattleSceneManager s_instance = null;
+
+	public E_BATTLE_MODE_TYPE m_battleModeType = E_BATTLE_MODE_TYPE.NORMAL;
+	public E_BATTLE_STATE m_battleState = E_BATTLE_STATE.EMPTY;
+
+	// 전투 카메라
+	public MoveCamera m_cam;
+
+	// 카메라와 캐릭터 사이를 가리는 오브젝트 처리
+	public CharacterHideChecker m_characterHideChecker;
+
+	// 이동 방향 지시 오브젝트
+	public GameObject m_ObjMoveDriectionView;
+
+	// 플레이 시간
+	public bool m_bCheckPlayTime = false;
+	public float m_fBattlePlayTime = 0.0f;
+
+	// World raid: damage dealt to the boss since the last report, and the report interval.
+	long m_lDamageBuffer = 0;
+	float m_fNowWorldBossSendTime = 0.0f;
+	const float WORLD_BOSS_SEND_GAP = 1.0f;
+
+	public static BattleSceneManager GetClass()
+	{
+		return s_instance;
+	}
+
+	void Awake()
+	{
+		s_instance = this;
+
+		m_battleModeType = GetBattleModeType(MainGameManager.GetClass().m_reqSceneType);
+		m_battleState = E_BATTLE_STATE.LOADING;
+		m_fBattlePlayTime = 0.0f;
+		m_bCheckPlayTime = false;
+		m_lDamageBuffer = 0;
+
+		if (m_cam == null && Camera.main != null)
+		{
+			m_cam = Camera.main.GetComponent<MoveCamera>();
+		}
+	}
+
+	void OnDestroy()
+	{
+		m_cam = null;
+		m_characterHideChecker = null;
+		m_ObjMoveDriectionView = null;
+
+		s_instance = null;
+	}
+
+	/// <summary>
+	/// Puts the player's side on the field (real-time PvP brings every fighter from its own
+	/// manager), points the camera at the player and starts the areas.
+	/// </summary>
+	void Start()
+	{
+		if (CharacterManager.GetClass() != null && BattleAreaManager.GetClass() != null)
+		{
+			if (m_battleModeType == E_BATTLE_MODE_TYPE.REAL_TIME_PVP)
+			{
+				if (RealTimeBattleManager.GetClass() != null)
+				{
+					RealTimeBattleManager.GetClass().CreateBattleUserChars();
+				}
+			}
+			else
+			{
+				NetUserInfo userInfo = MainGameManager.GetClass().NetUserInfoMine;
+				GameObject objChar = null;
+
+				CharacterManager.GetClass().CreateChar(ref userInfo, ref BattleAreaManager.GetClass().m_transformStart, out objChar, 0, E_CHAR_TYPE.MINE);
+
+				if (objChar != null)
+				{
+					objChar.name = "MyCharacter";
+					CharacterManager.GetClass().SetNowSelectChar(objChar);
+
+					Character myChar = CharacterManager.GetClass().m_NowSelectChar;
+					myChar.SetBoneCamTarget();
+					myChar.SetMotionState(E_CHAR_MOTION_STATE.IDEL, true, true);
+					myChar.SetAutoMode(MainGameManager.GetClass().m_localSaveData.IsAutoBattle());
+				}
+			}
+
+			BattleAreaManager.GetClass().StartCheckArea();
+		}
+
+		SetBattleState(E_BATTLE_STATE.START);
+		SetBattleState(E_BATTLE_STATE.PLAY);
+	}
+
+	void Update()
+	{
+		if (m_battleState != E_BATTLE_STATE.PLAY)
+		{
+			return;
+		}
+
+		if (m_bCheckPlayTime)
+		{
+			m_fBattlePlayTime += Time.deltaTime;
+		}
+
+		// World raid damage goes out once a second while the fight lasts.
+		if (m_battleModeType == E_BATTLE_MODE_TYPE.WORLD_RAID)
+		{
+			m_fNowWorldBossSendTime += Time.deltaTime;
+			if (m_fNowWorldBossSendTime >= WORLD_BOSS_SEND_GAP)
+			{
+				m_fNowWorldBossSendTime = 0.0f;
+				SendAttackWorldBoss(true);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The play time runs from the first PLAY and stops at the end of the battle (WIN, DIE, DRAW,
+	/// RESULT).
+	/// </summary>
+	public void SetBattleState(E_BATTLE_STATE state)
+	{
+		m_battleState = state;
+
+		switch (state)
+		{
+			case E_BATTLE_STATE.START:
+				m_fBattlePlayTime = 0.0f;
+				m_bCheckPlayTime = true;
+				break;
+
+			case E_BATTLE_STATE.WIN:
+			case E_BATTLE_STATE.DIE:
+			case E_BATTLE_STATE.DRAW:
+			case E_BATTLE_STATE.RESULT:
+				m_bCheckPlayTime = false;
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The scenario talk plays at the end of a normal stage when the selected character's scenario
+	/// quest for this stage is not completed yet.
+	/// </summary>
+	public bool NeedScenarioQuestTalk()
+	{
+		if (m_battleModeType != E_BATTLE_MODE_TYPE.NORMAL)
+		{
+			return false;
+		}
+
+		PbufCharacter charInfo = MainGameManager.GetClass().GetSelectedCharacter();
+		if (charInfo == null)
+		{
+			return false;
+		}
+
+		DTQuestInfo dtScenarioQuest = GameDataManager.GetClass().GetDTScenarioQuestInfoByGoalTypeValue(charInfo.class_type, MainGameManager.GetClass().m_nNowSelectStageTid);
+		if (dtScenarioQuest == null)
+		{
+			return false;
+		}
+
+		return MainGameManager.GetClass().GetQuestManager().IsCompleteQuest(dtScenarioQuest.nTid) == false;
+	}
+
+	/// <summary>
+	/// Party damage to the world boss, kept until the next report.
+	/// </summary>
+	public void AddDamageBuffer(long lDamage)
+	{
+		if (lDamage <= 0)
+		{
+			return;
+		}
+
+		m_lDamageBuffer += lDamage;
+	}
+
+	/// <summary>
+	/// Reports the buffered world boss damage: it comes off the boss's remaining HP and the boss
+	/// gauge. bContinue false is the last report of this fight (the player fell or left).
+	/// </summary>
+	public void SendAttackWorldBoss(bool bContinue)
+	{
+		long lDamage = m_lDamageBuffer;
+		m_lDamageBuffer = 0;
+
+		if (lDamage > 0)
+		{
+			long lRemain = MainGameManager.GetClass().m_nNowWorldBossRemainHp - lDamage;
+			if (lRemain < 0)
+			{
+				lRemain = 0;
+			}
+			MainGameManager.GetClass().m_nNowWorldBossRemainHp = lRemain;
+
+			if (CharacterManager.GetClass() != null)
+			{
+				Character boss = CharacterManager.GetClass().GetBoss();
+				if (boss != null && boss.m_charStatus != null && boss.m_charStatus.m_lMaxHp > 0)
+				{
+					boss.m_charStatus.m_lNowHp = lRemain;
+					boss.SetHpGauage();
+
+					if (BattleSceneUIManager.GetClass() != null)
+					{
+						BattleSceneUIManager.GetClass().SetBossHpRate(BossHpInfo.E_HP_TYPE.WORLD_BOSS, (float)((double)lRemain / (double)boss.m_charStatus.m_lMaxHp));
+					}
+				}
+			}
+
+			if (lRemain == 0)
+			{
+				MainGameManager.GetClass().m_bWorldBossDead = true;
+			}
+		}
+
+		if (bContinue == false)
+		{
+			m_fNowWorldBossSendTime = 0.0f;
+			m_bCheckPlayTime = false;
+		}
+	}
+
+	/// <summary>
+	/// The mode each battle scene is played in.
+	/// </summary>
+	static E_BATTLE_MODE_TYPE GetBattleModeType(E_SCENE_TYPE sceneType)
+	{
+		switch (sceneType)
+		{
+			case E_SCENE_TYPE.BATTLE_SINSU_BATTLE:			return E_BATTLE_MODE_TYPE.SINSU_RAID;
+			case E_SCENE_TYPE.PVP_1_1:						return E_BATTLE_MODE_TYPE.PVP;
+			case E_SCENE_TYPE.FRIEND_RAID:					return E_BATTLE_MODE_TYPE.FRIEND_RAID;
+			case E_SCENE_TYPE.REAL_TIME_PVP_1_1:			return E_BATTLE_MODE_TYPE.REAL_TIME_PVP;
+			case E_SCENE_TYPE.OPEN_FIELD:					return E_BATTLE_MODE_TYPE.OPEN_FIELD;
+			case E_SCENE_TYPE.DEFENSE_STAGE:				return E_BATTLE_MODE_TYPE.DEFENSE_STAGE;
+			case E_SCENE_TYPE.EVENT_BATTLE_DEFENSE:			return E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE;
+			case E_SCENE_TYPE.EVENT_BATTLE_MOVING_DEFENSE:	return E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE;
+			case E_SCENE_TYPE.ELITE_DUNGEON:				return E_BATTLE_MODE_TYPE.ELITE_DUNGEON;
+			case E_SCENE_TYPE.INFINITI_TOWER:				return E_BATTLE_MODE_TYPE.INFINITI_TOWER;
+			case E_SCENE_TYPE.WORLD_RAID:					return E_BATTLE_MODE_TYPE.WORLD_RAID;
+		}
+
+		return E_BATTLE_MODE_TYPE.NORMAL;
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The continuous attendance popup, third in the lobby's popup sequence.
+/// </summary>
+public class EvenetPopupForAttendContinuity : EvenetPopupForAttendBase
+{
+}

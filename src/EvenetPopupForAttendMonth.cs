@@ -1,0 +1,18 @@
+/// <summary>
+/// The monthly attendance popup, the first of the lobby's popup sequence.
+/// </summary>
+public class EvenetPopupForAttendMonth : EvenetPopupForAttendBase
+{
+	protected override void OnEnable()
+	{
+		UIAtlasManager.Instance.LoadUIAtlasMat(E_ATLAS_TYPE.EventPopupForAttendMonth);
+		base.OnEnable();
+	}
+
+	protected override void OnDisable()
+	{
+		if (UIAtlasManager.Instance != null)
+			UIAtlasManager.Instance.UnLoadUIAtlasMat(E_ATLAS_TYPE.EventPopupForAttendMonth);
+		base.OnDisable();
+	}
+}

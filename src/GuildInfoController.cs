@@ -1,0 +1,67 @@
+using UnityEngine;
+using the_nine_messages_game_guild;
+
+/// <summary>
+/// The first tab of the guild member screen: the guild's name and master, the player's own grade and
+/// guild points, and the daily attendance check, which refreshes the guild when it goes through.
+/// </summary>
+public class GuildInfoController : MonoBehaviour
+{
+	public UILabel m_lblGuildName;
+	public UILabel m_lblMasterName;
+	public UILabel m_lblMyGrade;
+	public UILabel m_lblMyPoint;
+	public CButton m_btnAttendance;
+	public GameObject obj_newAttendance;
+
+	public void Init()
+	{
+		if (m_btnAttendance != null)
+			m_btnAttendance.m_btnFun = OnAttendance;
+	}
+
+	/// <summary>
+	/// Redraws from the guild data held in the player's info; the tab's visibility is left to the
+	/// member screen.
+	/// </summary>
+	public void Show()
+	{
+		NetUserInfo userInfo = MainGameManager.GetClass().NetUserInfoMine;
+		PbufGuild guild = userInfo.Guild;
+		PbufGuildMember myInfo = userInfo.GuilMemberInfoMine;
+
+		SetText(m_lblGuildName, (guild != null && guild.info != null) ? guild.info.name : userInfo.User.guild);
+		SetText(m_lblMasterName, (guild != null) ? guild.master_name : string.Empty);
+		SetText(m_lblMyGrade, (myInfo != null) ? myInfo.grade.ToString() : string.Empty);
+		SetText(m_lblMyPoint, (myInfo != null) ? UtilityEx.SetCountComma(myInfo.point) : string.Empty);
+
+		if (obj_newAttendance != null)
+			obj_newAttendance.SetActive(MainGameManager.GetClass().isAbleGetGuildAttendanceReward());
+	}
+
+	void OnAttendance()
+	{
+		string strGuildUid = MainGameManager.GetClass().NetUserInfoMine.User.guild_uuid;
+		if (string.IsNullOrEmpty(strGuildUid))
+			return;
+
+		Singleton<IFunNetworkManager>.Instance.RequestGuildAttendance(strGuildUid, RecvGuildAttendance);
+	}
+
+	void RecvGuildAttendance(RequestIFun reqIFun)
+	{
+		if (reqIFun.m_objRecv == null)
+			return;
+
+		// The guild info reply redraws this tab with the new points.
+		GuildSubsciberController subController = GetComponentInParent<GuildSubsciberController>();
+		if (subController != null)
+			subController.GetGuildInfo();
+	}
+
+	static void SetText(UILabel label, string text)
+	{
+		if (label != null)
+			label.text = text;
+	}
+}

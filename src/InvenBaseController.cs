@@ -1,0 +1,277 @@
+using UnityEngine;
+using System.Collections.Generic;
+using the_nine_messages_game_item;
+
+/// <summary>
+/// Lobby inventory screen: the equipped slots with the character's stats, the equipment list, the
+/// character view, and the item popups opened from them (info, grade-up, compose, jewel sockets and
+/// the result popup). One instance is reachable through GetClass while it is alive.
+/// </summary>
+public class InvenBaseController : LobbyUIControllerBase
+{
+	static InvenBaseController s_instance = null;
+
+	public CharViewController m_charView;
+	public EquipSlotController m_equipCtrl;
+	public CInvenItemController m_invenItemController;
+
+	/// <summary>Background of the grade-up direction.</summary>
+	public Texture promotion_BG;
+
+	public ItemInfoPopup m_itemInfoPopup;
+	public InvenCharInfoPopup m_invenCharInfoPopup;
+	public InvenItemGradeupPopup m_gradeupPopup;
+	public InvenItemComposePopup m_composePopup;
+	public InvenItemJewelEquipPopup m_jewelEquipPopup;
+	public ItemReinforceResultPopup m_resultPopup;
+	public GameObject m_setItemInfoPopup;
+
+	/// <summary>Backgrounds behind the reinforce directions: [0] grade-up, [1] compose.</summary>
+	public GameObject[] m_sequenceBG;
+
+	public override E_LOBBY_UI_SUB_TYPE UI_TYPE
+	{
+		get { return E_LOBBY_UI_SUB_TYPE.INVEN; }
+	}
+
+	public static InvenBaseController GetClass()
+	{
+		return s_instance;
+	}
+
+	protected override void OnAwake()
+	{
+		base.OnAwake();
+		s_instance = this;
+	}
+
+	void OnDestroy()
+	{
+		if (s_instance == this)
+			s_instance = null;
+	}
+
+	/// <summary>
+	/// Wires the item popups to the inventory: each popup that changes an item refreshes the list
+	/// and the equipped slots when it closes.
+	/// </summary>
+	public override void Init()
+	{
+		s_instance = this;
+
+		if (m_itemInfoPopup != null)
+		{
+			m_itemInfoPopup.m_funcEquipWithInvenItemInfo = OnEquipChanged;
+			m_itemInfoPopup.m_funcUnEquipWithInvenItemInfo = OnEquipChanged;
+			m_itemInfoPopup.m_funcShowGradeupPopup = ShowGradeupPopup;
+			m_itemInfoPopup.m_funcShowItemComposePopup = ShowComposePopup;
+			m_itemInfoPopup.m_funcJewelEquipPopup = ShowJewelEquipPopup;
+			m_itemInfoPopup.m_funShowSetItemPopup = ShowSetItemInfoPopup;
+			m_itemInfoPopup.m_funcRefreshItemList = Refresh;
+			m_itemInfoPopup.gameObject.SetActive(false);
+		}
+
+		if (m_gradeupPopup != null)
+		{
+			m_gradeupPopup.Init(ShowGradeupResult, Refresh);
+			m_gradeupPopup.gameObject.SetActive(false);
+		}
+
+		if (m_composePopup != null)
+		{
+			m_composePopup.Init(ShowComposeResult, Refresh);
+			m_composePopup.gameObject.SetActive(false);
+		}
+
+		if (m_jewelEquipPopup != null)
+		{
+			m_jewelEquipPopup.Init();
+			m_jewelEquipPopup.CloseListener = Refresh;
+			m_jewelEquipPopup.gameObject.SetActive(false);
+		}
+
+		if (m_resultPopup != null)
+		{
+			m_resultPopup.Init(Refresh);
+			m_resultPopup.gameObject.SetActive(false);
+		}
+
+		if (m_invenCharInfoPopup != null)
+			m_invenCharInfoPopup.gameObject.SetActive(false);
+
+		CloseSetItemInfoPopup();
+		SetSequenceBG(-1);
+	}
+
+	public override void Show()
+	{
+		base.Show();
+
+		if (m_equipCtrl != null)
+			m_equipCtrl.SetAllItemInfo();
+
+		if (m_invenItemController != null)
+			m_invenItemController.ResetData();
+
+		if (m_charView != null)
+		{
+			m_charView.gameObject.SetActive(true);
+			m_charView.RunEquipItemsForNormal();
+		}
+	}
+
+	/// <summary>
+	/// Leaving the screen closes its popups.
+	/// </summary>
+	public override void Hide()
+	{
+		base.Hide();
+
+		if (m_itemInfoPopup != null)
+			m_itemInfoPopup.gameObject.SetActive(false);
+
+		if (m_invenCharInfoPopup != null)
+			m_invenCharInfoPopup.gameObject.SetActive(false);
+
+		CloseSetItemInfoPopup();
+		SetSequenceBG(-1);
+	}
+
+	/// <summary>
+	/// Redraws the equipped slots and stats and collects the equipment list again, after an item
+	/// was equipped, sold, reinforced or granted.
+	/// </summary>
+	public void Refresh()
+	{
+		if (m_equipCtrl != null)
+			m_equipCtrl.SetAllItemInfo();
+
+		if (m_invenItemController != null)
+		{
+			m_invenItemController.Refresh();
+			m_invenItemController.UpdateNewMark();
+		}
+	}
+
+	public void ShowInvenCharInfoPopup()
+	{
+		if (m_invenCharInfoPopup == null)
+			return;
+
+		m_invenCharInfoPopup.gameObject.SetActive(true);
+		m_invenCharInfoPopup.InitData();
+	}
+
+	/// <summary>
+	/// Opens the info popup for an item of the list. Opening it clears the item's new mark.
+	/// </summary>
+	public void ShowItemInfoPopupForInven(PbufEquipItem item)
+	{
+		if (item == null)
+			return;
+
+		MainGameManager.GetClass().RemoveNewEquipItem(item.uid);
+		ShowItemInfoPopup(item);
+
+		if (m_invenItemController != null)
+			m_invenItemController.UpdateNewMark();
+	}
+
+	/// <summary>
+	/// Opens the info popup for an item in an equipped slot.
+	/// </summary>
+	public void ShowItemInfoPopupForEquip(PbufEquipItem item)
+	{
+		if (item == null)
+			return;
+
+		ShowItemInfoPopup(item);
+	}
+
+	void ShowItemInfoPopup(PbufEquipItem item)
+	{
+		if (m_itemInfoPopup == null)
+			return;
+
+		m_itemInfoPopup.gameObject.SetActive(true);
+		m_itemInfoPopup.SetInvenItemInfo(item);
+	}
+
+	public void CloseSetItemInfoPopup()
+	{
+		if (m_setItemInfoPopup != null)
+			m_setItemInfoPopup.SetActive(false);
+	}
+
+	void ShowSetItemInfoPopup(PbufEquipItem item, List<PbufEquipItem> setItems)
+	{
+		if (m_setItemInfoPopup != null)
+			m_setItemInfoPopup.SetActive(true);
+	}
+
+	/// <summary>
+	/// Shows the background of the given direction; -1 hides them all.
+	/// </summary>
+	public void SetSequenceBG(int index)
+	{
+		if (m_sequenceBG == null)
+			return;
+
+		for (int i = 0; i < m_sequenceBG.Length; ++i)
+		{
+			if (m_sequenceBG[i] != null)
+				m_sequenceBG[i].SetActive(i == index);
+		}
+	}
+
+	void OnEquipChanged(object item)
+	{
+		Refresh();
+
+		if (m_charView != null)
+			m_charView.RunEquipItemsForNormal();
+	}
+
+	void ShowGradeupPopup(PbufEquipItem item)
+	{
+		if (m_itemInfoPopup != null)
+			m_itemInfoPopup.gameObject.SetActive(false);
+
+		if (m_gradeupPopup != null)
+			m_gradeupPopup.Show(item);
+	}
+
+	void ShowComposePopup(PbufEquipItem item)
+	{
+		if (m_itemInfoPopup != null)
+			m_itemInfoPopup.gameObject.SetActive(false);
+
+		if (m_composePopup != null)
+			m_composePopup.Show(item);
+	}
+
+	void ShowJewelEquipPopup(PbufEquipItem item)
+	{
+		if (m_itemInfoPopup != null)
+			m_itemInfoPopup.gameObject.SetActive(false);
+
+		if (m_jewelEquipPopup != null)
+			m_jewelEquipPopup.Show(item);
+	}
+
+	void ShowGradeupResult(PbufEquipItem item)
+	{
+		SetSequenceBG(0);
+
+		if (m_resultPopup != null)
+			m_resultPopup.ShowGradeupResult(item);
+	}
+
+	void ShowComposeResult(PbufEquipItem item)
+	{
+		SetSequenceBG(1);
+
+		if (m_resultPopup != null)
+			m_resultPopup.ShowComposeResult(item);
+	}
+}

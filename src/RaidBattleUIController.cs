@@ -1,0 +1,47 @@
+using UnityEngine;
+using the_nine_messages_game_item;
+
+/// <summary>
+/// Battle screen parts of the raid modes: the raid info shown during the fight and the reward of
+/// a cleared raid.
+/// </summary>
+public class RaidBattleUIController : MonoBehaviour
+{
+	// 전투 중 표시 UI
+	public GameObject m_objBattleUI;
+
+	// 보상
+	public GameObject m_objReward;
+	public ItemIcon m_rewardIcon;
+
+	public void BattleUIShowHide(bool bShow)
+	{
+		if (m_objBattleUI != null)
+		{
+			m_objBattleUI.SetActive(bShow);
+		}
+	}
+
+	/// <summary>
+	/// The jewel a cleared raid gives; nothing is shown for no reward.
+	/// </summary>
+	public void SetStageReward(PbufJewelItem reward)
+	{
+		if (reward == null)
+		{
+			if (m_objReward != null)
+				m_objReward.SetActive(false);
+			return;
+		}
+
+		if (m_objReward != null)
+		{
+			m_objReward.SetActive(true);
+		}
+
+		if (m_rewardIcon != null)
+		{
+			m_rewardIcon.SetIcon(the_nine_define.E_CATEGORY_TYPE.EQUIP_JEWEL, reward.tid, 1, reward);
+		}
+	}
+}

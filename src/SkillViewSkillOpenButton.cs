@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// The skill list button of the skill preview screen: it shows the open look while the list is
+/// closed and the close look while it is open.
+/// </summary>
+public class SkillViewSkillOpenButton : MonoBehaviour
+{
+	public GameObject m_objOpen;
+	public GameObject m_objClose;
+
+	bool _isOpen = false;
+
+	public void Init()
+	{
+		OnStateChange(false);
+	}
+
+	/// <summary>
+	/// bOpen is whether the skill list is now open.
+	/// </summary>
+	public void OnStateChange(bool bOpen)
+	{
+		_isOpen = bOpen;
+
+		if (m_objOpen != null)
+			m_objOpen.SetActive(!_isOpen);
+
+		if (m_objClose != null)
+			m_objClose.SetActive(_isOpen);
+	}
+}

@@ -1,0 +1,400 @@
+// Stand-in for the game server and its chat (multicast) server. Nothing of the real server is
+// rebuilt: a Server is an in-process Fun.IFunapiServer that a host puts at a port of this machine
+// (FunapiSession.RegisterServer) and that answers each request with its reply message: result OK,
+// and every field the reply shares by name with the request copied over. It holds no game data;
+// a host gives it data through a handler per request type (Handle), and pushes notifications to
+// the connected sessions (Notify). It also keeps chat channels for FunapiMulticastClient.
+//
+// The game's messages are not known here (stubs build first): the message type enum (Fun.MessageType
+// of the game's assembly) and the reply classes are found by reflection.
+//   - reply type name: REQ_X -> RES_X; otherwise the first "Req" that starts a word
+//     (game_ReqLogin, game_guild_ReqGuildInfo, FRIEND_ReqFriendList, kReqLogout) -> "Res";
+//     no such enum member: no reply.
+//   - reply class: the request class ReqX -> ResX in the same namespace; otherwise the class
+//     named like the reply type's last part (game_ResLogin -> ResLogin, RES_CREATE_USER ->
+//     ResCreateUser, case ignored), in the request's namespace first, then anywhere in the
+//     request's assembly; none: no reply, unless a handler makes one.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using Fun;
+using funapi.network.fun_message;
+using funapi.service.multicast_message;
+
+namespace GameServer
+{
+	/// <summary>
+	/// A request the server received, with the reply it is about to send. A handler may fill in
+	/// or replace Reply (null sends nothing), change ReplyType, or push notifications.
+	/// </summary>
+	public class Request
+	{
+		public Server Server;
+		public FunapiSession Session;
+		/// <summary>The request's message type name.</summary>
+		public string Type;
+		/// <summary>The request message.</summary>
+		public object Message;
+		/// <summary>The reply's message type name; null when the request type has none.</summary>
+		public string ReplyType;
+		/// <summary>The reply to send: made as described at the top, or null.</summary>
+		public object Reply;
+	}
+
+	public delegate void RequestHandler(Request request);
+
+	public class Server : IFunapiServer
+	{
+		readonly List<FunapiSession> m_sessions = new List<FunapiSession>();
+		readonly Dictionary<string, RequestHandler> m_handlers = new Dictionary<string, RequestHandler>();
+		/// <summary>Chat channels: their members, with the name each joined under.</summary>
+		readonly Dictionary<string, Dictionary<FunapiSession, string>> m_channels = new Dictionary<string, Dictionary<FunapiSession, string>>();
+		Type m_messageTypes;
+
+		/// <summary>The message type enum is looked up (Fun.MessageType of a loaded assembly).</summary>
+		public Server()
+		{
+		}
+
+		/// <summary>messageTypes: the game's message type enum.</summary>
+		public Server(Type messageTypes)
+		{
+			m_messageTypes = messageTypes;
+		}
+
+		/// <summary>The sessions connected now.</summary>
+		public IList<FunapiSession> Sessions { get { return m_sessions.AsReadOnly(); } }
+
+		/// <summary>
+		/// Lets handler see (and change) each request of this type name before its reply goes out,
+		/// e.g. Handle("game_ReqLogin", r => ((ResLogin)r.Reply).user = account). Null removes it.
+		/// </summary>
+		public void Handle(string requestType, RequestHandler handler)
+		{
+			if (handler == null) m_handlers.Remove(requestType);
+			else m_handlers[requestType] = handler;
+		}
+
+		/// <summary>Pushes a notification (or any message) of the type name to every connected session.</summary>
+		public void Notify(string msgType, object message)
+		{
+			foreach (FunapiSession session in m_sessions.ToArray())
+				Notify(session, msgType, message);
+		}
+
+		/// <summary>Pushes a notification (or any message) of the type name to one session.</summary>
+		public void Notify(FunapiSession session, string msgType, object message)
+		{
+			Enum type = MessageTypeOf(msgType);
+			if (type == null)
+			{
+				FunDebug.LogError("GameServer: no message type '{0}'.", msgType);
+				return;
+			}
+			session.Push(msgType, FunapiMessage.CreateFunMessage(message, type));
+		}
+
+		// ---- IFunapiServer ------------------------------------------------------------------
+
+		public void OnConnected(FunapiSession session)
+		{
+			if (!m_sessions.Contains(session))
+				m_sessions.Add(session);
+		}
+
+		public void OnMessage(FunapiSession session, string msgType, FunMessage message)
+		{
+			Enum type = MessageTypeOf(msgType);
+			object body = type == null ? null : FunapiMessage.GetMessage(message, type);
+			if (body == null)
+			{
+				FunDebug.LogError("GameServer: cannot read a '{0}' message.", msgType);
+				return;
+			}
+
+			Request request = new Request();
+			request.Server = this;
+			request.Session = session;
+			request.Type = msgType;
+			request.Message = body;
+			request.ReplyType = ReplyTypeOf(msgType);
+			request.Reply = request.ReplyType == null ? null : MakeReply(body, request.ReplyType);
+
+			RequestHandler handler;
+			if (m_handlers.TryGetValue(msgType, out handler))
+				handler(request);
+
+			if (request.ReplyType == null || request.Reply == null)
+			{
+				if (request.ReplyType != null)
+					FunDebug.LogWarning("GameServer: '{0}' is not answered, no reply message '{1}' is known.", msgType, request.ReplyType);
+				return;
+			}
+
+			Notify(session, request.ReplyType, request.Reply);
+		}
+
+		public void OnMulticast(FunapiSession session, FunMulticastMessage message)
+		{
+			Dictionary<FunapiSession, string> members;
+			m_channels.TryGetValue(message.channel, out members);
+
+			if (message.channel_list)
+			{
+				FunMulticastMessage answer = new FunMulticastMessage();
+				answer.channel_list = true;
+				foreach (KeyValuePair<string, Dictionary<FunapiSession, string>> channel in m_channels)
+				{
+					FunMulticastChannelListMessage entry = new FunMulticastChannelListMessage();
+					entry.channel_name = channel.Key;
+					entry.num_members = (uint)channel.Value.Count;
+					answer.channels.Add(entry);
+				}
+				session.PushMulticast(answer);
+			}
+			else if (message.join)
+			{
+				if (members != null && members.ContainsKey(session))
+				{
+					session.PushMulticast(MulticastError(message, FunMulticastMessage.ErrorCode.kAlreadyJoined));
+					return;
+				}
+				if (members == null)
+				{
+					members = new Dictionary<FunapiSession, string>();
+					m_channels.Add(message.channel, members);
+				}
+				members.Add(session, message.sender);
+				foreach (FunapiSession member in new List<FunapiSession>(members.Keys))
+					member.PushMulticast(message);
+			}
+			else if (message.leave)
+			{
+				if (members == null || !members.ContainsKey(session))
+				{
+					session.PushMulticast(MulticastError(message, FunMulticastMessage.ErrorCode.kAlreadyLeft));
+					return;
+				}
+				foreach (FunapiSession member in new List<FunapiSession>(members.Keys))
+					member.PushMulticast(message);
+				Leave(message.channel, members, session);
+			}
+			else if (members != null && members.ContainsKey(session))
+			{
+				foreach (FunapiSession member in new List<FunapiSession>(members.Keys))
+					if (member != session || message.bounce)
+						member.PushMulticast(message);
+			}
+		}
+
+		/// <summary>The session is gone: it leaves its channels, and their other members are told.</summary>
+		public void OnStopped(FunapiSession session)
+		{
+			m_sessions.Remove(session);
+
+			foreach (KeyValuePair<string, Dictionary<FunapiSession, string>> channel in new List<KeyValuePair<string, Dictionary<FunapiSession, string>>>(m_channels))
+			{
+				string sender;
+				if (!channel.Value.TryGetValue(session, out sender))
+					continue;
+				Leave(channel.Key, channel.Value, session);
+
+				FunMulticastMessage left = new FunMulticastMessage();
+				left.channel = channel.Key;
+				left.sender = sender;
+				left.leave = true;
+				foreach (FunapiSession member in new List<FunapiSession>(channel.Value.Keys))
+					member.PushMulticast(left);
+			}
+		}
+
+		// ---- chat -----------------------------------------------------------------------------
+
+		void Leave(string channel, Dictionary<FunapiSession, string> members, FunapiSession session)
+		{
+			members.Remove(session);
+			if (members.Count == 0)
+				m_channels.Remove(channel);
+		}
+
+		static FunMulticastMessage MulticastError(FunMulticastMessage message, FunMulticastMessage.ErrorCode code)
+		{
+			FunMulticastMessage error = new FunMulticastMessage();
+			error.channel = message.channel;
+			error.sender = message.sender;
+			error.join = message.join;
+			error.leave = message.leave;
+			error.error_code = code;
+			return error;
+		}
+
+		// ---- message types and replies --------------------------------------------------------
+
+		Type MessageTypes()
+		{
+			if (m_messageTypes != null)
+				return m_messageTypes;
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type type = assembly.GetType("Fun.MessageType", false);
+				if (type != null && type.IsEnum)
+					return m_messageTypes = type;
+			}
+			return null;
+		}
+
+		/// <summary>The message type of that name; null when the game has none.</summary>
+		Enum MessageTypeOf(string name)
+		{
+			Type types = MessageTypes();
+			if (types == null || string.IsNullOrEmpty(name) || !Enum.IsDefined(types, name))
+				return null;
+			return (Enum)Enum.Parse(types, name);
+		}
+
+		/// <summary>The reply's message type name; null when the game has no such type.</summary>
+		string ReplyTypeOf(string requestType)
+		{
+			string reply = null;
+			if (requestType.StartsWith("REQ_"))
+			{
+				reply = "RES_" + requestType.Substring(4);
+			}
+			else
+			{
+				for (int i = requestType.IndexOf("Req"); i >= 0; i = requestType.IndexOf("Req", i + 1))
+				{
+					bool wordStart = i == 0 || requestType[i - 1] == '_' || (i == 1 && requestType[0] == 'k');
+					bool wordNext = i + 3 < requestType.Length && char.IsUpper(requestType[i + 3]);
+					if (wordStart && wordNext)
+					{
+						reply = requestType.Substring(0, i) + "Res" + requestType.Substring(i + 3);
+						break;
+					}
+				}
+			}
+			return reply != null && MessageTypeOf(reply) != null ? reply : null;
+		}
+
+		/// <summary>The reply class's new message: result OK, the fields it shares with the request copied.</summary>
+		static object MakeReply(object request, string replyType)
+		{
+			Type type = ReplyClassOf(request.GetType(), replyType);
+			if (type == null)
+				return null;
+
+			object reply = Activator.CreateInstance(type);
+			SetResultOk(reply);
+			CopyFields(request, reply);
+			return reply;
+		}
+
+		static Type ReplyClassOf(Type requestClass, string replyType)
+		{
+			Assembly assembly = requestClass.Assembly;
+			string ns = requestClass.Namespace;
+
+			if (requestClass.Name.StartsWith("Req"))
+			{
+				Type type = assembly.GetType((ns == null ? "" : ns + ".") + "Res" + requestClass.Name.Substring(3), false);
+				if (type != null)
+					return type;
+			}
+
+			string name = ReplyClassName(replyType);
+			if (name == null)
+				return null;
+
+			Type found = null;
+			foreach (Type type in assembly.GetTypes())
+			{
+				if (!type.IsClass || !string.Equals(type.Name, name, StringComparison.OrdinalIgnoreCase))
+					continue;
+				if (type.Namespace == ns)
+					return type;
+				if (found == null)
+					found = type;
+			}
+			return found;
+		}
+
+		/// <summary>game_guild_ResGuildInfo -> ResGuildInfo; RES_CREATE_USER -> ResCreateUser.</summary>
+		static string ReplyClassName(string replyType)
+		{
+			if (replyType.StartsWith("RES_"))
+			{
+				StringBuilder name = new StringBuilder("Res");
+				foreach (string word in replyType.Substring(4).Split(new[] { '_' }, StringSplitOptions.RemoveEmptyEntries))
+					name.Append(char.ToUpperInvariant(word[0])).Append(word.Substring(1).ToLowerInvariant());
+				return name.ToString();
+			}
+			int i = replyType.IndexOf("Res");
+			return i < 0 ? null : replyType.Substring(i);
+		}
+
+		static void SetResultOk(object reply)
+		{
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public;
+			PropertyInfo property = reply.GetType().GetProperty("result", flags);
+			if (property != null && property.CanWrite)
+			{
+				property.SetValue(reply, Zero(property.PropertyType));
+				return;
+			}
+			FieldInfo field = reply.GetType().GetField("result", flags);
+			if (field != null)
+				field.SetValue(reply, Zero(field.FieldType));
+		}
+
+		static object Zero(Type type)
+		{
+			return type.IsEnum ? Enum.ToObject(type, 0) : Convert.ChangeType(0, type);
+		}
+
+		/// <summary>Copies the request's public fields and properties into the reply's of the same name and a fitting type.</summary>
+		static void CopyFields(object request, object reply)
+		{
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public;
+			Type from = request.GetType();
+
+			foreach (PropertyInfo target in reply.GetType().GetProperties(flags))
+			{
+				if (target.Name == "result" || target.GetIndexParameters().Length > 0)
+					continue;
+				PropertyInfo source = from.GetProperty(target.Name, flags);
+				if (source != null && source.CanRead)
+					CopyValue(source.GetValue(request), target.PropertyType, target.CanWrite ? (Action<object>)(v => target.SetValue(reply, v)) : null, target.GetValue(reply));
+			}
+			foreach (FieldInfo target in reply.GetType().GetFields(flags))
+			{
+				if (target.Name == "result" || target.IsInitOnly)
+					continue;
+				FieldInfo source = from.GetField(target.Name, flags);
+				if (source != null)
+					CopyValue(source.GetValue(request), target.FieldType, v => target.SetValue(reply, v), target.GetValue(reply));
+			}
+		}
+
+		/// <summary>A value of a fitting type is set; a list goes into the reply's own list when it has one.</summary>
+		static void CopyValue(object value, Type targetType, Action<object> set, object current)
+		{
+			if (value == null)
+				return;
+			IList targetList = current as IList;
+			IEnumerable sourceList = value as IEnumerable;
+			if (targetList != null && sourceList != null && !(value is string) && (set == null || !targetType.IsInstanceOfType(value)))
+			{
+				Type element = targetType.IsGenericType ? targetType.GetGenericArguments()[0] : typeof(object);
+				targetList.Clear();
+				foreach (object item in sourceList)
+					if (item == null || element.IsInstanceOfType(item))
+						targetList.Add(item);
+				return;
+			}
+			if (set != null && targetType.IsInstanceOfType(value))
+				set(value);
+		}
+	}
+}
