@@ -23,6 +23,7 @@ namespace Example
 				if (args[i] == "--idle") idle = int.Parse(args[i + 1]);
 
 			Scenes.Register();
+			Host.Start();
 			SceneManager.LoadScene("Logo");
 			EngineLoop.Frame();
 

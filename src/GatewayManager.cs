@@ -7,11 +7,6 @@ public partial class GatewayManager : MonoBehaviour
 {
 	static GatewayManager s_Instance = null;
 
-	/// <summary>
-	/// Where the asset bundles are downloaded from: a server on this machine.
-	/// </summary>
-	public string m_strResUrl = "http://localhost/AssetBundles/";
-
 	void OnDestroy()
 	{
 		s_Instance = null;
@@ -34,9 +29,12 @@ public partial class GatewayManager : MonoBehaviour
 		return s_Instance;
 	}
 
+	/// <summary>
+	/// Where the asset bundles are downloaded from, under the web resources' address.
+	/// </summary>
 	public string GetResUrl()
 	{
-		return m_strResUrl;
+		return GetBaseUrl() + "AssetBundles/";
 	}
 
 	/// <summary>

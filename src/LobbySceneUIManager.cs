@@ -523,6 +523,11 @@ public class LobbySceneUIManager : MonoBehaviour
         SystemCommonPopupManager.Instance.ShowSceneCover();
     }
 
+    void Start()
+    {
+        Init();
+    }
+
     /// <summary>
     /// Order matters: the sub controllers are initialised before InitData selects the BASE screen
     /// and shows its controller.

@@ -391,7 +391,7 @@ public partial class NativePlatformManager : MonoBehaviour
 		}
 		m_listSeverListInfo.Clear();
 
-		string url = "http://cdn.game-assets.example/ServerList/" + GatewayManager.GetClass().m_strChatVersion + "/NewServerList.json";
+		string url = GetCDNAddress() + "ServerList/" + GatewayManager.GetClass().m_strChatVersion + "/NewServerList.json";
 		WWW serverjson = new WWW (url);
 		yield return serverjson;
 
@@ -914,7 +914,7 @@ public partial class NativePlatformManager : MonoBehaviour
 	public string GetCDNAddress()
 	{
 
-		string url = "http://cdn.game-assets.example/";
+		string url = GatewayManager.GetClass().GetBaseUrl();
 
 		if(Application.isEditor)
 		{

@@ -10,13 +10,24 @@ public static class Play
 {
 	static bool s_registered;
 
+	/// <summary>A fresh engine and game server, then the scene, as the example starts.</summary>
 	public static void Start(string scene)
 	{
 		EngineLoop.Reset();
 		if (!s_registered) Example.Scenes.Register();
 		s_registered = true;
+		Example.Account.User = null;
+		Example.Host.Start();
 		SceneManager.LoadScene(scene);
 		EngineLoop.Frame();
+	}
+
+	/// <summary>A click on the active object of that name, as the example delivers it.</summary>
+	public static void Click(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		Assert.True(go != null, "no active object named " + name);
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static void Until(Func<bool> condition, int maxFrames)

@@ -412,5 +412,15 @@ namespace UnityEngine
 
 		/// <summary>An asset object (prefab or placeholder), outside every scene.</summary>
 		public static GameObject CreateAsset(string name) { return new GameObject(name, true); }
+
+		/// <summary>Takes an object and its children out of the scene: it becomes an asset (a
+		/// prefab), as a prefab file holds it; its scripts run only in the copies made of it.</summary>
+		public static void MakeAsset(GameObject root)
+		{
+			root.m_isAsset = true;
+			s_objects.Remove(root);
+			if (s_loading != null) s_loading.Remove(root);
+			foreach (Transform child in root.transform.m_children) MakeAsset(child.m_gameObject);
+		}
 	}
 }

@@ -98,7 +98,7 @@ namespace UnityEngine
 			{
 				for (Transform t = transform; t != null; t = t.m_parent)
 					if (!t.m_gameObject.m_activeSelf) return false;
-				return !m_isAsset && !m_destroyed;
+				return !transform.root.m_gameObject.m_isAsset && !m_destroyed;
 			}
 		}
 		public void SetActive(bool value)

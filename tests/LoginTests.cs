@@ -1,0 +1,84 @@
+using the_nine_messages_game;
+using the_nine_messages_result;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LoginTests
+{
+	/// <summary>From Logo to the title's tap screen.</summary>
+	static TitleSceneUIManager Title()
+	{
+		Play.Start("Logo");
+		Play.Until(() => TitleSceneUIManager.GetClass() != null, 120);
+		TitleSceneUIManager title = TitleSceneUIManager.GetClass();
+		Play.Until(() => title.m_nowLoginStep == E_LOGIN_STEP.LOAD_FX_SOUND_DATA && title.m_btnPressScreen.gameObject.activeSelf, 600);
+		return title;
+	}
+
+	[Fact]
+	public void TitleLoadsTheTablesAndSoundsThenAsksForATap()
+	{
+		Title();
+
+		Assert.True(GameDataManager.GetClass().m_bBaseDownloadComplete);
+		Assert.True(SoundBGMManager.GetClass().m_bLoadComplete);
+		Assert.True(SoundFXManager.GetClass().m_bLoadComplete);
+		Assert.Equal("Cave Goblin", GameDataManager.GetClass().GetDTMonsterInfo(50001).GetName());
+	}
+
+	[Fact]
+	public void ALoginReachesTheLobbyWithTheStandInsAccount()
+	{
+		Title();
+		Play.Click("m_btnPressScreen");
+		Play.Until(() => GameObject.Find("m_btnGameStart") != null, 60);
+		EngineLoop.Frames(10);
+		Play.Click("m_btnGameStart");
+
+		Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY, 300);
+		Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+		Assert.True(Singleton<IFunNetworkManager>.Instance.IsLogin);
+		Assert.Equal("Hero", MainGameManager.GetClass().NetUserInfoMine.User.nickname);
+		Assert.NotNull(LobbySceneUIManager.GetClass());
+	}
+}
+
+public class NetworkTests
+{
+	static IFunNetworkManager Connected()
+	{
+		Play.Start("Logo");
+		IFunNetworkManager net = Singleton<IFunNetworkManager>.Instance;
+		net.Connect();
+		Play.Until(() => net.IsConnected, 30);
+		return net;
+	}
+
+	[Fact]
+	public void ARequestReachesItsRecvFunWithTheServersReply()
+	{
+		IFunNetworkManager net = Connected();
+		RequestIFun answered = null;
+		net.RequestVerifyVersion(r => answered = r);
+
+		Play.Until(() => answered != null, 30);
+		ResVerifyVersion reply = Assert.IsType<ResVerifyVersion>(answered.m_objRecv);
+		Assert.Equal(E_PROTO_RESULT.OK, reply.result);
+	}
+
+	[Fact]
+	public void AReplyThatFailsShowsTheErrorPopupAndStillReachesItsRecvFun()
+	{
+		IFunNetworkManager net = Connected();
+		Example.Host.Server.Handle("game_ReqVerifyVersion", r => ((ResVerifyVersion)r.Reply).result = E_PROTO_RESULT.E_PROTO_INVALID_STATE);
+		RequestIFun answered = null;
+		net.RequestVerifyVersion(r => answered = r);
+
+		Play.Until(() => answered != null, 30);
+		Assert.Equal(E_PROTO_RESULT.E_PROTO_INVALID_STATE, ((ResVerifyVersion)answered.m_objRecv).result);
+		OKPopup popup = Object.FindObjectOfType<OKPopup>();
+		Assert.NotNull(popup);
+		Assert.Contains("E_PROTO_INVALID_STATE", popup.lbl_msg.text);
+	}
+}
