@@ -66,10 +66,10 @@ public class GuildScrollView : MonoBehaviour
 	{
 		PbufGuildMember target = null;
 
-		if (m_pendingAwaiter != null && GetMemberUid(m_pendingAwaiter) == uid)
+		if (m_pendingAwaiter != null && m_pendingAwaiter.account_uid == uid)
 			target = m_pendingAwaiter;
 		else if (string.IsNullOrEmpty(uid) == false)
-			target = m_listMember.Find(member => GetMemberUid(member) == uid);
+			target = m_listMember.Find(member => member.account_uid == uid);
 
 		if (target == null)
 			return;
@@ -103,6 +103,7 @@ public class GuildScrollView : MonoBehaviour
 		PbufGuildMember member = m_listMember[index];
 		Transform row = item.Target.transform;
 
+		SetRowText(row, "lbl_name", member.nickname);
 		SetRowText(row, "lbl_grade", member.grade.ToString());
 		SetRowText(row, "lbl_level", "LV " + member.level);
 		SetRowText(row, "lbl_point", UtilityEx.SetCountComma(member.point));
@@ -125,14 +126,14 @@ public class GuildScrollView : MonoBehaviour
 		m_pendingAwaiter = member;
 
 		if (m_funcApproveRefuse != null)
-			m_funcApproveRefuse(GetMemberName(member), GetMemberUid(member), bApprove);
+			m_funcApproveRefuse(member.nickname, member.account_uid, bApprove);
 	}
 
 	void OnMemberInfo(PbufGuildMember member)
 	{
 		GuildSubsciberController controller = GetComponentInParent<GuildSubsciberController>();
 		if (controller != null)
-			controller.OnUserInfo(GetMemberUid(member));
+			controller.OnUserInfo(member.account_uid);
 	}
 
 	void OnManageMember(PbufGuildMember member)
@@ -163,17 +164,7 @@ public class GuildScrollView : MonoBehaviour
 		return nMinutes + GameDataManager.GetClass().GetStaticText(30000733);
 	}
 
-	// The member record (PbufGuildMember) carries no account uid or nickname yet, so a row cannot
-	// name its member: these return what the record holds.
-	static string GetMemberUid(PbufGuildMember member)
-	{
-		return string.Empty;
-	}
 
-	static string GetMemberName(PbufGuildMember member)
-	{
-		return string.Empty;
-	}
 
 	static void SetRowText(Transform row, string childPath, string text)
 	{

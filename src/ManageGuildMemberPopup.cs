@@ -73,7 +73,7 @@ public class ManageGuildMemberPopup : MonoBehaviour
 		if (m_member == null)
 			return;
 
-		Singleton<IFunNetworkManager>.Instance.RequestGuildMasterHandover(GetMemberUid(m_member), RecvManageMember);
+		Singleton<IFunNetworkManager>.Instance.RequestGuildMasterHandover(m_member.account_uid, RecvManageMember);
 	}
 
 	void OnBanish()
@@ -81,7 +81,7 @@ public class ManageGuildMemberPopup : MonoBehaviour
 		if (m_member == null)
 			return;
 
-		Singleton<IFunNetworkManager>.Instance.RequestGuildBanish(GetMemberUid(m_member), RecvManageMember);
+		Singleton<IFunNetworkManager>.Instance.RequestGuildBanish(m_member.account_uid, RecvManageMember);
 	}
 
 	void RecvManageMember(RequestIFun reqIFun)
@@ -97,12 +97,5 @@ public class ManageGuildMemberPopup : MonoBehaviour
 			subController.GetGuildInfo();
 			subController.RefreshGuildMemberList();
 		}
-	}
-
-	// The member record (PbufGuildMember) carries no account uid yet: this returns what the record
-	// holds.
-	static string GetMemberUid(PbufGuildMember member)
-	{
-		return string.Empty;
 	}
 }

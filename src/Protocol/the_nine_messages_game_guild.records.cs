@@ -30,6 +30,8 @@ namespace the_nine_messages_game_guild
 		[ProtoMember(2)] public int level { get; set; }
 		[ProtoMember(3)] public int point { get; set; }
 		[ProtoMember(4)] public long last_login { get; set; }
+		[ProtoMember(5)] public string account_uid { get; set; }
+		[ProtoMember(6)] public string nickname { get; set; }
 
 		IExtension extensionObject;
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
