@@ -11,10 +11,10 @@ namespace Example
 	public static class Account
 	{
 		public static PbufUser User;
-		public static PbufAccountInven Inven;
+		static PbufAccountInven Inven;
 
 		/// <summary>A level 1 character of the first job in town 1, with its base weapon and armour.</summary>
-		public static void Create()
+		static void Create()
 		{
 			DTCharacterInfo info = GameDataManager.GetClass().GetDTCharacterInfo(E_CHAR_JOB_TYPE.YUTIL);
 			PbufCharacter character = new PbufCharacter { char_id = 1, class_type = E_CHAR_JOB_TYPE.YUTIL, name = "Hero", level = 1, max_level = 1, town_tid = 1 };

@@ -9,7 +9,6 @@ using the_nine_messages_game_mail;
 /// </summary>
 public class AcceptAllItemPopup : SystemCommonPopupBase
 {
-	public UILabel lbl_msg;
 	public UILabel lbl_count;
 	public CButton btn_ok;
 	public CButton btn_cancel;

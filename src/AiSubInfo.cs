@@ -286,9 +286,7 @@ public class AiSubInfo
 		if (CheckTarget(m_charOwner.m_objTarget))
 			return m_charOwner.m_objTarget;
 
-		List<Character> listTarget = CharacterManager.GetClass().m_listEnemys;
-		if (listTarget.Contains(m_charOwner))
-			listTarget = CharacterManager.GetClass().m_listPartyChars;
+		List<Character> listTarget = CharacterManager.GetClass().GetOpponents(m_charOwner);
 
 		Character charNear = null;
 		float fNearDistance = float.MaxValue;
@@ -311,13 +309,7 @@ public class AiSubInfo
 
 	bool CheckTarget(Character charTarget)
 	{
-		if (charTarget == null || charTarget == m_charOwner)
-			return false;
-
-		if (charTarget.gameObject.activeInHierarchy == false)
-			return false;
-
-		if (charTarget.m_charStatus == null || charTarget.m_charStatus.m_lNowHp <= 0)
+		if (charTarget == m_charOwner || CharacterManager.CheckTargetable(charTarget) == false)
 			return false;
 
 		if (m_bCheckChaseArea || m_aiType == E_AI_TYPE.OPEN_FIELD_OTHER_USER_BATTLE)

@@ -36,34 +36,26 @@ public class BattleSceneManager : MonoBehaviour
 		return s_instance;
 	}
 
+	/// <summary>
+	/// The mode comes from the requested scene; nothing else sets it.
+	/// </summary>
 	void Awake()
 	{
 		s_instance = this;
 
 		m_battleModeType = GetBattleModeType(MainGameManager.GetClass().m_reqSceneType);
 		m_battleState = E_BATTLE_STATE.LOADING;
-		m_fBattlePlayTime = 0.0f;
-		m_bCheckPlayTime = false;
-		m_lDamageBuffer = 0;
-
-		if (m_cam == null && Camera.main != null)
-		{
-			m_cam = Camera.main.GetComponent<MoveCamera>();
-		}
 	}
 
 	void OnDestroy()
 	{
-		m_cam = null;
-		m_characterHideChecker = null;
-		m_ObjMoveDriectionView = null;
-
 		s_instance = null;
 	}
 
 	/// <summary>
 	/// Puts the player's side on the field (real-time PvP brings every fighter from its own
-	/// manager), points the camera at the player and starts the areas.
+	/// manager), points the camera at the player and starts the areas: nothing else calls
+	/// StartCheckArea or CreateBattleUserChars.
 	/// </summary>
 	void Start()
 	{
@@ -102,6 +94,9 @@ public class BattleSceneManager : MonoBehaviour
 		SetBattleState(E_BATTLE_STATE.PLAY);
 	}
 
+	/// <summary>
+	/// The play time that the wave end reads counts here, and the world raid damage is reported.
+	/// </summary>
 	void Update()
 	{
 		if (m_battleState != E_BATTLE_STATE.PLAY)

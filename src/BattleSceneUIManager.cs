@@ -18,7 +18,6 @@ public class BattleSceneUIManager : MonoBehaviour
 	public List<BattleCharcterUI> m_listBattleCharInfoUi = new List<BattleCharcterUI>();
 
 	public JoyPadEx m_joyPad;
-	public CButton m_btnAuto;
 	public GameObject m_objAutoOn;
 
 	public ComboViewer m_comboViewer;
@@ -58,18 +57,18 @@ public class BattleSceneUIManager : MonoBehaviour
 	// A popup is open: battle input, AI and cooldowns wait.
 	public bool m_bRunPopup = false;
 
-	// The quest whose goal the open field auto walk follows.
-	public int m_nOpenFieldQuestAutoTid = -1;
-
 	GameObject m_objBossAppearDirection;
 	System.Action m_funcQuestTalkEnd;
-	E_BATTLE_STATE m_stateBeforeBack = E_BATTLE_STATE.PLAY;
 
 	public static BattleSceneUIManager GetClass()
 	{
 		return s_instance;
 	}
 
+	/// <summary>
+	/// The retry popup finds its parts once and starts hidden (its Show works on a hidden popup);
+	/// the quest talk's next button closes the talk.
+	/// </summary>
 	void Awake()
 	{
 		s_instance = this;
@@ -80,39 +79,14 @@ public class BattleSceneUIManager : MonoBehaviour
 			m_popupStageModeRetry.Hide();
 		}
 
-		if (m_btnAuto != null)
-		{
-			m_btnAuto.m_btnFun = OnBtnAuto;
-		}
-
 		if (m_btnQuestTalkNext != null)
 		{
 			m_btnQuestTalkNext.m_btnFun = OnBtnQuestTalkNext;
-		}
-
-		if (m_objQuestTalk != null) m_objQuestTalk.SetActive(false);
-		if (m_objBloodEffect != null) m_objBloodEffect.SetActive(false);
-		if (m_objSinsuFirstGetFx != null) m_objSinsuFirstGetFx.SetActive(false);
-
-		for (int i = 0; m_objBossHpInfos != null && i < m_objBossHpInfos.Length; ++i)
-		{
-			if (m_objBossHpInfos[i] != null)
-				m_objBossHpInfos[i].SetActive(false);
 		}
 	}
 
 	void OnDestroy()
 	{
-		if (m_objBossAppearDirection != null)
-		{
-			Destroy(m_objBossAppearDirection);
-			m_objBossAppearDirection = null;
-		}
-
-		m_joyPad = null;
-		m_listBattleCharInfoUi.Clear();
-		m_funcQuestTalkEnd = null;
-
 		s_instance = null;
 	}
 
@@ -144,7 +118,6 @@ public class BattleSceneUIManager : MonoBehaviour
 			return;
 		}
 
-		m_stateBeforeBack = BattleSceneManager.GetClass().m_battleState;
 		BattleSceneManager.GetClass().SetBattleState(E_BATTLE_STATE.PAUSE);
 		SetRunPopup(true);
 
@@ -157,7 +130,7 @@ public class BattleSceneUIManager : MonoBehaviour
 				return;
 			}
 
-			BattleSceneManager.GetClass().SetBattleState(m_stateBeforeBack);
+			BattleSceneManager.GetClass().SetBattleState(E_BATTLE_STATE.PLAY);
 
 			if (bGiveUp && m_popupStageModeRetry != null)
 			{
@@ -244,11 +217,6 @@ public class BattleSceneUIManager : MonoBehaviour
 		{
 			SetOpenFieldQuestAuto(false);
 		}
-	}
-
-	void OnBtnAuto()
-	{
-		SetAutoBattle(MainGameManager.GetClass().m_localSaveData.IsAutoBattle() == false);
 	}
 
 	public void SetBloodEffect(bool bShow)
@@ -466,7 +434,7 @@ public class BattleSceneUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts or stops the player's walk toward the goal of m_nOpenFieldQuestAutoTid.
+	/// Starts or stops the player's quest walk; no quest is named here (the callers stop it).
 	/// </summary>
 	public void SetOpenFieldQuestAuto(bool bAuto)
 	{
@@ -477,7 +445,7 @@ public class BattleSceneUIManager : MonoBehaviour
 
 		Character myChar = CharacterManager.GetClass().m_NowSelectChar;
 		myChar.MakeOpenFieldAutoController();
-		myChar.OnChangeOpenFieldAutoState(bAuto, m_nOpenFieldQuestAutoTid);
+		myChar.OnChangeOpenFieldAutoState(bAuto, -1);
 	}
 	#endregion
 }

@@ -200,10 +200,10 @@ public class Bullet : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Enemies of the bullet's owner. A bullet whose owner is gone hits the side it was fired at,
-	/// the enemies, unless it came from the other side of a network battle.
+	/// The enemies of the bullet's owner that can be hit. A bullet whose owner is gone hits the side
+	/// it was fired at, the enemies, unless it came from the other side of a network battle.
 	/// </summary>
-	List<Character> GetTargetList()
+	internal List<Character> GetTargetList()
 	{
 		List<Character> listTarget = new List<Character>();
 
@@ -212,19 +212,12 @@ public class Bullet : MonoBehaviour
 
 		Character charOwner = (m_damageInfo != null) ? m_damageInfo.m_charOnwer : null;
 
-		if ((charOwner == null && m_bBulletNet) ||
-			(charOwner != null && CharacterManager.GetClass().m_listEnemys.Contains(charOwner)))
-		{
+		if (charOwner == null && m_bBulletNet)
 			listTarget.AddRange(CharacterManager.GetClass().m_listPartyChars);
-		}
 		else
-		{
-			listTarget.AddRange(CharacterManager.GetClass().m_listEnemys);
-		}
+			listTarget.AddRange(CharacterManager.GetClass().GetOpponents(charOwner));
 
-		listTarget.RemoveAll(charTarget => charTarget == null || charTarget == charOwner ||
-			charTarget.gameObject.activeInHierarchy == false ||
-			(charTarget.m_charStatus != null && charTarget.m_charStatus.m_lNowHp <= 0));
+		listTarget.RemoveAll(charTarget => charTarget == charOwner || CharacterManager.CheckTargetable(charTarget) == false);
 
 		return listTarget;
 	}

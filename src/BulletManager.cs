@@ -5,40 +5,13 @@ using UnityEngine;
 /// The bullets in flight in the battle scene. Bullets are added when fired and take themselves
 /// out when they end (Bullet.StartDie).
 /// </summary>
-public class BulletManager : MonoBehaviour
+public class BulletManager : Singleton<BulletManager>
 {
-	static BulletManager s_instance = null;
-
 	public List<GameObject>	m_BulletList = new List<GameObject>();
 
 	public static BulletManager GetClass()
 	{
-		if (s_instance == null)
-		{
-			s_instance = FindObjectOfType(typeof(BulletManager)) as BulletManager;
-		}
-
-		if (s_instance == null)
-		{
-			GameObject newObject = new GameObject("BulletManager");
-			s_instance = newObject.AddComponent<BulletManager>();
-		}
-
-		return s_instance;
-	}
-
-	void Awake()
-	{
-		if (s_instance == null)
-			s_instance = this;
-	}
-
-	void OnDestroy()
-	{
-		if (s_instance == this)
-			s_instance = null;
-
-		m_BulletList.Clear();
+		return Instance;
 	}
 
 	public void AddBullet(GameObject objBullet)

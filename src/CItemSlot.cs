@@ -247,7 +247,8 @@ public class CItemSlot : MonoBehaviour
 
 	/// <summary>
 	/// Sets icon and grade background from the table entry of the category's item; an unknown tid
-	/// leaves the icon hidden.
+	/// leaves the icon hidden. The category names the protocol and tables use for one kind of item
+	/// all lead to that kind's table.
 	/// </summary>
 	void ShowTableItem(E_CATEGORY_TYPE category, int itemTid)
 	{
@@ -257,68 +258,96 @@ public class CItemSlot : MonoBehaviour
 		int grade = -1;
 		bool bFound = false;
 
-		if (IsEquipCategory(category))
+		switch (category)
 		{
-			DTEquipItemInfo info = data.GetDTEquipItemInfo(itemTid);
-			if (info != null)
+			case E_CATEGORY_TYPE.EQUIP:
+			case E_CATEGORY_TYPE.EQUIP_ITEM:
+			case E_CATEGORY_TYPE.EQUIPITEM:
+			case E_CATEGORY_TYPE.ITEM_EQUIP:
+			case E_CATEGORY_TYPE.PARTS_ITEM:
+			case E_CATEGORY_TYPE.CATEGORY_EQUIP:
+			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
+			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
 			{
-				atlasId = info.nResIdForItemIconAtlas;
-				iconName = info.strIconName;
-				grade = (int)info.m_grade;
-				bFound = true;
+				DTEquipItemInfo info = data.GetDTEquipItemInfo(itemTid);
+				if (info != null)
+				{
+					bFound = true;
+					atlasId = info.nResIdForItemIconAtlas;
+					iconName = info.strIconName;
+					grade = (int)info.m_grade;
+				}
+				break;
 			}
-		}
-		else if (IsJewelCategory(category))
-		{
-			DTJewelInfo info = data.GetDTJewelInfo(itemTid);
-			if (info != null)
+			case E_CATEGORY_TYPE.JEWEL:
+			case E_CATEGORY_TYPE.EQUIP_JEWEL:
+			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
+			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
+			case E_CATEGORY_TYPE.E_JEWEL_CATE:
 			{
-				atlasId = info.nResTIdForIconAtlas;
-				iconName = info.strIconName;
-				grade = (int)info.m_jewelGrade;
-				bFound = true;
+				DTJewelInfo info = data.GetDTJewelInfo(itemTid);
+				if (info != null)
+				{
+					bFound = true;
+					atlasId = info.nResTIdForIconAtlas;
+					iconName = info.strIconName;
+					grade = (int)info.m_jewelGrade;
+				}
+				break;
 			}
-		}
-		else if (IsConsumeCategory(category))
-		{
-			DTConsumeItemInfo info = data.GetDTConsumeItemInfo(itemTid);
-			if (info != null)
+			case E_CATEGORY_TYPE.CONSUMEITEM:
+			case E_CATEGORY_TYPE.CONSUME_ITEM:
+			case E_CATEGORY_TYPE.CONSUM:
+			case E_CATEGORY_TYPE.CONSUMABLE:
+			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
 			{
-				atlasId = info.nIconAtlasId;
-				iconName = info.strIconName;
-				grade = (int)info.m_grade;
-				bFound = true;
+				DTConsumeItemInfo info = data.GetDTConsumeItemInfo(itemTid);
+				if (info != null)
+				{
+					bFound = true;
+					atlasId = info.nIconAtlasId;
+					iconName = info.strIconName;
+					grade = (int)info.m_grade;
+				}
+				break;
 			}
-		}
-		else if (IsSkillBookCategory(category))
-		{
-			DTSkillbookInfo info = data.GetDTSkillBookInfo(itemTid);
-			if (info != null)
+			case E_CATEGORY_TYPE.SKILLBOOK:
+			case E_CATEGORY_TYPE.SKILL_BOOK:
+			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
+			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
 			{
-				atlasId = info.itemIconAtlas;
-				iconName = info.itemIconNameId;
-				grade = (int)info.m_gradeType;
-				bFound = true;
+				DTSkillbookInfo info = data.GetDTSkillBookInfo(itemTid);
+				if (info != null)
+				{
+					bFound = true;
+					atlasId = info.itemIconAtlas;
+					iconName = info.itemIconNameId;
+					grade = (int)info.m_gradeType;
+				}
+				break;
 			}
-		}
-		else if (category == E_CATEGORY_TYPE.MONEY || category == E_CATEGORY_TYPE.GOLD)
-		{
-			DTMoneyInfo info = data.GetDTMoneyInfo(itemTid);
-			if (info != null)
+			case E_CATEGORY_TYPE.MONEY:
+			case E_CATEGORY_TYPE.GOLD:
 			{
-				atlasId = info.nIconAtlasId02;
-				iconName = info.strIconName02;
-				bFound = true;
+				DTMoneyInfo info = data.GetDTMoneyInfo(itemTid);
+				if (info != null)
+				{
+					bFound = true;
+					atlasId = info.nIconAtlasId02;
+					iconName = info.strIconName02;
+				}
+				break;
 			}
-		}
-		else if (category == E_CATEGORY_TYPE.TICKET)
-		{
-			DTTicketInfo info = data.GetDTTicketInfo(itemTid);
-			if (info != null)
+			case E_CATEGORY_TYPE.TICKET:
 			{
-				atlasId = info.nIconAtlasId02;
-				iconName = info.strIconName02;
-				bFound = true;
+				DTTicketInfo info = data.GetDTTicketInfo(itemTid);
+				if (info != null)
+				{
+					bFound = true;
+					atlasId = info.nIconAtlasId02;
+					iconName = info.strIconName02;
+				}
+				break;
 			}
 		}
 
@@ -351,63 +380,5 @@ public class CItemSlot : MonoBehaviour
 	{
 		if (mark != null && mark.activeSelf != bVisible)
 			mark.SetActive(bVisible);
-	}
-
-	static bool IsEquipCategory(E_CATEGORY_TYPE category)
-	{
-		switch (category)
-		{
-			case E_CATEGORY_TYPE.EQUIP:
-			case E_CATEGORY_TYPE.EQUIP_ITEM:
-			case E_CATEGORY_TYPE.EQUIPITEM:
-			case E_CATEGORY_TYPE.ITEM_EQUIP:
-			case E_CATEGORY_TYPE.PARTS_ITEM:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
-				return true;
-		}
-		return false;
-	}
-
-	static bool IsJewelCategory(E_CATEGORY_TYPE category)
-	{
-		switch (category)
-		{
-			case E_CATEGORY_TYPE.JEWEL:
-			case E_CATEGORY_TYPE.EQUIP_JEWEL:
-			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
-			case E_CATEGORY_TYPE.E_JEWEL_CATE:
-				return true;
-		}
-		return false;
-	}
-
-	static bool IsConsumeCategory(E_CATEGORY_TYPE category)
-	{
-		switch (category)
-		{
-			case E_CATEGORY_TYPE.CONSUMEITEM:
-			case E_CATEGORY_TYPE.CONSUME_ITEM:
-			case E_CATEGORY_TYPE.CONSUM:
-			case E_CATEGORY_TYPE.CONSUMABLE:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
-				return true;
-		}
-		return false;
-	}
-
-	static bool IsSkillBookCategory(E_CATEGORY_TYPE category)
-	{
-		switch (category)
-		{
-			case E_CATEGORY_TYPE.SKILLBOOK:
-			case E_CATEGORY_TYPE.SKILL_BOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
-				return true;
-		}
-		return false;
 	}
 }

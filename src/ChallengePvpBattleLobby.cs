@@ -1,20 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Lobby panel of the challenge PvP battle scene, with the give-up button.
+/// Lobby panel of the challenge PvP battle scene; the back key gives up from it.
 /// </summary>
 public class ChallengePvpBattleLobby : MonoBehaviour
 {
-	public CButton m_btnGiveUp;
-
-	void Awake()
-	{
-		if (m_btnGiveUp != null)
-		{
-			m_btnGiveUp.m_btnFun = BtnGiveUp;
-		}
-	}
-
 	/// <summary>
 	/// Gives the fight up: it ends as a loss the way the retry popup's cancel does.
 	/// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
@@ -13,8 +12,6 @@ public partial class Character : MonoBehaviour
     // 소폭행동 슈퍼아머: hits counted in the current check window
     int m_nCheckCountForSubSuperArmour = 0;
     const int SUB_SUPER_ARMOUR_HIT_COUNT = 5;
-
-    Coroutine m_baseLoopCorutine;
 
     #region Init
     /// <summary>
@@ -93,28 +90,10 @@ public partial class Character : MonoBehaviour
     #endregion
 
     #region Frame loop
-    void OnEnable()
-    {
-        // One loop per enable, as the status and the AI run theirs.
-        if (m_baseLoopCorutine != null)
-        {
-            StopCoroutine(m_baseLoopCorutine);
-            m_baseLoopCorutine = null;
-        }
-
-        m_baseLoopCorutine = StartCoroutine(UpdateLoop());
-    }
-
-    IEnumerator UpdateLoop()
-    {
-        while (true)
-        {
-            UpdateEx();
-            yield return null;
-        }
-    }
-
-    void UpdateEx()
+    /// <summary>
+    /// The frame of the character: its states and timers, then the Proc of its motion.
+    /// </summary>
+    void Update()
     {
         if (m_bInitData == false || m_charStatus == null)
         {
@@ -501,8 +480,8 @@ public partial class Character : MonoBehaviour
     }
 
     /// <summary>
-    /// The opponent the skill should aim at: the nearest living one, those within the step's
-    /// distance first; null when none is left.
+    /// The opponent the skill should aim at: the nearest one that can be aimed at; null when none
+    /// is left.
     /// </summary>
     public Character FindTargetForSkill(CharStatusSkillInfo skillInfo)
     {
@@ -511,9 +490,7 @@ public partial class Character : MonoBehaviour
             return null;
         }
 
-        List<Character> listOpponent = CharacterManager.GetClass().m_listEnemys.Contains(this)
-            ? CharacterManager.GetClass().m_listPartyChars
-            : CharacterManager.GetClass().m_listEnemys;
+        List<Character> listOpponent = CharacterManager.GetClass().GetOpponents(this);
 
         Character nearest = null;
         float fNearest = float.MaxValue;
@@ -521,10 +498,7 @@ public partial class Character : MonoBehaviour
         for (int i = 0; i < listOpponent.Count; ++i)
         {
             Character opponent = listOpponent[i];
-            if (opponent == null || opponent == this || opponent.gameObject.activeInHierarchy == false)
-                continue;
-
-            if (opponent.m_charStatus == null || opponent.m_charStatus.m_lNowHp <= 0 || opponent.m_nowCharMotionState == E_CHAR_MOTION_STATE.DIE)
+            if (opponent == this || CharacterManager.CheckTargetable(opponent) == false)
                 continue;
 
             float fDis = UtilityEx.GetDistance(m_transform.position, opponent.m_transform.position);
@@ -655,6 +629,8 @@ public partial class Character : MonoBehaviour
             return;
         }
 
+        DTCharacterInfo dtCharInfo = (m_charInfo != null) ? GameDataManager.GetClass().GetDTCharacterInfo(m_charInfo.char_id) : null;
+        MotionStateInfo[] motions = GetComponentsInChildren<MotionStateInfo>(true);
         List<CharStatusSkillInfo> listSkill = new List<CharStatusSkillInfo>();
 
         for (int i = 0; i < listSkillTid.Count; ++i)
@@ -663,15 +639,10 @@ public partial class Character : MonoBehaviour
             if (dtSkill == null)
                 continue;
 
-            CharStatusSkillInfo skillInfo = new CharStatusSkillInfo();
-            skillInfo.m_dtSkillInfos = new DTSkillInfo[] { dtSkill };
-            skillInfo.m_motionStateInfos = new MotionStateInfo[] { FindSkillMotionStateInfo(dtSkill.nTid) };
-            skillInfo.m_listSkillAbilityInfo1.Add(new AbilityStateInfo());
-            skillInfo.m_listSkillAbilityInfo2.Add(new AbilityStateInfo());
-            skillInfo.m_listSkillAbilityInfo3.Add(new AbilityStateInfo());
-            skillInfo.SetSelfAbilityStateInfo();
+            MotionStateInfo motion = (dtCharInfo != null) ? CharacterManager.FindSkillMotion(dtCharInfo, motions, dtSkill.nTid) : null;
+
+            CharStatusSkillInfo skillInfo = CharacterManager.MakeSkillInfo(new DTSkillInfo[] { dtSkill }, new MotionStateInfo[] { motion });
             skillInfo.m_fMaxCoolTime = 0.0f;
-            skillInfo.m_bAcitveSkill = true;
             skillInfo.m_nIngameUseBtnSlotIndex = listSkill.Count;
 
             listSkill.Add(skillInfo);
@@ -679,39 +650,6 @@ public partial class Character : MonoBehaviour
 
         m_charStatus.m_listSkillInfos = listSkill;
         SetNowSkillStateInfo(null);
-    }
-
-    /// <summary>
-    /// The skill's motion under the body, found through the class's active skill list.
-    /// </summary>
-    MotionStateInfo FindSkillMotionStateInfo(int nSkillTid)
-    {
-        if (m_charInfo == null)
-        {
-            return null;
-        }
-
-        DTCharacterInfo dtCharInfo = GameDataManager.GetClass().GetDTCharacterInfo(m_charInfo.char_id);
-        if (dtCharInfo == null)
-        {
-            return null;
-        }
-
-        for (int i = 0; i < dtCharInfo.GetActiveSkillCount(); ++i)
-        {
-            if (dtCharInfo.GetActiveSkillTid(i) != nSkillTid)
-                continue;
-
-            string strName = "Skill_" + i;
-            MotionStateInfo[] infos = GetComponentsInChildren<MotionStateInfo>(true);
-            for (int j = 0; j < infos.Length; ++j)
-            {
-                if (infos[j].gameObject.name == strName)
-                    return infos[j];
-            }
-        }
-
-        return null;
     }
     #endregion
 

@@ -30,16 +30,12 @@ public class CharacterHideChecker : MonoBehaviour
 		m_objTarget = objTarget;
 	}
 
+	/// <summary>
+	/// Hidden scenery comes back when the checker stops (disabled, or destroyed with its scene).
+	/// </summary>
 	void OnDisable()
 	{
 		ShowAll();
-	}
-
-	void OnDestroy()
-	{
-		ShowAll();
-		m_camera = null;
-		m_objTarget = null;
 	}
 
 	void Update()

@@ -39,10 +39,6 @@ public class CharacterManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		m_NowSelectChar = null;
-		m_listPartyChars.Clear();
-		m_listEnemys.Clear();
-
 		s_instance = null;
 	}
 
@@ -539,33 +535,31 @@ public class CharacterManager : MonoBehaviour
 		character.m_boneLinks = boneLinks;
 
 		// 무기 (equipped weapons bring their attribute; the base weapon has none)
-		E_ATTRIBUTE_TYPE weaponAttType = E_ATTRIBUTE_TYPE.NONE;
-		E_ITEM_GRADE weaponGrade = E_ITEM_GRADE.NORMAL;
-		DTResourcesInfo weaponResInfo = null;
-
-		PbufEquipItem weaponItem = (inven != null) ? inven.GetEquipItem(charInfo.class_type, E_EQUIP_TYPE.WEAPON, charInfo) : null;
 		equipInfo = GetEquipInfo(inven, charInfo, E_EQUIP_TYPE.WEAPON, dtCharInfo.nBaseItemWeaponTid);
-		if (equipInfo != null)
+		if (equipInfo != null && boneLinks != null)
 		{
-			weaponGrade = equipInfo.m_grade;
-			weaponResInfo = GameDataManager.GetClass().GetDTResourcesInfo(equipInfo.nResIdForItem);
-
-			if (weaponItem != null)
+			E_ATTRIBUTE_TYPE weaponAttType = E_ATTRIBUTE_TYPE.NONE;
+			if (inven != null && inven.GetEquipItem(charInfo.class_type, E_EQUIP_TYPE.WEAPON, charInfo) != null)
 			{
 				weaponAttType = inven.GetEquipItemAttributeType(charInfo, E_EQUIP_TYPE.WEAPON);
 			}
-		}
 
-		if (weaponResInfo != null && boneLinks != null)
-		{
-			ResPoolManager.GetClass().RentResOut(ref weaponResInfo, out objWeaponRight);
-			SetWeapon(objWeaponRight, boneLinks.m_weaponLinkRight, weaponAttType, weaponGrade, character.gameObject.layer);
+			DTResourcesInfo weaponResInfo = GameDataManager.GetClass().GetDTResourcesInfo(equipInfo.nResIdForItem);
+			if (weaponResInfo != null)
+			{
+				ResPoolManager.GetClass().RentResOut(ref weaponResInfo, out objWeaponRight);
+				SetWeapon(objWeaponRight, boneLinks.m_weaponLinkRight, weaponAttType, equipInfo.m_grade, character.gameObject.layer);
+			}
 
-			// These classes hold a weapon in each hand.
+			// These classes hold the sub weapon in the left hand.
 			if (charInfo.class_type == E_CHAR_JOB_TYPE.SITAL || charInfo.class_type == E_CHAR_JOB_TYPE.HEUKTIL)
 			{
-				ResPoolManager.GetClass().RentResOut(ref weaponResInfo, out objWeaponLeft);
-				SetWeapon(objWeaponLeft, boneLinks.m_weaponLinkLeft, weaponAttType, weaponGrade, character.gameObject.layer);
+				DTResourcesInfo subResInfo = GameDataManager.GetClass().GetDTResourcesInfo(equipInfo.nResIdForItemSub);
+				if (subResInfo != null)
+				{
+					ResPoolManager.GetClass().RentResOut(ref subResInfo, out objWeaponLeft);
+					SetWeapon(objWeaponLeft, boneLinks.m_weaponLinkLeft, weaponAttType, equipInfo.m_grade, character.gameObject.layer);
+				}
 			}
 		}
 
@@ -732,7 +726,6 @@ public class CharacterManager : MonoBehaviour
 
 		// Motions of the body: "MotionStateInfosBaseSkill/Base__N" and "MotionStateInfosSkill/Skill_N".
 		Dictionary<int, MotionStateInfo> baseMotions = new Dictionary<int, MotionStateInfo>();
-		Dictionary<int, MotionStateInfo> skillMotions = new Dictionary<int, MotionStateInfo>();
 		List<MotionStateInfo> allSkillMotions = new List<MotionStateInfo>();
 
 		MotionStateInfo[] motions = character.GetComponentsInChildren<MotionStateInfo>(true);
@@ -743,21 +736,14 @@ public class CharacterManager : MonoBehaviour
 				continue;
 
 			string parentName = info.transform.parent.gameObject.name;
-			string objName = info.gameObject.name;
-			if (objName.Length <= 6)
-				continue;
-
-			string strIndex = objName.Remove(0, 6);
-			int nIndex = Value.GetInt(ref strIndex);
-
-			if (parentName == "MotionStateInfosBaseSkill")
+			if (parentName == "MotionStateInfosSkill")
 			{
-				baseMotions[nIndex] = info;
-			}
-			else if (parentName == "MotionStateInfosSkill")
-			{
-				skillMotions[nIndex] = info;
 				allSkillMotions.Add(info);
+			}
+			else if (parentName == "MotionStateInfosBaseSkill" && info.gameObject.name.Length > 6)
+			{
+				string strIndex = info.gameObject.name.Remove(0, 6);
+				baseMotions[Value.GetInt(ref strIndex)] = info;
 			}
 		}
 
@@ -788,80 +774,102 @@ public class CharacterManager : MonoBehaviour
 		status.m_baseSkillMotionStateInfos = status.m_baseSkillInfo.m_motionStateInfos;
 
 		// 장착 스킬
-		status.m_listSkillInfos = new List<CharStatusSkillInfo>();
+		status.m_listSkillInfos = MakePresetSkillInfos(dtCharInfo, motions, charInfo.GetSkillPreset(GetBattlePresetType()));
 
-		PbufSkillPreset preset = charInfo.GetSkillPreset(GetBattlePresetType());
-		if (preset != null)
+		for (int i = 0; i < status.m_listSkillInfos.Count; ++i)
 		{
-			for (int i = 0; i < preset.map_skill_preset.Count; ++i)
+			CharStatusSkillInfo skillInfo = status.m_listSkillInfos[i];
+			skillInfo.m_fMaxCoolTime *= Mathf.Max(0f, 1.0f - status.m_fReduceSkillCoolTimeRate * 0.01f);
+
+			// Equipped skills are the ones whose clips are preloaded outside the stone smash and
+			// skill view scenes.
+			for (int j = 0; j < skillInfo.m_motionStateInfos.Length; ++j)
 			{
-				MapSkillSlotEntry slot = preset.map_skill_preset[i];
-				if (slot == null || slot.value == null || slot.CheckActive() == false)
-					continue;
-
-				List<DTSkillInfo> listSkill = new List<DTSkillInfo>();
-				List<MotionStateInfo> listMotion = new List<MotionStateInfo>();
-
-				for (int j = 0; j < slot.value.skills.Count; ++j)
-				{
-					DTSkillInfo dtSkill = GameDataManager.GetClass().GetDTSkillInfo(slot.value.skills[j]);
-					if (dtSkill == null)
-						continue;
-
-					listSkill.Add(dtSkill);
-					listMotion.Add(FindSkillMotion(dtCharInfo, skillMotions, dtSkill.nTid));
-				}
-
-				if (listSkill.Count == 0)
-					continue;
-
-				CharStatusSkillInfo skillInfo = MakeSkillInfo(listSkill.ToArray(), listMotion.ToArray());
-				skillInfo.m_nIngameUseBtnSlotIndex = slot.key;
-				skillInfo.m_fMaxCoolTime *= Mathf.Max(0f, 1.0f - status.m_fReduceSkillCoolTimeRate * 0.01f);
-
-				status.AddSkill(skillInfo);
-
-				// Equipped skills are the ones whose clips are preloaded outside the stone smash
-				// and skill view scenes.
-				for (int j = 0; j < listMotion.Count; ++j)
-				{
-					if (listMotion[j] != null)
-						listMotion[j].m_bUsingSkill = true;
-				}
+				if (skillInfo.m_motionStateInfos[j] != null)
+					skillInfo.m_motionStateInfos[j].m_bUsingSkill = true;
 			}
 		}
 
 		status.m_skillMotionStateInfos = allSkillMotions.ToArray();
 	}
 
-	static MotionStateInfo FindSkillMotion(DTCharacterInfo dtCharInfo, Dictionary<int, MotionStateInfo> skillMotions, int nSkillTid)
+	/// <summary>
+	/// The preset's active slots as skills (the slot key as their button slot), each step with the
+	/// motion of the same skill among motions.
+	/// </summary>
+	public static List<CharStatusSkillInfo> MakePresetSkillInfos(DTCharacterInfo dtCharInfo, MotionStateInfo[] motions, PbufSkillPreset preset)
+	{
+		List<CharStatusSkillInfo> listSkillInfo = new List<CharStatusSkillInfo>();
+		if (preset == null)
+		{
+			return listSkillInfo;
+		}
+
+		for (int i = 0; i < preset.map_skill_preset.Count; ++i)
+		{
+			MapSkillSlotEntry slot = preset.map_skill_preset[i];
+			if (slot == null || slot.value == null || slot.CheckActive() == false)
+				continue;
+
+			List<DTSkillInfo> listSkill = new List<DTSkillInfo>();
+			List<MotionStateInfo> listMotion = new List<MotionStateInfo>();
+
+			for (int j = 0; j < slot.value.skills.Count; ++j)
+			{
+				DTSkillInfo dtSkill = GameDataManager.GetClass().GetDTSkillInfo(slot.value.skills[j]);
+				if (dtSkill == null)
+					continue;
+
+				listSkill.Add(dtSkill);
+				listMotion.Add(FindSkillMotion(dtCharInfo, motions, dtSkill.nTid));
+			}
+
+			if (listSkill.Count == 0)
+				continue;
+
+			CharStatusSkillInfo skillInfo = MakeSkillInfo(listSkill.ToArray(), listMotion.ToArray());
+			skillInfo.m_nIngameUseBtnSlotIndex = slot.key;
+			listSkillInfo.Add(skillInfo);
+		}
+
+		return listSkillInfo;
+	}
+
+	/// <summary>
+	/// The motion of a class skill among motions: "Skill_N", N its place in the class's active
+	/// skill list; null when there is none.
+	/// </summary>
+	public static MotionStateInfo FindSkillMotion(DTCharacterInfo dtCharInfo, MotionStateInfo[] motions, int nSkillTid)
 	{
 		for (int i = 0; i < dtCharInfo.GetActiveSkillCount(); ++i)
 		{
-			if (dtCharInfo.GetActiveSkillTid(i) == nSkillTid)
+			if (dtCharInfo.GetActiveSkillTid(i) != nSkillTid)
+				continue;
+
+			string strName = "Skill_" + i;
+			for (int j = 0; j < motions.Length; ++j)
 			{
-				return skillMotions.ContainsKey(i) ? skillMotions[i] : null;
+				if (motions[j].gameObject.name == strName)
+					return motions[j];
 			}
 		}
 
 		return null;
 	}
 
-	static CharStatusSkillInfo MakeSkillInfo(DTSkillInfo[] dtSkillInfos, MotionStateInfo[] motionStateInfos)
+	/// <summary>
+	/// A ready skill of these steps, its cooldown the first step's; three ability lists with one
+	/// zero entry per step, then the self buffs of each step.
+	/// </summary>
+	public static CharStatusSkillInfo MakeSkillInfo(DTSkillInfo[] dtSkillInfos, MotionStateInfo[] motionStateInfos)
 	{
 		CharStatusSkillInfo skillInfo = new CharStatusSkillInfo();
 
 		skillInfo.m_dtSkillInfos = dtSkillInfos;
 		skillInfo.m_motionStateInfos = motionStateInfos;
-		skillInfo.m_nNowStep = 0;
-		skillInfo.m_bNowStepChange = true;
-		skillInfo.m_bGoNextSkill = false;
-		skillInfo.m_bPlay = false;
 		skillInfo.m_bAcitveSkill = true;
-		skillInfo.m_fNowCoolTime = 0;
 		skillInfo.m_fMaxCoolTime = (dtSkillInfos.Length > 0) ? dtSkillInfos[0].fMaxCoolTime : 0;
 
-		// Three ability lists with one zero entry per step, then the self buffs of each step.
 		for (int i = 0; i < dtSkillInfos.Length; ++i)
 		{
 			skillInfo.m_listSkillAbilityInfo1.Add(new AbilityStateInfo());
@@ -985,7 +993,7 @@ public class CharacterManager : MonoBehaviour
 	/// <summary>
 	/// The side opposing owner: enemies for the player's side, the player's side for enemies.
 	/// </summary>
-	List<Character> GetOpponents(Character owner)
+	public List<Character> GetOpponents(Character owner)
 	{
 		if (owner != null && m_listEnemys.Contains(owner))
 		{
@@ -995,7 +1003,10 @@ public class CharacterManager : MonoBehaviour
 		return m_listEnemys;
 	}
 
-	static bool CheckTargetable(Character target)
+	/// <summary>
+	/// A character that can be aimed at: present, alive and not in its death motion.
+	/// </summary>
+	public static bool CheckTargetable(Character target)
 	{
 		if (target == null || target.gameObject.activeInHierarchy == false)
 			return false;

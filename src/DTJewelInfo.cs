@@ -44,25 +44,18 @@ public class DTJewelInfo
 	}
 
 	/// <summary>
-	/// The main option as (ability name, value with its unit), from the ability text table. An
-	/// ability with no text row gives an empty name and the bare value.
+	/// The main option as (ability name, value with its unit): GameDataManager.GetAbilityOption.
 	/// </summary>
 	public KeyValuePair<string, string> MainOptionString()
 	{
-		float fValue = Base64.GetSecureFloat(_fMainOptionValue);
-		DTAbilityTextInfo textInfo = GameDataManager.GetClass().GetDTAbilityTextInfo(m_mainOptionAbilityType);
-		if (textInfo == null)
-			return new KeyValuePair<string, string>(string.Empty, UtilityEx.SetCountComma(fValue));
-
-		return new KeyValuePair<string, string>(textInfo.GetDesc1(), UtilityEx.SetCountComma(fValue) + textInfo.GetDesc2());
+		return GameDataManager.GetClass().GetAbilityOption(m_mainOptionAbilityType, Base64.GetSecureFloat(_fMainOptionValue));
 	}
 
 	/// <summary>
-	/// The main option on one line: name, a space, then the value.
+	/// The main option on one line: GameDataManager.GetAbilityOptionString.
 	/// </summary>
 	public string GetMainOptionString()
 	{
-		KeyValuePair<string, string> option = MainOptionString();
-		return string.Format("{0} {1}", option.Key, option.Value);
+		return GameDataManager.GetClass().GetAbilityOptionString(m_mainOptionAbilityType, Base64.GetSecureFloat(_fMainOptionValue));
 	}
 }

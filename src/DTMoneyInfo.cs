@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Money table row: the money's type, its name and its icons in two sizes.

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Monster table row. Ids and stats are kept encoded and read back through the properties.

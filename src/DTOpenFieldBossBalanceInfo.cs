@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Boss difficulty band for a range of character levels: the boss's attack, defense and hp are

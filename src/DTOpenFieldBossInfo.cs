@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// A boss that appears on an open field stage, with the texts shown when it appears and leaves.

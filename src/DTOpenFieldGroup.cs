@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// A group of up to four open field stages entered with one kind of ticket.

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Open field stage row: its scene, wave group, NPCs, zone name images and the stages its warps

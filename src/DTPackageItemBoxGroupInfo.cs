@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// The rewards of one package box: always 20 slots, empty ones included.

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// One reward slot of a package box: what kind of thing, which one and how many.

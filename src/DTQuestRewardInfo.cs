@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Quest reward row: what kind of thing is given, which one and how many.

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// One wave of a raid wave group's area: ten monster slots, each with its spawn position index.

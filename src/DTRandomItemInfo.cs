@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Random item box (gacha) row: its name, gacha type, box and icon.

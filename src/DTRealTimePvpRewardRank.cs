@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Real-time pvp reward for a range of ranks: up to three rewards, each a category, an id and a

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Where a resource lives: its asset bundle, and its path and file name under Resources.

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// A reward in the common form other reward rows convert to: a category, an id and a count.

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Equipment set row: the set's name and the bonus percentage a full set adds.

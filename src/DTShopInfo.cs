@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 using the_nine_define;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// A skill chain: up to ten skills that chain into each other, and how the chain applies.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Skill table row for one skill step. Values are kept encoded and read through the matching
 /// property; the per-attack arrays (damage rates, fixed damages, buff tids) are parallel, one

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Sound table row (the FX and BGM tables share it): the sound tid and the resource row that
 /// names its clip.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Stage clear reward table row: the rewards given for clearing a stage.
 /// </summary>

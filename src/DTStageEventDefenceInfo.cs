@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Event defence stage table row.
 /// </summary>

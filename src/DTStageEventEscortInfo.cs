@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Event escort stage table row.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Story stage table row.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Stage star reward table row. No file reads a member of it yet.
 /// </summary>

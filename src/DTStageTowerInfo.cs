@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Infinity tower stage table row.
 /// </summary>

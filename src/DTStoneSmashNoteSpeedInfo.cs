@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Stone smash note speed table row. No file reads a member of it yet.
 /// </summary>

@@ -1,4 +1,3 @@
-using UnityEngine;
 using the_nine_messages;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Stone smash skill note table row. No file reads a member of it yet.
 /// </summary>

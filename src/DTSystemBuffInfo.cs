@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// System buff table row. No file reads a member of it yet.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Talk table row, kept in lists by talk group. No file reads a member of it yet.
 /// </summary>

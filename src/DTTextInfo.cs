@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// One row of the game text table. The text parsers store the text plainly, and GetText reads it
 /// back as it is.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Ticket table row. The parser stores every value plainly, so the properties return the fields
 /// as they are.

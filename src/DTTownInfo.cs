@@ -1,11 +1,9 @@
-using UnityEngine;
-
 /// <summary>
 /// Town table row. The parser stores every value plainly, so the properties return the fields as
 /// they are.
 /// </summary>
 [System.Serializable]
-public partial class DTTownInfo
+public class DTTownInfo
 {
 	public int										_nTid;
 	public the_nine_define.E_BASIC_LIMIT_TYPE		m_limitType;		// : 입장 제한 타입
@@ -78,5 +76,24 @@ public partial class DTTownInfo
 	public string GetLimitMsg()
 	{
 		return GameDataManager.GetClass().GetText(_nLimitMsg);
+	}
+
+	/// <summary>
+	/// The limit is checked against the selected character: a level limit needs that level, a
+	/// stage limit needs that stage cleared. Any other limit type leaves the town open.
+	/// </summary>
+	public bool TownIsOpen()
+	{
+		var character = MainGameManager.GetClass().GetSelectedCharacter();
+
+		switch (m_limitType)
+		{
+		case the_nine_define.E_BASIC_LIMIT_TYPE.LEVEL:
+			return character != null && character.level >= _nLimitValue;
+		case the_nine_define.E_BASIC_LIMIT_TYPE.STAGE_CLEAR:
+			return character != null && character.IsClearStage(_nLimitValue);
+		}
+
+		return true;
 	}
 }

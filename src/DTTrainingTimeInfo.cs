@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Training time table row, one per character level. Values are stored plainly.
 /// </summary>

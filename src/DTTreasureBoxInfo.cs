@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Treasure box table row. Values are stored plainly.
 /// </summary>

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Weapon blessing table row for one soul stone type and level, keyed by tid and grouped by type.
 /// nNeedExpForLvUp is cumulative exp, so the exp of one level is the difference between two rows.

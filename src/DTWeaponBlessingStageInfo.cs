@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Weapon blessing stage table row. Ints and strings are stored plainly; the boss preview values
 /// are floats kept encoded as strings.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// World raid rank reward row for one range of ranks. Values are stored plainly; the three
 /// rewards are parallel entries of the category, tid and value arrays.

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// World raid stage table row, one stage per open day. Ints, longs and strings are stored
 /// plainly; the boss preview values are floats kept encoded as strings.

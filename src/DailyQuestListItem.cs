@@ -128,33 +128,7 @@ public class DailyQuestListItem : MonoBehaviour
 
 		if (recv.result == the_nine_messages_result.E_PROTO_RESULT.PROTO_SUCCESS)
 		{
-			PbufAccountInven inven = MainGameManager.GetClass().NetUserInfoMine.Inven;
-
-			if (recv.money != null)
-				MainGameManager.GetClass().UpdateMoneyList(recv.money);
-
-			if (recv.reward != null)
-			{
-				if (recv.reward.inven_consume != null)
-					inven.AddConsumeItemList(recv.reward.inven_consume);
-
-				if (recv.reward.inven_equip != null)
-					inven.AcquireEquipItemList(recv.reward.inven_equip, true, true);
-
-				if (recv.reward.inven_jewel != null)
-					inven.AcquireJewelItemList(recv.reward.inven_jewel, true, true);
-
-				if (recv.reward.ticket != null)
-					MainGameManager.GetClass().UpdateTicketList(recv.reward.ticket);
-			}
-
-			DTQuestInfo questInfo = GameDataManager.GetClass().GetDTQuestInfo(recv.quest.quest_tid);
-			QuestManager questManager = MainGameManager.GetClass().GetQuestManager();
-			questManager.UpdateQuest(questInfo.m_eQuestType, recv.quest);
-			questManager.ClearQuestCount(questInfo.m_eQuestType);
-
-			if (recv.connection_quest != null)
-				questManager.QuestAccepted(questInfo.m_eQuestType, recv.connection_quest);
+			ApplyQuestCompleted(recv);
 
 			if (LobbySubTopBarController.GetClass() != null)
 				LobbySubTopBarController.GetClass().UpdateMoney();
@@ -166,5 +140,49 @@ public class DailyQuestListItem : MonoBehaviour
 
 		if (_refreshListAction != null)
 			_refreshListAction();
+	}
+
+	/// <summary>
+	/// Applies a successful quest completion reply, as the achievement list's claim-all does: money,
+	/// items and tickets to the account, the quest's new state and its follow-up quest, and the
+	/// character's values for the quests that raise them.
+	/// </summary>
+	public static void ApplyQuestCompleted(ResQuestCompleted recv)
+	{
+		MainGameManager mainGame = MainGameManager.GetClass();
+		PbufAccountInven inven = mainGame.NetUserInfoMine.Inven;
+
+		if (recv.money != null)
+			mainGame.UpdateMoneyList(recv.money);
+
+		if (recv.reward != null)
+		{
+			if (recv.reward.inven_consume != null)
+				inven.AddConsumeItemList(recv.reward.inven_consume);
+
+			if (recv.reward.inven_equip != null)
+				inven.AcquireEquipItemList(recv.reward.inven_equip, true, true);
+
+			if (recv.reward.inven_jewel != null)
+				inven.AcquireJewelItemList(recv.reward.inven_jewel, true, true);
+
+			if (recv.reward.ticket != null)
+				mainGame.UpdateTicketList(recv.reward.ticket);
+		}
+
+		DTQuestInfo questInfo = GameDataManager.GetClass().GetDTQuestInfo(recv.quest.quest_tid);
+		QuestManager questManager = mainGame.GetQuestManager();
+		questManager.UpdateQuest(questInfo.m_eQuestType, recv.quest);
+		questManager.ClearQuestCount(questInfo.m_eQuestType);
+
+		if (recv.connection_quest != null)
+			questManager.QuestAccepted(questInfo.m_eQuestType, recv.connection_quest);
+
+		if (questInfo.m_eGoalType == E_QUEST_GOAL_TYPE.QUEST_GOAL_MAX_FATIGUE
+			|| questInfo.m_eGoalType == E_QUEST_GOAL_TYPE.QUEST_GOAL_MAX_ABILITY_VALUE
+			|| questInfo.m_eGoalType == E_QUEST_GOAL_TYPE.QUEST_GOAL_MAX_LUCKY_VALUE)
+		{
+			questManager.UpdateCharacterAbilityValue();
+		}
 	}
 }

@@ -7,15 +7,13 @@ using UnityEngine;
 /// white (critical: yellow and larger); hits taken by the player's side show in red; the extra
 /// damage from add rates shows as "+N" above the main number.
 /// </summary>
-public class DamageTextGenerator : MonoBehaviour
+public class DamageTextGenerator : Singleton<DamageTextGenerator>
 {
 	const float k_fShowTime = 1.0f;			// 표시 시간
 	const float k_fRiseHeight = 1.0f;		// 표시 중 올라가는 높이
 	const float k_fAddBoardHeight = 0.5f;	// 추가 데미지 표시 높이
 	const int	k_nFontSize = 20;
 	const int	k_nFontSizeCritical = 28;
-
-	static DamageTextGenerator s_instance = null;
 
 	class DamageBoard
 	{
@@ -29,30 +27,7 @@ public class DamageTextGenerator : MonoBehaviour
 
 	public static DamageTextGenerator GetClass()
 	{
-		if (s_instance == null)
-		{
-			s_instance = FindObjectOfType(typeof(DamageTextGenerator)) as DamageTextGenerator;
-		}
-
-		if (s_instance == null)
-		{
-			GameObject newObject = new GameObject("DamageTextGenerator");
-			s_instance = newObject.AddComponent<DamageTextGenerator>();
-		}
-
-		return s_instance;
-	}
-
-	void Awake()
-	{
-		if (s_instance == null)
-			s_instance = this;
-	}
-
-	void OnDestroy()
-	{
-		if (s_instance == this)
-			s_instance = null;
+		return Instance;
 	}
 
 	/// <summary>

@@ -8,24 +8,13 @@ public class DownloadProgressBar : MonoBehaviour
 	public UILabel m_lblInfo = null;
 	public UISlider m_sliderProgress = null;
 
-	void Awake()
-	{
-		SystemCommonPopupManager.BuildChildren(this);
-	}
-
 	public void SetLabelInfo(string strInfo)
 	{
-		if (m_lblInfo == null)
-			SystemCommonPopupManager.BuildChildren(this);
-
 		m_lblInfo.text = strInfo;
 	}
 
 	public void SetProgressValue(float fValue)
 	{
-		if (m_sliderProgress == null)
-			SystemCommonPopupManager.BuildChildren(this);
-
 		m_sliderProgress.value = fValue;
 	}
 }

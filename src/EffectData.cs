@@ -28,12 +28,6 @@ public class EffectData : MonoBehaviour
 	Character			m_charOwner = null;
 	List<GameObject>	m_listCreateFx = new List<GameObject>();
 
-	void OnDestroy()
-	{
-		m_charOwner = null;
-		m_listCreateFx.Clear();
-	}
-
 	/// <summary>
 	/// Arms the effect for a new play of its motion by owner.
 	/// </summary>

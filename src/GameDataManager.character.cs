@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.IO;
 using System.Collections.Generic;
 using the_nine_define;
 
@@ -18,15 +17,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTCharacterInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTCharacterInfo newInfo = new DTCharacterInfo();
 
 			int index = 0;
@@ -89,8 +81,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTCharacterInfo.Add(newInfo);
 		}
-
-		reader.Close();
 	}
 
 	/// <summary>
@@ -116,15 +106,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTCharacterExpInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTCharacterExpInfo newInfo = new DTCharacterExpInfo();
 
 			int index = 0;
@@ -133,8 +116,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_dicDTCharacterExpInfo.Add(newInfo.m_nLevel, newInfo);
 		}
-
-		reader.Close();
 	}
 
 	/// <summary>
@@ -142,7 +123,7 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public DTCharacterExpInfo GetDTCharacterExpInfo(int nLevel)
 	{
-		DTCharacterExpInfo info = null;
+		DTCharacterExpInfo info;
 		m_dicDTCharacterExpInfo.TryGetValue(nLevel, out info);
 		return info;
 	}
@@ -156,15 +137,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTSkillInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTSkillInfo newInfo = new DTSkillInfo();
 
 			int index = 0;
@@ -224,8 +198,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_dicSkillInfo.Add(newInfo._nTid, newInfo);
 		}
-
-		reader.Close();
 	}
 
 	/// <summary>
@@ -245,15 +217,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTWeaponBlessingInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTWeaponBlessingInfo newInfo = new DTWeaponBlessingInfo();
 
 			int index = 0;
@@ -275,8 +240,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			listByType.Add(newInfo);
 		}
-
-		reader.Close();
 	}
 	#endregion
 
@@ -287,15 +250,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTStageInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTStageInfo newInfo = new DTStageInfo();
 
 			int index = 0;
@@ -310,13 +266,11 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_dicStageInfo.Add(newInfo._nTid, newInfo);
 		}
-
-		reader.Close();
 	}
 
 	public DTStageInfo GetDTStageInfo(int nStageTid)
 	{
-		DTStageInfo info = null;
+		DTStageInfo info;
 		m_dicStageInfo.TryGetValue(nStageTid, out info);
 		return info;
 	}
@@ -375,15 +329,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTStageClearReward(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTStageClearReward newInfo = new DTStageClearReward();
 
 			int index = 0;
@@ -402,13 +349,11 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_dicStageClearReward.Add(newInfo._nTid, newInfo);
 		}
-
-		reader.Close();
 	}
 
 	public DTStageClearReward GetDTStageClearReward(int nTid)
 	{
-		DTStageClearReward info = null;
+		DTStageClearReward info;
 		m_dicStageClearReward.TryGetValue(nTid, out info);
 		return info;
 	}
@@ -420,15 +365,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTStageEventDefenceInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTStageEventDefenceInfo newInfo = new DTStageEventDefenceInfo();
 
 			int index = 0;
@@ -437,13 +375,11 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTStageEventDefenceInfo.Add(newInfo._nTid, newInfo);
 		}
-
-		reader.Close();
 	}
 
 	public DTStageEventDefenceInfo GetDTStageEventDefenceInfo(int nStageTid)
 	{
-		DTStageEventDefenceInfo info = null;
+		DTStageEventDefenceInfo info;
 		m_listDTStageEventDefenceInfo.TryGetValue(nStageTid, out info);
 		return info;
 	}
@@ -455,15 +391,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTStageEventEscortInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTStageEventEscortInfo newInfo = new DTStageEventEscortInfo();
 
 			int index = 0;
@@ -472,13 +401,11 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTStageEventEscortInfo.Add(newInfo._nTid, newInfo);
 		}
-
-		reader.Close();
 	}
 
 	public DTStageEventEscortInfo GetDTStageEventEscortInfo(int nStageTid)
 	{
-		DTStageEventEscortInfo info = null;
+		DTStageEventEscortInfo info;
 		m_listDTStageEventEscortInfo.TryGetValue(nStageTid, out info);
 		return info;
 	}
@@ -490,15 +417,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTStageTowerInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTStageTowerInfo newInfo = new DTStageTowerInfo();
 
 			int index = 0;
@@ -507,8 +427,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTStageTowerInfo.Add(newInfo);
 		}
-
-		reader.Close();
 	}
 
 	/// <summary>
@@ -527,15 +445,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTDefenseStageInfo(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTDefenseStageInfo newInfo = new DTDefenseStageInfo();
 
 			int index = 0;
@@ -562,8 +473,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			listStage.Add(newInfo);
 		}
-
-		reader.Close();
 	}
 
 	/// <summary>
@@ -598,16 +507,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTFixValue(object obj)
 	{
-		string strText = (string)obj;
-
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		lineText = reader.ReadLine();
-		if (lineText != null)
+		foreach (string[] vecText in TableRows(obj))
 		{
-			string[] vecText = lineText.Split(',');
 			DTFixValue newInfo = new DTFixValue();
 
 			int index = 0;
@@ -635,9 +536,8 @@ public partial class GameDataManager : MonoBehaviour
 			newInfo._nWorldRaidRetryValue = Value.GetInt(ref vecText[index++], true);
 
 			m_dtFixValue = newInfo;
+			break;
 		}
-
-		reader.Close();
 	}
 	#endregion
 }

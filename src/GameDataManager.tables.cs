@@ -63,7 +63,6 @@ public partial class GameDataManager : MonoBehaviour
 			new KeyValuePair<string, DeleFuncObject>("DTContentInfo", ParserDTContentInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTContentsDayInfo", ParserDTContentsDayInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTContentsTimeInfo", ParserDTContentsTimeInfo),
-			new KeyValuePair<string, DeleFuncObject>("DTEventInfo", ParserDTEventInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTEventRewardInfo", ParserDTEventRewardInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTEnumTextInfo", ParserDTEnumTextInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTBgmSoundInfo", ParserDTBgmSoundInfo),
@@ -136,23 +135,33 @@ public partial class GameDataManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The rows of a table's text, each split into its cells. The first line is a header row and
+	/// is left out.
+	/// </summary>
+	static IEnumerable<string[]> TableRows(object obj)
+	{
+		StringReader reader = new StringReader((string)obj);
+
+		// 첫줄 스킵
+		string lineText = reader.ReadLine();
+		while ((lineText = reader.ReadLine()) != null)
+			yield return lineText.Split(',');
+
+		reader.Close();
+	}
+
+	/// <summary>
 	/// Two columns: tid, collect motion type. A repeated tid throws from Dictionary.Add.
 	/// </summary>
 	public void ParserDTCollectInfo(object obj)
 	{
-		StringReader reader = new StringReader((string)obj);
-
-		// The first line is a header row and is discarded.
-		string strLine = reader.ReadLine();
-		while ((strLine = reader.ReadLine()) != null)
+		foreach (string[] strArray in TableRows(obj))
 		{
-			string[] strArray = strLine.Split(',');
 			DTCollectInfo info = new DTCollectInfo();
 			info._nTid = Value.GetInt(ref strArray[0], true);
 			info._nCollectMotionType = Value.GetInt(ref strArray[1], true);
 			m_listDTCollectInfo.Add(info.nTid, info);
 		}
-		reader.Close();
 	}
 
 	public DTContentsTimeInfo GetDTContentsTimeInfo(int nTid)

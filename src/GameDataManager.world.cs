@@ -1,13 +1,12 @@
 using UnityEngine;
 using System;
-using System.IO;
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages;
 
 /// <summary>
-/// Contents times, events, sounds, enum texts, clan grades and marks, colors, stone smash rank
-/// rewards and the taboo word lists: their parsers and lookups.
+/// Contents times, event rewards, sounds, enum texts, clan grades and marks, colors, stone smash
+/// rank rewards and the taboo word lists: their parsers and lookups.
 /// </summary>
 public partial class GameDataManager : MonoBehaviour
 {
@@ -18,14 +17,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTContentInfo(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		// 첫줄 스킵
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTContentInfo info = new DTContentInfo();
@@ -39,7 +32,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTContentInfo.Add(info);
 		}
-		reader.Close();
 	}
 
 	/// <summary>
@@ -47,13 +39,7 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public DTContentInfo GetDTContentInfoByType(E_CONTENT_TYPE eContentType)
 	{
-		for (int i = 0; i < m_listDTContentInfo.Count; i++)
-		{
-			if (m_listDTContentInfo[i].m_eContentType == eContentType)
-				return m_listDTContentInfo[i];
-		}
-
-		return null;
+		return m_listDTContentInfo.Find(info => info.m_eContentType == eContentType);
 	}
 	#endregion	// DTContentInfo
 
@@ -64,13 +50,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTContentsDayInfo(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTContentsDayInfo info = new DTContentsDayInfo();
@@ -81,7 +62,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTContentsDayInfo.Add(info);
 		}
-		reader.Close();
 	}
 
 	/// <summary>
@@ -91,13 +71,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTContentsTimeInfo(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTContentsTimeInfo info = new DTContentsTimeInfo();
@@ -113,7 +88,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTContentsTimeInfo.Add(info);
 		}
-		reader.Close();
 	}
 
 	/// <summary>
@@ -146,61 +120,14 @@ public partial class GameDataManager : MonoBehaviour
 	}
 	#endregion	// DTContentsDayInfo, DTContentsTimeInfo
 
-	#region DTEventInfo
-	/// <summary>
-	/// 10 columns: tid, event type, event sub type, title tid, desc tid, image atlas tid, image
-	/// name, add image atlas tid, add image name, mail type text tid. A repeated tid throws.
-	/// </summary>
-	public void ParserDTEventInfo(object obj)
-	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
-		{
-			string[] v = lineText.Split(',');
-			int i = 0;
-
-			DTEventInfo info = new DTEventInfo();
-			info._nTid = Value.GetInt(ref v[i++], false);
-			info.m_eEventType = (E_EVENT_TYPE)int.Parse(v[i++]);
-			info._nEventSubType = Value.GetInt(ref v[i++], true);
-			info._nTitle = Value.GetInt(ref v[i++], true);
-			info._nDesc = Value.GetInt(ref v[i++], true);
-			info._nImageAtlasTid = Value.GetInt(ref v[i++], true);
-			info._strImageName = Value.GetString(ref v[i++], true);
-			info._nAddImageAtlasTid = Value.GetInt(ref v[i++], true);
-			info._strAddImageNmae = Value.GetString(ref v[i++], true);
-			info._nMailTypeTextTid = Value.GetInt(ref v[i++], true);
-
-			m_dicDTEventInfo.Add(info.nTid, info);
-
-			List<DTEventInfo> list;
-			if (m_dicDTEventInfoByType.TryGetValue(info.m_eEventType, out list) == false)
-			{
-				list = new List<DTEventInfo>();
-				m_dicDTEventInfoByType.Add(info.m_eEventType, list);
-			}
-			list.Add(info);
-		}
-		reader.Close();
-	}
-	#endregion	// DTEventInfo
-
 	#region DTEventRewardInfo
 	/// <summary>
 	/// 4 columns: tid, category type, item tid, count. A repeated tid throws.
 	/// </summary>
 	public void ParserDTEventRewardInfo(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTEventRewardInfo info = new DTEventRewardInfo();
@@ -211,16 +138,13 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_dicEventRewardInfo.Add(info.nTid, info);
 		}
-		reader.Close();
 	}
 
 	public DTEventRewardInfo GetDTEventRewardInfo(int nTid)
 	{
 		DTEventRewardInfo info;
-		if (m_dicEventRewardInfo.TryGetValue(nTid, out info))
-			return info;
-
-		return null;
+		m_dicEventRewardInfo.TryGetValue(nTid, out info);
+		return info;
 	}
 	#endregion	// DTEventRewardInfo
 
@@ -231,13 +155,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTEnumTextInfo(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTEnumTextInfo info = new DTEnumTextInfo();
@@ -248,7 +167,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_dicEnumTextInfo.Add(info.m_strCategory + "." + info.m_strSubCategory, info);
 		}
-		reader.Close();
 	}
 	#endregion	// DTEnumTextInfo
 
@@ -259,7 +177,7 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTBgmSoundInfo(object obj)
 	{
-		ParserDTSoundInfo((string)obj, m_listDTBgmSoundInfo);
+		ParserDTSoundInfo(obj, m_listDTBgmSoundInfo);
 	}
 
 	/// <summary>
@@ -268,17 +186,13 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTFxSoundInfo(object obj)
 	{
-		ParserDTSoundInfo((string)obj, m_listDTFxSoundInfo);
+		ParserDTSoundInfo(obj, m_listDTFxSoundInfo);
 	}
 
-	void ParserDTSoundInfo(string strText, List<DTSoundInfo> listSound)
+	void ParserDTSoundInfo(object obj, List<DTSoundInfo> listSound)
 	{
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTSoundInfo info = new DTSoundInfo();
@@ -287,7 +201,6 @@ public partial class GameDataManager : MonoBehaviour
 
 			listSound.Add(info);
 		}
-		reader.Close();
 	}
 	#endregion	// DTSoundInfo
 
@@ -297,13 +210,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTClanGrade(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTClanGrade info = new DTClanGrade();
@@ -313,18 +221,11 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTClanGrade.Add(info);
 		}
-		reader.Close();
 	}
 
 	public DTClanGrade GetDTClanGrade(int nGrade)
 	{
-		for (int i = 0; i < m_listDTClanGrade.Count; i++)
-		{
-			if (m_listDTClanGrade[i]._nGrade == nGrade)
-				return m_listDTClanGrade[i];
-		}
-
-		return null;
+		return m_listDTClanGrade.Find(info => info._nGrade == nGrade);
 	}
 	#endregion	// DTClanGrade
 
@@ -336,13 +237,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTClanMark(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTClanMark info = new DTClanMark();
@@ -353,18 +249,11 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTClanMark.Add(info);
 		}
-		reader.Close();
 	}
 
 	public DTClanMark GetDTClanMarkInfo(int nTid)
 	{
-		for (int i = 0; i < m_listDTClanMark.Count; i++)
-		{
-			if (m_listDTClanMark[i]._nTid == nTid)
-				return m_listDTClanMark[i];
-		}
-
-		return null;
+		return m_listDTClanMark.Find(info => info._nTid == nTid);
 	}
 
 	/// <summary>
@@ -394,13 +283,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTColorRGB(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTColorRGB info = new DTColorRGB();
@@ -412,7 +296,6 @@ public partial class GameDataManager : MonoBehaviour
 			m_dicColorRGB.Add(info._nTid, new List<int>() { info._nRed, info._nGreen, info._nBlue });
 			m_listDTColorRgm.Add(info);
 		}
-		reader.Close();
 	}
 
 	/// <summary>
@@ -421,10 +304,8 @@ public partial class GameDataManager : MonoBehaviour
 	public List<int> GetColorRGB(int nTid)
 	{
 		List<int> rgb;
-		if (m_dicColorRGB.TryGetValue(nTid, out rgb))
-			return rgb;
-
-		return null;
+		m_dicColorRGB.TryGetValue(nTid, out rgb);
+		return rgb;
 	}
 
 	/// <summary>
@@ -446,13 +327,8 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserDTStoneSmashRewardRankInfo(object obj)
 	{
-		string strText = (string)obj;
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			int i = 0;
 
 			DTStoneSmashRewardRankInfo info = new DTStoneSmashRewardRankInfo();
@@ -473,18 +349,17 @@ public partial class GameDataManager : MonoBehaviour
 
 			m_listDTStoneSmashRewardRankInfo.Add(info);
 		}
-		reader.Close();
 	}
 	#endregion	// DTStoneSmashRewardRankInfo
 
 	#region Taboo Word
 	/// <summary>
-	/// Words that chat masks (TabooWord): one word a line in the first column. Each word is also
-	/// listed under its first letter (lower case) for the scans below.
+	/// Words that chat masks (TabooWord): one word a line in the first column. Each word is listed
+	/// under its first letter (lower case) for the scans below.
 	/// </summary>
 	public void ParserTabooWord(object obj)
 	{
-		ParserTabooList((string)obj, m_listTabooWord, m_listCharForword);
+		ParserTabooList(obj, m_listCharForword);
 	}
 
 	/// <summary>
@@ -492,22 +367,16 @@ public partial class GameDataManager : MonoBehaviour
 	/// </summary>
 	public void ParserTabooNickName(object obj)
 	{
-		ParserTabooList((string)obj, m_listTabooNickName, m_listCharForNickName);
+		ParserTabooList(obj, m_listCharForNickName);
 	}
 
-	void ParserTabooList(string strText, List<string> listWord, Dictionary<string, List<string>> dicCharForWord)
+	void ParserTabooList(object obj, Dictionary<string, List<string>> dicCharForWord)
 	{
-		StringReader reader = new StringReader(strText);
-
-		string lineText = reader.ReadLine();
-		while ((lineText = reader.ReadLine()) != null)
+		foreach (string[] v in TableRows(obj))
 		{
-			string[] v = lineText.Split(',');
 			string strWord = Value.GetString(ref v[0]);
 			if (strWord.Length == 0)
 				continue;
-
-			listWord.Add(strWord);
 
 			string strKey = strWord.Substring(0, 1).ToLowerInvariant();
 			List<string> list;
@@ -518,7 +387,6 @@ public partial class GameDataManager : MonoBehaviour
 			}
 			list.Add(strWord);
 		}
-		reader.Close();
 	}
 
 	/// <summary>

@@ -16,7 +16,6 @@ public class GameOptionController : SystemCommonPopupBase
 	// indexed by E_CUSTOM_OPTION
 	public CustomOptionSlot[] m_customOptionSlots = new CustomOptionSlot[0];
 
-	bool m_bInit;
 	// set while the switch is being set from the platform's report, so that it is not sent back
 	bool m_bIgnorePushChange;
 
@@ -25,16 +24,15 @@ public class GameOptionController : SystemCommonPopupBase
 		return s_instance;
 	}
 
+	/// <summary>
+	/// Runs once, when the popup manager makes the popup; the option slots are filled each time it
+	/// is shown.
+	/// </summary>
 	public override void Init()
 	{
 		base.Init();
 
 		s_instance = this;
-
-		if (m_bInit)
-			return;
-
-		m_bInit = true;
 
 		if (m_btnClose != null)
 			m_btnClose.m_btnFun = Hide;
@@ -56,8 +54,6 @@ public class GameOptionController : SystemCommonPopupBase
 			if (m_customOptionSlots[i] != null)
 				m_customOptionSlots[i].Init(GetOptionUIType((E_CUSTOM_OPTION)i));
 		}
-
-		RefreshCustomOptions();
 	}
 
 	void OnDestroy()
@@ -134,9 +130,6 @@ public class GameOptionController : SystemCommonPopupBase
 
 	void RefreshCustomOptions()
 	{
-		if (m_bInit == false)
-			return;
-
 		for (int i = 0; i < m_customOptionSlots.Length; i++)
 		{
 			if (m_customOptionSlots[i] != null)

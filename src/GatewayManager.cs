@@ -1,11 +1,25 @@
 using UnityEngine;
 
 /// <summary>
-/// The addresses of the game's servers.
+/// The addresses of the game's servers. They are settings that point at this machine: the base
+/// address of the web resources, the chat server of every game server, and the store page.
 /// </summary>
-public partial class GatewayManager : MonoBehaviour
+public class GatewayManager : MonoBehaviour
 {
 	static GatewayManager s_Instance = null;
+
+	/// <summary>The client's version, shown on the title.</summary>
+	public string m_strClientVersion = Application.version;
+	/// <summary>The version folder of the server list on the web server.</summary>
+	public string m_strChatVersion = Application.version;
+
+	/// <summary>Where web resources (banners, lists) are downloaded from.</summary>
+	public string m_strBaseUrl = "http://localhost/";
+	/// <summary>The chat server the game servers share.</summary>
+	public string m_strChatServerAddr = "localhost";
+	public int m_nChatServerPort = 8023;
+	/// <summary>The store page a forced update opens.</summary>
+	public string m_strAppStoreUrl = "http://localhost/store";
 
 	void OnDestroy()
 	{
@@ -43,5 +57,36 @@ public partial class GatewayManager : MonoBehaviour
 	public string GetUnixTime()
 	{
 		return "?t=" + System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
+	public string GetBaseUrl()
+	{
+		return m_strBaseUrl;
+	}
+
+	/// <summary>
+	/// Hands the platform manager the chat server of the chosen game server, which moves the title on
+	/// to the cloud login.
+	/// </summary>
+	public void RunCheckSeverInfo()
+	{
+		ServerListInfo server = NativePlatformManager.GetClass().GetSelectServerInfo();
+		string strServerID = (server != null) ? server.m_strSeverID : MainGameManager.GetClass().m_nineLocalUserInfo.m_strServerID;
+
+		SimpleJSON.JSONClass chatServer = new SimpleJSON.JSONClass();
+		chatServer["id"] = strServerID ?? string.Empty;
+		chatServer["addr"] = m_strChatServerAddr;
+		chatServer["port"] = m_nChatServerPort.ToString();
+
+		// The list holds this one server.
+		NativePlatformManager.GetClass().MakeChattingSeverListInfo("[" + chatServer.ToString() + "]");
+	}
+
+	/// <summary>
+	/// Opens the store page, where a forced update is installed.
+	/// </summary>
+	public void OpenAppStore()
+	{
+		Application.OpenURL(m_strAppStoreUrl);
 	}
 }

@@ -29,7 +29,7 @@ public class GauageCtrl : MonoBehaviour
 		return m_sprFill;
 	}
 
-	public virtual void SetFillValue(float fValue)
+	public void SetFillValue(float fValue)
 	{
 		UISprite sprFill = GetFillSprite();
 		if (sprFill == null)
@@ -38,7 +38,7 @@ public class GauageCtrl : MonoBehaviour
 		sprFill.fillAmount = Mathf.Clamp01(fValue);
 	}
 
-	public virtual void DisAppearGuage()
+	public void DisAppearGuage()
 	{
 		SetFillValue(0.0f);
 		gameObject.SetActive(false);

@@ -26,12 +26,13 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 	/// </summary>
 	public void Show(int nTid, E_CATEGORY_TYPE category, object itemObject = null, int nCount = 0)
 	{
-		E_ITEM_GRADE grade = GetItemGrade(category, nTid);
-		string strName = GetItemName(category, nTid);
+		E_ITEM_GRADE grade;
+		string strDesc;
+		string strName = Describe(category, nTid, out grade, out strDesc);
 
 		lbl_name.text = (grade != E_ITEM_GRADE.NONE) ? UtilityEx.GetItemGradeColorText((int)grade) + strName + "[-]" : strName;
 		lbl_grade.text = (grade != E_ITEM_GRADE.NONE) ? GameDataManager.GetClass().GetEnumText(grade) : string.Empty;
-		lbl_desc.text = GetItemDesc(category, nTid);
+		lbl_desc.text = strDesc;
 
 		PbufEquipItem equipItem = itemObject as PbufEquipItem;
 		if (equipItem != null)
@@ -42,13 +43,26 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 			lbl_count.text = string.Empty;
 
 		Show();
-		Debug.Log("GeneralItemInfoPopup: " + strName + " | " + lbl_desc.text);
+		Debug.Log("GeneralItemInfoPopup: " + strName + " | " + strDesc);
 	}
 
 	/// <summary>The table name of an item of any category; empty when the table has no such row.</summary>
 	internal static string GetItemName(E_CATEGORY_TYPE category, int nTid)
 	{
+		E_ITEM_GRADE grade;
+		string strDesc;
+		return Describe(category, nTid, out grade, out strDesc);
+	}
+
+	/// <summary>
+	/// The table row of an item of any category (each category has several names): its name, and its
+	/// grade and what it does where the row has them (NONE and empty otherwise).
+	/// </summary>
+	static string Describe(E_CATEGORY_TYPE category, int nTid, out E_ITEM_GRADE grade, out string strDesc)
+	{
 		GameDataManager data = GameDataManager.GetClass();
+		grade = E_ITEM_GRADE.NONE;
+		strDesc = string.Empty;
 		switch (category)
 		{
 			case E_CATEGORY_TYPE.EQUIP:
@@ -59,30 +73,49 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
 			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
 				DTEquipItemInfo equip = data.GetDTEquipItemInfo(nTid);
-				return equip != null ? equip.GetItemName() : string.Empty;
+				if (equip == null)
+					break;
+				grade = equip.m_grade;
+				strDesc = data.GetEnumText(equip.m_equipType);
+				return equip.GetItemName();
 			case E_CATEGORY_TYPE.CONSUMEITEM:
 			case E_CATEGORY_TYPE.CONSUME_ITEM:
 			case E_CATEGORY_TYPE.CONSUM:
 			case E_CATEGORY_TYPE.CONSUMABLE:
 			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
 				DTConsumeItemInfo consume = data.GetDTConsumeItemInfo(nTid);
-				return consume != null ? consume.GetItemName() : string.Empty;
+				if (consume == null)
+					break;
+				grade = consume.m_grade;
+				strDesc = consume.GetDesc();
+				return consume.GetItemName();
 			case E_CATEGORY_TYPE.JEWEL:
 			case E_CATEGORY_TYPE.EQUIP_JEWEL:
 			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
 			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
 			case E_CATEGORY_TYPE.E_JEWEL_CATE:
 				DTJewelInfo jewel = data.GetDTJewelInfo(nTid);
-				return jewel != null ? jewel.GetItemName() : string.Empty;
+				if (jewel == null)
+					break;
+				grade = jewel.m_jewelGrade;
+				strDesc = jewel.GetMainOptionString();
+				return jewel.GetItemName();
 			case E_CATEGORY_TYPE.SKILLBOOK:
 			case E_CATEGORY_TYPE.SKILL_BOOK:
 			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
 			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
 				DTSkillbookInfo book = data.GetDTSkillBookInfo(nTid);
-				return book != null ? book.GetItemName() : string.Empty;
+				if (book == null)
+					break;
+				grade = book.m_gradeType;
+				strDesc = data.GetAbilityOptionString((E_ABILITY_TYPE)book.useEffectTid, book.useEffectValue);
+				return book.GetItemName();
 			case E_CATEGORY_TYPE.SKILL:
 				DTSkillInfo skill = data.GetDTSkillInfo(nTid);
-				return skill != null ? skill.GetName() : string.Empty;
+				if (skill == null)
+					break;
+				strDesc = skill.GetDesc();
+				return skill.GetName();
 			case E_CATEGORY_TYPE.GOLD:
 			case E_CATEGORY_TYPE.MONEY:
 				DTMoneyInfo money = data.GetDTMoneyInfo(nTid);
@@ -95,85 +128,6 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 			case E_CATEGORY_TYPE.RXGACHA:
 				DTRandomItemInfo box = data.GetDTRandomItemInfo(nTid);
 				return box != null ? box.GetItemName() : string.Empty;
-		}
-		return string.Empty;
-	}
-
-	static E_ITEM_GRADE GetItemGrade(E_CATEGORY_TYPE category, int nTid)
-	{
-		GameDataManager data = GameDataManager.GetClass();
-		switch (category)
-		{
-			case E_CATEGORY_TYPE.EQUIP:
-			case E_CATEGORY_TYPE.EQUIP_ITEM:
-			case E_CATEGORY_TYPE.EQUIPITEM:
-			case E_CATEGORY_TYPE.ITEM_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
-				DTEquipItemInfo equip = data.GetDTEquipItemInfo(nTid);
-				return equip != null ? equip.m_grade : E_ITEM_GRADE.NONE;
-			case E_CATEGORY_TYPE.CONSUMEITEM:
-			case E_CATEGORY_TYPE.CONSUME_ITEM:
-			case E_CATEGORY_TYPE.CONSUM:
-			case E_CATEGORY_TYPE.CONSUMABLE:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
-				DTConsumeItemInfo consume = data.GetDTConsumeItemInfo(nTid);
-				return consume != null ? consume.m_grade : E_ITEM_GRADE.NONE;
-			case E_CATEGORY_TYPE.JEWEL:
-			case E_CATEGORY_TYPE.EQUIP_JEWEL:
-			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
-			case E_CATEGORY_TYPE.E_JEWEL_CATE:
-				DTJewelInfo jewel = data.GetDTJewelInfo(nTid);
-				return jewel != null ? jewel.m_jewelGrade : E_ITEM_GRADE.NONE;
-			case E_CATEGORY_TYPE.SKILLBOOK:
-			case E_CATEGORY_TYPE.SKILL_BOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
-				DTSkillbookInfo book = data.GetDTSkillBookInfo(nTid);
-				return book != null ? book.m_gradeType : E_ITEM_GRADE.NONE;
-		}
-		return E_ITEM_GRADE.NONE;
-	}
-
-	static string GetItemDesc(E_CATEGORY_TYPE category, int nTid)
-	{
-		GameDataManager data = GameDataManager.GetClass();
-		switch (category)
-		{
-			case E_CATEGORY_TYPE.EQUIP:
-			case E_CATEGORY_TYPE.EQUIP_ITEM:
-			case E_CATEGORY_TYPE.EQUIPITEM:
-			case E_CATEGORY_TYPE.ITEM_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
-				DTEquipItemInfo equip = data.GetDTEquipItemInfo(nTid);
-				return equip != null ? data.GetEnumText(equip.m_equipType) : string.Empty;
-			case E_CATEGORY_TYPE.CONSUMEITEM:
-			case E_CATEGORY_TYPE.CONSUME_ITEM:
-			case E_CATEGORY_TYPE.CONSUM:
-			case E_CATEGORY_TYPE.CONSUMABLE:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
-				DTConsumeItemInfo consume = data.GetDTConsumeItemInfo(nTid);
-				return consume != null ? consume.GetDesc() : string.Empty;
-			case E_CATEGORY_TYPE.JEWEL:
-			case E_CATEGORY_TYPE.EQUIP_JEWEL:
-			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
-			case E_CATEGORY_TYPE.E_JEWEL_CATE:
-				DTJewelInfo jewel = data.GetDTJewelInfo(nTid);
-				return jewel != null ? jewel.GetMainOptionString() : string.Empty;
-			case E_CATEGORY_TYPE.SKILLBOOK:
-			case E_CATEGORY_TYPE.SKILL_BOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
-				DTSkillbookInfo book = data.GetDTSkillBookInfo(nTid);
-				return book != null ? data.GetAbilityOptionString((E_ABILITY_TYPE)book.useEffectTid, book.useEffectValue) : string.Empty;
-			case E_CATEGORY_TYPE.SKILL:
-				DTSkillInfo skill = data.GetDTSkillInfo(nTid);
-				return skill != null ? skill.GetDesc() : string.Empty;
 		}
 		return string.Empty;
 	}

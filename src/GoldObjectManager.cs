@@ -36,13 +36,6 @@ public class GoldObjectManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		for (int i = 0; i < m_listGold.Count; ++i)
-		{
-			if (m_listGold[i].m_obj != null)
-				Destroy(m_listGold[i].m_obj);
-		}
-		m_listGold.Clear();
-
 		s_instance = null;
 	}
 

@@ -18,8 +18,6 @@ public class GuildScrollView : MonoBehaviour
 
 	List<PbufGuildMember> m_listMember = new List<PbufGuildMember>();
 	Action<string, string, bool> m_funcApproveRefuse;
-	// the waiting member whose approve or refuse was pressed last
-	PbufGuildMember m_pendingAwaiter;
 
 	void Awake()
 	{
@@ -30,7 +28,6 @@ public class GuildScrollView : MonoBehaviour
 	public void DelAllItem()
 	{
 		m_listMember.Clear();
-		m_pendingAwaiter = null;
 
 		if (m_draggablePanel != null)
 			m_draggablePanel.RemoveAll();
@@ -64,19 +61,8 @@ public class GuildScrollView : MonoBehaviour
 	/// </summary>
 	public void RemoveAwaiter(string uid)
 	{
-		PbufGuildMember target = null;
-
-		if (m_pendingAwaiter != null && m_pendingAwaiter.account_uid == uid)
-			target = m_pendingAwaiter;
-		else if (string.IsNullOrEmpty(uid) == false)
-			target = m_listMember.Find(member => member.account_uid == uid);
-
-		if (target == null)
-			return;
-
-		m_listMember.Remove(target);
-		m_pendingAwaiter = null;
-		RefreshRows();
+		if (m_listMember.RemoveAll(member => member.account_uid == uid) > 0)
+			RefreshRows();
 	}
 
 	public bool isHaveAwaiter()
@@ -123,8 +109,6 @@ public class GuildScrollView : MonoBehaviour
 
 	void OnApproveRefuse(PbufGuildMember member, bool bApprove)
 	{
-		m_pendingAwaiter = member;
-
 		if (m_funcApproveRefuse != null)
 			m_funcApproveRefuse(member.nickname, member.account_uid, bApprove);
 	}
@@ -163,8 +147,6 @@ public class GuildScrollView : MonoBehaviour
 
 		return nMinutes + GameDataManager.GetClass().GetStaticText(30000733);
 	}
-
-
 
 	static void SetRowText(Transform row, string childPath, string text)
 	{

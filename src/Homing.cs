@@ -37,7 +37,7 @@ public class Homing : MonoBehaviour
 		if (m_bullet == null)
 			m_bullet = GetComponent<Bullet>();
 
-		if (CheckTarget(m_charTarget) == false)
+		if (CharacterManager.CheckTargetable(m_charTarget) == false)
 		{
 			m_charTarget = null;
 
@@ -70,55 +70,22 @@ public class Homing : MonoBehaviour
 			m_bullet.m_fDirection = m_fDirection;
 	}
 
-	bool CheckTarget(Character charTarget)
-	{
-		if (charTarget == null)
-			return false;
-
-		if (charTarget.gameObject.activeInHierarchy == false)
-			return false;
-
-		if (charTarget.m_charStatus != null && charTarget.m_charStatus.m_lNowHp <= 0)
-			return false;
-
-		return true;
-	}
-
 	/// <summary>
-	/// Nearest live enemy of the bullet's owner inside the active angle. A bullet without an owner
-	/// came from the other side of a network battle, so it aims at the local party.
+	/// The nearest target of the bullet inside the active angle.
 	/// </summary>
 	Character FindTarget()
 	{
-		if (CharacterManager.GetClass() == null)
+		if (m_bullet == null)
 			return null;
 
-		Character charOwner = null;
-		if (m_bullet != null && m_bullet.m_damageInfo != null)
-			charOwner = m_bullet.m_damageInfo.m_charOnwer;
-
-		List<Character> listTarget = CharacterManager.GetClass().m_listEnemys;
-		if (charOwner == null)
-		{
-			if (m_bullet != null && m_bullet.m_bBulletNet)
-				listTarget = CharacterManager.GetClass().m_listPartyChars;
-		}
-		else if (CharacterManager.GetClass().m_listEnemys.Contains(charOwner))
-		{
-			listTarget = CharacterManager.GetClass().m_listPartyChars;
-		}
+		List<Character> listTarget = m_bullet.GetTargetList();
 
 		Character charNear = null;
 		float fNearDistance = float.MaxValue;
 
 		for (int i = 0; i < listTarget.Count; i++)
 		{
-			Character charTarget = listTarget[i];
-
-			if (charTarget == charOwner || CheckTarget(charTarget) == false)
-				continue;
-
-			Vector3 dir = charTarget.transform.position - transform.position;
+			Vector3 dir = listTarget[i].transform.position - transform.position;
 			dir.y = 0.0f;
 
 			float fAngle = Mathf.Abs(Mathf.DeltaAngle(m_fDirection, Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg));
@@ -129,7 +96,7 @@ public class Homing : MonoBehaviour
 			if (fDistance < fNearDistance)
 			{
 				fNearDistance = fDistance;
-				charNear = charTarget;
+				charNear = listTarget[i];
 			}
 		}
 

@@ -4,17 +4,27 @@ using Fun;
 
 using the_nine_define;
 using the_nine_messages_result;
+using the_nine_messages_game;
+using the_nine_messages_game_quest;
+using the_nine_messages_game_skill;
+using the_nine_messages_game_stone_smash;
+using the_nine_messages_game_sync_pvp;
+using the_nine_messages_game_town;
+using the_nine_messages_game_world_boss;
 using funapi.network.fun_message;
 
 /// <summary>
 /// The requests of stages, town and open field, skills, quests, stone smash, world boss, purchase,
-/// whisper and real-time PVP. A request with a reply goes through the send list (AddSend); a
-/// message that nothing answers (a position, a real-time PVP message) is sent at once.
+/// whisper and real-time PVP. A request with a reply goes through the send list (AddLoginSend); a
+/// message that nothing answers (a position, a real-time PVP message) is sent at once (SendNow).
 /// </summary>
 public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 {
-	#region : Stage
-	public void RequestEnterStage(E_CHAPTER_LEVEL chapterLevel, int chapterNum, int stageTid, DeleFuncIFun recvFunc)
+	/// <summary>
+	/// Queues a request for its reply, as the requests of the other parts do: nothing goes out
+	/// before login. bIgnoreWhenDuplicated is AddSend's.
+	/// </summary>
+	private void AddLoginSend(object send_msg, MessageType sendMsgType, MessageType recvMsgType, DeleFuncIFun recvFunc, bool bIgnoreWhenDuplicated)
 	{
 		if (SessionConditionIsBad())
 			return;
@@ -25,19 +35,32 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 			return;
 		}
 
-		FunDebug.Log(string.Format("RequestEnterStage level {0} chapter {1} stage {2}", chapterLevel, chapterNum, stageTid));
-
-		the_nine_messages_game.ReqEnterStage send_msg = new the_nine_messages_game.ReqEnterStage();
-		send_msg.chapter_level = chapterLevel;
-		send_msg.chapter_num = chapterNum;
-		send_msg.stage_tid = stageTid;
-
 		RequestIFun request = new RequestIFun();
 		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_ReqEnterStage;
-		request.m_recvMsgType = MessageType.game_ResEnterStage;
+		request.m_sendMsgType = sendMsgType;
+		request.m_recvMsgType = recvMsgType;
 		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		AddSend(request, bIgnoreWhenDuplicated);
+	}
+
+	/// <summary>
+	/// Sends a message that nothing answers, past the send list.
+	/// </summary>
+	private void SendNow(object send_msg, MessageType sendMsgType)
+	{
+		RequestIFun request = new RequestIFun();
+		request.m_objSend = send_msg;
+		request.m_sendMsgType = sendMsgType;
+		SendData(request);
+	}
+
+	#region : Stage
+	public void RequestEnterStage(E_CHAPTER_LEVEL chapterLevel, int chapterNum, int stageTid, DeleFuncIFun recvFunc)
+	{
+		FunDebug.Log(string.Format("RequestEnterStage level {0} chapter {1} stage {2}", chapterLevel, chapterNum, stageTid));
+
+		ReqEnterStage send_msg = new ReqEnterStage { chapter_level = chapterLevel, chapter_num = chapterNum, stage_tid = stageTid };
+		AddLoginSend(send_msg, MessageType.game_ReqEnterStage, MessageType.game_ResEnterStage, recvFunc, true);
 	}
 
 	/// <summary>
@@ -45,27 +68,10 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestClearStage(bool isClear, int starCount, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("RequestClearStage clear {0} star {1}", isClear, starCount));
 
-		the_nine_messages_game.ReqClearStage send_msg = new the_nine_messages_game.ReqClearStage();
-		send_msg.is_clear = isClear;
-		send_msg.star_count = starCount;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_ReqClearStage;
-		request.m_recvMsgType = MessageType.game_ResClearStage;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		ReqClearStage send_msg = new ReqClearStage { is_clear = isClear, star_count = starCount };
+		AddLoginSend(send_msg, MessageType.game_ReqClearStage, MessageType.game_ResClearStage, recvFunc, true);
 	}
 
 	/// <summary>
@@ -73,28 +79,10 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestClearSinsuStage(E_SOULSTONE_TYPE soulStoneType, int stageTid, bool isClear, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("RequestClearSinsuStage type {0} stage {1} clear {2}", soulStoneType, stageTid, isClear));
 
-		the_nine_messages_game.ReqClearWeaponBlessingStage send_msg = new the_nine_messages_game.ReqClearWeaponBlessingStage();
-		send_msg.soulstone_type = soulStoneType;
-		send_msg.stage_tid = stageTid;
-		send_msg.is_clear = isClear;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_ReqClearWeaponBlessingStage;
-		request.m_recvMsgType = MessageType.game_ResClearWeaponBlessingStage;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		ReqClearWeaponBlessingStage send_msg = new ReqClearWeaponBlessingStage { soulstone_type = soulStoneType, stage_tid = stageTid, is_clear = isClear };
+		AddLoginSend(send_msg, MessageType.game_ReqClearWeaponBlessingStage, MessageType.game_ResClearWeaponBlessingStage, recvFunc, true);
 	}
 
 	/// <summary>
@@ -102,65 +90,23 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void ReqRevival(E_CONTENT_TYPE contentType, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game.ReqRevival send_msg = new the_nine_messages_game.ReqRevival();
-		send_msg.content_type = contentType;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_ReqRevival;
-		request.m_recvMsgType = MessageType.game_ResRevival;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		AddLoginSend(new ReqRevival { content_type = contentType }, MessageType.game_ReqRevival, MessageType.game_ResRevival, recvFunc, true);
 	}
 
 	public void ReqeustTrainingStart(DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game.ReqTrainingStart send_msg = new the_nine_messages_game.ReqTrainingStart();
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_ReqTrainingStart;
-		request.m_recvMsgType = MessageType.game_ResTrainingStart;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		AddLoginSend(new ReqTrainingStart(), MessageType.game_ReqTrainingStart, MessageType.game_ResTrainingStart, recvFunc, true);
 	}
 
 	/// <summary>
-	/// A killed monster counts for the hunting quests; nothing is answered, so it is sent at once.
+	/// A killed monster counts for the hunting quests; nothing is answered.
 	/// </summary>
 	public void SendKillMonster(int monsterTid)
 	{
-		if (SessionConditionIsBad())
+		if (SessionConditionIsBad() || false == IsLogin)
 			return;
 
-		if (false == IsLogin)
-			return;
-
-		the_nine_messages_game_quest.ReqKillMonster send_msg = new the_nine_messages_game_quest.ReqKillMonster();
-		send_msg.monster_tid = monsterTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_quest_ReqKillMonster;
-		SendData(request);
+		SendNow(new ReqKillMonster { monster_tid = monsterTid }, MessageType.game_quest_ReqKillMonster);
 	}
 	#endregion
 
@@ -171,37 +117,15 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void SendEnterTown(int townTid)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log("SendEnterTown town : " + townTid);
 
-		the_nine_messages_game_town.ReqEnterTown send_msg = new the_nine_messages_game_town.ReqEnterTown();
-		send_msg.town_tid = townTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_town_ReqEnterTown;
-		request.m_recvMsgType = MessageType.game_town_ResEnterTown;
-		request.RecvFun = RecvEnterTown;
-		AddSend(request, true);
+		AddLoginSend(new ReqEnterTown { town_tid = townTid }, MessageType.game_town_ReqEnterTown, MessageType.game_town_ResEnterTown, RecvEnterTown, true);
 	}
 
 	private void RecvEnterTown(RequestIFun reqIFun)
 	{
-		if (reqIFun.m_objRecv == null)
-			return;
-
-		the_nine_messages_game_town.ResEnterTown recv_msg = reqIFun.m_objRecv as the_nine_messages_game_town.ResEnterTown;
-		FunDebug.Log("Received an ResEnterTown Result : {0}", recv_msg.result);
-
-		if (recv_msg.result != E_PROTO_RESULT.OK)
+		ResEnterTown recv_msg = reqIFun.m_objRecv as ResEnterTown;
+		if (recv_msg == null || recv_msg.result != E_PROTO_RESULT.OK)
 			return;
 
 		if (recv_msg.town != null)
@@ -216,21 +140,10 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void SendTownMove(Vector3 pos)
 	{
-		if (SessionConditionIsBad())
+		if (SessionConditionIsBad() || false == IsLogin)
 			return;
 
-		if (false == IsLogin)
-			return;
-
-		the_nine_messages_game_town.ReqTownMove send_msg = new the_nine_messages_game_town.ReqTownMove();
-		send_msg.x = pos.x;
-		send_msg.y = pos.y;
-		send_msg.z = pos.z;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_town_ReqTownMove;
-		SendData(request);
+		SendNow(new ReqTownMove { x = pos.x, y = pos.y, z = pos.z }, MessageType.game_town_ReqTownMove);
 	}
 
 	/// <summary>
@@ -239,41 +152,10 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void SendEnterOpenField(int openFieldGroupTid)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log("SendEnterOpenField group : " + openFieldGroupTid);
 
-		the_nine_messages_game_town.ReqEnterOpenField send_msg = new the_nine_messages_game_town.ReqEnterOpenField();
-		send_msg.open_field_group_tid = openFieldGroupTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_town_ReqEnterOpenField;
-		request.m_recvMsgType = MessageType.game_town_ResEnterOpenField;
-		request.RecvFun = RecvEnterOpenField;
-		AddSend(request, true);
-	}
-
-	private void RecvEnterOpenField(RequestIFun reqIFun)
-	{
-		if (reqIFun.m_objRecv == null)
-			return;
-
-		the_nine_messages_game_town.ResEnterOpenField recv_msg = reqIFun.m_objRecv as the_nine_messages_game_town.ResEnterOpenField;
-		FunDebug.Log("Received an ResEnterOpenField Result : {0}", recv_msg.result);
-
-		if (recv_msg.result != E_PROTO_RESULT.OK)
-			return;
-
-		m_nowGameSessionType = E_NINE_NET_SESSION_TYPE.OPEN_FIELD;
-		MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.OPEN_FIELD, "BattleSceneBase");
+		ReqEnterOpenField send_msg = new ReqEnterOpenField { open_field_group_tid = openFieldGroupTid };
+		AddLoginSend(send_msg, MessageType.game_town_ReqEnterOpenField, MessageType.game_town_ResEnterOpenField, RecvEnterOpenField, true);
 	}
 
 	/// <summary>
@@ -282,42 +164,25 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void SendEnterTownAndEnterOpenField(int townTid, int openFieldGroupTid)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("SendEnterTownAndEnterOpenField town : {0} group : {1}", townTid, openFieldGroupTid));
 
-		the_nine_messages_game_town.ReqEnterTownAndEnterOpenField send_msg = new the_nine_messages_game_town.ReqEnterTownAndEnterOpenField();
-		send_msg.town_tid = townTid;
-		send_msg.open_field_group_tid = openFieldGroupTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_town_ReqEnterTownAndEnterOpenField;
-		request.m_recvMsgType = MessageType.game_town_ResEnterTownAndEnterOpenField;
-		request.RecvFun = RecvEnterTownAndEnterOpenField;
-		AddSend(request, true);
+		ReqEnterTownAndEnterOpenField send_msg = new ReqEnterTownAndEnterOpenField { town_tid = townTid, open_field_group_tid = openFieldGroupTid };
+		AddLoginSend(send_msg, MessageType.game_town_ReqEnterTownAndEnterOpenField, MessageType.game_town_ResEnterTownAndEnterOpenField, RecvEnterOpenField, true);
 	}
 
-	private void RecvEnterTownAndEnterOpenField(RequestIFun reqIFun)
+	/// <summary>
+	/// The reply to entering an open field, with or without a town; a town it carries becomes the
+	/// game's town.
+	/// </summary>
+	private void RecvEnterOpenField(RequestIFun reqIFun)
 	{
-		if (reqIFun.m_objRecv == null)
+		ResEnterTownAndEnterOpenField recv_town = reqIFun.m_objRecv as ResEnterTownAndEnterOpenField;
+		E_PROTO_RESULT result = recv_town != null ? recv_town.result : ((ResEnterOpenField)reqIFun.m_objRecv).result;
+		if (result != E_PROTO_RESULT.OK)
 			return;
 
-		the_nine_messages_game_town.ResEnterTownAndEnterOpenField recv_msg = reqIFun.m_objRecv as the_nine_messages_game_town.ResEnterTownAndEnterOpenField;
-		FunDebug.Log("Received an ResEnterTownAndEnterOpenField Result : {0}", recv_msg.result);
-
-		if (recv_msg.result != E_PROTO_RESULT.OK)
-			return;
-
-		if (recv_msg.town != null)
-			MainGameManager.GetClass().m_townInfo = recv_msg.town;
+		if (recv_town != null && recv_town.town != null)
+			MainGameManager.GetClass().m_townInfo = recv_town.town;
 
 		m_nowGameSessionType = E_NINE_NET_SESSION_TYPE.OPEN_FIELD;
 		MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.OPEN_FIELD, "BattleSceneBase");
@@ -328,23 +193,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void SendLeaveOpenField()
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_town.ReqLeaveOpenField send_msg = new the_nine_messages_game_town.ReqLeaveOpenField();
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_town_ReqLeaveOpenField;
-		request.m_recvMsgType = MessageType.game_town_ResLeaveOpenField;
-		request.RecvFun = RecvLeaveToTown;
-		AddSend(request, true);
+		AddLoginSend(new ReqLeaveOpenField(), MessageType.game_town_ReqLeaveOpenField, MessageType.game_town_ResLeaveOpenField, RecvLeaveToTown, true);
 	}
 
 	/// <summary>
@@ -364,97 +213,34 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void SendOpenFieldMove(Vector3 pos)
 	{
-		if (SessionConditionIsBad())
+		if (SessionConditionIsBad() || false == IsLogin)
 			return;
 
-		if (false == IsLogin)
-			return;
-
-		the_nine_messages_game_town.ReqOpenFieldMove send_msg = new the_nine_messages_game_town.ReqOpenFieldMove();
-		send_msg.x = pos.x;
-		send_msg.y = pos.y;
-		send_msg.z = pos.z;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_town_ReqOpenFieldMove;
-		SendData(request);
+		SendNow(new ReqOpenFieldMove { x = pos.x, y = pos.y, z = pos.z }, MessageType.game_town_ReqOpenFieldMove);
 	}
 
 	public void SendOpenTreasureBox(int townTid, int key, int boxTid, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("SendOpenTreasureBox town : {0} key : {1} box : {2}", townTid, key, boxTid));
 
-		the_nine_messages_game_town.ReqOpenTreasureBox send_msg = new the_nine_messages_game_town.ReqOpenTreasureBox();
-		send_msg.town_tid = townTid;
-		send_msg.key = key;
-		send_msg.box_tid = boxTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_town_ReqOpenTreasureBox;
-		request.m_recvMsgType = MessageType.game_town_ResOpenTreasureBox;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		ReqOpenTreasureBox send_msg = new ReqOpenTreasureBox { town_tid = townTid, key = key, box_tid = boxTid };
+		AddLoginSend(send_msg, MessageType.game_town_ReqOpenTreasureBox, MessageType.game_town_ResOpenTreasureBox, recvFunc, true);
 	}
 	#endregion
 
 	#region : Skill
 	public void ReqUpgradeSkillBook(List<string> materialSkillBookUids, string skillBookUid, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_skill.ReqUpgradeSkillBook send_msg = new the_nine_messages_game_skill.ReqUpgradeSkillBook();
+		ReqUpgradeSkillBook send_msg = new ReqUpgradeSkillBook { skillbook_uid = skillBookUid };
 		// AddRange throws on a null list.
 		send_msg.material_skillbook_uid.AddRange(materialSkillBookUids);
-		send_msg.skillbook_uid = skillBookUid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_skill_ReqUpgradeSkillBook;
-		request.m_recvMsgType = MessageType.game_skill_ResUpgradeSkillBook;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		AddLoginSend(send_msg, MessageType.game_skill_ReqUpgradeSkillBook, MessageType.game_skill_ResUpgradeSkillBook, recvFunc, true);
 	}
 
 	public void ReqUnEquipSkillbook(int skillTid, string skillBookUid, int slotIndex, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_skill.ReqUnEquipSkillbook send_msg = new the_nine_messages_game_skill.ReqUnEquipSkillbook();
-		send_msg.skill_tid = skillTid;
-		send_msg.skillbook_uid = skillBookUid;
-		send_msg.slot_index = slotIndex;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_skill_ReqUnEquipSkillbook;
-		request.m_recvMsgType = MessageType.game_skill_ResUnEquipSkillbook;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		ReqUnEquipSkillbook send_msg = new ReqUnEquipSkillbook { skill_tid = skillTid, skillbook_uid = skillBookUid, slot_index = slotIndex };
+		AddLoginSend(send_msg, MessageType.game_skill_ReqUnEquipSkillbook, MessageType.game_skill_ResUnEquipSkillbook, recvFunc, true);
 	}
 
 	/// <summary>
@@ -462,102 +248,36 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestAutoEquipSkill(E_SKILL_PRESET_TYPE presetType, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_skill.ReqAutoEquipSkill send_msg = new the_nine_messages_game_skill.ReqAutoEquipSkill();
-		send_msg.preset_type = presetType;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_skill_ReqAutoEquipSkill;
-		request.m_recvMsgType = MessageType.game_skill_ResAutoEquipSkill;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		ReqAutoEquipSkill send_msg = new ReqAutoEquipSkill { preset_type = presetType };
+		AddLoginSend(send_msg, MessageType.game_skill_ReqAutoEquipSkill, MessageType.game_skill_ResAutoEquipSkill, recvFunc, true);
 	}
 
 	/// <summary>
 	/// Saves the preset entries that changed.
 	/// </summary>
-	public void RequestSaveSkillPreset(List<the_nine_messages_game_skill.MapSkillPresetEntry> changePresetEntries, DeleFuncIFun recvFunc)
+	public void RequestSaveSkillPreset(List<MapSkillPresetEntry> changePresetEntries, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_skill.ReqSaveSkillPreset send_msg = new the_nine_messages_game_skill.ReqSaveSkillPreset();
+		ReqSaveSkillPreset send_msg = new ReqSaveSkillPreset();
 		send_msg.map_skill_preset.AddRange(changePresetEntries);
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_skill_ReqSaveSkillPreset;
-		request.m_recvMsgType = MessageType.game_skill_ResSaveSkillPreset;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		AddLoginSend(send_msg, MessageType.game_skill_ReqSaveSkillPreset, MessageType.game_skill_ResSaveSkillPreset, recvFunc, true);
 	}
 	#endregion
 
 	#region : Quest
 	public void RequestQuestAccept(E_QUEST_TYPE questType, int questTid, int npcTid, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("RequestQuestAccept type {0} quest {1} npc {2}", questType, questTid, npcTid));
 
-		the_nine_messages_game_quest.ReqQuestAccept send_msg = new the_nine_messages_game_quest.ReqQuestAccept();
-		send_msg.quest_type = questType;
-		send_msg.quest_tid = questTid;
-		send_msg.npc_tid = npcTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_quest_ReqQuestAccept;
-		request.m_recvMsgType = MessageType.game_quest_ResQuestAccept;
-		request.RecvFun = recvFunc;
-		AddSend(request);
+		ReqQuestAccept send_msg = new ReqQuestAccept { quest_type = questType, quest_tid = questTid, npc_tid = npcTid };
+		AddLoginSend(send_msg, MessageType.game_quest_ReqQuestAccept, MessageType.game_quest_ResQuestAccept, recvFunc, false);
 	}
 
 	public void RequestQuestCompleted(E_QUEST_TYPE questType, int questTid, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("RequestQuestCompleted type {0} quest {1}", questType, questTid));
 
-		the_nine_messages_game_quest.ReqQuestCompleted send_msg = new the_nine_messages_game_quest.ReqQuestCompleted();
-		send_msg.quest_type = questType;
-		send_msg.quest_tid = questTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_quest_ReqQuestCompleted;
-		request.m_recvMsgType = MessageType.game_quest_ResQuestCompleted;
-		request.RecvFun = recvFunc;
-		AddSend(request);
+		ReqQuestCompleted send_msg = new ReqQuestCompleted { quest_type = questType, quest_tid = questTid };
+		AddLoginSend(send_msg, MessageType.game_quest_ReqQuestCompleted, MessageType.game_quest_ResQuestCompleted, recvFunc, false);
 	}
 	#endregion
 
@@ -567,34 +287,13 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestStartStoneSmash()
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_stone_smash.ReqStartStoneSmash send_msg = new the_nine_messages_game_stone_smash.ReqStartStoneSmash();
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_stone_smash_ReqStartStoneSmash;
-		request.m_recvMsgType = MessageType.game_stone_smash_ResStartStoneSmash;
-		request.RecvFun = RecvStartStoneSmash;
-		AddSend(request, true);
+		AddLoginSend(new ReqStartStoneSmash(), MessageType.game_stone_smash_ReqStartStoneSmash, MessageType.game_stone_smash_ResStartStoneSmash, RecvStartStoneSmash, true);
 	}
 
 	private void RecvStartStoneSmash(RequestIFun reqIFun)
 	{
-		if (reqIFun.m_objRecv == null)
-			return;
-
-		the_nine_messages_game_stone_smash.ResStartStoneSmash recv_msg = reqIFun.m_objRecv as the_nine_messages_game_stone_smash.ResStartStoneSmash;
-		FunDebug.Log("Received an ResStartStoneSmash Result : {0}", recv_msg.result);
-
-		if (recv_msg.result == E_PROTO_RESULT.OK)
+		ResStartStoneSmash recv_msg = reqIFun.m_objRecv as ResStartStoneSmash;
+		if (recv_msg != null && recv_msg.result == E_PROTO_RESULT.OK)
 			MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.STONESMASH, "StoneSmash");
 	}
 
@@ -603,93 +302,27 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestSendStoneSmashDamage(long damage, bool bExit, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("RequestSendStoneSmashDamage damage {0} exit {1}", damage, bExit));
 
-		the_nine_messages_game_stone_smash.ReqSendStoneSmashDamage send_msg = new the_nine_messages_game_stone_smash.ReqSendStoneSmashDamage();
-		send_msg.damage = damage;
-		send_msg.is_exit = bExit;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_stone_smash_ReqSendStoneSmashDamage;
-		request.m_recvMsgType = MessageType.game_stone_smash_ResSendStoneSmashDamage;
-		request.RecvFun = recvFunc;
-		AddSend(request);
+		ReqSendStoneSmashDamage send_msg = new ReqSendStoneSmashDamage { damage = damage, is_exit = bExit };
+		AddLoginSend(send_msg, MessageType.game_stone_smash_ReqSendStoneSmashDamage, MessageType.game_stone_smash_ResSendStoneSmashDamage, recvFunc, false);
 	}
 
 	public void RequestEndStoneSmash(DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_stone_smash.ReqEndStoneSmash send_msg = new the_nine_messages_game_stone_smash.ReqEndStoneSmash();
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_stone_smash_ReqEndStoneSmash;
-		request.m_recvMsgType = MessageType.game_stone_smash_ResEndStoneSmash;
-		request.RecvFun = recvFunc;
-		AddSend(request, true);
+		AddLoginSend(new ReqEndStoneSmash(), MessageType.game_stone_smash_ReqEndStoneSmash, MessageType.game_stone_smash_ResEndStoneSmash, recvFunc, true);
 	}
 
 	public void RequestGetStoneSmashRankList(DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_stone_smash.ReqGetStoneSmashRankList send_msg = new the_nine_messages_game_stone_smash.ReqGetStoneSmashRankList();
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_stone_smash_ReqGetStoneSmashRankList;
-		request.m_recvMsgType = MessageType.game_stone_smash_ResGetStoneSmashRankList;
-		request.RecvFun = recvFunc;
-		AddSend(request);
+		AddLoginSend(new ReqGetStoneSmashRankList(), MessageType.game_stone_smash_ReqGetStoneSmashRankList, MessageType.game_stone_smash_ResGetStoneSmashRankList, recvFunc, false);
 	}
 	#endregion
 
 	#region : World Boss
 	public void RequestWorldBossInfo(int stageTid, DeleFuncIFun recvFunc)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_world_boss.ReqWorldBossInfo send_msg = new the_nine_messages_game_world_boss.ReqWorldBossInfo();
-		send_msg.stage_tid = stageTid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_world_boss_ReqWorldBossInfo;
-		request.m_recvMsgType = MessageType.game_world_boss_ResWorldBossInfo;
-		request.RecvFun = recvFunc;
-		AddSend(request);
+		AddLoginSend(new ReqWorldBossInfo { stage_tid = stageTid }, MessageType.game_world_boss_ReqWorldBossInfo, MessageType.game_world_boss_ResWorldBossInfo, recvFunc, false);
 	}
 
 	/// <summary>
@@ -697,23 +330,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestLeaveWorldBoss()
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game_world_boss.ReqLeaveWorldBoss send_msg = new the_nine_messages_game_world_boss.ReqLeaveWorldBoss();
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_world_boss_ReqLeaveWorldBoss;
-		request.m_recvMsgType = MessageType.game_world_boss_ResLeaveWorldBoss;
-		request.RecvFun = RecvLeaveToTown;
-		AddSend(request, true);
+		AddLoginSend(new ReqLeaveWorldBoss(), MessageType.game_world_boss_ReqLeaveWorldBoss, MessageType.game_world_boss_ResLeaveWorldBoss, RecvLeaveToTown, true);
 	}
 	#endregion
 
@@ -725,40 +342,16 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestInAppPurchase(string paymentSeq, long itemSeq, string purchaseToken, int storeCode)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
 		FunDebug.Log(string.Format("RequestInAppPurchase payment {0} item {1} store {2}", paymentSeq, itemSeq, storeCode));
 
-		the_nine_messages_game.ReqInAppPurchase send_msg = new the_nine_messages_game.ReqInAppPurchase();
-		send_msg.payment_seq = paymentSeq;
-		send_msg.item_seq = itemSeq;
-		send_msg.purchase_token = purchaseToken;
-		send_msg.store_code = storeCode;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_ReqInAppPurchase;
-		request.m_recvMsgType = MessageType.game_ResInAppPurchase;
-		request.RecvFun = RecvInAppPurchase;
-		AddSend(request);
+		ReqInAppPurchase send_msg = new ReqInAppPurchase { payment_seq = paymentSeq, item_seq = itemSeq, purchase_token = purchaseToken, store_code = storeCode };
+		AddLoginSend(send_msg, MessageType.game_ReqInAppPurchase, MessageType.game_ResInAppPurchase, RecvInAppPurchase, false);
 	}
 
 	private void RecvInAppPurchase(RequestIFun reqIFun)
 	{
-		if (reqIFun.m_objRecv == null)
-			return;
-
-		the_nine_messages_game.ResInAppPurchase recv_msg = reqIFun.m_objRecv as the_nine_messages_game.ResInAppPurchase;
-		FunDebug.Log("Received an ResInAppPurchase Result : {0}", recv_msg.result);
-
-		if (recv_msg.result == E_PROTO_RESULT.OK)
+		ResInAppPurchase recv_msg = reqIFun.m_objRecv as ResInAppPurchase;
+		if (recv_msg != null && recv_msg.result == E_PROTO_RESULT.OK)
 			NativePlatformManager.GetClass().OnRunInappCharge(recv_msg.item_seq.ToString());
 	}
 	#endregion
@@ -770,40 +363,22 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	public void RequestDirectChatMessage(string receiverUid, string receiverNickname, string message, eChat_Message_Type messageType)
 	{
-		if (SessionConditionIsBad())
-			return;
-
-		if (false == IsLogin)
-		{
-			FunDebug.Log("You should Login first.");
-			return;
-		}
-
-		the_nine_messages_game.ReqDirectChatMessage send_msg = new the_nine_messages_game.ReqDirectChatMessage();
+		ReqDirectChatMessage send_msg = new ReqDirectChatMessage();
 		send_msg.receiver_uid = receiverUid;
 		send_msg.receiver_nickname = receiverNickname;
 		send_msg.message_id = System.Guid.NewGuid().ToString();
 		send_msg.message = message;
 		send_msg.type = (int)messageType;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_ReqDirectChatMessage;
-		request.m_recvMsgType = MessageType.game_ResDirectChatMessage;
-		request.RecvFun = RecvDirectChatMessage;
-		AddSend(request);
+		AddLoginSend(send_msg, MessageType.game_ReqDirectChatMessage, MessageType.game_ResDirectChatMessage, RecvDirectChatMessage, false);
 	}
 
 	private void RecvDirectChatMessage(RequestIFun reqIFun)
 	{
-		if (reqIFun.m_objRecv == null)
+		ResDirectChatMessage recv_msg = reqIFun.m_objRecv as ResDirectChatMessage;
+		if (recv_msg == null || recv_msg.result != E_PROTO_RESULT.OK)
 			return;
 
-		the_nine_messages_game.ResDirectChatMessage recv_msg = reqIFun.m_objRecv as the_nine_messages_game.ResDirectChatMessage;
-		if (recv_msg.result != E_PROTO_RESULT.OK)
-			return;
-
-		the_nine_messages_game.ReqDirectChatMessage sent = reqIFun.m_objSend as the_nine_messages_game.ReqDirectChatMessage;
+		ReqDirectChatMessage sent = reqIFun.m_objSend as ReqDirectChatMessage;
 		Singleton<ChatManager>.Instance.AddMessage(Singleton<ChatManager>.Instance.Sender,
 		                                           MainGameManager.GetClass().NetUserInfoMine.User.nickname,
 		                                           sent.receiver_nickname,
@@ -815,13 +390,10 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	private void OnNotifyDirectChatMessage(string msg_type, object body)
 	{
 		FunDebug.Assert(body is FunMessage);
-		FunMessage message = body as FunMessage;
 
-		object recv_body = FunapiMessage.GetMessage(message, MessageType.game_NotifyDirectChatMessage);
-		if (recv_body == null)
+		NotifyDirectChatMessage recv_msg = FunapiMessage.GetMessage(body as FunMessage, MessageType.game_NotifyDirectChatMessage) as NotifyDirectChatMessage;
+		if (recv_msg == null)
 			return;
-
-		the_nine_messages_game.NotifyDirectChatMessage recv_msg = recv_body as the_nine_messages_game.NotifyDirectChatMessage;
 
 		string strMyNickname = string.Empty;
 		if (MainGameManager.GetClass().NetUserInfoMine.User != null)
@@ -838,6 +410,14 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 
 	#region : Real Time PVP
 	/// <summary>
+	/// The room of the match being played; empty when there is none.
+	/// </summary>
+	private string SyncPvpRoomId
+	{
+		get { return RealTimeBattleManager.GetClass() != null ? RealTimeBattleManager.GetClass().m_strRoomId : string.Empty; }
+	}
+
+	/// <summary>
 	/// A real-time PVP message (JSON text) for the room; nothing is answered, the room's members
 	/// get it as NotifySyncPvpMessage.
 	/// </summary>
@@ -846,14 +426,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 		if (SessionConditionIsBad())
 			return;
 
-		the_nine_messages_game_sync_pvp.ReqSyncPvpMessage send_msg = new the_nine_messages_game_sync_pvp.ReqSyncPvpMessage();
-		send_msg.room_id = RealTimeBattleManager.GetClass() != null ? RealTimeBattleManager.GetClass().m_strRoomId : string.Empty;
-		send_msg.message = message;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_sync_pvp_ReqSyncPvpMessage;
-		SendData(request);
+		SendNow(new ReqSyncPvpMessage { room_id = SyncPvpRoomId, message = message }, MessageType.game_sync_pvp_ReqSyncPvpMessage);
 	}
 
 	/// <summary>
@@ -863,15 +436,9 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	private void OnNotifySyncPvpMessage(string msg_type, object body)
 	{
 		FunDebug.Assert(body is FunMessage);
-		FunMessage message = body as FunMessage;
 
-		object recv_body = FunapiMessage.GetMessage(message, MessageType.game_sync_pvp_NotifySyncPvpMessage);
-		if (recv_body == null)
-			return;
-
-		the_nine_messages_game_sync_pvp.NotifySyncPvpMessage recv_msg = recv_body as the_nine_messages_game_sync_pvp.NotifySyncPvpMessage;
-
-		if (RealTimeBattleManager.GetClass() == null)
+		NotifySyncPvpMessage recv_msg = FunapiMessage.GetMessage(body as FunMessage, MessageType.game_sync_pvp_NotifySyncPvpMessage) as NotifySyncPvpMessage;
+		if (recv_msg == null || RealTimeBattleManager.GetClass() == null)
 			return;
 
 		if (MainGameManager.GetClass().NetUserInfoMine.User != null
@@ -891,14 +458,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 
 		FunDebug.Log("SendSyncPvpEnd uid : " + uid);
 
-		the_nine_messages_game_sync_pvp.ReqSyncPvpEnd send_msg = new the_nine_messages_game_sync_pvp.ReqSyncPvpEnd();
-		send_msg.room_id = RealTimeBattleManager.GetClass() != null ? RealTimeBattleManager.GetClass().m_strRoomId : string.Empty;
-		send_msg.uid = uid;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_sync_pvp_ReqSyncPvpEnd;
-		SendData(request);
+		SendNow(new ReqSyncPvpEnd { room_id = SyncPvpRoomId, uid = uid }, MessageType.game_sync_pvp_ReqSyncPvpEnd);
 	}
 
 	/// <summary>
@@ -911,10 +471,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 
 		FunDebug.Log("SendSyncPvpMatchCancel");
 
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = new the_nine_messages_game_sync_pvp.ReqSyncPvpMatchCancel();
-		request.m_sendMsgType = MessageType.game_sync_pvp_ReqSyncPvpMatchCancel;
-		SendData(request);
+		SendNow(new ReqSyncPvpMatchCancel(), MessageType.game_sync_pvp_ReqSyncPvpMatchCancel);
 	}
 
 	/// <summary>
@@ -925,15 +482,9 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 		if (RealTimeBattleManager.GetClass() == null)
 			return;
 
-		FunDebug.Log("SendSyncPvpReconnect room : " + RealTimeBattleManager.GetClass().m_strRoomId);
+		FunDebug.Log("SendSyncPvpReconnect room : " + SyncPvpRoomId);
 
-		the_nine_messages_game_sync_pvp.ReqSyncPvpReconnect send_msg = new the_nine_messages_game_sync_pvp.ReqSyncPvpReconnect();
-		send_msg.room_id = RealTimeBattleManager.GetClass().m_strRoomId;
-
-		RequestIFun request = new RequestIFun();
-		request.m_objSend = send_msg;
-		request.m_sendMsgType = MessageType.game_sync_pvp_ReqSyncPvpReconnect;
-		SendData(request);
+		SendNow(new ReqSyncPvpReconnect { room_id = SyncPvpRoomId }, MessageType.game_sync_pvp_ReqSyncPvpReconnect);
 	}
 	#endregion
 }

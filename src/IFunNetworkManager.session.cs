@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Fun;
 
@@ -9,17 +8,11 @@ using Fun;
 public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 {
 	/// <summary>
-	/// Handlers of the notifications (messages the server sends on its own), by message type name.
-	/// Everything else the session receives is a reply and goes to OnRecvDataWithProtobuf.
-	/// </summary>
-	private Dictionary<string, FunapiSession.ReceivedMessageHandler> m_dicNotifyHandler = null;
-
-	/// <summary>
-	/// True from the TCP transport's start until the session stops or is released.
+	/// True while the game session's transport is connected.
 	/// </summary>
 	public bool IsConnected
 	{
-		get { return connected_ && session_ != null && session_.Connected; }
+		get { return session_ != null && session_.Connected; }
 	}
 
 	/// <summary>
@@ -37,11 +30,8 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	{
 		SetDontDestroyOnLoad();
 
-		if (!m_bRunning)
-		{
-			m_bRunning = true;
-			StartCoroutine(ProcCheckSend());
-		}
+		m_bRunning = true;
+		StartCoroutine(ProcCheckSend());
 	}
 
 	/// <summary>
@@ -79,42 +69,34 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 			session_.TransportEventCallback += new FunapiSession.TransportEventHandler(onTransportEvent);
 			session_.TransportErrorCallback += new FunapiSession.TransportErrorHandler(onTransportError);
 			session_.ReceivedMessageCallback += new FunapiSession.ReceivedMessageHandler(OnReceivedMessage);
-
-			RegisterNotifyHandlers();
 		}
 
 		if (!session_.Started)
 			session_.Connect(m_transportProtocolType, m_encodingType, (ushort)m_nPort);
-
-		if (!m_bRunning)
-		{
-			m_bRunning = true;
-			StartCoroutine(ProcCheckSend());
-		}
 	}
 
 	/// <summary>
-	/// The notifications the game handles, each with the handler that reads it.
+	/// The handler of a notification (a message the server sends on its own); null for anything
+	/// else, which is a reply.
 	/// </summary>
-	private void RegisterNotifyHandlers()
+	private FunapiSession.ReceivedMessageHandler NotifyHandler(string msg_type)
 	{
-		if (m_dicNotifyHandler != null)
-			return;
-
-		m_dicNotifyHandler = new Dictionary<string, FunapiSession.ReceivedMessageHandler>();
-
-		m_dicNotifyHandler.Add(MessageType.game_NotifyKickoutUser.ToString(), OnNotifyKickoutUser);
-		m_dicNotifyHandler.Add(MessageType.game_NotifySystemNotice.ToString(), OnNotifySystemNotice);
-		m_dicNotifyHandler.Add(MessageType.game_NotifyDirectChatMessage.ToString(), OnNotifyDirectChatMessage);
-		m_dicNotifyHandler.Add(MessageType.NOTIFY_SystemDateTime.ToString(), OnNotifySystemDateTime);
-		m_dicNotifyHandler.Add(MessageType.NTF_CHALLENGE_FIX_REWARD.ToString(), OnNotifyChallengePvpFixReward);
-		m_dicNotifyHandler.Add(MessageType.EVENT_NotifyEventCompleted.ToString(), OnNotifyEventCompleted);
-		m_dicNotifyHandler.Add(MessageType.EVENT_NotifyChangeGameDataKey.ToString(), OnNotifyChangeGameDataKey);
-		m_dicNotifyHandler.Add(MessageType.game_guild_NotifyChangeGuildPoint.ToString(), OnNotifyChangeGuildPoint);
-		m_dicNotifyHandler.Add(MessageType.GUILD_NotifyJoinGuild.ToString(), OnNotifyJoinGuild);
-		m_dicNotifyHandler.Add(MessageType.GUILD_NotifyGuildBanish.ToString(), OnNotifyGuildBanish);
-		m_dicNotifyHandler.Add(MessageType.GUILD_NotifyGuildMasterHandover.ToString(), OnNotifyGuildMasterHandover);
-		m_dicNotifyHandler.Add(MessageType.game_sync_pvp_NotifySyncPvpMessage.ToString(), OnNotifySyncPvpMessage);
+		switch (msg_type)
+		{
+			case nameof(MessageType.game_NotifyKickoutUser): return OnNotifyKickoutUser;
+			case nameof(MessageType.game_NotifySystemNotice): return OnNotifySystemNotice;
+			case nameof(MessageType.game_NotifyDirectChatMessage): return OnNotifyDirectChatMessage;
+			case nameof(MessageType.NOTIFY_SystemDateTime): return OnNotifySystemDateTime;
+			case nameof(MessageType.NTF_CHALLENGE_FIX_REWARD): return OnNotifyChallengePvpFixReward;
+			case nameof(MessageType.EVENT_NotifyEventCompleted): return OnNotifyEventCompleted;
+			case nameof(MessageType.EVENT_NotifyChangeGameDataKey): return OnNotifyChangeGameDataKey;
+			case nameof(MessageType.game_guild_NotifyChangeGuildPoint): return OnNotifyChangeGuildPoint;
+			case nameof(MessageType.GUILD_NotifyJoinGuild): return OnNotifyJoinGuild;
+			case nameof(MessageType.GUILD_NotifyGuildBanish): return OnNotifyGuildBanish;
+			case nameof(MessageType.GUILD_NotifyGuildMasterHandover): return OnNotifyGuildMasterHandover;
+			case nameof(MessageType.game_sync_pvp_NotifySyncPvpMessage): return OnNotifySyncPvpMessage;
+		}
+		return null;
 	}
 
 	/// <summary>
@@ -123,8 +105,8 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	/// </summary>
 	private void OnReceivedMessage(string msg_type, object body)
 	{
-		FunapiSession.ReceivedMessageHandler handler;
-		if (m_dicNotifyHandler != null && m_dicNotifyHandler.TryGetValue(msg_type, out handler))
+		FunapiSession.ReceivedMessageHandler handler = NotifyHandler(msg_type);
+		if (handler != null)
 		{
 			FunDebug.Log("S -> C (notify) : " + msg_type);
 			handler(msg_type, body);

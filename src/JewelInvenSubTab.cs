@@ -90,7 +90,11 @@ public abstract class JewelInvenSubTab : MonoBehaviour
 		// The jewel the request produced is the one not held before.
 		PbufJewelItem newJewel = res.inven.inven_jewel.Find(item => !_beforeJewelUids.Contains(item.uid));
 		OnJewelChanged(newJewel);
+		RefreshList();
+	}
 
+	protected void RefreshList()
+	{
 		if (RefreshItemListAction != null)
 			RefreshItemListAction();
 	}

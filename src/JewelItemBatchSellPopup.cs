@@ -16,7 +16,8 @@ public class JewelItemBatchSellPopup : SystemCommonPopupBase
 	public CButton btn_sell;
 	public CButton btn_close;
 
-	static readonly E_ITEM_GRADE[] s_arrGrade = { E_ITEM_GRADE.NORMAL, E_ITEM_GRADE.MAGIC, E_ITEM_GRADE.RARE, E_ITEM_GRADE.UNIQ, E_ITEM_GRADE.LEGEND, E_ITEM_GRADE.MYTH };
+	/// <summary>The grades, lowest first, one row each (the compose batch popup has the same rows).</summary>
+	internal static readonly E_ITEM_GRADE[] s_arrGrade = { E_ITEM_GRADE.NORMAL, E_ITEM_GRADE.MAGIC, E_ITEM_GRADE.RARE, E_ITEM_GRADE.UNIQ, E_ITEM_GRADE.LEGEND, E_ITEM_GRADE.MYTH };
 
 	List<E_ITEM_GRADE> m_listCheckGrade = new List<E_ITEM_GRADE>();
 	Action m_funcSold;
@@ -30,8 +31,8 @@ public class JewelItemBatchSellPopup : SystemCommonPopupBase
 		for (int i = 0; i < s_arrGrade.Length; i++)
 		{
 			E_ITEM_GRADE grade = s_arrGrade[i];
-			GradeRow(i, "lbl_grade", typeof(UILabel)).GetComponent<UILabel>().text = GameDataManager.GetClass().GetEnumText(grade);
-			GradeRow(i, "btn_check", typeof(CButton)).GetComponent<CButton>().m_btnFun = delegate { ToggleGrade(grade); };
+			GradeRow(this, i, "lbl_grade", typeof(UILabel)).GetComponent<UILabel>().text = GameDataManager.GetClass().GetEnumText(grade);
+			GradeRow(this, i, "btn_check", typeof(CButton)).GetComponent<CButton>().m_btnFun = delegate { ToggleGrade(grade); };
 		}
 	}
 
@@ -45,24 +46,10 @@ public class JewelItemBatchSellPopup : SystemCommonPopupBase
 		Show();
 	}
 
-	Transform GradeRow(int index, string strName, Type type)
+	/// <summary>The child strName of the row of grade index ("grade_1" for the lowest), made where missing.</summary>
+	internal static Transform GradeRow(Component popup, int index, string strName, Type type)
 	{
-		Transform row = transform.FindChild(string.Format("grade_{0}", index + 1));
-		if (row == null)
-		{
-			row = new GameObject(string.Format("grade_{0}", index + 1)).transform;
-			row.SetParent(transform, false);
-		}
-
-		Transform child = row.FindChild(strName);
-		if (child == null)
-		{
-			child = new GameObject(strName).transform;
-			child.SetParent(row, false);
-		}
-		if (child.GetComponent(type) == null)
-			child.gameObject.AddComponent(type);
-		return child;
+		return SystemCommonPopupManager.AddPrefabChild(popup.transform, string.Format("grade_{0}/{1}", index + 1, strName), type);
 	}
 
 	void ToggleGrade(E_ITEM_GRADE grade)
@@ -74,7 +61,7 @@ public class JewelItemBatchSellPopup : SystemCommonPopupBase
 	}
 
 	/// <summary>The jewels of a grade that are not set in equipment.</summary>
-	static List<PbufJewelItem> FreeJewels(E_ITEM_GRADE grade)
+	internal static List<PbufJewelItem> FreeJewels(E_ITEM_GRADE grade)
 	{
 		List<PbufJewelItem> list = new List<PbufJewelItem>();
 		PbufAccountInven inven = MainGameManager.GetClass().NetUserInfoMine.Inven;
@@ -96,8 +83,8 @@ public class JewelItemBatchSellPopup : SystemCommonPopupBase
 			int nCount = FreeJewels(s_arrGrade[i]).Count;
 			bool bCheck = m_listCheckGrade.Contains(s_arrGrade[i]);
 
-			GradeRow(i, "lbl_count", typeof(UILabel)).GetComponent<UILabel>().text = string.Format("x{0}", nCount);
-			GradeRow(i, "spr_check", typeof(UISprite)).gameObject.SetActive(bCheck);
+			GradeRow(this, i, "lbl_count", typeof(UILabel)).GetComponent<UILabel>().text = string.Format("x{0}", nCount);
+			GradeRow(this, i, "spr_check", typeof(UISprite)).gameObject.SetActive(bCheck);
 			if (bCheck)
 				nTotal += nCount;
 		}
@@ -118,32 +105,6 @@ public class JewelItemBatchSellPopup : SystemCommonPopupBase
 			return;
 
 		btn_sell.SetActiveButton(false);
-		Singleton<IFunNetworkManager>.Instance.RequestSellJewelItem(listUid, RecvSellJewelItem);
-	}
-
-	/// <summary>
-	/// The server has sold them: the inventory is read again.
-	/// </summary>
-	void RecvSellJewelItem(RequestIFun reqIFun)
-	{
-		Singleton<IFunNetworkManager>.Instance.RequestAccountInven(RecvAccountInven);
-	}
-
-	void RecvAccountInven(RequestIFun reqIFun)
-	{
-		btn_sell.SetActiveButton(true);
-
-		if (reqIFun.m_objRecv == null)
-			return;
-
-		ResAccountInven res = reqIFun.m_objRecv as ResAccountInven;
-		if (res.result != the_nine_messages_result.E_PROTO_RESULT.OK)
-			return;
-
-		MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
-		Hide();
-
-		if (m_funcSold != null)
-			m_funcSold();
+		Singleton<IFunNetworkManager>.Instance.RequestSellJewelItem(listUid, delegate { JewelItemInfoPopup.ReloadInven(this, btn_sell, m_funcSold); });
 	}
 }

@@ -156,12 +156,6 @@ public class JewelItemComposeTab : JewelInvenSubTab
 			m_btnCompose.SetActiveButton(bFull && bMoney && !_isWaitServer);
 	}
 
-	void RefreshList()
-	{
-		if (RefreshItemListAction != null)
-			RefreshItemListAction();
-	}
-
 	void OnBtnCompose()
 	{
 		if (_isWaitServer || _registerItemList.Count != GetSlotCount() || GetSlotCount() == 0)

@@ -60,9 +60,7 @@ public class JewelItemGradeupTab : JewelInvenSubTab
 			_registerItem = item;
 
 		UpdateRegister();
-
-		if (RefreshItemListAction != null)
-			RefreshItemListAction();
+		RefreshList();
 	}
 
 	void OnSelectRegisterSlot(CItemSlot slot)

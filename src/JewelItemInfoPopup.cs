@@ -67,34 +67,30 @@ public class JewelItemInfoPopup : SystemCommonPopupBase
 		btn_action.SetActiveButton(false);
 
 		if (m_bEquip)
-			Singleton<IFunNetworkManager>.Instance.RequestEquipJewelItem(m_strEquipItemUid, m_nSlotIndex, m_jewelItem.uid, RecvJewelChanged);
+			Singleton<IFunNetworkManager>.Instance.RequestEquipJewelItem(m_strEquipItemUid, m_nSlotIndex, m_jewelItem.uid, delegate { ReloadInven(this, btn_action, RefreshItemlistAction); });
 		else
-			Singleton<IFunNetworkManager>.Instance.RequestUnEquipJewelItem(m_nSlotIndex, m_strEquipItemUid, RecvJewelChanged);
+			Singleton<IFunNetworkManager>.Instance.RequestUnEquipJewelItem(m_nSlotIndex, m_strEquipItemUid, delegate { ReloadInven(this, btn_action, RefreshItemlistAction); });
 	}
 
 	/// <summary>
-	/// The sockets changed on the server: the inventory, which holds the sockets, is read again.
+	/// The server changed the jewels: the inventory, which holds them and the sockets, is read again
+	/// and kept; then the popup closes and funcDone runs. btn is usable again once the reply is in.
 	/// </summary>
-	void RecvJewelChanged(RequestIFun reqIFun)
+	internal static void ReloadInven(SystemCommonPopupBase popup, CButton btn, Action funcDone)
 	{
-		Singleton<IFunNetworkManager>.Instance.RequestAccountInven(RecvAccountInven);
-	}
+		Singleton<IFunNetworkManager>.Instance.RequestAccountInven(delegate (RequestIFun reqIFun)
+		{
+			btn.SetActiveButton(true);
 
-	void RecvAccountInven(RequestIFun reqIFun)
-	{
-		btn_action.SetActiveButton(true);
+			ResAccountInven res = reqIFun.m_objRecv as ResAccountInven;
+			if (res == null || res.result != the_nine_messages_result.E_PROTO_RESULT.OK)
+				return;
 
-		if (reqIFun.m_objRecv == null)
-			return;
+			MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+			popup.Hide();
 
-		ResAccountInven res = reqIFun.m_objRecv as ResAccountInven;
-		if (res.result != the_nine_messages_result.E_PROTO_RESULT.OK)
-			return;
-
-		MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
-		Hide();
-
-		if (RefreshItemlistAction != null)
-			RefreshItemlistAction();
+			if (funcDone != null)
+				funcDone();
+		});
 	}
 }

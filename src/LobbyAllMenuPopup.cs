@@ -12,11 +12,26 @@ public class LobbyAllMenuPopup : MonoBehaviour
 	public CButton m_btnClose;
 	public CButton m_btnOption;
 
-	bool m_bInit;
+	void Awake()
+	{
+		if (m_btnClose != null)
+			m_btnClose.m_btnFun = Hide;
+
+		if (m_btnOption != null)
+			m_btnOption.m_btnFun = OnOption;
+
+		for (int i = 0; i < m_btnMenus.Length && i < m_menuTypes.Length; i++)
+		{
+			if (m_btnMenus[i] == null)
+				continue;
+
+			E_LOBBY_UI_SUB_TYPE type = m_menuTypes[i];
+			m_btnMenus[i].m_btnFun = () => OnSelectMenu(type);
+		}
+	}
 
 	public void Show()
 	{
-		InitButtons();
 		gameObject.SetActive(true);
 	}
 
@@ -43,29 +58,6 @@ public class LobbyAllMenuPopup : MonoBehaviour
 	void OnDisable()
 	{
 		KeyListener.GetClass().RemovePopup(gameObject);
-	}
-
-	void InitButtons()
-	{
-		if (m_bInit)
-			return;
-
-		m_bInit = true;
-
-		if (m_btnClose != null)
-			m_btnClose.m_btnFun = Hide;
-
-		if (m_btnOption != null)
-			m_btnOption.m_btnFun = OnOption;
-
-		for (int i = 0; i < m_btnMenus.Length && i < m_menuTypes.Length; i++)
-		{
-			if (m_btnMenus[i] == null)
-				continue;
-
-			E_LOBBY_UI_SUB_TYPE type = m_menuTypes[i];
-			m_btnMenus[i].m_btnFun = () => OnSelectMenu(type);
-		}
 	}
 
 	void OnSelectMenu(E_LOBBY_UI_SUB_TYPE type)

@@ -1,12 +1,10 @@
-using UnityEngine;
 using the_nine_define;
 
 /// <summary>
-/// The one-to-one real-time PvP lobby screen: the player's win streak, the match button (which
-/// starts matching through PvpRealTimeLobbyController), and its sub screens (skill, skill book;
-/// m_subControllers, found by UI_TYPE) and the weapon blessing view.
+/// The one-to-one real-time PvP lobby screen: the player's win streak and the match button (which
+/// starts matching through PvpRealTimeLobbyController).
 /// </summary>
-public class LobbyRealTimePvpController : MonoBehaviour
+public class LobbyRealTimePvpController : PvpLobbyControllerBase
 {
 	static LobbyRealTimePvpController s_instance;
 
@@ -14,12 +12,7 @@ public class LobbyRealTimePvpController : MonoBehaviour
 	// is kept across loads and taken from the result the battle leaves in RealTimeBattleManager.
 	static int s_nMyAddWinCount = 0;
 
-	public GameObject m_objLobbyView;
-	public UILabel m_lblWinCount;
 	public CButton m_btnMatch;
-	public LobbyUIControllerBase[] m_subControllers = new LobbyUIControllerBase[0];
-	// opened over this lobby from the item info popup
-	public GameObject m_weaponBlessingView;
 
 	public static LobbyRealTimePvpController GetClass()
 	{
@@ -37,23 +30,14 @@ public class LobbyRealTimePvpController : MonoBehaviour
 			s_instance = null;
 	}
 
-	void Start()
+	protected override void Start()
 	{
 		CountLastBattleResult();
 
 		if (m_btnMatch != null)
 			m_btnMatch.m_btnFun = OnMatch;
 
-		for (int i = 0; i < m_subControllers.Length; i++)
-		{
-			if (m_subControllers[i] == null)
-				continue;
-
-			m_subControllers[i].Init();
-			m_subControllers[i].gameObject.SetActive(false);
-		}
-
-		Show();
+		base.Start();
 	}
 
 	public int GetMyAddWinCount()
@@ -61,21 +45,9 @@ public class LobbyRealTimePvpController : MonoBehaviour
 		return s_nMyAddWinCount;
 	}
 
-	/// <summary>
-	/// Back to this lobby's own view from a sub screen.
-	/// </summary>
-	public void Show()
+	protected override int GetWinCount()
 	{
-		HideSubControllers();
-
-		if (m_weaponBlessingView != null)
-			m_weaponBlessingView.SetActive(false);
-
-		if (m_objLobbyView != null)
-			m_objLobbyView.SetActive(true);
-
-		if (m_lblWinCount != null)
-			m_lblWinCount.text = s_nMyAddWinCount.ToString();
+		return s_nMyAddWinCount;
 	}
 
 	public void OnSkillBook()
@@ -105,32 +77,5 @@ public class LobbyRealTimePvpController : MonoBehaviour
 	{
 		if (PvpRealTimeLobbyController.GetClass() != null)
 			PvpRealTimeLobbyController.GetClass().SetState(E_REAL_TIME_PVP_LOBBY_STATE.MATCH);
-	}
-
-	void ShowSubController(E_LOBBY_UI_SUB_TYPE eType)
-	{
-		if (m_objLobbyView != null)
-			m_objLobbyView.SetActive(false);
-
-		for (int i = 0; i < m_subControllers.Length; i++)
-		{
-			LobbyUIControllerBase controller = m_subControllers[i];
-			if (controller == null)
-				continue;
-
-			if (controller.UI_TYPE == eType)
-				controller.Show();
-			else if (controller.gameObject.activeSelf)
-				controller.Hide();
-		}
-	}
-
-	void HideSubControllers()
-	{
-		for (int i = 0; i < m_subControllers.Length; i++)
-		{
-			if (m_subControllers[i] != null && m_subControllers[i].gameObject.activeSelf)
-				m_subControllers[i].Hide();
-		}
 	}
 }

@@ -17,15 +17,21 @@ public class LobbyRealTimePvpPopup : MonoBehaviour
 
 	System.Action m_funcEnter;
 	bool m_bStartPopup;
-	bool m_bInit;
+
+	void Awake()
+	{
+		if (m_btnEnter != null)
+			m_btnEnter.m_btnFun = OnEnter;
+
+		if (m_btnClose != null)
+			m_btnClose.m_btnFun = Hide;
+	}
 
 	/// <summary>
 	/// funcEnter runs when the player chooses to enter.
 	/// </summary>
 	public void StartPopupShow(System.Action funcEnter)
 	{
-		InitButtons();
-
 		m_funcEnter = funcEnter;
 		m_bStartPopup = true;
 		MainGameManager.GetClass().bRealTimePvpEnterPopup = true;
@@ -36,8 +42,6 @@ public class LobbyRealTimePvpPopup : MonoBehaviour
 
 	public void PvpPopupFadeInOut()
 	{
-		InitButtons();
-
 		StopAllCoroutines();
 
 		if (gameObject.activeSelf)
@@ -46,7 +50,7 @@ public class LobbyRealTimePvpPopup : MonoBehaviour
 			return;
 		}
 
-		m_funcEnter = EnterRealTimePvpLobby;
+		m_funcEnter = LobbyBaseController.GetClass().OnRealTimePvpLobby;
 		m_bStartPopup = false;
 
 		SetAlpha(0.0f);
@@ -82,20 +86,6 @@ public class LobbyRealTimePvpPopup : MonoBehaviour
 		KeyListener.GetClass().RemovePopup(gameObject);
 	}
 
-	void InitButtons()
-	{
-		if (m_bInit)
-			return;
-
-		m_bInit = true;
-
-		if (m_btnEnter != null)
-			m_btnEnter.m_btnFun = OnEnter;
-
-		if (m_btnClose != null)
-			m_btnClose.m_btnFun = Hide;
-	}
-
 	void OnEnter()
 	{
 		if (GameDataManager.GetClass().InContentsTime(E_CONTENT_TYPE.E_CONTENT_PVP_REALTIME) == false)
@@ -115,11 +105,6 @@ public class LobbyRealTimePvpPopup : MonoBehaviour
 
 		if (funcEnter != null)
 			funcEnter();
-	}
-
-	void EnterRealTimePvpLobby()
-	{
-		MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.REAL_TIME_PVP_LOBBY_1_1, "PvpRealTimeLobby");
 	}
 
 	IEnumerator FadeOut()

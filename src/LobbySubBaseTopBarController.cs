@@ -3,7 +3,8 @@ using the_nine_define;
 
 /// <summary>
 /// Top bar of the lobby's base view: the player's money and the badge for newly acquired items.
-/// LobbySceneUIManager shows it only while the base view is selected.
+/// LobbySceneUIManager shows it only while the base view is selected; the sub screens' bar
+/// (LobbySubTopBarController) adds the screen title and the back button to it.
 /// </summary>
 public class LobbySubBaseTopBarController : MonoBehaviour
 {
@@ -11,7 +12,16 @@ public class LobbySubBaseTopBarController : MonoBehaviour
 	public UILabel lbl_crystal;
 	public GameObject obj_newItem;
 
-	void OnEnable()
+	public virtual void OnEnable()
+	{
+		UpdateMoney();
+		CheckNewItem();
+	}
+
+	/// <summary>
+	/// Shows the money the player holds now; called after anything that spends or grants money.
+	/// </summary>
+	public void UpdateMoney()
 	{
 		if (MainGameManager.GetClass() == null)
 			return;
@@ -21,8 +31,6 @@ public class LobbySubBaseTopBarController : MonoBehaviour
 
 		if (lbl_crystal != null)
 			lbl_crystal.text = UtilityEx.SetCountComma(MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY));
-
-		CheckNewItem();
 	}
 
 	/// <summary>

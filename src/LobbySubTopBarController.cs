@@ -1,5 +1,4 @@
 using UnityEngine;
-using the_nine_define;
 
 /// <summary>
 /// Top bar of the lobby sub screens: the screen title, the player's money, a badge for new items
@@ -7,7 +6,7 @@ using the_nine_define;
 /// other lobby scenes (PvP lobbies, guild, skill view) default_ui_sub_type names the screen.
 /// One instance is reachable through GetClass while it is alive.
 /// </summary>
-public class LobbySubTopBarController : MonoBehaviour
+public class LobbySubTopBarController : LobbySubBaseTopBarController
 {
 	static LobbySubTopBarController s_instance = null;
 
@@ -23,10 +22,7 @@ public class LobbySubTopBarController : MonoBehaviour
 	public GameObject[] sub_bg;
 
 	public UILabel lbl_title;
-	public UILabel lbl_gold;
-	public UILabel lbl_crystal;
 	public CButton btn_back;
-	public GameObject obj_newItem;
 
 	public static LobbySubTopBarController GetClass()
 	{
@@ -54,11 +50,10 @@ public class LobbySubTopBarController : MonoBehaviour
 	/// Lays the bar out again for the screen now open. Screens call this directly after changing
 	/// what the bar should describe.
 	/// </summary>
-	public void OnEnable()
+	public override void OnEnable()
 	{
 		InitSubTypeInfo();
-		UpdateMoney();
-		CheckNewItem();
+		base.OnEnable();
 	}
 
 	/// <summary>
@@ -89,40 +84,10 @@ public class LobbySubTopBarController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the money the player holds now; called after anything that spends or grants money.
-	/// </summary>
-	public void UpdateMoney()
-	{
-		if (MainGameManager.GetClass() == null)
-			return;
-
-		if (lbl_gold != null)
-			lbl_gold.text = UtilityEx.SetCountComma(MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
-
-		if (lbl_crystal != null)
-			lbl_crystal.text = UtilityEx.SetCountComma(MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY));
-	}
-
-	/// <summary>
-	/// The new badge is lit while any new equipment, jewel, consumable or skill book flag is set.
-	/// </summary>
-	public void CheckNewItem()
-	{
-		if (obj_newItem == null || MainGameManager.GetClass() == null)
-			return;
-
-		MainGameManager mgr = MainGameManager.GetClass();
-		bool bNew = mgr.m_newItemType[3] || mgr.m_newItemType[4] || mgr.m_newItemType[5] || mgr.m_newItemType[9];
-
-		if (obj_newItem.activeSelf != bNew)
-			obj_newItem.SetActive(bNew);
-	}
-
-	/// <summary>
 	/// Back action of the bar and of the back key. The skill view scene returns through its own
-	/// scene change; in the lobby every sub screen returns to the base view; a sub view opened
-	/// inside another scene (blessing, skills, friend info) closes back to that scene's main view;
-	/// from a scene's main view the player returns to the town.
+	/// scene change; a sub view named by default_ui_sub_type (blessing, skill book, a guild
+	/// member's info) closes back to the screen it was opened over; in the lobby every other sub
+	/// screen returns to the base view; from a scene's main view the player returns to the town.
 	/// </summary>
 	public void OnBtnBack()
 	{
@@ -132,6 +97,16 @@ public class LobbySubTopBarController : MonoBehaviour
 			return;
 		}
 
+		E_LOBBY_UI_SUB_TYPE subType = default_ui_sub_type;
+		if (subType != E_LOBBY_UI_SUB_TYPE.NONE)
+		{
+			default_ui_sub_type = E_LOBBY_UI_SUB_TYPE.NONE;
+			InitSubTypeInfo();
+
+			if (CloseSubView(subType))
+				return;
+		}
+
 		if (LobbySceneUIManager.GetClass() != null)
 		{
 			if (LobbySceneUIManager.GetClass().m_nowSelectUISubType != E_LOBBY_UI_SUB_TYPE.BASE)
@@ -139,47 +114,38 @@ public class LobbySubTopBarController : MonoBehaviour
 			return;
 		}
 
-		if (default_ui_sub_type != E_LOBBY_UI_SUB_TYPE.NONE)
-		{
-			CloseSubView(default_ui_sub_type);
-
-			default_ui_sub_type = E_LOBBY_UI_SUB_TYPE.NONE;
-			InitSubTypeInfo();
-			return;
-		}
-
 		Singleton<IFunNetworkManager>.Instance.SendEnterTown(MainGameManager.GetClass().GetSelectedCharacter().town_tid);
 	}
 
 	/// <summary>
-	/// Hides the sub view of the given type and shows the main view of the scene it was opened in.
+	/// Closes the sub view of the given type back to the screen it was opened over: a guild
+	/// member's info to the guild, anything in a PvP lobby to that lobby's view (which hides its
+	/// sub screens). False when no such screen is open.
 	/// </summary>
-	void CloseSubView(E_LOBBY_UI_SUB_TYPE subType)
+	bool CloseSubView(E_LOBBY_UI_SUB_TYPE subType)
 	{
-		switch (subType)
+		if (subType == E_LOBBY_UI_SUB_TYPE.FRIEND_INFO && GuildController.GetClass() != null)
 		{
-			case E_LOBBY_UI_SUB_TYPE.WEAPON_BLESSING:
-				if (WeaponBlessingBaseController.GetClass() != null)
-					WeaponBlessingBaseController.GetClass().Hide();
-				break;
-			case E_LOBBY_UI_SUB_TYPE.SKILL:
-			case E_LOBBY_UI_SUB_TYPE.SKILLBOOK:
-				if (LobbySkillController.GetClass() != null)
-					LobbySkillController.GetClass().Hide();
-				break;
-			case E_LOBBY_UI_SUB_TYPE.FRIEND_INFO:
-				if (GuildController.GetClass() != null)
-				{
-					GuildController.GetClass().m_friendInfoController.Hide();
-					GuildController.GetClass().Show();
-					return;
-				}
-				break;
+			GuildController.GetClass().Show();
+			return true;
 		}
 
+		// The blessing view restores the bar's background as it closes.
+		if (subType == E_LOBBY_UI_SUB_TYPE.WEAPON_BLESSING && WeaponBlessingBaseController.GetClass() != null)
+			WeaponBlessingBaseController.GetClass().Hide();
+
 		if (ChallengePvpController.GetClass() != null)
+		{
 			ChallengePvpController.GetClass().Show();
-		else if (LobbyRealTimePvpController.GetClass() != null)
+			return true;
+		}
+
+		if (LobbyRealTimePvpController.GetClass() != null)
+		{
 			LobbyRealTimePvpController.GetClass().Show();
+			return true;
+		}
+
+		return false;
 	}
 }

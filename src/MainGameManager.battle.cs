@@ -135,13 +135,7 @@ public partial class MainGameManager : MonoBehaviour
 	/// </summary>
 	public void DeleteOpenFieldRealTimeUserChar(string userUid)
 	{
-		Object[] chars = FindObjectsOfType(typeof(Character));
-		for (int i = 0; i < chars.Length; i++)
-		{
-			Character character = chars[i] as Character;
-			if (character != null && character.m_charType == E_CHAR_TYPE.OPEN_FIELD_OTHER && character.m_userUid == userUid)
-				RemoveOpenFieldChar(character);
-		}
+		RemoveOpenFieldChars(userUid);
 	}
 
 	/// <summary>
@@ -149,22 +143,29 @@ public partial class MainGameManager : MonoBehaviour
 	/// </summary>
 	public void ClearOpenFieldAllRealTimeUser()
 	{
+		RemoveOpenFieldChars(null);
+	}
+
+	/// <summary>
+	/// Other users' characters in the open field, only userUid's unless it is null. The character
+	/// manager gives each object back to its pool.
+	/// </summary>
+	void RemoveOpenFieldChars(string userUid)
+	{
 		Object[] chars = FindObjectsOfType(typeof(Character));
 		for (int i = 0; i < chars.Length; i++)
 		{
 			Character character = chars[i] as Character;
-			if (character != null && character.m_charType == E_CHAR_TYPE.OPEN_FIELD_OTHER)
-				RemoveOpenFieldChar(character);
+			if (character == null || character.m_charType != E_CHAR_TYPE.OPEN_FIELD_OTHER)
+				continue;
+			if (userUid != null && character.m_userUid != userUid)
+				continue;
+
+			if (CharacterManager.GetClass() != null)
+				CharacterManager.GetClass().RemoveChar(character);
+			else
+				Destroy(character.gameObject);
 		}
-	}
-
-	void RemoveOpenFieldChar(Character character)
-	{
-		if (CharacterManager.GetClass() != null)
-			CharacterManager.GetClass().RemoveChar(character);
-
-		if (character != null)
-			Destroy(character.gameObject);
 	}
 
 	public void ToggleFreeStage()

@@ -8,13 +8,6 @@ using the_nine_messages_game_friend;
 /// </summary>
 public partial class MainGameManager : MonoBehaviour
 {
-	// Friends limits: slots, waiting requests each way, recommendations shown, removals a day.
-	const int MAX_FRIEND_SLOT_COUNT = 30;
-	const int MAX_FRIEND_ACCEPT_COUNT = 30;
-	const int MAX_FRIEND_REQUEST_COUNT = 30;
-	const int MAX_FRIEND_RECOMMEND_COUNT = 10;
-	const int MAX_REMOVE_FRIEND_COUNT = 5;
-
 	public List<PbufFriend> m_listFriendInfo = new List<PbufFriend>();
 	// Requests other users sent to this user, waiting for an answer.
 	public List<PbufFriendInfo> m_listRequestFriendInfo = new List<PbufFriendInfo>();
@@ -33,31 +26,30 @@ public partial class MainGameManager : MonoBehaviour
 	// Someone waits for the guild master to answer a join request.
 	public bool bNewGuildAwaiter = false;
 
-	bool m_bNewMail = false;
-
+	// Friends limits: slots, waiting requests each way, recommendations shown, removals a day.
 	public int GetMaxFriendSlotCount()
 	{
-		return MAX_FRIEND_SLOT_COUNT;
+		return 30;
 	}
 
 	public int GetMaxFriendAcceptCount()
 	{
-		return MAX_FRIEND_ACCEPT_COUNT;
+		return 30;
 	}
 
 	public int GetMaxFriendRequestCount()
 	{
-		return MAX_FRIEND_REQUEST_COUNT;
+		return 30;
 	}
 
 	public int GetMaxFriendRecommendCount()
 	{
-		return MAX_FRIEND_RECOMMEND_COUNT;
+		return 10;
 	}
 
 	public int GetMaxRemoveFriendCount()
 	{
-		return MAX_REMOVE_FRIEND_COUNT;
+		return 5;
 	}
 
 	public bool isAlreadyFreind(string uid)
@@ -86,9 +78,6 @@ public partial class MainGameManager : MonoBehaviour
 			m_listFriendInfo[nIndex] = friend;
 		else
 			m_listFriendInfo.Add(friend);
-
-		b_newFriendPointCount = m_listFriendInfo.FindAll((PbufFriend f) => f.receive_point).Count;
-		b_newFriendPoint = b_newFriendPointCount > 0;
 	}
 
 	public void RemoveFriendUid(string uid)
@@ -141,14 +130,12 @@ public partial class MainGameManager : MonoBehaviour
 	/// </summary>
 	public void ShowNewMail(bool bShow)
 	{
-		m_bNewMail = bShow;
-
 		if (m_nowSceneType != E_SCENE_TYPE.LOBBY || LobbySceneUIManager.GetClass() == null)
 			return;
 
 		MailPushController mailController = LobbySceneUIManager.GetClass().FindLobbySubUIObject<MailPushController>();
 		if (mailController != null)
-			mailController.ForceVisibleNewMail(m_bNewMail);
+			mailController.ForceVisibleNewMail(bShow);
 	}
 
 	void ClearFriendData()
@@ -162,6 +149,5 @@ public partial class MainGameManager : MonoBehaviour
 		b_newFriendPointCount = 0;
 		b_newAcceptFriend = false;
 		bNewGuildAwaiter = false;
-		m_bNewMail = false;
 	}
 }

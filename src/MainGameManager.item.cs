@@ -9,11 +9,6 @@ using the_nine_messages_game_item;
 /// </summary>
 public partial class MainGameManager : MonoBehaviour
 {
-	// Inventory limits.
-	const int MAX_INVEN_SLOT_COUNT = 100;
-	const int MAX_JEWEL_SLOT_COUNT = 100;
-	const int MAX_SKILLBOOK_SLOT_COUNT = 100;
-
 	/// <summary>
 	/// New marks of the inventory tabs, by tab index: 3 equipment, 4 jewels, 5 consumables,
 	/// 9 skill books.
@@ -35,19 +30,20 @@ public partial class MainGameManager : MonoBehaviour
 	// Combat power of each worn item of the selected character, by equip slot.
 	Dictionary<E_EQUIP_TYPE, int> m_dicPartsCombatPower = new Dictionary<E_EQUIP_TYPE, int>();
 
+	// Inventory limits.
 	public int GetMaxInvenSlotCount()
 	{
-		return MAX_INVEN_SLOT_COUNT;
+		return 100;
 	}
 
 	public int GetMaxJewelSlotCount()
 	{
-		return MAX_JEWEL_SLOT_COUNT;
+		return 100;
 	}
 
 	public int GetMaxSkillBookSlotCount()
 	{
-		return MAX_SKILLBOOK_SLOT_COUNT;
+		return 100;
 	}
 
 	#region New Item

@@ -71,7 +71,6 @@ public partial class MainGameManager : MonoBehaviour
 	Coroutine m_coContentResetCheck = null;
 
 	bool m_bLoadingScene = false;
-	string m_strLastActiveScene = null;
 
 	/// <summary>
 	/// Network events met during a scene load, with their parameter (the kick-out reason).
@@ -80,46 +79,21 @@ public partial class MainGameManager : MonoBehaviour
 
 	void Update()
 	{
-		// Scenes loaded without RunSceneChaneForCreateFade (Logo opens Title itself) still set the
-		// scene type.
-		if (m_bLoadingScene == false)
+		// Logo opens Title itself, without RunSceneChaneForCreateFade; the scene type follows here.
+		if (m_nowSceneType == E_SCENE_TYPE.LOGO && SceneManager.GetActiveScene().name == "Title")
 		{
-			string strActive = SceneManager.GetActiveScene().name;
-			if (strActive != m_strLastActiveScene)
-			{
-				m_strLastActiveScene = strActive;
-
-				E_SCENE_TYPE sceneType;
-				if (TryGetSceneType(strActive, out sceneType) && sceneType != m_nowSceneType)
-				{
-					m_beforeSceneType = m_nowSceneType;
-					m_nowSceneType = sceneType;
-					m_reqSceneType = sceneType;
-				}
-			}
-
-			if (m_listSystemEvent.Count > 0 && InLoadingScene() == false)
-				RunSystemEvent();
+			m_beforeSceneType = m_nowSceneType;
+			m_nowSceneType = E_SCENE_TYPE.TITLE;
+			m_reqSceneType = E_SCENE_TYPE.TITLE;
 		}
+
+		if (m_listSystemEvent.Count > 0 && InLoadingScene() == false)
+			RunSystemEvent();
 	}
 
 	void OnApplicationQuit()
 	{
 		m_bRunDestory = true;
-	}
-
-	static bool TryGetSceneType(string strSceneName, out E_SCENE_TYPE sceneType)
-	{
-		switch (strSceneName)
-		{
-			case "Logo": sceneType = E_SCENE_TYPE.LOGO; return true;
-			case "Title": sceneType = E_SCENE_TYPE.TITLE; return true;
-			case "CharSelect": sceneType = E_SCENE_TYPE.SELECT_CHAR; return true;
-			case "Lobby": sceneType = E_SCENE_TYPE.LOBBY; return true;
-		}
-
-		sceneType = E_SCENE_TYPE.LOGO;
-		return false;
 	}
 
 	#region User
@@ -437,8 +411,7 @@ public partial class MainGameManager : MonoBehaviour
 		while (async != null && async.isDone == false)
 			yield return null;
 
-		m_strLastActiveScene = SceneManager.GetActiveScene().name;
-		if (m_strLastActiveScene == strSceneName)
+		if (SceneManager.GetActiveScene().name == strSceneName)
 		{
 			m_beforeSceneType = m_nowSceneType;
 			m_nowSceneType = sceneType;
@@ -518,7 +491,11 @@ public partial class MainGameManager : MonoBehaviour
 
 			case SystemEvent_Type.RetryConnectFailed:
 				strMessageBody = GameDataManager.GetClass().GetText(30000681);
-				onClose = (bool b) => { RunGameExit(); };
+				onClose = (bool b) =>
+				{
+					NativePlatformManager.GetClass().SendLog("GAME_SEVER_CONNECT_FAIL");
+					RunGameExit();
+				};
 				break;
 
 			case SystemEvent_Type.Session_Timeout:
@@ -532,13 +509,7 @@ public partial class MainGameManager : MonoBehaviour
 
 		OKPopup popup = SystemCommonPopupManager.Instance.GetPopup<OKPopup>();
 		if (popup != null)
-		{
-			popup.Show((bool b) => { onClose(b); }, GameDataManager.GetClass().GetText(29004), strMessageBody, string.Empty);
-		}
-		else
-		{
-			onClose(true);
-		}
+			popup.Show(onClose, GameDataManager.GetClass().GetText(29004), strMessageBody, string.Empty);
 	}
 
 	/// <summary>
@@ -638,8 +609,9 @@ public partial class MainGameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// LOW, NORMAL and HIGH set every graphics value; CUSTOM takes grapicInfo as edited. The values
-	/// are applied (frame rate, resolution) and saved on the device.
+	/// LOW, NORMAL and HIGH set every graphics value; CUSTOM keeps the values as the option screen
+	/// edited them in m_grapicStateInfo (the object its callers pass as grapicInfo). The values are
+	/// applied (frame rate, resolution) and saved on the device.
 	/// </summary>
 	public void Grapic_Setting(E_OPTION_GRAPIC_STATE grapicState, GrapicStateInfo grapicInfo)
 	{
@@ -648,55 +620,13 @@ public partial class MainGameManager : MonoBehaviour
 		switch (grapicState)
 		{
 			case E_OPTION_GRAPIC_STATE.LOW:
-				info.m_bHdr = false;
-				info.m_bBloom = false;
-				info.m_bMotionBlur = false;
-				info.m_bShdow = false;
-				info.m_nFrameRate = 35;
-				info.m_nScreenWidth = 960;
-				info.m_nScreenHight = 540;
-				info.m_nHitFxState = 1;
-				info.m_nSkillFxState = 1;
+				SetGrapicValues(info, false, false, false, false, 35, 960, 540, 1);
 				break;
-
 			case E_OPTION_GRAPIC_STATE.NORMAL:
-				info.m_bHdr = false;
-				info.m_bBloom = true;
-				info.m_bMotionBlur = false;
-				info.m_bShdow = true;
-				info.m_nFrameRate = 40;
-				info.m_nScreenWidth = 1024;
-				info.m_nScreenHight = 576;
-				info.m_nHitFxState = 0;
-				info.m_nSkillFxState = 0;
+				SetGrapicValues(info, false, true, false, true, 40, 1024, 576, 0);
 				break;
-
 			case E_OPTION_GRAPIC_STATE.HIGH:
-				info.m_bHdr = true;
-				info.m_bBloom = true;
-				info.m_bMotionBlur = true;
-				info.m_bShdow = true;
-				info.m_nFrameRate = 45;
-				info.m_nScreenWidth = 1280;
-				info.m_nScreenHight = 720;
-				info.m_nHitFxState = 2;
-				info.m_nSkillFxState = 2;
-				break;
-
-			case E_OPTION_GRAPIC_STATE.CUSTOM:
-				if (grapicInfo != null && grapicInfo != info)
-				{
-					info.m_bHdr = grapicInfo.m_bHdr;
-					info.m_bBloom = grapicInfo.m_bBloom;
-					info.m_bMotionBlur = grapicInfo.m_bMotionBlur;
-					info.m_bShdow = grapicInfo.m_bShdow;
-					info.m_nFrameRate = grapicInfo.m_nFrameRate;
-					info.m_nScreenWidth = grapicInfo.m_nScreenWidth;
-					info.m_nScreenHight = grapicInfo.m_nScreenHight;
-					info.m_nScreenBrightness = grapicInfo.m_nScreenBrightness;
-					info.m_nHitFxState = grapicInfo.m_nHitFxState;
-					info.m_nSkillFxState = grapicInfo.m_nSkillFxState;
-				}
+				SetGrapicValues(info, true, true, true, true, 45, 1280, 720, 2);
 				break;
 		}
 
@@ -708,6 +638,23 @@ public partial class MainGameManager : MonoBehaviour
 
 		PlayerPrefs.SetInt(KEY_GRAPIC_STATE, (int)grapicState);
 		m_nineLocalUserInfo.SaveGrapicState();
+	}
+
+	/// <summary>
+	/// A preset: nFxState is both the hit and the skill effect level.
+	/// </summary>
+	static void SetGrapicValues(GrapicStateInfo info, bool bHdr, bool bBloom, bool bMotionBlur, bool bShadow,
+		int nFrameRate, int nScreenWidth, int nScreenHight, int nFxState)
+	{
+		info.m_bHdr = bHdr;
+		info.m_bBloom = bBloom;
+		info.m_bMotionBlur = bMotionBlur;
+		info.m_bShdow = bShadow;
+		info.m_nFrameRate = nFrameRate;
+		info.m_nScreenWidth = nScreenWidth;
+		info.m_nScreenHight = nScreenHight;
+		info.m_nHitFxState = nFxState;
+		info.m_nSkillFxState = nFxState;
 	}
 
 	/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using the_nine_messages_game;
 using the_nine_messages_game_quest;
 using the_nine_messages_result;
 
@@ -102,7 +101,7 @@ public class MissionQuestTalkPopup : MonoBehaviour
 
 	/// <summary>
 	/// Applies the rewards, moves the quest on to its follow-up, and redraws the NPC marks and the
-	/// quest navigation. A reward skill is shown last.
+	/// quest navigation.
 	/// </summary>
 	void RecvQuestComplete(RequestIFun reqIFun)
 	{
@@ -113,42 +112,15 @@ public class MissionQuestTalkPopup : MonoBehaviour
 		if (recv.result != E_PROTO_RESULT.PROTO_SUCCESS)
 			return;
 
-		MainGameManager mainGame = MainGameManager.GetClass();
-		PbufAccountInven inven = mainGame.NetUserInfoMine.Inven;
-
-		if (recv.money != null)
-			mainGame.UpdateMoneyList(recv.money);
-
-		if (recv.reward != null)
-		{
-			inven.AddConsumeItemList(recv.reward.inven_consume);
-			inven.AcquireEquipItemList(recv.reward.inven_equip, true, true);
-			inven.AcquireJewelItemList(recv.reward.inven_jewel, true, true);
-			mainGame.UpdateTicketList(recv.reward.ticket);
-		}
-
-		DTQuestInfo dtQuest = GameDataManager.GetClass().GetDTQuestInfo(recv.quest.quest_tid);
-		QuestManager questManager = mainGame.GetQuestManager();
-		questManager.UpdateQuest(dtQuest.m_eQuestType, recv.quest);
-		questManager.ClearQuestCount(dtQuest.m_eQuestType);
-
-		if (recv.connection_quest != null)
-			questManager.QuestAccepted(dtQuest.m_eQuestType, recv.connection_quest);
-
-		questManager.UpdateQuestStateUI();
+		DailyQuestListItem.ApplyQuestCompleted(recv);
+		MainGameManager.GetClass().GetQuestManager().UpdateQuestStateUI();
 
 		Hide();
 
 		if (LobbySceneManager.GetClass() != null)
 			LobbySceneManager.GetClass().UpdateNPCObjectQuestState();
 
-		LobbySceneUIManager lobbyUI = LobbySceneUIManager.GetClass();
-		if (lobbyUI != null)
-		{
-			lobbyUI.UpdateQuestNavigationUI();
-
-			if (lobbyUI.m_rewardSkillPopup != null)
-				lobbyUI.m_rewardSkillPopup.Show(dtQuest.nTid);
-		}
+		if (LobbySceneUIManager.GetClass() != null)
+			LobbySceneUIManager.GetClass().UpdateQuestNavigationUI();
 	}
 }

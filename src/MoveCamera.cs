@@ -90,12 +90,9 @@ public class MoveCamera : MonoBehaviour
 
 	void OnDestroy()
 	{
-		TargetObject = null;
-
 		if (m_transformForOffset != null)
 		{
 			Destroy(m_transformForOffset.gameObject);
-			m_transformForOffset = null;
 		}
 	}
 

@@ -5,13 +5,11 @@ using the_nine_define;
 using the_nine_messages_game_event;
 
 /// <summary>
-/// The running events as the server's event data lists them (JSON), with the key that changes
-/// whenever the list does.
+/// The running events as the server's event data lists them (JSON).
 /// </summary>
 [System.Serializable]
 public class NineEventList
 {
-    public string Key;
     public List<NineEventData> Events = new List<NineEventData>();
 
     /// <summary>
@@ -27,9 +25,9 @@ public class NineEventList
 }
 
 /// <summary>
-/// One running event: its event table row (TID), kind and period. A payment event adds RewardTID
-/// (event reward tids) to every purchase of ShopTid; a system buff event raises BuffType by
-/// BuffValue percent in ContentType.
+/// One running event: its kind and period; UUID keys the user's progress in it. A payment event
+/// adds RewardTID (event reward tids) to every purchase of ShopTid; a system buff event raises
+/// BuffType by BuffValue percent in ContentType.
 /// </summary>
 [System.Serializable]
 public class NineEventData
@@ -46,7 +44,6 @@ public class NineEventData
     }
 
     public string UUID;
-    public int TID;
     public E_NINE_EVENT_TYPE EventType;
     public DateTime StartDateTime = DateTime.MinValue;
     public DateTime EndDateTime = DateTime.MaxValue;

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The package shop's goods as the server's market data lists them (JSON), with the key that
-/// changes whenever the list does.
+/// The package shop's goods as the server's market data lists them (JSON).
 /// </summary>
 [System.Serializable]
 public class NineMarketList
 {
-    public string Key;
     public List<NineMarketInfo> Markets = new List<NineMarketInfo>();
 
     /// <summary>

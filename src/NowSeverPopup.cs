@@ -9,20 +9,13 @@ public class NowSeverPopup : MonoBehaviour
 	public UILabel m_lblServerName = null;
 	public CButton m_btnServerList = null;
 
-	bool m_bBind = false;
-
 	/// <summary>
 	/// Shows the chosen server (the platform manager's choice: the saved one, else the test, the
 	/// recommended or the first server).
 	/// </summary>
 	public void InitData()
 	{
-		if (!m_bBind)
-		{
-			m_bBind = true;
-			SystemCommonPopupManager.BuildChildren(this);
-			m_btnServerList.m_btnFun = OnBtnServerList;
-		}
+		m_btnServerList.m_btnFun = OnBtnServerList;
 
 		ServerListInfo info = NativePlatformManager.GetClass().GetSelectServerInfo();
 		m_lblServerName.text = (info != null) ? string.Format("{0} {1}", info.m_strSeverIDForUI, info.m_strName).Trim() : string.Empty;

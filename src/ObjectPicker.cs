@@ -10,17 +10,11 @@ public class ObjectPicker : MonoBehaviour
 	public Camera m_camera;
 	public float m_fPickDistance = 1000.0f;
 
-	bool m_bRunning = false;
-
-	public bool IsRunning
-	{
-		get { return m_bRunning; }
-		set { m_bRunning = value; }
-	}
+	public bool IsRunning { get; set; }
 
 	void Update()
 	{
-		if (m_bRunning == false)
+		if (IsRunning == false)
 			return;
 
 		// NGUI keeps the mouse (and the first finger) as pointer -1.

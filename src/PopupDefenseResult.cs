@@ -14,19 +14,14 @@ public class PopupDefenseResult : SystemCommonPopupBase
 
 	List<string> m_listReward = new List<string>();
 
-	public override void Init()
-	{
-		base.Init();
-		btn_ok.m_btnFun = OnBtnOK;
-	}
-
 	/// <summary>
 	/// Opens the result with no rewards listed yet.
 	/// </summary>
 	public void Show(bool bWin)
 	{
-		if (btn_ok == null)
-			Init();
+		// The screen that holds this popup never calls Init: its children are bound here.
+		Init();
+		btn_ok.m_btnFun = OnBtnOK;
 
 		m_listReward.Clear();
 		lbl_reward.text = string.Empty;

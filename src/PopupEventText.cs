@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Talk box of the area events: a speaker's name and portrait and lines shown one after the
-/// other; a click (or m_fAutoNextTime) moves to the next line, and m_funcEnd runs after the last.
+/// other; a click moves to the next line, and m_funcEnd runs after the last.
 /// </summary>
 public class PopupEventText : MonoBehaviour
 {
@@ -12,24 +12,18 @@ public class PopupEventText : MonoBehaviour
 	public UISprite m_sprIcon;
 	public CButton m_btnNext;
 
-	// 0: only clicks move on.
-	public float m_fAutoNextTime = 0.0f;
-
 	public System.Action m_funcEnd;
 
 	List<string> m_listText = new List<string>();
 	int m_nNowIndex = -1;
-	float m_fNowTime = 0.0f;
 	bool m_bPlay = false;
-	bool m_bEndNextFrame = false;
 
 	public void InitData()
 	{
+		CancelInvoke("ShowNext");
 		m_listText.Clear();
 		m_nNowIndex = -1;
-		m_fNowTime = 0.0f;
 		m_bPlay = false;
-		m_bEndNextFrame = false;
 		m_funcEnd = null;
 
 		if (m_lblName != null) m_lblName.text = string.Empty;
@@ -85,7 +79,7 @@ public class PopupEventText : MonoBehaviour
 
 		if (m_listText.Count == 0)
 		{
-			m_bEndNextFrame = true;
+			Invoke("ShowNext", 0.0f);
 			return;
 		}
 
@@ -100,30 +94,8 @@ public class PopupEventText : MonoBehaviour
 		}
 	}
 
-	void Update()
-	{
-		if (m_bEndNextFrame)
-		{
-			m_bEndNextFrame = false;
-			ShowNext();
-			return;
-		}
-
-		if (m_bPlay == false || m_fAutoNextTime <= 0.0f)
-		{
-			return;
-		}
-
-		m_fNowTime += Time.unscaledDeltaTime;
-		if (m_fNowTime >= m_fAutoNextTime)
-		{
-			ShowNext();
-		}
-	}
-
 	void ShowNext()
 	{
-		m_fNowTime = 0.0f;
 		m_nNowIndex++;
 
 		if (m_nNowIndex >= m_listText.Count)

@@ -10,16 +10,11 @@ public class PopupGetFriendPoint : SystemCommonPopupBase
 	public UILabel lbl_point;
 	public CButton btn_ok;
 
-	public override void Init()
-	{
-		base.Init();
-		btn_ok.m_btnFun = Hide;
-	}
-
 	public void Show(string strTitle, string strMsg, int nPoint)
 	{
-		if (btn_ok == null)
-			Init();
+		// The screen that holds this popup never calls Init: its children are bound here.
+		Init();
+		btn_ok.m_btnFun = Hide;
 
 		lbl_title.text = strTitle;
 		lbl_msg.text = strMsg;

@@ -85,24 +85,10 @@ public class PopupReadyForBattle : SystemCommonPopupBase
 		return E_SHOP_TAB.BATTLE_ITEM;
 	}
 
+	/// <summary>The child strName of the row of item index ("item_1" for the first), made where missing.</summary>
 	Transform RowChild(int index, string strName, Type type)
 	{
-		Transform row = transform.FindChild(string.Format("item_{0}", index + 1));
-		if (row == null)
-		{
-			row = new GameObject(string.Format("item_{0}", index + 1)).transform;
-			row.SetParent(transform, false);
-		}
-
-		Transform child = row.FindChild(strName);
-		if (child == null)
-		{
-			child = new GameObject(strName).transform;
-			child.SetParent(row, false);
-		}
-		if (child.GetComponent(type) == null)
-			child.gameObject.AddComponent(type);
-		return child;
+		return SystemCommonPopupManager.AddPrefabChild(transform, string.Format("item_{0}/{1}", index + 1, strName), type);
 	}
 
 	/// <summary>

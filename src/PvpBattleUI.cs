@@ -8,6 +8,4 @@ public class PvpBattleUI : MonoBehaviour
 {
 	public UISprite bar_myHp;
 	public UISprite bar_aiHp;
-	public UILabel lbl_myName;
-	public UILabel lbl_aiName;
 }

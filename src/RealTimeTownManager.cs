@@ -3,9 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Scene-wide singleton of the town: the other users in town (m_listTownUser, as the town's
-/// notices bring them) get their characters, and the chat the player sends to the town is kept
-/// by id so its copy from the chat server can be matched. GetClass is null before Awake and after
-/// OnDestroy.
+/// notices bring them) get their characters, and the player's item news in the town chat shows
+/// over the player's character. GetClass is null before Awake and after OnDestroy.
 /// </summary>
 public class RealTimeTownManager : MonoBehaviour
 {
@@ -26,10 +25,6 @@ public class RealTimeTownManager : MonoBehaviour
 	// 다른 유저 출현 위치
 	public Transform m_transformSpawn;
 
-	// Ids of the player's chat sent to the town, newest last.
-	public List<string> m_listSentMessageId = new List<string>();
-	const int MAX_SENT_MESSAGE_ID = 50;
-
 	public static RealTimeTownManager GetClass()
 	{
 		return s_instance;
@@ -47,7 +42,6 @@ public class RealTimeTownManager : MonoBehaviour
 
 	void OnDestroy()
 	{
-		m_listTownUser.Clear();
 		s_instance = null;
 	}
 
@@ -81,17 +75,11 @@ public class RealTimeTownManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player's chat as it goes to the town: its id is kept for matching, and an item
-	/// acquisition shows over the player's character.
+	/// The player's chat as it goes to the town: an item acquisition shows over the player's
+	/// character.
 	/// </summary>
 	public void SendMyDataChat(string message, string message_id, eChat_Message_Type messageType, int param)
 	{
-		m_listSentMessageId.Add(message_id);
-		if (m_listSentMessageId.Count > MAX_SENT_MESSAGE_ID)
-		{
-			m_listSentMessageId.RemoveAt(0);
-		}
-
 		if (messageType == eChat_Message_Type.Get_Equip_Item
 			|| messageType == eChat_Message_Type.Get_Jewel_Item
 			|| messageType == eChat_Message_Type.Get_SkillBook_Item)

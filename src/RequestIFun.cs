@@ -25,22 +25,16 @@ public class RequestIFun
 	public TransportProtocol m_protocol = TransportProtocol.kDefault;
 
 	/// <summary>
-	/// Keeps the reply and hands the request to RecvFun. The request is COMPLETE afterwards even
-	/// when the callback throws, so that a later reply of the same type is not matched to it.
+	/// Keeps the reply and hands the request to RecvFun. The request is COMPLETE first, so that it
+	/// is dropped even when the callback throws, and a later reply of the same type is not matched
+	/// to it.
 	/// </summary>
 	public void RecvData(object objRecv)
 	{
 		m_objRecv = objRecv;
-		m_state = E_REQUEST_STATE.RECV;
+		m_state = E_REQUEST_STATE.COMPLETE;
 
-		try
-		{
-			if (RecvFun != null)
-				RecvFun(this);
-		}
-		finally
-		{
-			m_state = E_REQUEST_STATE.COMPLETE;
-		}
+		if (RecvFun != null)
+			RecvFun(this);
 	}
 }

@@ -7,10 +7,8 @@ using UnityEngine;
 /// gives a free copy, or a new one made from the original; RestoreRes takes a copy back, inactive,
 /// under this manager. Every rented copy carries a ResPoolKey naming its pool.
 /// </summary>
-public class ResPoolManager : MonoBehaviour
+public class ResPoolManager : Singleton<ResPoolManager>
 {
-	static ResPoolManager s_instance = null;
-
 	class ResPool
 	{
 		public Object				m_objOrigin = null;
@@ -21,35 +19,15 @@ public class ResPoolManager : MonoBehaviour
 
 	public static ResPoolManager GetClass()
 	{
-		if (s_instance == null)
-		{
-			s_instance = FindObjectOfType(typeof(ResPoolManager)) as ResPoolManager;
-		}
-
-		if (s_instance == null)
-		{
-			GameObject newObject = new GameObject("ResPoolManager");
-			s_instance = newObject.AddComponent<ResPoolManager>();
-		}
-
-		return s_instance;
+		return Instance;
 	}
 
 	/// <summary>
 	/// Resources are loaded ahead of the scene that uses them, so the pool outlives scene changes.
 	/// </summary>
-	void Awake()
+	protected override void OnStart()
 	{
-		if (s_instance == null)
-			s_instance = this;
-
-		DontDestroyOnLoad(gameObject);
-	}
-
-	void OnDestroy()
-	{
-		if (s_instance == this)
-			s_instance = null;
+		SetDontDestroyOnLoad();
 	}
 
 	/// <summary>

@@ -10,9 +10,6 @@ public class SkillNameViewer : MonoBehaviour
 	// 표시 시간
 	public float m_fShowTime = 1.5f;
 
-	float m_fNowTime = 0.0f;
-	bool m_bPlay = false;
-
 	public void SkillNameSetting(int nTidForName)
 	{
 		if (m_lblSkillName != null)
@@ -26,23 +23,13 @@ public class SkillNameViewer : MonoBehaviour
 	/// </summary>
 	public void StartMotion()
 	{
-		m_fNowTime = 0.0f;
-		m_bPlay = true;
 		gameObject.SetActive(true);
+		CancelInvoke("Hide");
+		Invoke("Hide", m_fShowTime);
 	}
 
-	void Update()
+	void Hide()
 	{
-		if (m_bPlay == false)
-		{
-			return;
-		}
-
-		m_fNowTime += Time.deltaTime;
-		if (m_fNowTime >= m_fShowTime)
-		{
-			m_bPlay = false;
-			gameObject.SetActive(false);
-		}
+		gameObject.SetActive(false);
 	}
 }

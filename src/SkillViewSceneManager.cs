@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_skill;
 
@@ -84,48 +83,12 @@ public class SkillViewSceneManager : MonoBehaviour
 			return;
 		}
 
-		MotionStateInfo[] motions = myChar.GetComponentsInChildren<MotionStateInfo>(true);
-		List<CharStatusSkillInfo> listSkill = new List<CharStatusSkillInfo>();
+		List<CharStatusSkillInfo> listSkill = CharacterManager.MakePresetSkillInfos(dtCharInfo, myChar.GetComponentsInChildren<MotionStateInfo>(true), preset);
 
-		for (int i = 0; i < preset.map_skill_preset.Count; ++i)
+		// The preview has no cooldowns.
+		for (int i = 0; i < listSkill.Count; ++i)
 		{
-			MapSkillSlotEntry slot = preset.map_skill_preset[i];
-			if (slot == null || slot.value == null || slot.CheckActive() == false)
-				continue;
-
-			List<DTSkillInfo> listDt = new List<DTSkillInfo>();
-			List<MotionStateInfo> listMotion = new List<MotionStateInfo>();
-
-			for (int j = 0; j < slot.value.skills.Count; ++j)
-			{
-				DTSkillInfo dtSkill = GameDataManager.GetClass().GetDTSkillInfo(slot.value.skills[j]);
-				if (dtSkill == null)
-					continue;
-
-				listDt.Add(dtSkill);
-				listMotion.Add(FindSkillMotion(dtCharInfo, motions, dtSkill.nTid));
-			}
-
-			if (listDt.Count == 0)
-				continue;
-
-			CharStatusSkillInfo skillInfo = new CharStatusSkillInfo();
-			skillInfo.m_dtSkillInfos = listDt.ToArray();
-			skillInfo.m_motionStateInfos = listMotion.ToArray();
-			for (int j = 0; j < listDt.Count; ++j)
-			{
-				skillInfo.m_listSkillAbilityInfo1.Add(new AbilityStateInfo());
-				skillInfo.m_listSkillAbilityInfo2.Add(new AbilityStateInfo());
-				skillInfo.m_listSkillAbilityInfo3.Add(new AbilityStateInfo());
-			}
-			skillInfo.SetSelfAbilityStateInfo();
-
-			// The preview has no cooldowns.
-			skillInfo.m_fMaxCoolTime = 0.0f;
-			skillInfo.m_bAcitveSkill = true;
-			skillInfo.m_nIngameUseBtnSlotIndex = slot.key;
-
-			listSkill.Add(skillInfo);
+			listSkill[i].m_fMaxCoolTime = 0.0f;
 		}
 
 		myChar.SetNowSkillStateInfo(null);
@@ -164,23 +127,5 @@ public class SkillViewSceneManager : MonoBehaviour
 			uiController.joyPad.m_bFreeze = false;
 			uiController.joyPad.ActiveSkillIcon(true);
 		}
-	}
-
-	static MotionStateInfo FindSkillMotion(DTCharacterInfo dtCharInfo, MotionStateInfo[] motions, int nSkillTid)
-	{
-		for (int i = 0; i < dtCharInfo.GetActiveSkillCount(); ++i)
-		{
-			if (dtCharInfo.GetActiveSkillTid(i) != nSkillTid)
-				continue;
-
-			string strName = "Skill_" + i;
-			for (int j = 0; j < motions.Length; ++j)
-			{
-				if (motions[j].gameObject.name == strName)
-					return motions[j];
-			}
-		}
-
-		return null;
 	}
 }

@@ -9,8 +9,6 @@ public class SkillViewSkillOpenButton : MonoBehaviour
 	public GameObject m_objOpen;
 	public GameObject m_objClose;
 
-	bool _isOpen = false;
-
 	public void Init()
 	{
 		OnStateChange(false);
@@ -21,12 +19,10 @@ public class SkillViewSkillOpenButton : MonoBehaviour
 	/// </summary>
 	public void OnStateChange(bool bOpen)
 	{
-		_isOpen = bOpen;
-
 		if (m_objOpen != null)
-			m_objOpen.SetActive(!_isOpen);
+			m_objOpen.SetActive(!bOpen);
 
 		if (m_objClose != null)
-			m_objClose.SetActive(_isOpen);
+			m_objClose.SetActive(bOpen);
 	}
 }

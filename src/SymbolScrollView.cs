@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public class SymbolScrollView : MonoBehaviour
 {
-	const int EMBLEM_TYPE_MAIN = 1;
 	const int EMBLEM_TYPE_COLOR = 2;
 	const int EMBLEM_TYPE_OUTLINE = 3;
 

@@ -183,7 +183,7 @@ public partial class SystemCommonPopupManager : MonoBehaviour
 			for (int i = 0; i < fields.Length; i++)
 			{
 				FieldInfo field = fields[i];
-				if ((field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsInitOnly && !field.IsNotSerialized)
+				if ((field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false))
 					list.Add(field);
 			}
 		}
@@ -215,7 +215,7 @@ public partial class SystemCommonPopupManager : MonoBehaviour
 	/// The child at path under root ("a/b"), made where missing, with a component of componentType
 	/// (none when null). A button also gets the collider that NGUI buttons have.
 	/// </summary>
-	static Transform AddPrefabChild(Transform root, string strPath, Type componentType)
+	internal static Transform AddPrefabChild(Transform root, string strPath, Type componentType)
 	{
 		Transform node = root;
 		string[] names = strPath.Split('/');

@@ -6,8 +6,6 @@ using UnityEngine;
 /// </summary>
 public class TweenAnimationDelay : UITweener
 {
-	Animation m_animation;
-
 	/// <summary>
 	/// Rewinds the animation and plays it again after the delay.
 	/// </summary>
@@ -19,12 +17,11 @@ public class TweenAnimationDelay : UITweener
 
 	protected override void OnUpdate(float t)
 	{
-		if (m_animation == null)
-			m_animation = GetComponent<Animation>();
-		if (m_animation == null)
+		Animation anim = GetComponent<Animation>();
+		if (anim == null)
 			return;
 
-		foreach (AnimationState state in m_animation)
+		foreach (AnimationState state in anim)
 			state.normalizedTime = Mathf.Clamp01(t);
 	}
 }

@@ -12,8 +12,6 @@ public class TweenPanelAlpha : UITweener
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 
-	UIPanel m_panel;
-
 	void Awake()
 	{
 		SetOnFinished(OnTweenFinished);
@@ -21,11 +19,9 @@ public class TweenPanelAlpha : UITweener
 
 	protected override void OnUpdate(float t)
 	{
-		if (m_panel == null)
-			m_panel = GetComponent<UIPanel>();
-
-		if (m_panel != null)
-			m_panel.alpha = Mathf.LerpUnclamped(from, to, t);
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel != null)
+			panel.alpha = Mathf.LerpUnclamped(from, to, t);
 	}
 
 	void OnTweenFinished()

@@ -4,7 +4,25 @@
 public static partial class UtilityEx
 {
 	/// <summary>
-	/// Thousands separated by commas; a fraction keeps up to two places (1234.5 gives "1,234.5").
+	/// Thousands separated by commas (1234567 gives "1,234,567").
+	/// </summary>
+	public static string SetCountComma(this int nValue)
+	{
+		return nValue.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	public static string SetCountComma(this uint nValue)
+	{
+		return nValue.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	public static string SetCountComma(this long lValue)
+	{
+		return lValue.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// A fraction keeps up to two places (1234.5 gives "1,234.5").
 	/// </summary>
 	public static string SetCountComma(this float fValue)
 	{

@@ -281,24 +281,3 @@ public static partial class UtilityEx
 	}
 	#endregion
 }
-
-public static partial class UtilityEx
-{
-	/// <summary>
-	/// Thousands separated by commas (1234567 gives "1,234,567").
-	/// </summary>
-	public static string SetCountComma(this int nValue)
-	{
-		return nValue.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
-	}
-
-	public static string SetCountComma(this uint nValue)
-	{
-		return nValue.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
-	}
-
-	public static string SetCountComma(this long lValue)
-	{
-		return lValue.ToString("#,##0", System.Globalization.CultureInfo.InvariantCulture);
-	}
-}

@@ -166,10 +166,12 @@ namespace the_nine_define
 		HP
 	}
 
+	/// <summary>
+	/// A town's entry limit; 0 (no member) is no limit.
+	/// </summary>
 	public enum E_BASIC_LIMIT_TYPE
 	{
-		NONE = 0,
-		LEVEL,
+		LEVEL = 1,
 		STAGE_CLEAR,
 	}
 

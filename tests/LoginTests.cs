@@ -81,4 +81,14 @@ public class NetworkTests
 		Assert.NotNull(popup);
 		Assert.Contains("E_PROTO_INVALID_STATE", popup.lbl_msg.text);
 	}
+
+	[Fact]
+	public void ANotificationFromTheServerReachesItsHandler()
+	{
+		Connected();
+		Example.Host.Server.Notify("game_NotifySystemNotice", new NotifySystemNotice { notice_msg = "Maintenance at noon" });
+
+		Play.Until(() => Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.System_Noti).Count > 0, 10);
+		Assert.Equal("Maintenance at noon", Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.System_Noti)[0].Message);
+	}
 }

@@ -1,10 +1,9 @@
 using ProtoBuf;
-using System.Collections.Generic;
 
 namespace the_nine_messages
 {
 	[ProtoContract]
-	public class PbufTheNineChatMessage : IExtensible
+	public class PbufTheNineChatMessage : Extensible
 	{
 		[ProtoMember(1)] public string account_uid { get; set; }
 		[ProtoMember(2)] public string nickname { get; set; }
@@ -12,9 +11,6 @@ namespace the_nine_messages
 		[ProtoMember(4)] public int type { get; set; }
 		[ProtoMember(5)] public string message { get; set; }
 		[ProtoMember(6)] public int message_variable { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	/// <summary>

@@ -3,187 +3,218 @@ using System.Collections.Generic;
 
 namespace the_nine_messages_game
 {
+	/// <summary>
+	/// A whisper from another user.
+	/// </summary>
 	[ProtoContract]
-	public class NotifyKickoutUser : IExtensible
+	public class NotifyDirectChatMessage : Extensible
+	{
+		[ProtoMember(1)] public string sender_uid { get; set; }
+		[ProtoMember(2)] public string sender_nickname { get; set; }
+		[ProtoMember(3)] public string message_id { get; set; }
+		[ProtoMember(4)] public string message { get; set; }
+		[ProtoMember(5)] public int type { get; set; }
+	}
+
+	[ProtoContract]
+	public class NotifyKickoutUser : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_USER_KICKOUT_REASON_TYPE reason_code { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class NotifySystemDateTime : IExtensible
+	public class NotifySystemDateTime : Extensible
 	{
 		[ProtoMember(1)] public long server_time { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class NotifySystemNotice : IExtensible
+	public class NotifySystemNotice : Extensible
 	{
 		[ProtoMember(1)] public string notice_msg { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqAccountInven : IExtensible
+	public class ReqAccountInven : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqBuyShopItem : IExtensible
+	public class ReqBuyShopItem : Extensible
 	{
 		[ProtoMember(1)] public int buy_tid { get; set; }
 		[ProtoMember(2)] public the_nine_define.E_SHOP_TAB shop_tab { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqBuyShopItems : IExtensible
+	public class ReqBuyShopItems : Extensible
 	{
 		[ProtoMember(1)] public List<int> buy_tid { get; } = new List<int>();
 		[ProtoMember(2)] public the_nine_define.E_SHOP_TAB shop_tab { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqChangeCharacter : IExtensible
+	public class ReqChangeCharacter : Extensible
 	{
 		[ProtoMember(1)] public int char_idx { get; set; }
+	}
 
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	/// <summary>
+	/// Reports the end of the stage entered with ReqEnterStage; the reply is ResClearStage.
+	/// </summary>
+	[ProtoContract]
+	public class ReqClearStage : Extensible
+	{
+		[ProtoMember(1)] public bool is_clear { get; set; }
+		[ProtoMember(2)] public int star_count { get; set; }
+	}
+
+	/// <summary>
+	/// Reports the end of a soul stone (sinsu) stage; the reply is ResClearWeaponBlessingStage.
+	/// </summary>
+	[ProtoContract]
+	public class ReqClearWeaponBlessingStage : Extensible
+	{
+		[ProtoMember(1)] public the_nine_define.E_SOULSTONE_TYPE soulstone_type { get; set; }
+		[ProtoMember(2)] public int stage_tid { get; set; }
+		[ProtoMember(3)] public bool is_clear { get; set; }
 	}
 
 	[ProtoContract]
-	public class ReqCreateUser : IExtensible
+	public class ReqCreateUser : Extensible
 	{
 		[ProtoMember(1)] public string name { get; set; }
 		[ProtoMember(2)] public string nick_name { get; set; }
+	}
 
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	/// <summary>
+	/// A chat message to one user (a whisper); the server hands it on as NotifyDirectChatMessage.
+	/// </summary>
+	[ProtoContract]
+	public class ReqDirectChatMessage : Extensible
+	{
+		[ProtoMember(1)] public string receiver_uid { get; set; }
+		[ProtoMember(2)] public string receiver_nickname { get; set; }
+		[ProtoMember(3)] public string message_id { get; set; }
+		[ProtoMember(4)] public string message { get; set; }
+		[ProtoMember(5)] public int type { get; set; }
+	}
+
+	/// <summary>
+	/// Enters a stage of a chapter; the reply is ResEnterStage.
+	/// </summary>
+	[ProtoContract]
+	public class ReqEnterStage : Extensible
+	{
+		[ProtoMember(1)] public the_nine_define.E_CHAPTER_LEVEL chapter_level { get; set; }
+		[ProtoMember(2)] public int chapter_num { get; set; }
+		[ProtoMember(3)] public int stage_tid { get; set; }
+	}
+
+	/// <summary>
+	/// A store receipt to be credited; the reply is ResInAppPurchase.
+	/// </summary>
+	[ProtoContract]
+	public class ReqInAppPurchase : Extensible
+	{
+		[ProtoMember(1)] public string payment_seq { get; set; }
+		[ProtoMember(2)] public long item_seq { get; set; }
+		[ProtoMember(3)] public string purchase_token { get; set; }
+		[ProtoMember(4)] public int store_code { get; set; }
 	}
 
 	[ProtoContract]
-	public class ReqLogin : IExtensible
+	public class ReqLogin : Extensible
 	{
 		[ProtoMember(1)] public string name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqLogout : IExtensible
+	public class ReqLogout : Extensible
 	{
 		[ProtoMember(1)] public string uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqPlatformCreateUser : IExtensible
+	public class ReqPlatformCreateUser : Extensible
 	{
 		[ProtoMember(1)] public string access_token { get; set; }
 		[ProtoMember(2)] public string user_key { get; set; }
 		[ProtoMember(3)] public string nick_name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqPlatformLogin : IExtensible
+	public class ReqPlatformLogin : Extensible
 	{
 		[ProtoMember(1)] public string user_key { get; set; }
 		[ProtoMember(2)] public string access_token { get; set; }
+	}
 
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	/// <summary>
+	/// Buys a revival in the content being played; the reply is ResRevival.
+	/// </summary>
+	[ProtoContract]
+	public class ReqRevival : Extensible
+	{
+		[ProtoMember(1)] public the_nine_define.E_CONTENT_TYPE content_type { get; set; }
 	}
 
 	[ProtoContract]
-	public class ReqSetNickname : IExtensible
+	public class ReqSetNickname : Extensible
 	{
 		[ProtoMember(1)] public string nickname { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSoulStoneEquip : IExtensible
+	public class ReqSoulStoneEquip : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_SOULSTONE_TYPE type { get; set; }
 		[ProtoMember(2)] public string equip_item_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSoulStoneUnEquip : IExtensible
+	public class ReqSoulStoneUnEquip : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_SOULSTONE_TYPE type { get; set; }
 		[ProtoMember(2)] public string equip_item_uid { get; set; }
+	}
 
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	/// <summary>
+	/// Starts the selected character's training; the reply is ResTrainingStart.
+	/// </summary>
+	[ProtoContract]
+	public class ReqTrainingStart : Extensible
+	{
 	}
 
 	[ProtoContract]
-	public class ReqUseCoupon : IExtensible
+	public class ReqUseCoupon : Extensible
 	{
 		[ProtoMember(1)] public string coupon_key { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqVerifyVersion : IExtensible
+	public class ReqVerifyVersion : Extensible
 	{
 		[ProtoMember(1)] public string current_version { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqWithdrawMembership : IExtensible
+	public class ReqWithdrawMembership : Extensible
 	{
 		[ProtoMember(1)] public string account_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResAccountInven : IExtensible
+	public class ResAccountInven : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufAccountInven inven { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResBuyShopItems : IExtensible
+	public class ResBuyShopItems : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
@@ -193,164 +224,140 @@ namespace the_nine_messages_game
 		[ProtoMember(5)] public List<the_nine_messages_game_item.PbufConsumeItem> consumes { get; } = new List<the_nine_messages_game_item.PbufConsumeItem>();
 		[ProtoMember(6)] public List<the_nine_messages_game_item.PbufEquipItem> equips { get; } = new List<the_nine_messages_game_item.PbufEquipItem>();
 		[ProtoMember(7)] public List<the_nine_messages_game_item.PbufJewelItem> jewels { get; } = new List<the_nine_messages_game_item.PbufJewelItem>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResClearStage : IExtensible
+	public class ResClearStage : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public int total_star_count { get; set; }
 		[ProtoMember(3)] public PbufStage stage { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResClearWeaponBlessingStage : IExtensible
+	public class ResClearWeaponBlessingStage : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufSoulStone soulstone { get; set; }
 		[ProtoMember(3)] public bool soulstone_levelup { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResCreateUser : IExtensible
+	public class ResCreateUser : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufUser user { get; set; }
 		[ProtoMember(3)] public long server_time { get; set; }
+	}
 
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	/// <summary>
+	/// Tells the sender whether the whisper was handed on.
+	/// </summary>
+	[ProtoContract]
+	public class ResDirectChatMessage : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 	}
 
 	[ProtoContract]
-	public class ResEncounterMasterResult : IExtensible
+	public class ResEncounterMasterResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufChanceResult chance_result { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResEnterStage : IExtensible
+	public class ResEnterStage : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
+	/// <summary>
+	/// The receipt that was credited; item_seq is the purchased product.
+	/// </summary>
 	[ProtoContract]
-	public class ResLogin : IExtensible
+	public class ResInAppPurchase : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-		[ProtoMember(2)] public PbufUser user { get; set; }
-		[ProtoMember(3)] public long server_time { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+		[ProtoMember(2)] public long item_seq { get; set; }
 	}
 
 	[ProtoContract]
-	public class ResLogout : IExtensible
-	{
-		the_nine_messages_result.E_PROTO_RESULT _result;
-		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
-	}
-
-	[ProtoContract]
-	public class ResPlatformCreateUser : IExtensible
+	public class ResLogin : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufUser user { get; set; }
 		[ProtoMember(3)] public long server_time { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResPlatformLogin : IExtensible
+	public class ResLogout : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
+	public class ResPlatformCreateUser : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufUser user { get; set; }
 		[ProtoMember(3)] public long server_time { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResRevival : IExtensible
+	public class ResPlatformLogin : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public PbufUser user { get; set; }
+		[ProtoMember(3)] public long server_time { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResRevival : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResSetNickname : IExtensible
+	public class ResSetNickname : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public string nickname { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResTrainingStart : IExtensible
+	public class ResTrainingStart : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public long training_start_time { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResVerifyVersion : IExtensible
+	public class ResVerifyVersion : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResWithdrawMembership : IExtensible
+	public class ResWithdrawMembership : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

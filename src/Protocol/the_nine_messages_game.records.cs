@@ -4,61 +4,46 @@ using System.Collections.Generic;
 namespace the_nine_messages_game
 {
 	[ProtoContract]
-	public class MapChapterEntry : IExtensible
+	public class MapChapterEntry : Extensible
 	{
 		[ProtoMember(1)] public int key { get; set; }
 		[ProtoMember(2)] public List<MapStageEntry> chapter { get; } = new List<MapStageEntry>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class MapCharacterAbilityEntry : IExtensible
+	public class MapCharacterAbilityEntry : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_CHAR_STAT_TYPE key { get; set; }
 		[ProtoMember(2)] public int value { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class MapStageEntry : IExtensible
+	public class MapStageEntry : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_CHAPTER_LEVEL key { get; set; }
 		[ProtoMember(2)] public List<PbufStage> stages { get; } = new List<PbufStage>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufAccountInven : IExtensible
+	public class PbufAccountInven : Extensible
 	{
 		[ProtoMember(1)] public List<the_nine_messages_game_item.PbufEquipItem> inven_equip { get; } = new List<the_nine_messages_game_item.PbufEquipItem>();
 		[ProtoMember(2)] public List<the_nine_messages_game_item.PbufConsumeItem> inven_consume { get; } = new List<the_nine_messages_game_item.PbufConsumeItem>();
 		[ProtoMember(3)] public List<the_nine_messages_game_item.PbufJewelItem> inven_jewel { get; } = new List<the_nine_messages_game_item.PbufJewelItem>();
 		[ProtoMember(4)] public List<the_nine_messages_game_skillbook.PbufSkillbook> inven_skillbook { get; } = new List<the_nine_messages_game_skillbook.PbufSkillbook>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	/// <summary>
 	/// The outcome of a master-mode chance; the money after the retry price is paid.
 	/// </summary>
 	[ProtoContract]
-	public class PbufChanceResult : IExtensible
+	public class PbufChanceResult : Extensible
 	{
 		[ProtoMember(1)] public the_nine_messages_game_account.PbufMoney retry_change_money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufCharacter : IExtensible
+	public class PbufCharacter : Extensible
 	{
 		[ProtoMember(1)] public int char_id { get; set; }
 		[ProtoMember(2)] public the_nine_define.E_CHAR_JOB_TYPE class_type { get; set; }
@@ -83,13 +68,10 @@ namespace the_nine_messages_game
 		[ProtoMember(21)] public int challenge_win_count { get; set; }
 		[ProtoMember(22)] public int challenge_win_reward { get; set; }
 		[ProtoMember(23)] public int town_tid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufOtherCharacterInfo : IExtensible
+	public class PbufOtherCharacterInfo : Extensible
 	{
 		[ProtoMember(1)] public string account_uuid { get; set; }
 		[ProtoMember(2)] public int char_id { get; set; }
@@ -97,26 +79,20 @@ namespace the_nine_messages_game
 		[ProtoMember(4)] public List<MapCharacterAbilityEntry> map_character_stat { get; } = new List<MapCharacterAbilityEntry>();
 		[ProtoMember(5)] public List<the_nine_messages_game_item.PbufEquipItem> equip_item { get; } = new List<the_nine_messages_game_item.PbufEquipItem>();
 		[ProtoMember(6)] public the_nine_messages_game_account.PbufSoulStone soulstone { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufStage : IExtensible
+	public class PbufStage : Extensible
 	{
 		[ProtoMember(1)] public int stage_id { get; set; }
 		[ProtoMember(2)] public int star_count { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	/// <summary>
 	/// What a stage clear, quest or treasure box gives.
 	/// </summary>
 	[ProtoContract]
-	public class PbufStageReward : IExtensible
+	public class PbufStageReward : Extensible
 	{
 		[ProtoMember(1)] public long Exp { get; set; }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney money { get; set; }
@@ -125,13 +101,10 @@ namespace the_nine_messages_game
 		[ProtoMember(5)] public List<the_nine_messages_game_item.PbufJewelItem> inven_jewel { get; } = new List<the_nine_messages_game_item.PbufJewelItem>();
 		[ProtoMember(6)] public List<the_nine_messages_game_skillbook.PbufSkillbook> inven_skillbook { get; } = new List<the_nine_messages_game_skillbook.PbufSkillbook>();
 		[ProtoMember(7)] public List<the_nine_messages_game_account.PbufTicket> ticket { get; } = new List<the_nine_messages_game_account.PbufTicket>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufUser : IExtensible
+	public class PbufUser : Extensible
 	{
 		[ProtoMember(1)] public string uid { get; set; }
 		[ProtoMember(2)] public string name { get; set; }
@@ -142,8 +115,5 @@ namespace the_nine_messages_game
 		[ProtoMember(7)] public string guild_uuid { get; set; }
 		[ProtoMember(8)] public string guild { get; set; }
 		[ProtoMember(9)] public bool buy_shop_item { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

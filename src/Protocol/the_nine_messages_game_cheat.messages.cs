@@ -1,237 +1,171 @@
 using ProtoBuf;
-using System.Collections.Generic;
 
 namespace the_nine_messages_game_cheat
 {
 	[ProtoContract]
-	public class ReqChallengeDummyData : IExtensible
+	public class ReqChallengeDummyData : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqCreateTestUser : IExtensible
+	public class ReqCreateTestUser : Extensible
 	{
 		[ProtoMember(1)] public string prefix { get; set; }
 		[ProtoMember(2)] public int min { get; set; }
 		[ProtoMember(3)] public int max { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGMCommand : IExtensible
+	public class ReqGMCommand : Extensible
 	{
 		[ProtoMember(1)] public string command { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResChallengeDummyData : IExtensible
+	public class ResChallengeDummyData : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResCreateTestUser : IExtensible
+	public class ResCreateTestUser : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandCharacterContentOpenResult : IExtensible
+	public class ResGMCommandCharacterContentOpenResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandCharacterFreeStageResult : IExtensible
+	public class ResGMCommandCharacterFreeStageResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandCharacterLevelupResult : IExtensible
+	public class ResGMCommandCharacterLevelupResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public int level { get; set; }
 		[ProtoMember(3)] public long exp { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandCharacterTrainingPointResult : IExtensible
+	public class ResGMCommandCharacterTrainingPointResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandConsumeItemResult : IExtensible
+	public class ResGMCommandConsumeItemResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_item.PbufConsumeItem change_consume { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandEquipItemResult : IExtensible
+	public class ResGMCommandEquipItemResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_item.PbufEquipItem change_equip { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandJewelItemResult : IExtensible
+	public class ResGMCommandJewelItemResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_item.PbufJewelItem change_jewel { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandMailResult : IExtensible
+	public class ResGMCommandMailResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandMarketResult : IExtensible
+	public class ResGMCommandMarketResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandMoneyResult : IExtensible
+	public class ResGMCommandMoneyResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandQuestResult : IExtensible
+	public class ResGMCommandQuestResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_quest.PbufQuest quest { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandSkillResult : IExtensible
+	public class ResGMCommandSkillResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_skill.PbufSkill learn_skill { get; set; }
 		[ProtoMember(3)] public int skill_cost { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandSkillbookResult : IExtensible
+	public class ResGMCommandSkillbookResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_skillbook.PbufSkillbook change_skillbook { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandSoulstoneLevelupResult : IExtensible
+	public class ResGMCommandSoulstoneLevelupResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_define.E_SOULSTONE_TYPE type { get; set; }
 		[ProtoMember(3)] public int soulstone_level { get; set; }
 		[ProtoMember(4)] public int exp { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandTicketResult : IExtensible
+	public class ResGMCommandTicketResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufTicket ticket { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandTutorialResult : IExtensible
+	public class ResGMCommandTutorialResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public int tutorial_step { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGMCommandWorldBossResult : IExtensible
+	public class ResGMCommandWorldBossResult : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

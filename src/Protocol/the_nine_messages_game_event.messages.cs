@@ -4,55 +4,50 @@ using System.Collections.Generic;
 namespace the_nine_messages_game_event
 {
 	[ProtoContract]
-	public class NotifyChangeGameDataKey : IExtensible
+	public class NotifyChangeGameDataKey : Extensible
 	{
 		[ProtoMember(1)] public string Type { get; set; }
 		[ProtoMember(2)] public string Value { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class NotifyEventCompleted : IExtensible
+	public class NotifyEventCompleted : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqEventKey : IExtensible
+	public class ReqEventKey : Extensible
 	{
 		[ProtoMember(1)] public string event_key { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGameDataKey : IExtensible
+	public class ReqGameDataKey : Extensible
 	{
 		[ProtoMember(1)] public string key_name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGetEventList : IExtensible
+	public class ReqGetEventList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGetEventReward : IExtensible
+	public class ReqGetEventReward : Extensible
 	{
 		[ProtoMember(1)] public string event_uuid { get; set; }
 		[ProtoMember(2)] public int event_tid { get; set; }
 		[ProtoMember(3)] public long condition { get; set; }
+	}
 
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	/// <summary>
+	/// The user's progress in every running event; read by the event manager.
+	/// </summary>
+	[ProtoContract]
+	public class ResGetEventList : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public List<MapEventEntry> event_list { get; } = new List<MapEventEntry>();
 	}
 }

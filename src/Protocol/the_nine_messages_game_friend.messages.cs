@@ -4,338 +4,242 @@ using System.Collections.Generic;
 namespace the_nine_messages_game_friend
 {
 	[ProtoContract]
-	public class ReqAcceptAcceptFriend : IExtensible
+	public class ReqAcceptAcceptFriend : Extensible
 	{
 		[ProtoMember(1)] public string accept_friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqAcceptFriendList : IExtensible
+	public class ReqAcceptFriendList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqCancelRequestFriend : IExtensible
+	public class ReqCancelRequestFriend : Extensible
 	{
 		[ProtoMember(1)] public string request_friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqClearPartyRaidStage : IExtensible
+	public class ReqClearPartyRaidStage : Extensible
 	{
 		[ProtoMember(1)] public bool IsClear { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqEnterPartyRaidStage : IExtensible
+	public class ReqEnterPartyRaidStage : Extensible
 	{
 		[ProtoMember(1)] public List<string> friend_uid { get; } = new List<string>();
 		[ProtoMember(2)] public int stage_type { get; set; }
 		[ProtoMember(3)] public the_nine_define.E_PARTY_RAID_LEVEL stage_level { get; set; }
 		[ProtoMember(4)] public int stage_id { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqFindFriend : IExtensible
+	public class ReqFindFriend : Extensible
 	{
 		[ProtoMember(1)] public string friend_name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqFriendInfo : IExtensible
+	public class ReqFriendInfo : Extensible
 	{
 		[ProtoMember(1)] public string friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqFriendList : IExtensible
+	public class ReqFriendList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqReceiveAllFriendPoint : IExtensible
+	public class ReqReceiveAllFriendPoint : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqReceiveFriendPoint : IExtensible
+	public class ReqReceiveFriendPoint : Extensible
 	{
 		[ProtoMember(1)] public string friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqRecommendFriendList : IExtensible
+	public class ReqRecommendFriendList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqRefuseAcceptFriend : IExtensible
+	public class ReqRefuseAcceptFriend : Extensible
 	{
 		[ProtoMember(1)] public string accept_friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqRemoveFriend : IExtensible
+	public class ReqRemoveFriend : Extensible
 	{
 		[ProtoMember(1)] public string friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqRequestFriend : IExtensible
+	public class ReqRequestFriend : Extensible
 	{
 		[ProtoMember(1)] public string friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqRequestFriendList : IExtensible
+	public class ReqRequestFriendList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSendAllFriendPoint : IExtensible
+	public class ReqSendAllFriendPoint : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSendFriendPoint : IExtensible
+	public class ReqSendFriendPoint : Extensible
 	{
 		[ProtoMember(1)] public string friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResAcceptAcceptFriend : IExtensible
+	public class ResAcceptAcceptFriend : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public string accept_friend_uid { get; set; }
 		[ProtoMember(3)] public PbufFriend friend { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResAcceptFriendList : IExtensible
+	public class ResAcceptFriendList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufFriendInfo> friend_list { get; } = new List<PbufFriendInfo>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResCancelRequestFriend : IExtensible
+	public class ResCancelRequestFriend : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public string request_friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResClearPartyRaidStage : IExtensible
+	public class ResClearPartyRaidStage : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_item.PbufJewelItem reward { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResEnterPartyRaidStage : IExtensible
+	public class ResEnterPartyRaidStage : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufTicket ticket { get; set; }
 		[ProtoMember(3)] public List<the_nine_messages_game.PbufOtherCharacterInfo> friend { get; } = new List<the_nine_messages_game.PbufOtherCharacterInfo>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResFindFriend : IExtensible
+	public class ResFindFriend : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufFriendInfo friend { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResFriendInfo : IExtensible
+	public class ResFriendInfo : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game.PbufOtherCharacterInfo friend_info { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResFriendList : IExtensible
+	public class ResFriendList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufFriendList list { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResReceiveAllFriendPoint : IExtensible
+	public class ResReceiveAllFriendPoint : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney friend_point { get; set; }
 		[ProtoMember(3)] public List<PbufFriend> friend_list { get; } = new List<PbufFriend>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResReceiveFriendPoint : IExtensible
+	public class ResReceiveFriendPoint : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney friend_point { get; set; }
 		[ProtoMember(3)] public PbufFriend friend { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResRecommendFriendList : IExtensible
+	public class ResRecommendFriendList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufFriendInfo> friend_list { get; } = new List<PbufFriendInfo>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResRefuseAcceptFriend : IExtensible
+	public class ResRefuseAcceptFriend : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public string accept_friend_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResRemoveFriend : IExtensible
+	public class ResRemoveFriend : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public string friend_uid { get; set; }
 		[ProtoMember(3)] public int remove_count { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResRequestFriend : IExtensible
+	public class ResRequestFriend : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufFriend request_friend { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResRequestFriendList : IExtensible
+	public class ResRequestFriendList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufFriendInfo> friend_list { get; } = new List<PbufFriendInfo>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResSendAllFriendPoint : IExtensible
+	public class ResSendAllFriendPoint : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufFriend> friend_list { get; } = new List<PbufFriend>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResSendFriendPoint : IExtensible
+	public class ResSendFriendPoint : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufFriend friend { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

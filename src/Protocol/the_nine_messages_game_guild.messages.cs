@@ -4,312 +4,217 @@ using System.Collections.Generic;
 namespace the_nine_messages_game_guild
 {
 	[ProtoContract]
-	public class NotifyChangeGuildPoint : IExtensible
+	public class NotifyChangeGuildPoint : Extensible
 	{
 		[ProtoMember(1)] public the_nine_messages_game_account.PbufMoney point { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class NotifyGuildBanish : IExtensible
+	public class NotifyGuildBanish : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class NotifyGuildMasterHandOver : IExtensible
+	public class NotifyGuildMasterHandOver : Extensible
 	{
 		[ProtoMember(1)] public string master { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class NotifyJoinGuild : IExtensible
+	public class NotifyJoinGuild : Extensible
 	{
 		[ProtoMember(1)] public PbufGuild guild { get; set; }
 		[ProtoMember(2)] public PbufGuildMember my_info { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqApproveJoinGuild : IExtensible
+	public class ReqApproveJoinGuild : Extensible
 	{
 		[ProtoMember(1)] public string account_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqCancelJoinGuild : IExtensible
+	public class ReqCancelJoinGuild : Extensible
 	{
 		[ProtoMember(1)] public string uuid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqChangeGuildEmblem : IExtensible
+	public class ReqChangeGuildEmblem : Extensible
 	{
 		[ProtoMember(1)] public int emblem_value { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqChangeGuildJoinType : IExtensible
+	public class ReqChangeGuildJoinType : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_GUILD_JOIN_TYPE join_type { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqChangeGuildName : IExtensible
+	public class ReqChangeGuildName : Extensible
 	{
 		[ProtoMember(1)] public string change_name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqChangeGuildNotice : IExtensible
+	public class ReqChangeGuildNotice : Extensible
 	{
 		[ProtoMember(1)] public string change_notice { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqChangeGuildOpen : IExtensible
+	public class ReqChangeGuildOpen : Extensible
 	{
 		[ProtoMember(1)] public bool open { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqCreateGuild : IExtensible
+	public class ReqCreateGuild : Extensible
 	{
 		[ProtoMember(1)] public string name { get; set; }
 		[ProtoMember(2)] public string notice { get; set; }
 		[ProtoMember(3)] public int emblem { get; set; }
 		[ProtoMember(4)] public the_nine_define.E_GUILD_JOIN_TYPE join_type { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildAttendance : IExtensible
+	public class ReqGuildAttendance : Extensible
 	{
 		[ProtoMember(1)] public string uuid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildAttendanceReward : IExtensible
+	public class ReqGuildAttendanceReward : Extensible
 	{
 		[ProtoMember(1)] public string uuid { get; set; }
 		[ProtoMember(2)] public int reward_step { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildAwaiterList : IExtensible
+	public class ReqGuildAwaiterList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildBanish : IExtensible
+	public class ReqGuildBanish : Extensible
 	{
 		[ProtoMember(1)] public string member_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildDisband : IExtensible
+	public class ReqGuildDisband : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildInfo : IExtensible
+	public class ReqGuildInfo : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildMasterHandOver : IExtensible
+	public class ReqGuildMasterHandOver : Extensible
 	{
 		[ProtoMember(1)] public string account_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildMemberInfo : IExtensible
+	public class ReqGuildMemberInfo : Extensible
 	{
 		[ProtoMember(1)] public string account_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildMemberList : IExtensible
+	public class ReqGuildMemberList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGuildWithdraw : IExtensible
+	public class ReqGuildWithdraw : Extensible
 	{
 		[ProtoMember(1)] public string uuid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqJoinGuild : IExtensible
+	public class ReqJoinGuild : Extensible
 	{
 		[ProtoMember(1)] public string uuid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqRecommendGuild : IExtensible
+	public class ReqRecommendGuild : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqRefuseJoinGuild : IExtensible
+	public class ReqRefuseJoinGuild : Extensible
 	{
 		[ProtoMember(1)] public string account_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSearchGuild : IExtensible
+	public class ReqSearchGuild : Extensible
 	{
 		[ProtoMember(1)] public string name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqWaitForJoinGuildInfo : IExtensible
+	public class ReqWaitForJoinGuildInfo : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResApproveJoinGuild : IExtensible
+	public class ResApproveJoinGuild : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResCreateGuild : IExtensible
+	public class ResCreateGuild : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGuildAwaiterList : IExtensible
+	public class ResGuildAwaiterList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufGuildMember> awaiters { get; } = new List<PbufGuildMember>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGuildInfo : IExtensible
+	public class ResGuildInfo : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufGuild guild { get; set; }
 		[ProtoMember(3)] public PbufGuildMember my_info { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGuildMemberInfo : IExtensible
+	public class ResGuildMemberInfo : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game.PbufOtherCharacterInfo member_info { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGuildMemberList : IExtensible
+	public class ResGuildMemberList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufGuildMember> members { get; } = new List<PbufGuildMember>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResRefuseJoinGuild : IExtensible
+	public class ResRefuseJoinGuild : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

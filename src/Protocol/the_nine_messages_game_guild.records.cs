@@ -1,30 +1,23 @@
 using ProtoBuf;
-using System.Collections.Generic;
 
 namespace the_nine_messages_game_guild
 {
 	[ProtoContract]
-	public class PbufGuild : IExtensible
+	public class PbufGuild : Extensible
 	{
 		[ProtoMember(1)] public PbufGuildInfo info { get; set; }
 		[ProtoMember(2)] public string master_name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufGuildInfo : IExtensible
+	public class PbufGuildInfo : Extensible
 	{
 		[ProtoMember(1)] public string uuid { get; set; }
 		[ProtoMember(2)] public string name { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufGuildMember : IExtensible
+	public class PbufGuildMember : Extensible
 	{
 		[ProtoMember(1)] public int grade { get; set; }
 		[ProtoMember(2)] public int level { get; set; }
@@ -32,8 +25,5 @@ namespace the_nine_messages_game_guild
 		[ProtoMember(4)] public long last_login { get; set; }
 		[ProtoMember(5)] public string account_uid { get; set; }
 		[ProtoMember(6)] public string nickname { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

@@ -4,129 +4,90 @@ using System.Collections.Generic;
 namespace the_nine_messages_game_item
 {
 	[ProtoContract]
-	public class ReqComposeEquipItem : IExtensible
+	public class ReqComposeEquipItem : Extensible
 	{
 		[ProtoMember(1)] public List<string> equip_item_uid { get; } = new List<string>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqComposeEvolutionItem : IExtensible
+	public class ReqComposeEvolutionItem : Extensible
 	{
 		[ProtoMember(1)] public int tid { get; set; }
 		[ProtoMember(2)] public int evolution_count { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqComposeJewelItem : IExtensible
+	public class ReqComposeJewelItem : Extensible
 	{
 		[ProtoMember(1)] public List<string> material_item_uid { get; } = new List<string>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqEquipItem : IExtensible
+	public class ReqEquipItem : Extensible
 	{
 		[ProtoMember(1)] public string equip_item_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqEquipJewelItem : IExtensible
+	public class ReqEquipJewelItem : Extensible
 	{
 		[ProtoMember(1)] public string equip_item_uid { get; set; }
 		[ProtoMember(2)] public int equip_item_slot { get; set; }
 		[ProtoMember(3)] public string jewel_item_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqReinforceEquipItem : IExtensible
+	public class ReqReinforceEquipItem : Extensible
 	{
 		[ProtoMember(1)] public string reinforce_item_uid { get; set; }
 		[ProtoMember(2)] public List<string> material_item_uid { get; } = new List<string>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSellConsumeItem : IExtensible
+	public class ReqSellConsumeItem : Extensible
 	{
 		[ProtoMember(1)] public List<PbufConsumeItem> sell_item { get; } = new List<PbufConsumeItem>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSellEquipItem : IExtensible
+	public class ReqSellEquipItem : Extensible
 	{
 		[ProtoMember(1)] public List<string> sell_item_uid { get; } = new List<string>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqSellJewelItem : IExtensible
+	public class ReqSellJewelItem : Extensible
 	{
 		[ProtoMember(1)] public List<string> sell_item_uid { get; } = new List<string>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqUnEquipItem : IExtensible
+	public class ReqUnEquipItem : Extensible
 	{
 		[ProtoMember(1)] public string equip_item_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqUnEquipJewelItem : IExtensible
+	public class ReqUnEquipJewelItem : Extensible
 	{
 		[ProtoMember(1)] public int equip_item_slot { get; set; }
 		[ProtoMember(2)] public string equip_item_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqUpgradeEquipItem : IExtensible
+	public class ReqUpgradeEquipItem : Extensible
 	{
 		[ProtoMember(1)] public string equip_item_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqUpgradeJewelItem : IExtensible
+	public class ReqUpgradeJewelItem : Extensible
 	{
 		[ProtoMember(1)] public string jewel_item_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResComposeEquipItem : IExtensible
+	public class ResComposeEquipItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
@@ -134,47 +95,35 @@ namespace the_nine_messages_game_item
 		[ProtoMember(3)] public PbufEquipItem compose_item { get; set; }
 		[ProtoMember(4)] public List<string> equip_item_uid { get; } = new List<string>();
 		[ProtoMember(5)] public the_nine_messages_game_account.PbufMoney money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResEquipItem : IExtensible
+	public class ResEquipItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufEquipItem> equip_item { get; } = new List<PbufEquipItem>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResSellEquipItem : IExtensible
+	public class ResSellEquipItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<string> sell_item_uid { get; } = new List<string>();
 		[ProtoMember(3)] public the_nine_messages_game_account.PbufMoney money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResUnEquipItem : IExtensible
+	public class ResUnEquipItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufEquipItem unequip_item { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResUpgradeEquipItem : IExtensible
+	public class ResUpgradeEquipItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
@@ -183,8 +132,5 @@ namespace the_nine_messages_game_item
 		[ProtoMember(4)] public PbufEquipItem upgrade_item { get; set; }
 		[ProtoMember(5)] public PbufConsumeItem evolution_item { get; set; }
 		[ProtoMember(6)] public the_nine_messages_game_account.PbufMoney money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

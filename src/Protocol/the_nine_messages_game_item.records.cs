@@ -4,50 +4,38 @@ using System.Collections.Generic;
 namespace the_nine_messages_game_item
 {
 	[ProtoContract]
-	public class MapEquipEntry : IExtensible
+	public class MapEquipEntry : Extensible
 	{
 		[ProtoMember(1)] public int key { get; set; }
 		[ProtoMember(2)] public string value { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	/// <summary>
 	/// A jewel socket of an equip item: socket index and the jewel item uid.
 	/// </summary>
 	[ProtoContract]
-	public class MapEquipJewelEntry : IExtensible
+	public class MapEquipJewelEntry : Extensible
 	{
 		[ProtoMember(1)] public int key { get; set; }
 		[ProtoMember(2)] public string value { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class MapEquipSlotEntry : IExtensible
+	public class MapEquipSlotEntry : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_SKILL_PRESET_TYPE key { get; set; }
 		[ProtoMember(2)] public int value { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufConsumeItem : IExtensible
+	public class PbufConsumeItem : Extensible
 	{
 		[ProtoMember(1)] public int tid { get; set; }
 		[ProtoMember(2)] public int num { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufEquipItem : IExtensible
+	public class PbufEquipItem : Extensible
 	{
 		[ProtoMember(1)] public string uid { get; set; }
 		[ProtoMember(2)] public int tid { get; set; }
@@ -55,33 +43,24 @@ namespace the_nine_messages_game_item
 		[ProtoMember(4)] public int exp { get; set; }
 		[ProtoMember(5)] public int equipped { get; set; }
 		[ProtoMember(6)] public List<MapEquipJewelEntry> map_jewel_socket { get; } = new List<MapEquipJewelEntry>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufItemOpt : IExtensible
+	public class PbufItemOpt : Extensible
 	{
 		[ProtoMember(1)] public int option_type { get; set; }
 		[ProtoMember(2)] public int option_type_value { get; set; }
 		[ProtoMember(3)] public int option_active_type { get; set; }
 		[ProtoMember(4)] public float option_ablility_value { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class PbufJewelItem : IExtensible
+	public class PbufJewelItem : Extensible
 	{
 		[ProtoMember(1)] public string uid { get; set; }
 		[ProtoMember(2)] public int tid { get; set; }
 		[ProtoMember(3)] public string equip_uid { get; set; }
 		[ProtoMember(4)] public PbufItemOpt main_option { get; set; }
 		[ProtoMember(5)] public List<PbufItemOpt> random_option { get; } = new List<PbufItemOpt>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

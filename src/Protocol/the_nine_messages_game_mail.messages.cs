@@ -4,50 +4,38 @@ using System.Collections.Generic;
 namespace the_nine_messages_game_mail
 {
 	[ProtoContract]
-	public class ReqGetAllMailAttachItems : IExtensible
+	public class ReqGetAllMailAttachItems : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGetMailAttachItem : IExtensible
+	public class ReqGetMailAttachItem : Extensible
 	{
 		[ProtoMember(1)] public string mail_uid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqGetMailList : IExtensible
+	public class ReqGetMailList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqIsNewMail : IExtensible
+	public class ReqIsNewMail : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGetAllMailAttachItems : IExtensible
+	public class ResGetAllMailAttachItems : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<the_nine_messages_game_account.PbufMoney> money { get; } = new List<the_nine_messages_game_account.PbufMoney>();
 		[ProtoMember(3)] public List<the_nine_messages_game_account.PbufTicket> ticket { get; } = new List<the_nine_messages_game_account.PbufTicket>();
 		[ProtoMember(4)] public List<the_nine_messages_game_item.PbufConsumeItem> consume_item { get; } = new List<the_nine_messages_game_item.PbufConsumeItem>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGetMailAttachItem : IExtensible
+	public class ResGetMailAttachItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
@@ -57,28 +45,19 @@ namespace the_nine_messages_game_mail
 		[ProtoMember(5)] public the_nine_messages_game_account.PbufMoney money { get; set; }
 		[ProtoMember(6)] public the_nine_messages_game_skillbook.PbufSkillbook skillbook { get; set; }
 		[ProtoMember(7)] public the_nine_messages_game_account.PbufTicket ticket { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResGetMailList : IExtensible
+	public class ResGetMailList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufMail> mail_list { get; } = new List<PbufMail>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResIsNewMail : IExtensible
+	public class ResIsNewMail : Extensible
 	{
 		[ProtoMember(1)] public bool is_new_mail { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

@@ -1,14 +1,10 @@
 using ProtoBuf;
-using System.Collections.Generic;
 
 namespace the_nine_messages_game_mail
 {
 	[ProtoContract]
-	public class PbufMail : IExtensible
+	public class PbufMail : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_CATEGORY_TYPE attach_category { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

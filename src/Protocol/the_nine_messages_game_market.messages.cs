@@ -4,30 +4,33 @@ using System.Collections.Generic;
 namespace the_nine_messages_game_market
 {
 	[ProtoContract]
-	public class ReqMarketGoodsList : IExtensible
+	public class ReqMarketGoodsList : Extensible
 	{
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ReqMarketGoodsReward : IExtensible
+	public class ReqMarketGoodsReward : Extensible
 	{
 		[ProtoMember(1)] public string goods_uuid { get; set; }
 		[ProtoMember(2)] public int goods_tid { get; set; }
 		[ProtoMember(3)] public int condition { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
+	/// <summary>
+	/// The packages the user bought; read by the market manager.
+	/// </summary>
 	[ProtoContract]
-	public class ResMarketGoodsReward : IExtensible
+	public class ResMarketGoodsList : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public List<MapMarketGoodsEntry> goods_list { get; } = new List<MapMarketGoodsEntry>();
+	}
 
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	[ProtoContract]
+	public class ResMarketGoodsReward : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 	}
 }

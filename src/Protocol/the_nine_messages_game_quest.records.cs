@@ -1,14 +1,10 @@
 using ProtoBuf;
-using System.Collections.Generic;
 
 namespace the_nine_messages_game_quest
 {
 	[ProtoContract]
-	public class PbufQuest : IExtensible
+	public class PbufQuest : Extensible
 	{
 		[ProtoMember(1)] public int quest_tid { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

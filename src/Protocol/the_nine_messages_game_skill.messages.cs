@@ -3,44 +3,74 @@ using System.Collections.Generic;
 
 namespace the_nine_messages_game_skill
 {
+	/// <summary>
+	/// Lets the server fill a skill preset's slots; the reply is ResAutoEquipSkill.
+	/// </summary>
 	[ProtoContract]
-	public class ResAutoEquipSkill : IExtensible
+	public class ReqAutoEquipSkill : Extensible
+	{
+		[ProtoMember(1)] public the_nine_define.E_SKILL_PRESET_TYPE preset_type { get; set; }
+	}
+
+	/// <summary>
+	/// The skill preset entries that changed; the reply is ResSaveSkillPreset.
+	/// </summary>
+	[ProtoContract]
+	public class ReqSaveSkillPreset : Extensible
+	{
+		[ProtoMember(1)] public List<MapSkillPresetEntry> map_skill_preset { get; } = new List<MapSkillPresetEntry>();
+	}
+
+	/// <summary>
+	/// Takes a skill book out of a skill's slot; the reply is ResUnEquipSkillbook.
+	/// </summary>
+	[ProtoContract]
+	public class ReqUnEquipSkillbook : Extensible
+	{
+		[ProtoMember(1)] public int skill_tid { get; set; }
+		[ProtoMember(2)] public string skillbook_uid { get; set; }
+		[ProtoMember(3)] public int slot_index { get; set; }
+	}
+
+	/// <summary>
+	/// Upgrades a skill book with the material books; the reply is ResUpgradeSkillBook.
+	/// </summary>
+	[ProtoContract]
+	public class ReqUpgradeSkillBook : Extensible
+	{
+		[ProtoMember(1)] public List<string> material_skillbook_uid { get; } = new List<string>();
+		[ProtoMember(2)] public string skillbook_uid { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResAutoEquipSkill : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<MapSkillPresetEntry> map_skill_preset { get; } = new List<MapSkillPresetEntry>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResSaveSkillPreset : IExtensible
+	public class ResSaveSkillPreset : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufSkill> change_skill_list { get; } = new List<PbufSkill>();
 		[ProtoMember(3)] public List<MapSkillPresetEntry> map_skill_preset { get; } = new List<MapSkillPresetEntry>();
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResUnEquipSkillbook : IExtensible
+	public class ResUnEquipSkillbook : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufSkill skill { get; set; }
 		[ProtoMember(3)] public the_nine_messages_game_skillbook.PbufSkillbook skillbook { get; set; }
 		[ProtoMember(4)] public the_nine_messages_game_account.PbufMoney money { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
 	[ProtoContract]
-	public class ResUpgradeSkillBook : IExtensible
+	public class ResUpgradeSkillBook : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
@@ -48,8 +78,5 @@ namespace the_nine_messages_game_skill
 		[ProtoMember(3)] public the_nine_messages_game_skillbook.PbufSkillbook skillbook { get; set; }
 		[ProtoMember(4)] public the_nine_messages_game_account.PbufMoney money { get; set; }
 		[ProtoMember(5)] public PbufSkill skill { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

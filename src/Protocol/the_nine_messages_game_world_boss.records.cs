@@ -1,5 +1,4 @@
 using ProtoBuf;
-using System.Collections.Generic;
 
 namespace the_nine_messages_game_world_boss
 {
@@ -7,13 +6,10 @@ namespace the_nine_messages_game_world_boss
 	/// One row of the world boss damage ranking.
 	/// </summary>
 	[ProtoContract]
-	public class PbufWorldBossRank : IExtensible
+	public class PbufWorldBossRank : Extensible
 	{
 		[ProtoMember(1)] public string nickname { get; set; }
 		[ProtoMember(2)] public int rank { get; set; }
 		[ProtoMember(3)] public long total_damage { get; set; }
-
-		IExtension extensionObject;
-		IExtension IExtensible.GetExtensionObject(bool createIfMissing) { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 }

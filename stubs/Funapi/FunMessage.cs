@@ -39,8 +39,6 @@ namespace funapi.service.multicast_message
 			kNone = 0,
 			kAlreadyJoined,
 			kAlreadyLeft,
-			kFullMembers,
-			kClosed,
 		}
 
 		[ProtoMember(1)] public string channel = string.Empty;

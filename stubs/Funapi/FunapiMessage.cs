@@ -1,8 +1,7 @@
 // Stand-in for the Funapi client plugin's message helpers: they put a game message into a FunMessage
 // (or a chat payload into a FunMulticastMessage) as a protobuf extension field numbered by its
 // message type, and read it back. Reading needs the message's CLR type, so each number's type is
-// kept as messages of it are created; a reply whose type was never sent is registered first with
-// RegisterType.
+// kept as messages of it are created (the server stand-in creates the replies in this process).
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
@@ -16,12 +15,6 @@ namespace Fun
 	{
 		static readonly Dictionary<int, Type> s_types = new Dictionary<int, Type>();
 		static readonly Dictionary<int, Type> s_multicastTypes = new Dictionary<int, Type>();
-
-		/// <summary>Tells which CLR type the messages of msgType are, for a type read before any is sent.</summary>
-		public static void RegisterType(Enum msgType, Type type)
-		{
-			lock (s_types) s_types[Convert.ToInt32(msgType)] = type;
-		}
 
 		public static FunMessage CreateFunMessage(object msg, Enum msgType)
 		{

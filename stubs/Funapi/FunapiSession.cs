@@ -187,20 +187,17 @@ namespace Fun
 		/// <summary>The server sends a message of type msgType (a message type's name) to this session.</summary>
 		public void Push(string msgType, FunMessage message)
 		{
-			if (m_server == null)
-				return;
-			int generation = m_serverGeneration;
-			byte[] bytes = Encode(message);
-			Inbound(() =>
-			{
-				if (generation != m_generation || !Connected) return;
-				if (ReceivedMessageCallback != null)
-					ReceivedMessageCallback(msgType, Decode<FunMessage>(bytes));
-			});
+			Deliver(message, m => { if (ReceivedMessageCallback != null) ReceivedMessageCallback(msgType, m); });
 		}
 
 		/// <summary>The server sends a multicast message to this session's multicast clients.</summary>
 		public void PushMulticast(FunMulticastMessage message)
+		{
+			Deliver(message, m => { if (MulticastReceived != null) MulticastReceived(m); });
+		}
+
+		/// <summary>A copy of the message reaches deliver on a later frame, if the connection it was sent on is still up.</summary>
+		void Deliver<T>(T message, Action<T> deliver)
 		{
 			if (m_server == null)
 				return;
@@ -209,8 +206,7 @@ namespace Fun
 			Inbound(() =>
 			{
 				if (generation != m_generation || !Connected) return;
-				if (MulticastReceived != null)
-					MulticastReceived(Decode<FunMulticastMessage>(bytes));
+				deliver(Decode<T>(bytes));
 			});
 		}
 

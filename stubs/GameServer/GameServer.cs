@@ -1,12 +1,12 @@
 // Stand-in for the game server and its chat (multicast) server. Nothing of the real server is
 // rebuilt: a Server is an in-process Fun.IFunapiServer that a host puts at a port of this machine
-// (FunapiSession.RegisterServer) and that answers each request with its reply message: result OK,
-// and every field the reply shares by name with the request copied over. It holds no game data;
-// a host gives it data through a handler per request type (Handle), and pushes notifications to
-// the connected sessions (Notify). It also keeps chat channels for FunapiMulticastClient.
+// (FunapiSession.RegisterServer) and that answers each request with its reply message: result 0 (OK),
+// and every property the reply shares by name with the request copied over. It holds no game data;
+// a host gives it data through a handler per request type (Handle) and hands it notifications to
+// push to the connected sessions (Notify). It also keeps chat channels for FunapiMulticastClient.
 //
-// The game's messages are not known here (stubs build first): the message type enum (Fun.MessageType
-// of the game's assembly) and the reply classes are found by reflection.
+// The game's messages are not known here (stubs build first): the host passes the message type
+// enum, and the reply classes are found by reflection.
 //   - reply type name: REQ_X -> RES_X; otherwise the first "Req" that starts a word
 //     (game_ReqLogin, game_guild_ReqGuildInfo, FRIEND_ReqFriendList, kReqLogout) -> "Res";
 //     no such enum member: no reply.
@@ -27,18 +27,12 @@ namespace GameServer
 {
 	/// <summary>
 	/// A request the server received, with the reply it is about to send. A handler may fill in
-	/// or replace Reply (null sends nothing), change ReplyType, or push notifications.
+	/// or replace Reply (null sends nothing).
 	/// </summary>
 	public class Request
 	{
-		public Server Server;
-		public FunapiSession Session;
-		/// <summary>The request's message type name.</summary>
-		public string Type;
 		/// <summary>The request message.</summary>
 		public object Message;
-		/// <summary>The reply's message type name; null when the request type has none.</summary>
-		public string ReplyType;
 		/// <summary>The reply to send: made as described at the top, or null.</summary>
 		public object Reply;
 	}
@@ -47,16 +41,11 @@ namespace GameServer
 
 	public class Server : IFunapiServer
 	{
-		readonly List<FunapiSession> m_sessions = new List<FunapiSession>();
 		readonly Dictionary<string, RequestHandler> m_handlers = new Dictionary<string, RequestHandler>();
+		readonly List<FunapiSession> m_sessions = new List<FunapiSession>();
 		/// <summary>Chat channels: their members, with the name each joined under.</summary>
 		readonly Dictionary<string, Dictionary<FunapiSession, string>> m_channels = new Dictionary<string, Dictionary<FunapiSession, string>>();
-		Type m_messageTypes;
-
-		/// <summary>The message type enum is looked up (Fun.MessageType of a loaded assembly).</summary>
-		public Server()
-		{
-		}
+		readonly Type m_messageTypes;
 
 		/// <summary>messageTypes: the game's message type enum.</summary>
 		public Server(Type messageTypes)
@@ -64,36 +53,21 @@ namespace GameServer
 			m_messageTypes = messageTypes;
 		}
 
-		/// <summary>The sessions connected now.</summary>
-		public IList<FunapiSession> Sessions { get { return m_sessions.AsReadOnly(); } }
-
 		/// <summary>
 		/// Lets handler see (and change) each request of this type name before its reply goes out,
-		/// e.g. Handle("game_ReqLogin", r => ((ResLogin)r.Reply).user = account). Null removes it.
+		/// e.g. Handle("game_ReqLogin", r => ((ResLogin)r.Reply).user = account).
 		/// </summary>
 		public void Handle(string requestType, RequestHandler handler)
 		{
-			if (handler == null) m_handlers.Remove(requestType);
-			else m_handlers[requestType] = handler;
+			m_handlers[requestType] = handler;
 		}
 
-		/// <summary>Pushes a notification (or any message) of the type name to every connected session.</summary>
+		/// <summary>Pushes a notification of that message type name to every connected session.</summary>
 		public void Notify(string msgType, object message)
 		{
-			foreach (FunapiSession session in m_sessions.ToArray())
-				Notify(session, msgType, message);
-		}
-
-		/// <summary>Pushes a notification (or any message) of the type name to one session.</summary>
-		public void Notify(FunapiSession session, string msgType, object message)
-		{
 			Enum type = MessageTypeOf(msgType);
-			if (type == null)
-			{
-				FunDebug.LogError("GameServer: no message type '{0}'.", msgType);
-				return;
-			}
-			session.Push(msgType, FunapiMessage.CreateFunMessage(message, type));
+			foreach (FunapiSession session in m_sessions.ToArray())
+				session.Push(msgType, FunapiMessage.CreateFunMessage(message, type));
 		}
 
 		// ---- IFunapiServer ------------------------------------------------------------------
@@ -114,26 +88,25 @@ namespace GameServer
 				return;
 			}
 
+			Enum replyType = ReplyTypeOf(msgType);
+			if (replyType == null)
+				return;
+
 			Request request = new Request();
-			request.Server = this;
-			request.Session = session;
-			request.Type = msgType;
 			request.Message = body;
-			request.ReplyType = ReplyTypeOf(msgType);
-			request.Reply = request.ReplyType == null ? null : MakeReply(body, request.ReplyType);
+			request.Reply = MakeReply(body, replyType.ToString());
 
 			RequestHandler handler;
 			if (m_handlers.TryGetValue(msgType, out handler))
 				handler(request);
 
-			if (request.ReplyType == null || request.Reply == null)
+			if (request.Reply == null)
 			{
-				if (request.ReplyType != null)
-					FunDebug.LogWarning("GameServer: '{0}' is not answered, no reply message '{1}' is known.", msgType, request.ReplyType);
+				FunDebug.LogWarning("GameServer: '{0}' is not answered, no reply message '{1}' is known.", msgType, replyType);
 				return;
 			}
 
-			Notify(session, request.ReplyType, request.Reply);
+			session.Push(replyType.ToString(), FunapiMessage.CreateFunMessage(request.Reply, replyType));
 		}
 
 		public void OnMulticast(FunapiSession session, FunMulticastMessage message)
@@ -193,7 +166,6 @@ namespace GameServer
 		public void OnStopped(FunapiSession session)
 		{
 			m_sessions.Remove(session);
-
 			foreach (KeyValuePair<string, Dictionary<FunapiSession, string>> channel in new List<KeyValuePair<string, Dictionary<FunapiSession, string>>>(m_channels))
 			{
 				string sender;
@@ -232,30 +204,16 @@ namespace GameServer
 
 		// ---- message types and replies --------------------------------------------------------
 
-		Type MessageTypes()
-		{
-			if (m_messageTypes != null)
-				return m_messageTypes;
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type type = assembly.GetType("Fun.MessageType", false);
-				if (type != null && type.IsEnum)
-					return m_messageTypes = type;
-			}
-			return null;
-		}
-
 		/// <summary>The message type of that name; null when the game has none.</summary>
 		Enum MessageTypeOf(string name)
 		{
-			Type types = MessageTypes();
-			if (types == null || string.IsNullOrEmpty(name) || !Enum.IsDefined(types, name))
+			if (string.IsNullOrEmpty(name) || !Enum.IsDefined(m_messageTypes, name))
 				return null;
-			return (Enum)Enum.Parse(types, name);
+			return (Enum)Enum.Parse(m_messageTypes, name);
 		}
 
-		/// <summary>The reply's message type name; null when the game has no such type.</summary>
-		string ReplyTypeOf(string requestType)
+		/// <summary>The reply's message type; null when the game has no such type.</summary>
+		Enum ReplyTypeOf(string requestType)
 		{
 			string reply = null;
 			if (requestType.StartsWith("REQ_"))
@@ -275,10 +233,10 @@ namespace GameServer
 					}
 				}
 			}
-			return reply != null && MessageTypeOf(reply) != null ? reply : null;
+			return MessageTypeOf(reply);
 		}
 
-		/// <summary>The reply class's new message: result OK, the fields it shares with the request copied.</summary>
+		/// <summary>The reply class's new message (its result is 0, OK), the properties it shares with the request copied.</summary>
 		static object MakeReply(object request, string replyType)
 		{
 			Type type = ReplyClassOf(request.GetType(), replyType);
@@ -286,7 +244,6 @@ namespace GameServer
 				return null;
 
 			object reply = Activator.CreateInstance(type);
-			SetResultOk(reply);
 			CopyFields(request, reply);
 			return reply;
 		}
@@ -334,26 +291,7 @@ namespace GameServer
 			return i < 0 ? null : replyType.Substring(i);
 		}
 
-		static void SetResultOk(object reply)
-		{
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public;
-			PropertyInfo property = reply.GetType().GetProperty("result", flags);
-			if (property != null && property.CanWrite)
-			{
-				property.SetValue(reply, Zero(property.PropertyType));
-				return;
-			}
-			FieldInfo field = reply.GetType().GetField("result", flags);
-			if (field != null)
-				field.SetValue(reply, Zero(field.FieldType));
-		}
-
-		static object Zero(Type type)
-		{
-			return type.IsEnum ? Enum.ToObject(type, 0) : Convert.ChangeType(0, type);
-		}
-
-		/// <summary>Copies the request's public fields and properties into the reply's of the same name and a fitting type.</summary>
+		/// <summary>Copies the request's public properties into the reply's of the same name and a fitting type.</summary>
 		static void CopyFields(object request, object reply)
 		{
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public;
@@ -361,19 +299,11 @@ namespace GameServer
 
 			foreach (PropertyInfo target in reply.GetType().GetProperties(flags))
 			{
-				if (target.Name == "result" || target.GetIndexParameters().Length > 0)
+				if (target.GetIndexParameters().Length > 0)
 					continue;
 				PropertyInfo source = from.GetProperty(target.Name, flags);
 				if (source != null && source.CanRead)
 					CopyValue(source.GetValue(request), target.PropertyType, target.CanWrite ? (Action<object>)(v => target.SetValue(reply, v)) : null, target.GetValue(reply));
-			}
-			foreach (FieldInfo target in reply.GetType().GetFields(flags))
-			{
-				if (target.Name == "result" || target.IsInitOnly)
-					continue;
-				FieldInfo source = from.GetField(target.Name, flags);
-				if (source != null)
-					CopyValue(source.GetValue(request), target.FieldType, v => target.SetValue(reply, v), target.GetValue(reply));
 			}
 		}
 

@@ -1,8 +1,7 @@
 // Stand-in for the Toast Gamebase SDK (sign-in, launching, billing, push). Nothing is reached over
 // the network: sign-in signs in a guest whose user id stays the same for the whole run, launching
 // answers that the game is playable, push settings are kept as registered, and a purchase is
-// answered "not paid" unless a test sets Gamebase.Purchase.paidForTest. Callbacks are called
-// before the request returns.
+// answered "not paid". Callbacks are called before the request returns.
 using System;
 using System.Collections.Generic;
 using Toast.Gamebase.GamebaseResponse.Auth;
@@ -117,12 +116,6 @@ namespace Toast.Gamebase
 
 		public static class Purchase
 		{
-			/// <summary>Only a test's own call sets this: while it is true, a purchase is paid.</summary>
-			public static bool paidForTest = false;
-
-			static readonly List<PurchasableReceipt> s_notConsumed = new List<PurchasableReceipt>();
-			static long s_paymentCount;
-
 			/// <summary>"AS" on iOS, "GG" elsewhere.</summary>
 			public static string GetStoreCode()
 			{
@@ -135,25 +128,16 @@ namespace Toast.Gamebase
 				callback(new List<PurchasableItem>(), null);
 			}
 
+			/// <summary>Nothing is paid: every purchase is answered "not paid".</summary>
 			public static void RequestPurchase(long itemSeq, Action<PurchasableReceipt, GamebaseError> callback)
 			{
-				if (!paidForTest)
-				{
-					callback(null, new GamebaseError(GamebaseErrorCode.NOT_PAID, "not paid"));
-					return;
-				}
-				PurchasableReceipt receipt = new PurchasableReceipt();
-				receipt.itemSeq = itemSeq;
-				receipt.paymentSeq = "payment-" + (++s_paymentCount);
-				receipt.purchaseToken = Guid.NewGuid().ToString("N");
-				s_notConsumed.Add(receipt);
-				callback(receipt, null);
+				callback(null, new GamebaseError(GamebaseErrorCode.NOT_PAID, "not paid"));
 			}
 
-			/// <summary>The paid purchases of this run; nothing here consumes them.</summary>
+			/// <summary>Nothing is paid, so no purchase waits to be consumed.</summary>
 			public static void RequestItemListOfNotConsumed(Action<List<PurchasableReceipt>, GamebaseError> callback)
 			{
-				callback(new List<PurchasableReceipt>(s_notConsumed), null);
+				callback(new List<PurchasableReceipt>(), null);
 			}
 
 			/// <summary>No transaction is left to retry.</summary>

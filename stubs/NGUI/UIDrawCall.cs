@@ -3,6 +3,6 @@ using UnityEngine;
 
 public class UIDrawCall : MonoBehaviour
 {
-	/// <summary>How a panel cuts its content: not at all, or to its rectangle.</summary>
-	public enum Clipping { None, SoftClip }
+	/// <summary>How a panel cuts its content; None: not at all.</summary>
+	public enum Clipping { None }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class UILabel : UIWidget
 {
 	/// <summary>What the label does when its text does not fit its size.</summary>
-	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+	public enum Overflow { ShrinkContent, ResizeFreely, ResizeHeight }
 
 	/// <summary>The number of the text table entry this label shows; -1 when it has none.</summary>
 	public int TextNubmer = -1;

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's tweens: UITweener, the shared part, and TweenAlpha, TweenPosition,
 // TweenRotation and TweenScale. An enabled tween plays: after its delay it moves its value from
-// `from` to `to` over its duration (shaped by its curve: straight unless one is given), then stops (disables
-// itself) and runs its finished handlers. PlayForward and Play(false) choose the direction;
+// `from` to `to` over its duration (shaped by its curve: straight unless one is given), then stops
+// (disables itself) and runs its finished handlers. PlayForward and Play(false) choose the direction;
 // ResetToBeginning puts the value back at the start of that direction and restarts the delay.
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Android bridge (AndroidJavaObject). There is no Java side here:
 // a call does nothing and a call for a value gives the type's default.
-using System;
 
 namespace UnityEngine
 {

@@ -226,7 +226,6 @@ namespace UnityEngine
 	{
 		readonly float[] m_times, m_values;
 		AnimationCurve(float[] times, float[] values) { m_times = times; m_values = values; }
-		public AnimationCurve() : this(new float[0], new float[0]) { }
 
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{

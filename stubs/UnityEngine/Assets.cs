@@ -11,10 +11,8 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] m_bytes;
-		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return m_bytes; } }
 	}
 
 	public class Texture : Object { }
@@ -86,7 +84,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, playOnAwake = true, mute;
+		public bool loop, playOnAwake = true;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
@@ -101,7 +99,6 @@ namespace UnityEngine
 		static readonly string[] s_textExtensions = { ".txt", ".xml", ".bytes", ".json", ".csv" };
 
 		public static Object Load(string path) { return Load(path, null); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		/// <summary>A text file gives a TextAsset. Other assets (art, sound, prefabs) are not in the
 		/// folder: a file of that name, or a load asking for a type, gives a blank placeholder.</summary>
@@ -197,7 +194,6 @@ namespace UnityEngine
 				return tex;
 			}
 		}
-		public bool isDone { get { return true; } }
 		public override bool keepWaiting { get { return false; } }
 		public void Dispose() { }
 	}

@@ -17,10 +17,7 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get { return captureDeltaTime; } }
 		public static float time { get; private set; }
-		public static float unscaledTime { get { return realtimeSinceStartup; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
-		static float s_levelLoadTime;
 
 		internal static void Advance()
 		{
@@ -29,12 +26,11 @@ namespace UnityEngine
 			time += deltaTime;
 			realtimeSinceStartup += captureDeltaTime;
 		}
-		internal static void LevelLoaded() { s_levelLoadTime = time; }
 		internal static void Reset()
 		{
 			frameCount = 0;
 			deltaTime = 0f;
-			time = realtimeSinceStartup = s_levelLoadTime = 0f;
+			time = realtimeSinceStartup = 0f;
 			timeScale = 1f;
 		}
 	}
@@ -43,28 +39,19 @@ namespace UnityEngine
 	{
 		/// <summary>Where the log goes; standard output unless a test listens.</summary>
 		public static Action<string> logger = Console.WriteLine;
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { logger(Convert.ToString(message)); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { logger("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { logger("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception e) { logger("Exception: " + e); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		/// <summary>Would pause the editor: there is none.</summary>
 		public static void DebugBreak() { }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, Thai = 38, Unknown = 42 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, Thai = 38 }
 
 	public static class Application
 	{
-		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
 		/// <summary>While a scene load waits to be carried out.</summary>
 		public static bool isLoadingLevel { get { return SceneManagement.SceneManager.isLoading; } }
@@ -72,9 +59,7 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string version = "1.0.0";
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static string persistentDataPath { get { return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-persistent"); } }
-		public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
 		/// <summary>Set by Quit; the example ends its loop when it is.</summary>
 		public static bool quitRequested;
 		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
@@ -85,8 +70,6 @@ namespace UnityEngine
 	{
 		public static int width = 1280, height = 720;
 		public static bool fullScreen;
-		public static int sleepTimeout;
-		public static float dpi { get { return 96f; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
@@ -99,10 +82,8 @@ namespace UnityEngine
 		public static void DeleteAll() { s_values.Clear(); }
 		public static void Save() { }
 		public static void SetInt(string key, int value) { s_values[key] = value; }
-		public static void SetFloat(string key, float value) { s_values[key] = value; }
 		public static void SetString(string key, string value) { s_values[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { object v; return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { object v; return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 	}
 
@@ -147,7 +128,6 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

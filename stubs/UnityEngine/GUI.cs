@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's immediate-mode GUI (GUI, GUILayout), which only debug viewers
 // use: nothing is drawn, no button is ever clicked, a toggle keeps its value and a scroll view
 // its position.
-using System;
 
 namespace UnityEngine
 {

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Input: there is no keyboard, mouse, joystick or touch screen
 // here, so no key or button reads as pressed, every axis is at rest and no finger touches.
 // (Clicks and typed text reach the UI through the stand-in UI's own events instead.)
-using System;
 
 namespace UnityEngine
 {

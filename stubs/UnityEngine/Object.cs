@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Object
@@ -77,10 +77,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -108,7 +104,6 @@ namespace UnityEngine
 			m_activeSelf = value;
 			EngineLoop.ActiveChanged(this, was);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type type)
 		{
@@ -126,13 +121,7 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components) if (!c.m_destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type) { return m_components.FindAll(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray(); }
-		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 
 		public Component GetComponentInChildren(Type type, bool includeInactive = false)
 		{
@@ -182,19 +171,8 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return EngineLoop.Objects().FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -204,16 +182,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			for (Transform t = transform; t != null; t = t.m_parent) t.m_gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!activeInHierarchy) return;
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transform.m_children.ToArray()) child.m_gameObject.BroadcastMessage(methodName, value, options);
-		}
 	}
 
 	public class Component : Object
@@ -222,19 +190,14 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		public bool CompareTag(string t) { return m_gameObject.tag == t; }
 		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) { return m_gameObject.GetComponentInChildren(type, includeInactive); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -264,13 +227,11 @@ namespace UnityEngine
 			return c;
 		}
 		public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
-		public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.m_routine == routine); }
 		public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.m_methodName == methodName); }
 		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { EngineLoop.Invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.Invoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
 		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 		public static void print(object message) { Debug.Log(message); }
@@ -313,17 +274,13 @@ namespace UnityEngine
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
-		public int GetSiblingIndex() { return m_parent != null ? m_parent.m_children.IndexOf(this) : 0; }
 		public void SetSiblingIndex(int index)
 		{
 			if (m_parent == null) return;
 			m_parent.m_children.Remove(this);
 			m_parent.m_children.Insert(Math.Max(0, Math.Min(index, m_parent.m_children.Count)), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in m_children.ToArray()) c.SetParent(null); }
 		/// <summary>Finds a child by name, or by a path of names ("A/B").</summary>
 		public Transform Find(string path)
 		{
@@ -354,8 +311,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent != null ? Vector3.Scale(m_parent.lossyScale, m_localScale) : m_localScale; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -363,13 +318,8 @@ namespace UnityEngine
 			Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public void Translate(Vector3 t) { position += rotation * t; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { m_localRotation = m_localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d); }
 	}
 }

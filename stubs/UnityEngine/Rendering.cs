@@ -4,7 +4,6 @@
 // blank material, a camera projects screen points with its own settings, and a particle system
 // stays alive for one second of game time (scaled by its playbackSpeed) after Play.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool IsValid() { return name != null; }
 	}
 
 	public static class SceneManager
@@ -71,7 +70,6 @@ namespace UnityEngine.SceneManagement
 					s_active = new Scene { name = name, buildIndex = s_names.IndexOf(name) };
 				}
 				Debug.Log("Scene loaded: " + name);
-				Time.LevelLoaded();
 				List<GameObject> before = additive ? EngineLoop.Objects() : null;
 				EngineLoop.LoadScene(s_builders[name]);
 				if (additive)
