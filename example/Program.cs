@@ -4,10 +4,12 @@
 //   type <object> <text>  text typed into that object (its OnInput)
 //   wait <frames>         lets that many frames pass
 //   quit
-// The engine's log goes to standard output. With input from a file or pipe, the program ends
-// after the last command and --idle frames (150 unless given).
+// The engine's log goes to standard output, an error that repeats shown once (as the engine's
+// console collapses them). With input from a file or pipe, the program ends after the last command
+// and --idle frames (150 unless given).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -22,6 +24,11 @@ namespace Example
 			for (int i = 0; i + 1 < args.Length; i++)
 				if (args[i] == "--idle") idle = int.Parse(args[i + 1]);
 
+			HashSet<string> shown = new HashSet<string>();
+			Debug.logger = line =>
+			{
+				if (!line.StartsWith("Exception:") || shown.Add(line)) Console.WriteLine(line);
+			};
 			Scenes.Register();
 			Host.Start();
 			SceneManager.LoadScene("Logo");
