@@ -41,7 +41,10 @@ public enum E_TRASURE_BOX_MOTION_TYPE { IDLE, OPEN_0, OPEN_1 }
 
 public enum eChat_Message_Group { Normal, Common, Guild, Circle, BroadCast_Acquire_Item }
 
-public enum eChat_Message_Type { Normal, Chat, Whisper, Guild, Guild_Chat, System_Noti, Channel_Changed, Get_Equip_Item, Get_Jewel_Item, Get_SkillBook_Item }
+/// <summary>
+/// Chat and Guild_Chat are the chat screen's names for the normal and guild messages.
+/// </summary>
+public enum eChat_Message_Type { Normal, Whisper, Guild, System_Noti, Channel_Changed, Get_Equip_Item, Get_Jewel_Item, Get_SkillBook_Item, Chat = Normal, Guild_Chat = Guild }
 
 public enum eChat_Tab { Normal, Guild }
 

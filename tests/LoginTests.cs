@@ -27,20 +27,38 @@ public class LoginTests
 		Assert.Equal("Cave Goblin", GameDataManager.GetClass().GetDTMonsterInfo(50001).GetName());
 	}
 
-	[Fact]
-	public void ALoginReachesTheLobbyWithTheStandInsAccount()
+	/// <summary>From Logo through the title's login to the lobby, as a player clicks.</summary>
+	public static void Login()
 	{
 		Title();
 		Play.Click("m_btnPressScreen");
 		Play.Until(() => GameObject.Find("m_btnGameStart") != null, 60);
 		EngineLoop.Frames(10);
 		Play.Click("m_btnGameStart");
-
 		Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY, 300);
+	}
+
+	[Fact]
+	public void ALoginReachesTheLobbyWithTheStandInsAccount()
+	{
+		Login();
+
 		Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
 		Assert.True(Singleton<IFunNetworkManager>.Instance.IsLogin);
 		Assert.Equal("Hero", MainGameManager.GetClass().NetUserInfoMine.User.nickname);
 		Assert.NotNull(LobbySceneUIManager.GetClass());
+	}
+}
+
+public class ChatTests
+{
+	[Fact]
+	public void AChatMessageGoesThroughTheChannelToTheChatList()
+	{
+		LoginTests.Login();
+		Singleton<ChatManager>.Instance.SendChatMessage("hello town", eChat_Message_Type.Chat);
+
+		Play.Until(() => Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.Chat).Exists(m => m.Message == "hello town"), 30);
 	}
 }
 
