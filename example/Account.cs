@@ -13,11 +13,12 @@ namespace Example
 		public static PbufUser User;
 		static PbufAccountInven Inven;
 
-		/// <summary>A level 1 character of the first job in town 1, with its base weapon and armour.</summary>
+		/// <summary>A level 1 character of the first job in town 1, with its base weapon and armour and
+		/// the stages open.</summary>
 		static void Create()
 		{
 			DTCharacterInfo info = GameDataManager.GetClass().GetDTCharacterInfo(E_CHAR_JOB_TYPE.YUTIL);
-			PbufCharacter character = new PbufCharacter { char_id = 1, class_type = E_CHAR_JOB_TYPE.YUTIL, name = "Hero", level = 1, max_level = 1, town_tid = 1 };
+			PbufCharacter character = new PbufCharacter { char_id = 1, class_type = E_CHAR_JOB_TYPE.YUTIL, name = "Hero", level = 1, max_level = 1, town_tid = 1, open_contents = (int)E_CONTENT_TYPE.STAGE };
 			Inven = new PbufAccountInven();
 			Equip(character, E_EQUIP_TYPE.WEAPON, "1", info.nBaseItemWeaponTid);
 			Equip(character, E_EQUIP_TYPE.ARMOR, "2", info.nBaseItemArmourTid);

@@ -261,13 +261,6 @@ public class CItemSlot : MonoBehaviour
 		switch (category)
 		{
 			case E_CATEGORY_TYPE.EQUIP:
-			case E_CATEGORY_TYPE.EQUIP_ITEM:
-			case E_CATEGORY_TYPE.EQUIPITEM:
-			case E_CATEGORY_TYPE.ITEM_EQUIP:
-			case E_CATEGORY_TYPE.PARTS_ITEM:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
 			{
 				DTEquipItemInfo info = data.GetDTEquipItemInfo(itemTid);
 				if (info != null)
@@ -280,10 +273,6 @@ public class CItemSlot : MonoBehaviour
 				break;
 			}
 			case E_CATEGORY_TYPE.JEWEL:
-			case E_CATEGORY_TYPE.EQUIP_JEWEL:
-			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
-			case E_CATEGORY_TYPE.E_JEWEL_CATE:
 			{
 				DTJewelInfo info = data.GetDTJewelInfo(itemTid);
 				if (info != null)
@@ -296,10 +285,6 @@ public class CItemSlot : MonoBehaviour
 				break;
 			}
 			case E_CATEGORY_TYPE.CONSUMEITEM:
-			case E_CATEGORY_TYPE.CONSUME_ITEM:
-			case E_CATEGORY_TYPE.CONSUM:
-			case E_CATEGORY_TYPE.CONSUMABLE:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
 			{
 				DTConsumeItemInfo info = data.GetDTConsumeItemInfo(itemTid);
 				if (info != null)
@@ -312,9 +297,6 @@ public class CItemSlot : MonoBehaviour
 				break;
 			}
 			case E_CATEGORY_TYPE.SKILLBOOK:
-			case E_CATEGORY_TYPE.SKILL_BOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
 			{
 				DTSkillbookInfo info = data.GetDTSkillBookInfo(itemTid);
 				if (info != null)
@@ -326,7 +308,6 @@ public class CItemSlot : MonoBehaviour
 				}
 				break;
 			}
-			case E_CATEGORY_TYPE.MONEY:
 			case E_CATEGORY_TYPE.GOLD:
 			{
 				DTMoneyInfo info = data.GetDTMoneyInfo(itemTid);

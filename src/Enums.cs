@@ -39,12 +39,18 @@ public static class E_SKILL_SLOT { public const int BASE = -1; }
 
 public enum E_TRASURE_BOX_MOTION_TYPE { IDLE, OPEN_0, OPEN_1 }
 
-public enum eChat_Message_Group { Normal, Common, Guild, Circle, BroadCast_Acquire_Item }
+/// <summary>
+/// The chat screen shows the normal messages as Common and the small chat's group tab the guild's
+/// as Circle.
+/// </summary>
+public enum eChat_Message_Group { Normal, Guild = 2, BroadCast_Acquire_Item = 4, Common = Normal, Circle = Guild }
 
 /// <summary>
-/// Chat and Guild_Chat are the chat screen's names for the normal and guild messages.
+/// Flags: the chat lists filter by OR-ed types (ChatItem.GetMessages), and Normal, 0, passes every
+/// filter. Chat and Guild_Chat are the chat screen's names for the normal and guild messages.
 /// </summary>
-public enum eChat_Message_Type { Normal, Whisper, Guild, System_Noti, Channel_Changed, Get_Equip_Item, Get_Jewel_Item, Get_SkillBook_Item, Chat = Normal, Guild_Chat = Guild }
+[System.Flags]
+public enum eChat_Message_Type { Normal = 0, Whisper = 1, Guild = 2, System_Noti = 4, Channel_Changed = 8, Get_Equip_Item = 16, Get_Jewel_Item = 32, Get_SkillBook_Item = 64, Chat = Normal, Guild_Chat = Guild }
 
 public enum eChat_Tab { Normal, Guild }
 

@@ -170,14 +170,19 @@ public partial class GameDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The text of an enum member: the enum text row whose category is the enum's name and whose
-	/// sub category is the member's. string.Empty when there is none.
+	/// The text of an enum value: the enum text row whose category is the enum's name and whose
+	/// sub category is one of the value's member names (a value may have several). string.Empty
+	/// when there is none.
 	/// </summary>
 	public string GetEnumText(Enum value)
 	{
-		DTEnumTextInfo info;
-		if (m_dicEnumTextInfo.TryGetValue(value.GetType().Name + "." + value, out info))
-			return GetText(info.m_textTid);
+		Type type = value.GetType();
+		foreach (string name in Enum.GetNames(type))
+		{
+			DTEnumTextInfo info;
+			if (Enum.Parse(type, name).Equals(value) && m_dicEnumTextInfo.TryGetValue(type.Name + "." + name, out info))
+				return GetText(info.m_textTid);
+		}
 
 		return string.Empty;
 	}

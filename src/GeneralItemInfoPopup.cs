@@ -66,12 +66,6 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 		switch (category)
 		{
 			case E_CATEGORY_TYPE.EQUIP:
-			case E_CATEGORY_TYPE.EQUIP_ITEM:
-			case E_CATEGORY_TYPE.EQUIPITEM:
-			case E_CATEGORY_TYPE.ITEM_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
 				DTEquipItemInfo equip = data.GetDTEquipItemInfo(nTid);
 				if (equip == null)
 					break;
@@ -79,10 +73,6 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 				strDesc = data.GetEnumText(equip.m_equipType);
 				return equip.GetItemName();
 			case E_CATEGORY_TYPE.CONSUMEITEM:
-			case E_CATEGORY_TYPE.CONSUME_ITEM:
-			case E_CATEGORY_TYPE.CONSUM:
-			case E_CATEGORY_TYPE.CONSUMABLE:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
 				DTConsumeItemInfo consume = data.GetDTConsumeItemInfo(nTid);
 				if (consume == null)
 					break;
@@ -90,10 +80,6 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 				strDesc = consume.GetDesc();
 				return consume.GetItemName();
 			case E_CATEGORY_TYPE.JEWEL:
-			case E_CATEGORY_TYPE.EQUIP_JEWEL:
-			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
-			case E_CATEGORY_TYPE.E_JEWEL_CATE:
 				DTJewelInfo jewel = data.GetDTJewelInfo(nTid);
 				if (jewel == null)
 					break;
@@ -101,9 +87,6 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 				strDesc = jewel.GetMainOptionString();
 				return jewel.GetItemName();
 			case E_CATEGORY_TYPE.SKILLBOOK:
-			case E_CATEGORY_TYPE.SKILL_BOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
 				DTSkillbookInfo book = data.GetDTSkillBookInfo(nTid);
 				if (book == null)
 					break;
@@ -117,15 +100,12 @@ public class GeneralItemInfoPopup : SystemCommonPopupBase
 				strDesc = skill.GetDesc();
 				return skill.GetName();
 			case E_CATEGORY_TYPE.GOLD:
-			case E_CATEGORY_TYPE.MONEY:
 				DTMoneyInfo money = data.GetDTMoneyInfo(nTid);
 				return money != null ? money.GetName() : string.Empty;
 			case E_CATEGORY_TYPE.BLESS:
-			case E_CATEGORY_TYPE.TICKET:
 				DTTicketInfo ticket = data.GetDTTicketInfo(nTid);
 				return ticket != null ? ticket.GetName() : string.Empty;
 			case E_CATEGORY_TYPE.RANDOM_BOX:
-			case E_CATEGORY_TYPE.RXGACHA:
 				DTRandomItemInfo box = data.GetDTRandomItemInfo(nTid);
 				return box != null ? box.GetItemName() : string.Empty;
 		}

@@ -12,7 +12,7 @@ public class UserQuestData
 	const E_QUEST_STATE QUEST_STATE_PROGRESS = (E_QUEST_STATE)(-1);
 
 	public int nTid;
-	// COMPLETE once the goal is reached, QUEST_STATE_COMPLETE once the reward was taken.
+	// COMPLETE once the quest is finished and its reward taken.
 	public E_QUEST_STATE eState = QUEST_STATE_PROGRESS;
 	public int nCount = 0;
 
@@ -43,10 +43,7 @@ public class UserQuestData
 	/// </summary>
 	public bool EnableQuestReward()
 	{
-		if (eState == E_QUEST_STATE.QUEST_STATE_COMPLETE)
-			return false;
-
-		return eState == E_QUEST_STATE.COMPLETE || nCount >= GetGoalValue();
+		return IsProgress() && nCount >= GetGoalValue();
 	}
 
 	/// <summary>
@@ -231,7 +228,7 @@ public class QuestManager
 		if (quest == null)
 			return;
 
-		SetQuestState(questType, quest.quest_tid, E_QUEST_STATE.QUEST_STATE_COMPLETE);
+		SetQuestState(questType, quest.quest_tid, E_QUEST_STATE.COMPLETE);
 	}
 
 	public void SetQuestState(E_QUEST_TYPE questType, int questTid, E_QUEST_STATE state)
@@ -247,7 +244,7 @@ public class QuestManager
 
 		quest.eState = state;
 
-		if (state == E_QUEST_STATE.COMPLETE || state == E_QUEST_STATE.QUEST_STATE_COMPLETE)
+		if (state == E_QUEST_STATE.COMPLETE)
 			m_setCompleteQuestTid.Add(questTid);
 	}
 
@@ -256,7 +253,7 @@ public class QuestManager
 	/// </summary>
 	public void ClearQuestCount(E_QUEST_TYPE questType)
 	{
-		GetList(questType).RemoveAll((UserQuestData q) => q.eState == E_QUEST_STATE.QUEST_STATE_COMPLETE);
+		GetList(questType).RemoveAll((UserQuestData q) => q.eState == E_QUEST_STATE.COMPLETE);
 	}
 
 	/// <summary>
@@ -442,10 +439,7 @@ public class QuestManager
 				bCounted = true;
 
 				if (quest.nCount >= quest.GetGoalValue())
-				{
-					quest.eState = E_QUEST_STATE.COMPLETE;
 					CompleteNotiQuickMoveQuestTid = quest.nTid;
-				}
 			}
 		}
 

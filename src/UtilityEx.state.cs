@@ -159,50 +159,31 @@ public static partial class UtilityEx
 		switch (categoryType)
 		{
 			case E_CATEGORY_TYPE.EQUIP:
-			case E_CATEGORY_TYPE.EQUIP_ITEM:
-			case E_CATEGORY_TYPE.EQUIPITEM:
-			case E_CATEGORY_TYPE.ITEM_EQUIP:
-			case E_CATEGORY_TYPE.PARTS_ITEM:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP:
-			case E_CATEGORY_TYPE.CATEGORY_EQUIP_ITEM:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_EQUIP:
 			{
 				DTEquipItemInfo info = gameData.GetDTEquipItemInfo(nTid);
 				return info != null ? info.GetItemName() : string.Empty;
 			}
 			case E_CATEGORY_TYPE.CONSUMEITEM:
-			case E_CATEGORY_TYPE.CONSUME_ITEM:
-			case E_CATEGORY_TYPE.CONSUM:
-			case E_CATEGORY_TYPE.CONSUMABLE:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_CONSUME:
 			{
 				DTConsumeItemInfo info = gameData.GetDTConsumeItemInfo(nTid);
 				return info != null ? info.GetItemName() : string.Empty;
 			}
 			case E_CATEGORY_TYPE.JEWEL:
-			case E_CATEGORY_TYPE.EQUIP_JEWEL:
-			case E_CATEGORY_TYPE.CATEGORY_JEWEL:
-			case E_CATEGORY_TYPE.E_CATEGORY_TYPE_JEWEL:
 			{
 				DTJewelInfo info = gameData.GetDTJewelInfo(nTid);
 				return info != null ? info.GetItemName() : string.Empty;
 			}
 			case E_CATEGORY_TYPE.SKILLBOOK:
-			case E_CATEGORY_TYPE.SKILL_BOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILLBOOK:
-			case E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK:
 			{
 				DTSkillbookInfo info = gameData.GetDTSkillBookInfo(nTid);
 				return info != null ? info.GetItemName() : string.Empty;
 			}
 			case E_CATEGORY_TYPE.GOLD:
-			case E_CATEGORY_TYPE.MONEY:
 			{
 				DTMoneyInfo info = gameData.GetDTMoneyInfo(nTid);
 				return info != null ? info.GetName() : string.Empty;
 			}
 			case E_CATEGORY_TYPE.BLESS:
-			case E_CATEGORY_TYPE.TICKET:
 			{
 				DTTicketInfo info = gameData.GetDTTicketInfo(nTid);
 				return info != null ? info.GetName() : string.Empty;
@@ -225,13 +206,10 @@ public static partial class UtilityEx
 		switch (attributeType)
 		{
 			case E_ATTRIBUTE_TYPE.FIRE:
-			case E_ATTRIBUTE_TYPE.Fire:
 				return "icon_attr_fire";
 			case E_ATTRIBUTE_TYPE.WATER:
-			case E_ATTRIBUTE_TYPE.Water:
 				return "icon_attr_water";
 			case E_ATTRIBUTE_TYPE.THUNDER:
-			case E_ATTRIBUTE_TYPE.Thunder:
 				return "icon_attr_thunder";
 			case E_ATTRIBUTE_TYPE.DARK:
 				return "icon_attr_dark";

@@ -1,7 +1,9 @@
 namespace the_nine_define
 {
 	/// <summary>
-	/// Normal means "no ability": DTEquipItemInfo skips ability slots that hold it.
+	/// Normal means "no ability": DTEquipItemInfo skips ability slots that hold it. The item, set,
+	/// jewel, buff and skill tables all carry these numbers, and each screen names them its own
+	/// way, so every other name of an ability is an alias of its first name below.
 	/// </summary>
 	public enum E_ABILITY_TYPE
 	{
@@ -26,18 +28,7 @@ namespace the_nine_define
 		OVERLAP_HARD_ATTACK_ABILITY_DOWN_RESISTANCE_RATE,
 		GIGANTIC_DAMAGE_POWER,
 
-		E_ABILITY_TYPE_HP,
-		E_ABILITY_TYPE_HP_PER,
-		E_ABILITY_TYPE_ATK,
-		E_ABILITY_TYPE_ATK_PER,
-		E_ABILITY_TYPE_DEF,
-		E_ABILITY_TYPE_DEF_PER,
-		E_ABILITY_TYPE_MOVE_SPEED,
-		E_ABILITY_TYPE_ATK_SPEED,
-		E_ABILITY_TYPE_CRITICAL_RATE,
-		E_ABILITY_TYPE_CRITICAL_DAMAGE_RATE,
-		E_ABILITY_TYPE_REDUCE_SKILL_COOL_TIME_PER,
-		E_ABILITY_TYPE_REDUCE_DAMAGE_RATE,
+		E_ABILITY_TYPE_REDUCE_DAMAGE_RATE = 30,
 		E_ABILITY_TYPE_ALL_SKILL_DAMAGE_RATE,
 		E_ABILITY_TYPE_ALL_ATTRIBUTE_DAMAGE_RATE,
 		E_ABILITY_TYPE_DAMAGE_ADD_FOR_RAID,
@@ -51,99 +42,128 @@ namespace the_nine_define
 		E_DAMAGE_ADD_WATER_DEFECNCE,
 		E_DAMAGE_ADD_THUNDER_DEFECNCE,
 
-		MaxHpAdd,
-		MaxHpAddRate,
-		AtkAddValue,
-		AtkAddRate,
-		DefAddValue,
-		DefAddRate,
-		MoveAddRate,
-		AtkSpeed,
-		CriticalRate,
-		CriticalDamage,
-		AllAttDamageAddRate,
-		FireAtkAddRate,
-		WaterAtkAddRate,
-		ThunderAtkAddRate,
-		FireDefAddRate,
-		WaterDefAddRate,
-		ThunderDefAddRate,
-		AllSkillDamageAddRate,
-		ReduceSkillCoolTime,
-		ReduceDamageRate,
-		RaidAddDamageRate,
-		RaidReduceDamageRate,
-		PvpAddDamageRate,
-		PvpReduceDamageRate,
-
-		PLUS_ATK,
-		PLURS_ATK_RATE,
-		PLUS_DEF,
-		PLURS_DEF_RATE,
-		PLUS_HP,
-		PLUS_HP_RATE,
-		PLUS_MOVESPEED,
-		PLUS_MOTION_SPEED,
-		CRITICAL,
-		CRITICAL_DAMAGE,
-		REDUCE_DAMAGE_RATE,
-		ADD_SKILL_DAMAGE_RATE,
-		REDUCE_SKILL_COOLTIME_RATE,
-		PLUS_ALL_GATHER_RATE,
-		ENDMISSION_PLUS_DAMAGE_RATE,
+		// The buffs' end damage rates: the buff switch gives each of the four its own case.
+		ENDMISSION_PLUS_DAMAGE_RATE = 81,
 		ENDMISSION_PLUS_REDUCE_DAMAGE,
 		ENDMISSION_PLUS_DAMAGE_RATE_ADD,
 		ENDMISSION_PLUS_REDUCE_DAMAGE_ADD,
-		PLUS_GATHER_RATE_FIRE,
-		PLUS_GATHER_RATE_WATER,
-		PLUS_GATHER_RATE_THUNDER,
-		PLUS_MONSTER_STATUS_FIRE,
-		PLUS_MONSTER_STATUS_WATER,
-		PLUS_MONSTER_STATUS_THUNDER,
 
-		ALLATT1,
-		FIRESTATE,
-		WATERSTATE,
-		THUNDERSTATE,
-		ALLATTPERCENT,
-		CRICRIT,
-		CRICHT,
-		PVPDAMAGE,
-		RAIDDAMAGE,
+		// Flat attack, defence and HP, and their rates.
+		E_ABILITY_TYPE_ATK = ATTACK_POWER,
+		AtkAddValue = ATTACK_POWER,
+		PLUS_ATK = ATTACK_POWER,
+		E_ABILITY_TYPE_ATK_PER = ATTACK_POWER_PERCENT,
+		AtkAddRate = ATTACK_POWER_PERCENT,
+		PLURS_ATK_RATE = ATTACK_POWER_PERCENT,
+		E_ABILITY_TYPE_DEF = INCREASE_DEF,
+		DefAddValue = INCREASE_DEF,
+		PLUS_DEF = INCREASE_DEF,
+		E_ABILITY_TYPE_DEF_PER = DEFENSE_POWER_PERCENT,
+		DefAddRate = DEFENSE_POWER_PERCENT,
+		PLURS_DEF_RATE = DEFENSE_POWER_PERCENT,
+		E_ABILITY_TYPE_HP = HP,
+		MaxHpAdd = HP,
+		PLUS_HP = HP,
+		E_ABILITY_TYPE_HP_PER = HP_PERCENT,
+		MaxHpAddRate = HP_PERCENT,
+		PLUS_HP_RATE = HP_PERCENT,
 
-		SKILL_DMG,
-		SKILL_COOLTIME,
-		FIRE_ATTACK,
-		WATER_ATTACK,
-		THUNDER_ATTACK,
-		ANTI_FIRE_ATTACK,
-		ANTI_WATER_ATTACK,
-		ANTI_THUNDER_ATTACK,
-		PVP_ADD_DAMAGE,
-		PVP_REDUCE_DAMAGE,
-		RAID_ADD_DAMAGE,
-		RAID_REDUCE_DAMAGE,
+		// Critical rate and damage: the stat screens' and the skill states' names.
+		E_ABILITY_TYPE_CRITICAL_RATE = CRITICAL_RATE,
+		CriticalRate = CRITICAL_RATE,
+		CRITICAL = CRITICAL_RATE,
+		CRICRIT = CRITICAL_RATE,
+		ABILITY_TYPE_CRITICAL_ATTACK_RATE = CRITICAL_RATE,
+		E_ABILITY_TYPE_CRITICAL_DAMAGE_RATE = CRITICAL_DAMAGE_RATE,
+		CriticalDamage = CRITICAL_DAMAGE_RATE,
+		CRITICAL_DAMAGE = CRITICAL_DAMAGE_RATE,
+		CRICHT = CRITICAL_DAMAGE_RATE,
+		ABILITY_TYPE_CRITICAL_ATTACK_ADD_DAMAGE_RATE = CRITICAL_DAMAGE_RATE,
 
-		ABILITY_TYPE_CRITICAL_ATTACK_RATE,
-		ABILITY_TYPE_CRITICAL_ATTACK_ADD_DAMAGE_RATE,
-		ABILITY_TYPE_BASIC_ATTACK_COOL_TIME_REDUCE_RATE,
-		ABILITY_TYPE_ADD_SKILL_DAMAGE_RATE,
-		ABILITY_TYPE_MOVE_SPEED,
-		ABILITY_TYPE_REDUCE_SKILL_COOL_TIME_RATE,
-		ABILITY_TYPE_FIRE_ATT_DMG_ADD_RATE,
-		ABILITY_TYPE_WATER_ATT_DMG_ADD_RATE,
-		ABILITY_TYPE_THUNDER_ATT_DMG_ADD_RATE,
-		ABILITY_TYPE_FIRE_ATT_DMG_REDUCE_RATE,
-		ABILITY_TYPE_WATER_ATT_DMG_REDUCE_RATE,
-		ABILITY_TYPE_THUNDER_ATT_DMG_REDUCE_RATE,
-		ABILITY_TYPE_PVP_ADD_DAMAGE_RATE,
-		ABILITY_TYPE_PVP_REDUCE_DAMAGE_RATE,
-		ABILITY_TYPE_RAID_ADD_DAMAGE_RATE,
-		ABILITY_TYPE_RAID_REDUCE_DAMAGE_RATE
+		// Attack (motion) speed: the character screen shows it on its attack speed label.
+		E_ABILITY_TYPE_ATK_SPEED = ATK_SPEED,
+		AtkSpeed = ATK_SPEED,
+		PLUS_MOTION_SPEED = ATK_SPEED,
+		ABILITY_TYPE_BASIC_ATTACK_COOL_TIME_REDUCE_RATE = ATK_SPEED,
+
+		E_ABILITY_TYPE_MOVE_SPEED = MOVE_SPEED,
+		MoveAddRate = MOVE_SPEED,
+		PLUS_MOVESPEED = MOVE_SPEED,
+		ABILITY_TYPE_MOVE_SPEED = MOVE_SPEED,
+
+		// Skill cool time reduction.
+		E_ABILITY_TYPE_REDUCE_SKILL_COOL_TIME_PER = REDUCE_COOL_TIME_RATE,
+		ReduceSkillCoolTime = REDUCE_COOL_TIME_RATE,
+		REDUCE_SKILL_COOLTIME_RATE = REDUCE_COOL_TIME_RATE,
+		SKILL_COOLTIME = REDUCE_COOL_TIME_RATE,
+		ABILITY_TYPE_REDUCE_SKILL_COOL_TIME_RATE = REDUCE_COOL_TIME_RATE,
+
+		ReduceDamageRate = E_ABILITY_TYPE_REDUCE_DAMAGE_RATE,
+		REDUCE_DAMAGE_RATE = E_ABILITY_TYPE_REDUCE_DAMAGE_RATE,
+
+		// Skill damage rate; a skill state's ALLATTPERCENT is added to the skill damage rate.
+		AllSkillDamageAddRate = E_ABILITY_TYPE_ALL_SKILL_DAMAGE_RATE,
+		ADD_SKILL_DAMAGE_RATE = E_ABILITY_TYPE_ALL_SKILL_DAMAGE_RATE,
+		SKILL_DMG = E_ABILITY_TYPE_ALL_SKILL_DAMAGE_RATE,
+		ABILITY_TYPE_ADD_SKILL_DAMAGE_RATE = E_ABILITY_TYPE_ALL_SKILL_DAMAGE_RATE,
+		ALLATTPERCENT = E_ABILITY_TYPE_ALL_SKILL_DAMAGE_RATE,
+
+		// All three element attack rates at once.
+		AllAttDamageAddRate = E_ABILITY_TYPE_ALL_ATTRIBUTE_DAMAGE_RATE,
+		PLUS_ALL_GATHER_RATE = E_ABILITY_TYPE_ALL_ATTRIBUTE_DAMAGE_RATE,
+		ALLATT1 = E_ABILITY_TYPE_ALL_ATTRIBUTE_DAMAGE_RATE,
+
+		// Raid and PvP damage, dealt and taken.
+		RaidAddDamageRate = E_ABILITY_TYPE_DAMAGE_ADD_FOR_RAID,
+		RAID_ADD_DAMAGE = E_ABILITY_TYPE_DAMAGE_ADD_FOR_RAID,
+		RAIDDAMAGE = E_ABILITY_TYPE_DAMAGE_ADD_FOR_RAID,
+		ABILITY_TYPE_RAID_ADD_DAMAGE_RATE = E_ABILITY_TYPE_DAMAGE_ADD_FOR_RAID,
+		RaidReduceDamageRate = E_ABILITY_TYPE_DAMAGE_REDUCE_FOR_RAID,
+		RAID_REDUCE_DAMAGE = E_ABILITY_TYPE_DAMAGE_REDUCE_FOR_RAID,
+		ABILITY_TYPE_RAID_REDUCE_DAMAGE_RATE = E_ABILITY_TYPE_DAMAGE_REDUCE_FOR_RAID,
+		PvpAddDamageRate = E_ABILITY_TYPE_DAMAGE_ADD_FOR_PVP,
+		PVP_ADD_DAMAGE = E_ABILITY_TYPE_DAMAGE_ADD_FOR_PVP,
+		PVPDAMAGE = E_ABILITY_TYPE_DAMAGE_ADD_FOR_PVP,
+		ABILITY_TYPE_PVP_ADD_DAMAGE_RATE = E_ABILITY_TYPE_DAMAGE_ADD_FOR_PVP,
+		PvpReduceDamageRate = E_ABILITY_TYPE_DAMAGE_REDUCE_FOR_PVP,
+		PVP_REDUCE_DAMAGE = E_ABILITY_TYPE_DAMAGE_REDUCE_FOR_PVP,
+		ABILITY_TYPE_PVP_REDUCE_DAMAGE_RATE = E_ABILITY_TYPE_DAMAGE_REDUCE_FOR_PVP,
+
+		// Element attack rates (the buffs' "gather" rates, the skill states' element states).
+		FireAtkAddRate = E_DAMAGE_ADD_FIRE_ATTRIBUTE,
+		PLUS_GATHER_RATE_FIRE = E_DAMAGE_ADD_FIRE_ATTRIBUTE,
+		FIRESTATE = E_DAMAGE_ADD_FIRE_ATTRIBUTE,
+		FIRE_ATTACK = E_DAMAGE_ADD_FIRE_ATTRIBUTE,
+		ABILITY_TYPE_FIRE_ATT_DMG_ADD_RATE = E_DAMAGE_ADD_FIRE_ATTRIBUTE,
+		WaterAtkAddRate = E_DAMAGE_ADD_WATER_ATTRIBUTE,
+		PLUS_GATHER_RATE_WATER = E_DAMAGE_ADD_WATER_ATTRIBUTE,
+		WATERSTATE = E_DAMAGE_ADD_WATER_ATTRIBUTE,
+		WATER_ATTACK = E_DAMAGE_ADD_WATER_ATTRIBUTE,
+		ABILITY_TYPE_WATER_ATT_DMG_ADD_RATE = E_DAMAGE_ADD_WATER_ATTRIBUTE,
+		ThunderAtkAddRate = E_DAMAGE_ADD_THUNDER_ATTRIBUTE,
+		PLUS_GATHER_RATE_THUNDER = E_DAMAGE_ADD_THUNDER_ATTRIBUTE,
+		THUNDERSTATE = E_DAMAGE_ADD_THUNDER_ATTRIBUTE,
+		THUNDER_ATTACK = E_DAMAGE_ADD_THUNDER_ATTRIBUTE,
+		ABILITY_TYPE_THUNDER_ATT_DMG_ADD_RATE = E_DAMAGE_ADD_THUNDER_ATTRIBUTE,
+
+		// Element resistances (the buffs' "monster status" rates).
+		FireDefAddRate = E_DAMAGE_ADD_FIRE_DEFECNCE,
+		PLUS_MONSTER_STATUS_FIRE = E_DAMAGE_ADD_FIRE_DEFECNCE,
+		ANTI_FIRE_ATTACK = E_DAMAGE_ADD_FIRE_DEFECNCE,
+		ABILITY_TYPE_FIRE_ATT_DMG_REDUCE_RATE = E_DAMAGE_ADD_FIRE_DEFECNCE,
+		WaterDefAddRate = E_DAMAGE_ADD_WATER_DEFECNCE,
+		PLUS_MONSTER_STATUS_WATER = E_DAMAGE_ADD_WATER_DEFECNCE,
+		ANTI_WATER_ATTACK = E_DAMAGE_ADD_WATER_DEFECNCE,
+		ABILITY_TYPE_WATER_ATT_DMG_REDUCE_RATE = E_DAMAGE_ADD_WATER_DEFECNCE,
+		ThunderDefAddRate = E_DAMAGE_ADD_THUNDER_DEFECNCE,
+		PLUS_MONSTER_STATUS_THUNDER = E_DAMAGE_ADD_THUNDER_DEFECNCE,
+		ANTI_THUNDER_ATTACK = E_DAMAGE_ADD_THUNDER_DEFECNCE,
+		ABILITY_TYPE_THUNDER_ATT_DMG_REDUCE_RATE = E_DAMAGE_ADD_THUNDER_DEFECNCE
 	}
 
 	/// <summary>
 	/// NONE is the default that GetEquipItemAttributeType returns when the weapon has no attribute.
+	/// The skill and monster tables hold FIRE, WATER and THUNDER as 1 to 3.
 	/// </summary>
 	public enum E_ATTRIBUTE_TYPE
 	{
@@ -152,18 +172,24 @@ namespace the_nine_define
 		WATER,
 		THUNDER,
 		DARK,
-		Fire,
-		Water,
-		Thunder,
-		NOMAL,
-		FLAME,
-		RIVER,
-		NON,
-		E_ATTRIBUTE_TYPE_NONE,
-		BASIC,
-		DMG,
-		DEFENCE,
-		HP
+
+		// No attribute: the damage formula's, the skill effects' and the weapon's names.
+		NOMAL = NONE,
+		NON = NONE,
+		E_ATTRIBUTE_TYPE_NONE = NONE,
+		BASIC = NONE,
+
+		// GetEquipItemAttributeType names the weapon's attribute after its soul stone (RED gives
+		// DMG, BLUE DEFENCE, GREEN HP), and the fire bonus reads the RED (Attack) stone for a
+		// weapon of attribute Fire: so DMG, DEFENCE and HP are the fire, water and thunder weapons.
+		Fire = FIRE,
+		FLAME = FIRE,
+		DMG = FIRE,
+		Water = WATER,
+		RIVER = WATER,
+		DEFENCE = WATER,
+		Thunder = THUNDER,
+		HP = THUNDER
 	}
 
 	/// <summary>
@@ -194,7 +220,9 @@ namespace the_nine_define
 		E_BOJU_DEFENCE,
 		E_BOJU_SPEED,
 		E_BOJU_TYPE_HEAD,
-		E_BOJU_TYPE_NONE
+
+		// An empty socket.
+		E_BOJU_TYPE_NONE = NONE
 	}
 
 	public enum E_BOX_TYPE
@@ -223,6 +251,10 @@ namespace the_nine_define
 		AREA_THUNDER
 	}
 
+	/// <summary>
+	/// The kind of an item, reward or price: the reward, shop and quest tables hold these numbers,
+	/// and every screen names the kinds its own way, so the other names are aliases.
+	/// </summary>
 	public enum E_CATEGORY_TYPE
 	{
 		NONE = 0,
@@ -234,30 +266,41 @@ namespace the_nine_define
 		GOLD,
 		BLESS,
 		RANDOM_BOX,
-		EQUIP_ITEM,
-		CONSUME_ITEM,
-		SKILL_BOOK,
-		CONSUM,
-		MONEY,
-		TICKET,
-		RXGACHA,
-		CONSUMABLE,
-		EQUIP_JEWEL,
-		EQUIPITEM,
-		ITEM_EQUIP,
-		PARTS_ITEM,
-		SHOP,
-		EMPTY_SLOT,
-		CATEGORY_NONE,
-		CATEGORY_EQUIP,
-		CATEGORY_EQUIP_ITEM,
-		CATEGORY_JEWEL,
-		CATEGORY_SKILLBOOK,
-		CATEGORY_SKILL_BOOK,
-		E_CATEGORY_TYPE_EQUIP,
-		E_CATEGORY_TYPE_CONSUME,
-		E_CATEGORY_TYPE_JEWEL,
-		E_JEWEL_CATE
+		// The friend screens show another player's equipment under this.
+		SHOP = 21,
+
+		// An empty slot.
+		CATEGORY_NONE = NONE,
+		EMPTY_SLOT = NONE,
+
+		// Equipment: the equip slots show theirs as PARTS_ITEM.
+		EQUIP_ITEM = EQUIP,
+		EQUIPITEM = EQUIP,
+		ITEM_EQUIP = EQUIP,
+		PARTS_ITEM = EQUIP,
+		CATEGORY_EQUIP = EQUIP,
+		CATEGORY_EQUIP_ITEM = EQUIP,
+		E_CATEGORY_TYPE_EQUIP = EQUIP,
+
+		CONSUME_ITEM = CONSUMEITEM,
+		CONSUM = CONSUMEITEM,
+		CONSUMABLE = CONSUMEITEM,
+		E_CATEGORY_TYPE_CONSUME = CONSUMEITEM,
+
+		EQUIP_JEWEL = JEWEL,
+		CATEGORY_JEWEL = JEWEL,
+		E_CATEGORY_TYPE_JEWEL = JEWEL,
+		E_JEWEL_CATE = JEWEL,
+
+		SKILL_BOOK = SKILLBOOK,
+		CATEGORY_SKILLBOOK = SKILLBOOK,
+		CATEGORY_SKILL_BOOK = SKILLBOOK,
+
+		// The reward icons' names for what the mail names GOLD (a money table row), BLESS (a
+		// ticket table row) and RANDOM_BOX (a random item table row).
+		MONEY = GOLD,
+		TICKET = BLESS,
+		RXGACHA = RANDOM_BOX
 	}
 
 	/// <summary>
@@ -280,16 +323,19 @@ namespace the_nine_define
 		DOWN,
 		HOLD,
 		BOUNCE_WALL,
-		KNOCK_BACK,
-		FLY_SIGN,
+		FLY_SIGN = 16,
 		FLY_DOWN,
 		NO_DIE,
-		BOUNCE_UP,
-		FLYING_KNOCK_BACK,
-		WALL_BOUNCE,
-		BURN,
+		BURN = 22,
 		TREMBLING,
-		E_CC_TOKEN_TYPE_HOLD
+
+		// The motion code's names for the states the buff code sets; the airborne motion reads
+		// its curve from the state as BOUNCE_UP.
+		KNOCK_BACK = KNOCKBACK,
+		BOUNCE_UP = AIRBORNE,
+		FLYING_KNOCK_BACK = FLYING_KNOCKBACK,
+		WALL_BOUNCE = BOUNCE_WALL,
+		E_CC_TOKEN_TYPE_HOLD = HOLD
 	}
 
 	/// <summary>
@@ -326,11 +372,14 @@ namespace the_nine_define
 		E_CHAR_JOB_TYPE_DUALKNIGHT,
 		E_CHAR_JOB_TYPE_ARCHMAGE,
 		COMMON,
-		CLASS_All,
-		E_CHAR_JOB_TYPE_ANY,
-		E_CHAR_JOB_TYPE_commonuse,
-		NONE,
-		JOB_TYPE_NONE
+
+		// An item or quest of no one job, which every character may use: each is tested as
+		// "the character's job, or this".
+		CLASS_All = COMMON,
+		E_CHAR_JOB_TYPE_ANY = COMMON,
+		E_CHAR_JOB_TYPE_commonuse = COMMON,
+		NONE = COMMON,
+		JOB_TYPE_NONE = COMMON
 	}
 
 	public enum E_CHAR_STAT_TYPE
@@ -344,29 +393,37 @@ namespace the_nine_define
 	{
 	}
 
+	/// <summary>
+	/// Bit flags: a character's open contents are OR-ed together (SetContentOpen, and the cheat that
+	/// opens every value); ALL has every bit.
+	/// </summary>
 	public enum E_CONTENT_TYPE
 	{
 		NONE = 0,
-		ALL,
-		STORY,
-		RAID,
-		FRIEND_RAID,
-		STONE_SMASH,
-		OPEN_FIELD,
-		DEFENSE,
-		INFINITI,
-		STAGE,
-		DEFENSE_STAGE,
-		CHALLENGE_PVP,
-		WORLD_RAID,
-		WORLDBOSS,
-		SPQ_ATTACK,
-		STONEDAMAGE,
-		E_CONTENT_DEFENSE,
-		E_CONTENT_WORLDBOSS,
-		E_CONTENT_PVP_REALTIME,
-		E_CONTENT_STONESMASH,
-		E_CT_DEFENSE
+		ALL = -1,
+		RAID = 1,
+		FRIEND_RAID = 2,
+		STONE_SMASH = 4,
+		OPEN_FIELD = 8,
+		INFINITI = 16,
+		STAGE = 32,
+		DEFENSE_STAGE = 64,
+		CHALLENGE_PVP = 128,
+		WORLDBOSS = 256,
+		E_CONTENT_PVP_REALTIME = 512,
+
+		// The normal stages; the system buffs name them STORY.
+		STORY = STAGE,
+		// The lobby's, the battle buffs' and the stone smash scene's names.
+		DEFENSE = DEFENSE_STAGE,
+		E_CONTENT_DEFENSE = DEFENSE_STAGE,
+		E_CT_DEFENSE = DEFENSE_STAGE,
+		STONEDAMAGE = STONE_SMASH,
+		E_CONTENT_STONESMASH = STONE_SMASH,
+		// The world boss raid: its retry popup, lobby popup and ranking popup.
+		WORLD_RAID = WORLDBOSS,
+		E_CONTENT_WORLDBOSS = WORLDBOSS,
+		SPQ_ATTACK = WORLDBOSS
 	}
 
 	public enum E_DAY_TYPE
@@ -379,7 +436,8 @@ namespace the_nine_define
 
 	/// <summary>
 	/// Equip slot. WEAPON is the first slot at 1: the equip slot lists walk from WEAPON (from 1)
-	/// up to the field count and use the value as the slot index, leaving index 0 unused.
+	/// up to the count of distinct values and use the value as the slot index, leaving index 0
+	/// unused.
 	/// </summary>
 	public enum E_EQUIP_TYPE
 	{
@@ -390,21 +448,25 @@ namespace the_nine_define
 		NECKLACE,
 		BOOTS,
 		WING,
-		HAND,
-		ARMOUR,
-		WINGS,
-		Weapon,
-		E_EQUIP_WEAPON,
-		E_EQUIP_SHIELD,
-		E_EQUIP_TYPE_WEAPON,
-		E_EQUIP_TYPE_ARMOR,
-		E_EQUIP_TYPE_ACC,
-		EQUIP_WEAPON,
-		EQUIP_CLOTH,
-		EQUIP_GLOVE,
-		EQUIP_RING,
-		EQUIP_NECKLACE,
-		EQUIP_WING
+		E_EQUIP_SHIELD = 13,
+		EQUIP_RING = 20,
+
+		// The weapon; the lobby reads the weapon's attribute through HAND.
+		HAND = WEAPON,
+		Weapon = WEAPON,
+		E_EQUIP_WEAPON = WEAPON,
+		E_EQUIP_TYPE_WEAPON = WEAPON,
+		EQUIP_WEAPON = WEAPON,
+		ARMOUR = ARMOR,
+		E_EQUIP_TYPE_ARMOR = ARMOR,
+		EQUIP_CLOTH = ARMOR,
+		EQUIP_GLOVE = GLOVE,
+		EQUIP_NECKLACE = NECKLACE,
+		// The wing; the battle test scene loads its model as the accessory beside armour and
+		// weapon.
+		WINGS = WING,
+		EQUIP_WING = WING,
+		E_EQUIP_TYPE_ACC = WING
 	}
 
 	public enum E_EQUIPITEM_TYPE
@@ -481,11 +543,13 @@ namespace the_nine_define
 		GRADE_04 = 4,
 		GRADE_05 = 5,
 		GRADE_06 = 6,
-		ARA = 14,
-		DEFAULT,
-		E_ITEM_GRADE_NONE,
-		E_ITEM_GRADE_COMMON,
-		E_ITEM_GRADE_NORMAL
+		// The skill books' top grade, past which no book levels up.
+		ARA = GRADE_7,
+		DEFAULT = 15,
+		// No grade: the jewel lists' "every grade" filter (the first entry of their grade list).
+		E_ITEM_GRADE_NONE = NONE,
+		E_ITEM_GRADE_COMMON = NONE,
+		E_ITEM_GRADE_NORMAL = NORMAL
 	}
 
 	public enum E_ITEM_USE_CONDITION
@@ -514,11 +578,13 @@ namespace the_nine_define
 		KEY,
 		BRONZE_MONEY,
 		EMT_FRIENDCASH,
-		E_MONEY_GOLD,
-		E_MONEY_DIAMOND,
-		E_MONEY_TYPE_GOLD,
-		E_MONEY_TYPE_CASH,
-		E_MONEY_TYPE_FRIEND_POINT
+
+		E_MONEY_GOLD = GOLD,
+		E_MONEY_TYPE_GOLD = GOLD,
+		// The bought currency: the top bar's crystal, the guild's diamond, the box's cash.
+		E_MONEY_DIAMOND = MONEY,
+		E_MONEY_TYPE_CASH = MONEY,
+		E_MONEY_TYPE_FRIEND_POINT = EMT_FRIENDCASH
 	}
 
 	public enum E_PARTY_RAID_LEVEL
@@ -576,10 +642,14 @@ namespace the_nine_define
 	{
 	}
 
+	/// <summary>
+	/// A finished quest, its reward taken; the NPC talk and the achievement screen name it
+	/// differently.
+	/// </summary>
 	public enum E_QUEST_STATE
 	{
 		COMPLETE,
-		QUEST_STATE_COMPLETE
+		QUEST_STATE_COMPLETE = COMPLETE
 	}
 
 	/// <summary>
@@ -674,30 +744,43 @@ namespace the_nine_define
 	{
 		DEFAULT = 0,
 		PVP,
-		E_SKILL_PRESET_TYPE_MAP
+
+		// The field (non-PvP) preset, which the battle tutorial lends its skills through.
+		E_SKILL_PRESET_TYPE_MAP = DEFAULT
 	}
 
+	/// <summary>
+	/// Any other value is a passive skill.
+	/// </summary>
 	public enum E_SKILL_TYPE
 	{
 		Active,
-		ACTIVE,
-		E_SKILL_TYPE_ACTIVE
+
+		ACTIVE = Active,
+		E_SKILL_TYPE_ACTIVE = Active
 	}
 
+	/// <summary>
+	/// The three soul stones (weapon blessings), by the blessing screen's names; the weapon
+	/// blessing table holds them as 3 to 5. The other files list the same three in the same
+	/// order: by colour, by the weapon attribute each gives (RED gives DMG, and the fire bonus
+	/// reads the Attack stone) and by element.
+	/// </summary>
 	public enum E_SOULSTONE_TYPE
 	{
-		RED,
-		BLUE,
-		GREEN,
-		SHOUT,
+		SHOUT = 3,
 		SLEEP,
 		BITE,
-		Attack,
-		Water,
-		Thunder,
-		E_SOULSTONE_TYPE_FIRE,
-		E_SOULSTONE_TYPE_WATER,
-		E_SOULSTONE_TYPE_THUNDER
+
+		RED = SHOUT,
+		Attack = SHOUT,
+		E_SOULSTONE_TYPE_FIRE = SHOUT,
+		BLUE = SLEEP,
+		Water = SLEEP,
+		E_SOULSTONE_TYPE_WATER = SLEEP,
+		GREEN = BITE,
+		Thunder = BITE,
+		E_SOULSTONE_TYPE_THUNDER = BITE
 	}
 
 	public enum E_STAGE_LIMIT_TYPE

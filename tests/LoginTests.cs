@@ -106,7 +106,6 @@ public class NetworkTests
 		Connected();
 		Example.Host.Server.Notify("game_NotifySystemNotice", new NotifySystemNotice { notice_msg = "Maintenance at noon" });
 
-		Play.Until(() => Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.System_Noti).Count > 0, 10);
-		Assert.Equal("Maintenance at noon", Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.System_Noti)[0].Message);
+		Play.Until(() => Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.System_Noti).Exists(m => m.Message == "Maintenance at noon"), 10);
 	}
 }
