@@ -37,7 +37,15 @@ namespace Example
 		{
 			server.Handle("game_ReqPlatformLogin", r => Login((ResPlatformLogin)r.Reply));
 			server.Handle("game_ReqAccountInven", r => ((ResAccountInven)r.Reply).inven = Inven);
-			server.Handle("game_town_ReqEnterTown", r => ((ResEnterTown)r.Reply).town = new PbufTown { town_tid = ((ReqEnterTown)r.Message).town_tid });
+			server.Handle("game_town_ReqEnterTown", r => ((ResEnterTown)r.Reply).town = Town(((ReqEnterTown)r.Message).town_tid));
+		}
+
+		/// <summary>The town with a treasure box of each kind at its three box places.</summary>
+		static PbufTown Town(int tid)
+		{
+			PbufTown town = new PbufTown { town_tid = tid };
+			for (int i = 0; i < 3; i++) town.treasure_boxes.Add(new MapTreasureBoxEntry { key = i, box_tid = 98101 + i });
+			return town;
 		}
 
 		static void Login(ResPlatformLogin reply)

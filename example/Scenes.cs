@@ -12,19 +12,22 @@ namespace Example
 {
 	public static class Scenes
 	{
-		static readonly List<KeyValuePair<Component, Action>> s_roots = new List<KeyValuePair<Component, Action>>();
-		/// <summary>Made at run time (CharacterManager creates the characters): no scene holds one,
+		static List<KeyValuePair<Component, Action>> s_roots = new List<KeyValuePair<Component, Action>>();
+		/// <summary>Made at run time (CharacterManager creates the characters, TreasureBoxManager
+		/// the boxes): no scene holds one,
 		/// so references to them stay empty.</summary>
-		static readonly Type[] s_madeAtRunTime = { typeof(Character) };
+		static readonly Type[] s_madeAtRunTime = { typeof(Character), typeof(TreasureBox) };
 
 		/// <summary>The scene table, in build order. A root's data runs first (it may fill its
 		/// fields itself first, with Fill); then what it left empty is filled.</summary>
 		public static void Register()
 		{
+			Prefabs.Register();
 			Add("Logo", () =>
 			{
 				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
 				Root<LogoSceneUIManager>("LogoSceneUIManager", m => { Fill(m, 0); m.sequence.Duration = 2f; });
+				Root<CharResPathInfoManager>("CharResPathInfoManager", CharResPaths);
 			});
 			Add("Title", () =>
 			{
@@ -52,7 +55,15 @@ namespace Example
 				Root<UIRoot>("UI Root", m => { });
 				Root<CharacterManager>("CharacterManager", m => { });
 				Root<RealTimeTownManager>("RealTimeTownManager", m => { });
-				Root<TreasureBoxManager>("TreasureBoxManager", m => { });
+				Root<TreasureBoxManager>("TreasureBoxManager", m =>
+				{
+					m.m_treasurBoxPos = new Transform[3];
+					for (int i = 0; i < 3; i++)
+					{
+						m.m_treasurBoxPos[i] = Child(m, "box_pos_" + i).transform;
+						m.m_treasurBoxPos[i].position = new Vector3(4f * i - 4f, 0f, 6f);
+					}
+				});
 				Root<LobbySceneManager>("LobbySceneManager", m => { });
 				Root<LobbySceneUIManager>("LobbySceneUIManager", m =>
 				{
@@ -60,8 +71,45 @@ namespace Example
 					Path<HuntQuestPopup>(m, "UI Root/Camera/HuntQuestPopup", p => p.gameObject.SetActive(false));
 					Path<BannerUI>(m, "UI Root/Camera/BannerUI", p => p.gameObject.SetActive(false));
 					Path<Transform>(m, "UI Root/Camera/BlockPanel", p => p.gameObject.SetActive(false));
+					m.m_chatUIController = Path<ChatUIController>(m, "UI Root/Camera/ChatUI", Chat);
+					m.m_stoneSmashAlarmPopup = Path<LobbyStoneSmashAlarmPopup>(m, "UI Root/Camera/StoneSmashAlarmPopup", p =>
+					{
+						p.gameObject.SetActive(false);
+						Kids<UILabel>(p, "lbl_title", "lbl_text");
+						Button(p, "btn_hide");
+						Button(p, "btn_go_stone_smash");
+					});
 				});
 			});
+		}
+
+		/// <summary>The main chat: its buttons, channel popup, tabs (all, guild), filters, input and
+		/// the two message lists. It shows when opened.</summary>
+		static void Chat(ChatUIController chat)
+		{
+			chat.gameObject.SetActive(false);
+			Button(chat, "btn_close");
+			Button(chat, "btn_channel_change");
+			Path<ChatChannelChangePopup>(chat, "popup_channel_change", p => { });
+			Tabs(chat, "Tab", "tab_all", "tab_guild");
+			Path<UICheckbox>(chat, "check_broadcast", c => { });
+			Path<UICheckbox>(chat, "check_whisper", c => { });
+			Button(chat, "btn_send");
+			Path<UIInput>(chat, "chat_input", i => { });
+			Button(chat, "btn_chat_target");
+			Path<ChatUI>(chat, "chat_normal", c => { });
+			Path<ChatUI>(chat, "chat_guild", c => { });
+		}
+
+		/// <summary>The four jobs' resource path tables. The clips are on the armours' models, so
+		/// they list none.</summary>
+		static void CharResPaths(CharResPathInfoManager m)
+		{
+			for (int i = 0; i < 4; i++)
+			{
+				CharResPathInfos paths = Child(m, "CharInfo_0" + i).AddComponent<CharResPathInfos>();
+				paths.m_pathAniInfos = paths.m_nameAniInfos = paths.m_fxPathInfos = paths.m_fxNameInfos = new string[0];
+			}
 		}
 
 		static void AtlasSlots(UIAtlasManager m)
@@ -87,21 +135,26 @@ namespace Example
 		}
 
 		/// <summary>Serialized fields that the scene data leaves empty: an object for a
-		/// reference, an empty array or list, an empty string, a new serializable record.</summary>
-		static void Fill(Component c, int depth)
+		/// reference (the child named after the field, made if there is none), an empty array or
+		/// list, an empty string, a new serializable record.</summary>
+		internal static void Fill(Component c, int depth)
 		{
 			foreach (FieldInfo f in EngineLoop.SerializedFields(c.GetType()))
 			{
 				Type t = f.FieldType;
 				if (f.GetValue(c) != null || t.IsAbstract || Array.Exists(s_madeAtRunTime, r => r.IsAssignableFrom(t))) continue;
+				Transform named = c.transform.Find(f.Name);
+				GameObject kid = named != null ? named.gameObject : null;
 				if (t == typeof(GameObject))
-					f.SetValue(c, Child(c, f.Name));
+					f.SetValue(c, kid ?? Child(c, f.Name));
 				else if (t == typeof(Transform))
-					f.SetValue(c, Child(c, f.Name).transform);
+					f.SetValue(c, (kid ?? Child(c, f.Name)).transform);
 				else if (typeof(Component).IsAssignableFrom(t))
 				{
 					KeyValuePair<Component, Action> root = s_roots.Find(r => t.IsInstanceOfType(r.Key));
-					Component value = root.Key ?? Child(c, f.Name).AddComponent(t);
+					if (kid == null && root.Key == null) kid = Child(c, f.Name);
+					Component value = root.Key ?? kid.GetComponent(t) ?? kid.AddComponent(t);
+					if (value is CButton && value.GetComponent<BoxCollider>() == null) value.gameObject.AddComponent<BoxCollider>();
 					f.SetValue(c, value);
 					if (root.Key == null && depth < 2) Fill(value, depth + 1);
 				}
@@ -114,18 +167,26 @@ namespace Example
 			}
 		}
 
-		/// <summary>A prefab: an object outside the scene holding T, filled as a scene's.</summary>
-		static GameObject Prefab<T>(string name, Action<T> data = null) where T : Component
+		/// <summary>A prefab: an asset object outside every scene holding T, filled as a scene's
+		/// (with no scene's objects to point at) unless fill is false; data runs first, and may make
+		/// it inactive.</summary>
+		internal static GameObject Prefab<T>(string name, Action<T> data = null, bool fill = true) where T : Component
 		{
-			T c = new GameObject(name).AddComponent<T>();
-			Fill(c, 0);
-			if (data != null) data(c);
+			T c = EngineLoop.CreateAsset(name).AddComponent<T>();
+			List<KeyValuePair<Component, Action>> roots = s_roots;
+			s_roots = new List<KeyValuePair<Component, Action>>();
+			try
+			{
+				if (data != null) data(c);
+				if (fill) Fill(c, 0);
+			}
+			finally { s_roots = roots; }
 			EngineLoop.MakeAsset(c.gameObject);
 			return c.gameObject;
 		}
 
 		/// <summary>A child at a path of names (made as needed) holding T, filled as a scene's.</summary>
-		static T Path<T>(Component parent, string path, Action<T> data) where T : Component
+		internal static T Path<T>(Component parent, string path, Action<T> data) where T : Component
 		{
 			Transform at = parent.transform;
 			foreach (string name in path.Split('/'))
@@ -137,12 +198,46 @@ namespace Example
 		}
 
 		/// <summary>Children holding T, by the names the scripts look them up by.</summary>
-		static void Kids<T>(Component parent, params string[] names) where T : Component
+		internal static void Kids<T>(Component parent, params string[] names) where T : Component
 		{
 			foreach (string name in names) Child(parent, name).AddComponent<T>();
 		}
 
-		static GameObject Child(Component parent, string name)
+		/// <summary>A child holding T, by the name the scripts look it up by.</summary>
+		internal static T Kid<T>(Component parent, string name) where T : Component
+		{
+			return Child(parent, name).AddComponent<T>();
+		}
+
+		/// <summary>A button at a path (made as needed): a CButton with its collider and label.</summary>
+		internal static CButton Button(Component parent, string path)
+		{
+			CButton btn = Path<CButton>(parent, path, b => b.gameObject.AddComponent<BoxCollider>());
+			Kid<UILabel>(btn, "lbl_name");
+			return btn;
+		}
+
+		/// <summary>A tab group at a path: a radio button per name, indexed in order, each with its
+		/// selected and unselected backs.</summary>
+		internal static CRadioBtnCtrl Tabs(Component parent, string path, params string[] names)
+		{
+			return Path<CRadioBtnCtrl>(parent, path, ctrl =>
+			{
+				ctrl.m_radioBtns = new CRadioBtn[names.Length];
+				for (int i = 0; i < names.Length; i++)
+				{
+					CRadioBtn tab = Button(ctrl, names[i]).gameObject.AddComponent<CRadioBtn>();
+					tab.m_nIndex = i;
+					tab.m_sprBackSelect = Kid<UISprite>(tab, "select");
+					tab.m_sprBackNonSelect = Kid<UISprite>(tab, "nonselect");
+					tab.m_labelTextSelect = tab.GetComponentInChildren<UILabel>();
+					tab.m_radioBtnCtrl = ctrl;
+					ctrl.m_radioBtns[i] = tab;
+				}
+			});
+		}
+
+		internal static GameObject Child(Component parent, string name)
 		{
 			GameObject go = new GameObject(name);
 			go.transform.SetParent(parent.transform, false);

@@ -21,7 +21,6 @@ public class PopupEquipWeaponBlessing : MonoBehaviour
 
 	void Awake()
 	{
-		SystemCommonPopupManager.BuildChildren(this);
 		btn_ok.m_btnFun = OnBtnOK;
 		btn_cancel.m_btnFun = OnBtnCancel;
 	}

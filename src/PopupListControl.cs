@@ -28,7 +28,6 @@ public class PopupListControl : MonoBehaviour
 			return;
 		m_bBind = true;
 
-		SystemCommonPopupManager.BuildChildren(this);
 		btn_open.m_btnFun = OnBtnOpen;
 
 		list.m_bIgnoreSelectOnStart = true;

@@ -11,12 +11,10 @@ public class SystemCommonPopupBase : MonoBehaviour
 	static int s_nTopDepth = 100;
 
 	/// <summary>
-	/// Binds the children the popup's serialized fields name; on an object made without the prefab
-	/// they are made here.
+	/// Binds the prefab's children (the popups' own Init); the serialized fields come set.
 	/// </summary>
 	public virtual void Init()
 	{
-		SystemCommonPopupManager.BuildChildren(this);
 	}
 
 	public virtual void Show()

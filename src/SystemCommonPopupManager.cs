@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -15,44 +14,6 @@ public partial class SystemCommonPopupManager : MonoBehaviour
 
 	/// <summary>The popups made so far, one per type; a destroyed one is made again.</summary>
 	Dictionary<Type, MonoBehaviour> m_dicPopup = new Dictionary<Type, MonoBehaviour>();
-
-	/// <summary>
-	/// The children that popups looking theirs up by path (rather than through serialized fields)
-	/// hold in their prefabs: the path and the component on it.
-	/// </summary>
-	static readonly Dictionary<Type, KeyValuePair<string, Type>[]> s_dicPrefabChild = new Dictionary<Type, KeyValuePair<string, Type>[]>
-	{
-		{ typeof(AlarmPopup), new KeyValuePair<string, Type>[]
-			{
-				Child("lbl_msg", typeof(UILabel)),
-				Child("lbl_msg/spr_bg", typeof(UISprite)),
-				Child("Panel_Effect/ef_pvp_gold", typeof(UISprite)),
-				Child("Panel_Effect/effct_light_big", typeof(UISprite)),
-			}
-		},
-		{ typeof(SpecialStageBattleReadyPopup), new KeyValuePair<string, Type>[]
-			{
-				Child("btn_enter_event_stage", typeof(CButton)),
-				Child("btn_enter_openfield", typeof(CButton)),
-				Child("btn_close", typeof(CButton)),
-				Child("lbl_title", typeof(UILabel)),
-				Child("lbl_desc_openField", typeof(UILabel)),
-				Child("lbl_desc_quest", typeof(UILabel)),
-				Child("btn_enter_openfield/lbl_title", typeof(UILabel)),
-				Child("btn_enter_openfield/lbl_ticket_count", typeof(UILabel)),
-				Child("stage_item_icons/icon_1", typeof(StageItemIcon)),
-				Child("stage_item_icons/icon_2", typeof(StageItemIcon)),
-				Child("stage_item_icons/icon_3", typeof(StageItemIcon)),
-				Child("stage_item_icons/icon_4", typeof(StageItemIcon)),
-				Child("stage_item_icons/icon_5", typeof(StageItemIcon)),
-			}
-		},
-	};
-
-	static KeyValuePair<string, Type> Child(string strPath, Type type)
-	{
-		return new KeyValuePair<string, Type>(strPath, type);
-	}
 
 	public static SystemCommonPopupManager Instance
 	{
@@ -119,96 +80,19 @@ public partial class SystemCommonPopupManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The popup's prefab: an object named after the type, with a panel, the children the popup's
-	/// code uses and the popup itself. It stays hidden until the popup shows itself.
+	/// The popup made from its prefab ("Prefabs/UI/Popup/" and the type's name) under parent. The
+	/// prefab is kept hidden, so the popup stays hidden until it shows itself.
 	/// </summary>
 	T CreatePopup<T>(Transform parent) where T : MonoBehaviour
 	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		go.transform.SetParent(parent, false);
-		go.AddComponent<UIPanel>();
-
-		KeyValuePair<string, Type>[] arrChild;
-		if (s_dicPrefabChild.TryGetValue(typeof(T), out arrChild))
-		{
-			for (int i = 0; i < arrChild.Length; i++)
-				AddPrefabChild(go.transform, arrChild[i].Key, arrChild[i].Value);
-		}
-
-		T popup = go.AddComponent<T>();
-		BuildChildren(popup);
+		GameObject prefab = Resources.Load("Prefabs/UI/Popup/" + typeof(T).Name) as GameObject;
+		T popup = Instantiate(prefab, parent).GetComponent<T>();
 
 		SystemCommonPopupBase commonPopup = popup as SystemCommonPopupBase;
 		if (commonPopup != null)
 			commonPopup.Init();
 
 		return popup;
-	}
-
-	/// <summary>
-	/// Gives the empty serialized references of a popup (public or [SerializeField] fields of a
-	/// component, Transform or GameObject type) the children a prefab holds for them: a child named
-	/// after the field, with that component. So a field btn_ok is the child "btn_ok" that a click
-	/// finds. References already set are kept.
-	/// </summary>
-	internal static void BuildChildren(Component owner)
-	{
-		InitSerializedValues(owner);
-
-		foreach (FieldInfo field in SerializedFields(owner.GetType()))
-		{
-			Type fieldType = field.FieldType;
-			if (fieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(fieldType) || fieldType.IsAbstract))
-				continue;
-			if ((field.GetValue(owner) as UnityEngine.Object) != null)
-				continue;
-
-			if (fieldType == typeof(GameObject))
-				field.SetValue(owner, AddPrefabChild(owner.transform, field.Name, null).gameObject);
-			else if (fieldType == typeof(Transform))
-				field.SetValue(owner, AddPrefabChild(owner.transform, field.Name, null));
-			else
-				field.SetValue(owner, AddPrefabChild(owner.transform, field.Name, fieldType).GetComponent(fieldType));
-		}
-	}
-
-	/// <summary>The fields a prefab keeps: public or [SerializeField], not static or read-only.</summary>
-	static List<FieldInfo> SerializedFields(Type componentType)
-	{
-		List<FieldInfo> list = new List<FieldInfo>();
-		for (Type type = componentType; type != null && type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
-		{
-			FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			for (int i = 0; i < fields.Length; i++)
-			{
-				FieldInfo field = fields[i];
-				if ((field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false))
-					list.Add(field);
-			}
-		}
-		return list;
-	}
-
-	/// <summary>
-	/// A prefab never holds a null array, list or string: empty ones are given where the code left
-	/// them null.
-	/// </summary>
-	static void InitSerializedValues(Component component)
-	{
-		foreach (FieldInfo field in SerializedFields(component.GetType()))
-		{
-			if (field.GetValue(component) != null)
-				continue;
-
-			Type fieldType = field.FieldType;
-			if (fieldType.IsArray)
-				field.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
-			else if (fieldType.IsGenericType && fieldType.GetGenericTypeDefinition() == typeof(List<>))
-				field.SetValue(component, Activator.CreateInstance(fieldType));
-			else if (fieldType == typeof(string))
-				field.SetValue(component, string.Empty);
-		}
 	}
 
 	/// <summary>
@@ -234,7 +118,7 @@ public partial class SystemCommonPopupManager : MonoBehaviour
 		{
 			if (componentType == typeof(CButton) && node.GetComponent<BoxCollider>() == null)
 				node.gameObject.AddComponent<BoxCollider>();
-			InitSerializedValues(node.gameObject.AddComponent(componentType));
+			node.gameObject.AddComponent(componentType);
 		}
 
 		return node;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's assets and their loading: Resources.Load reads the game's
-// Resources folder (copied beside the program), giving text files as TextAsset and anything else
-// as a blank placeholder of the asset's kind; asset bundles and WWW downloads are kept as state.
+// Resources folder (copied beside the program), giving text files as TextAsset, a prefab that the
+// host registered (the example's prefab table) as what its file holds, and anything else as a
+// blank placeholder of the asset's kind; asset bundles and WWW downloads are kept as state.
 // Audio does nothing audible but keeps its state.
 using System;
 using System.Collections.Generic;
@@ -98,12 +99,26 @@ namespace UnityEngine
 		public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 		static readonly string[] s_textExtensions = { ".txt", ".xml", ".bytes", ".json", ".csv" };
 
+		/// <summary>The prefab files of the folder, by path: the host registers what each holds,
+		/// built once, on its first load.</summary>
+		public static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
+		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
+
 		public static Object Load(string path) { return Load(path, null); }
 
-		/// <summary>A text file gives a TextAsset. Other assets (art, sound, prefabs) are not in the
+		/// <summary>A text file gives a TextAsset, a registered prefab its object (or, asked for a
+		/// component type, that component of its root). Other assets (art, sound) are not in the
 		/// folder: a file of that name, or a load asking for a type, gives a blank placeholder.</summary>
 		public static Object Load(string path, Type type)
 		{
+			Func<GameObject> build;
+			if (prefabs.TryGetValue(path, out build))
+			{
+				GameObject prefab;
+				if (!s_prefabs.TryGetValue(path, out prefab)) s_prefabs[path] = prefab = build();
+				if (type == null || type.IsInstanceOfType(prefab)) return prefab;
+				return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : null;
+			}
 			string file = Find(path);
 			Object asset = null;
 			if (file != null && Array.IndexOf(s_textExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
