@@ -1,20 +1,24 @@
 // The game server stand-in's account: one player that whoever signs in plays. The stand-in holds
-// no game rules; these handlers only fill the replies that carry the account (login, inventory,
-// town entry) from it.
+// no game rules; these handlers fill the replies that carry the account from it, and apply a
+// request to the account as far as its reply needs, with the tables' numbers. Each part of the
+// game has its part of the account (Account.*.cs): its data, made with the account, and its
+// handlers.
+using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
+using the_nine_messages_game_account;
 using the_nine_messages_game_item;
 using the_nine_messages_game_town;
 
 namespace Example
 {
-	public static class Account
+	public static partial class Account
 	{
 		public static PbufUser User;
 		static PbufAccountInven Inven;
 
 		/// <summary>A level 1 character of the first job in town 1, with its base weapon and armour and
-		/// the stages open.</summary>
+		/// the stages open; money and tickets; then each part's data.</summary>
 		static void Create()
 		{
 			DTCharacterInfo info = GameDataManager.GetClass().GetDTCharacterInfo(E_CHAR_JOB_TYPE.YUTIL);
@@ -22,10 +26,33 @@ namespace Example
 			Inven = new PbufAccountInven();
 			Equip(character, E_EQUIP_TYPE.WEAPON, "1", info.nBaseItemWeaponTid);
 			Equip(character, E_EQUIP_TYPE.ARMOR, "2", info.nBaseItemArmourTid);
+			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.GOLD, count = 50000 });
+			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.MONEY, count = 300 });
+			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.KEY, count = 3 });
+			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.EMT_FRIENDCASH, count = 20 });
+			Inven.tickets.Add(new PbufTicket { type = E_TICKET_TYPE.STAGE, count = 10 });
+			Inven.tickets.Add(new PbufTicket { type = E_TICKET_TYPE.AI_PARTY_RAID_TICKET, count = 5 });
+			Inven.tickets.Add(new PbufTicket { type = E_TICKET_TYPE.FIELD_BATTLE, count = 5 });
 
 			User = new PbufUser { uid = "1", name = "player", nickname = "Hero", my_character_idx = 1, tutorial_step = 100 };
 			User.characters.Add(character);
+			CreateItems(character);
+			CreateSkills(character);
+			CreateSocial();
+			CreateContent();
+			CreateBattle();
 		}
+
+		static partial void CreateItems(PbufCharacter character);
+		static partial void CreateSkills(PbufCharacter character);
+		static partial void CreateSocial();
+		static partial void CreateContent();
+		static partial void CreateBattle();
+		static partial void ServeItems(GameServer.Server server);
+		static partial void ServeSkills(GameServer.Server server);
+		static partial void ServeSocial(GameServer.Server server);
+		static partial void ServeContent(GameServer.Server server);
+		static partial void ServeBattle(GameServer.Server server);
 
 		static void Equip(PbufCharacter character, E_EQUIP_TYPE slot, string uid, int tid)
 		{
@@ -33,11 +60,24 @@ namespace Example
 			character.map_equip_item.Add(new MapEquipEntry { key = (int)slot, value = uid });
 		}
 
+		/// <summary>The money of a type that the account holds now (made at 0).</summary>
+		static PbufMoney Money(E_MONEY_TYPE type)
+		{
+			PbufMoney money = Inven.moneys.Find(m => m.type == type);
+			if (money == null) Inven.moneys.Add(money = new PbufMoney { type = type });
+			return money;
+		}
+
 		public static void Serve(GameServer.Server server)
 		{
 			server.Handle("game_ReqPlatformLogin", r => Login((ResPlatformLogin)r.Reply));
 			server.Handle("game_ReqAccountInven", r => ((ResAccountInven)r.Reply).inven = Inven);
 			server.Handle("game_town_ReqEnterTown", r => ((ResEnterTown)r.Reply).town = Town(((ReqEnterTown)r.Message).town_tid));
+			ServeItems(server);
+			ServeSkills(server);
+			ServeSocial(server);
+			ServeContent(server);
+			ServeBattle(server);
 		}
 
 		/// <summary>The town with a treasure box of each kind at its three box places.</summary>

@@ -65,40 +65,8 @@ namespace Example
 					}
 				});
 				Root<LobbySceneManager>("LobbySceneManager", m => { });
-				Root<LobbySceneUIManager>("LobbySceneUIManager", m =>
-				{
-					m.m_itemAcquireBroadcastUI = Path<ItemAcquireBroadcastUI>(m, "UI Root/Camera/ItemAcquireBroadcastUI", ui => Path<TweenPanelAlpha>(ui, "Panel", p => p.gameObject.AddComponent<UIPanel>()));
-					Path<HuntQuestPopup>(m, "UI Root/Camera/HuntQuestPopup", p => p.gameObject.SetActive(false));
-					Path<BannerUI>(m, "UI Root/Camera/BannerUI", p => p.gameObject.SetActive(false));
-					Path<Transform>(m, "UI Root/Camera/BlockPanel", p => p.gameObject.SetActive(false));
-					m.m_chatUIController = Path<ChatUIController>(m, "UI Root/Camera/ChatUI", Chat);
-					m.m_stoneSmashAlarmPopup = Path<LobbyStoneSmashAlarmPopup>(m, "UI Root/Camera/StoneSmashAlarmPopup", p =>
-					{
-						p.gameObject.SetActive(false);
-						Kids<UILabel>(p, "lbl_title", "lbl_text");
-						Button(p, "btn_hide");
-						Button(p, "btn_go_stone_smash");
-					});
-				});
+				Root<LobbySceneUIManager>("LobbySceneUIManager", Lobby.UI);
 			});
-		}
-
-		/// <summary>The main chat: its buttons, channel popup, tabs (all, guild), filters, input and
-		/// the two message lists. It shows when opened.</summary>
-		static void Chat(ChatUIController chat)
-		{
-			chat.gameObject.SetActive(false);
-			Button(chat, "btn_close");
-			Button(chat, "btn_channel_change");
-			Path<ChatChannelChangePopup>(chat, "popup_channel_change", p => { });
-			Tabs(chat, "Tab", "tab_all", "tab_guild");
-			Path<UICheckbox>(chat, "check_broadcast", c => { });
-			Path<UICheckbox>(chat, "check_whisper", c => { });
-			Button(chat, "btn_send");
-			Path<UIInput>(chat, "chat_input", i => { });
-			Button(chat, "btn_chat_target");
-			Path<ChatUI>(chat, "chat_normal", c => { });
-			Path<ChatUI>(chat, "chat_guild", c => { });
 		}
 
 		/// <summary>The four jobs' resource path tables. The clips are on the armours' models, so

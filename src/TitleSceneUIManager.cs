@@ -807,6 +807,8 @@ public class TitleSceneUIManager : MonoBehaviour
         {
             Singleton<IFunNetworkManager>.Instance.Connect_Chat_Server();
             MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+            MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
+            MainGameManager.GetClass().UpdateTicketList(res.inven.tickets);
             MainGameManager.GetClass().StartContentResetTimeCheck();
             // This flag picks the branch in StartDownloadJson: false enters town, true goes to
             // character selection or the tutorial.
@@ -829,6 +831,8 @@ public class TitleSceneUIManager : MonoBehaviour
             Singleton<IFunNetworkManager>.Instance.Connect_Chat_Server();
 
             MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+            MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
+            MainGameManager.GetClass().UpdateTicketList(res.inven.tickets);
             MainGameManager.GetClass().StartContentResetTimeCheck();
             // True marks a new account, so StartDownloadJson sends the player to the tutorial or
             // character selection instead of the town.

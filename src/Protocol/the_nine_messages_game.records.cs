@@ -31,6 +31,8 @@ namespace the_nine_messages_game
 		[ProtoMember(2)] public List<the_nine_messages_game_item.PbufConsumeItem> inven_consume { get; } = new List<the_nine_messages_game_item.PbufConsumeItem>();
 		[ProtoMember(3)] public List<the_nine_messages_game_item.PbufJewelItem> inven_jewel { get; } = new List<the_nine_messages_game_item.PbufJewelItem>();
 		[ProtoMember(4)] public List<the_nine_messages_game_skillbook.PbufSkillbook> inven_skillbook { get; } = new List<the_nine_messages_game_skillbook.PbufSkillbook>();
+		[ProtoMember(5)] public List<the_nine_messages_game_account.PbufMoney> moneys { get; } = new List<the_nine_messages_game_account.PbufMoney>();
+		[ProtoMember(6)] public List<the_nine_messages_game_account.PbufTicket> tickets { get; } = new List<the_nine_messages_game_account.PbufTicket>();
 	}
 
 	/// <summary>
