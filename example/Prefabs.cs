@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Example
 {
-	public static class Prefabs
+	public static partial class Prefabs
 	{
 		/// <summary>The bodies' resource names, in job order (DTResourcesInfo, DTCharacterInfo).</summary>
 		static readonly string[] s_jobs = { "blade", "shadow", "arrow", "spirit" };
@@ -73,7 +73,23 @@ namespace Example
 				Scenes.Kids<UILabel>(p.transform.Find("btn_enter_openfield"), "lbl_title", "lbl_ticket_count");
 				for (int i = 1; i <= 5; i++) Scenes.Path<StageItemIcon>(p, "stage_item_icons/icon_" + i, x => { });
 			});
+			RegisterItems();
+			RegisterSkills();
+			RegisterSocial();
+			RegisterContent();
+			RegisterBattle();
+			RegisterScenes();
+			RegisterTitle();
 		}
+
+		// Each part of the game's prefabs, in its own file (Prefabs.*.cs).
+		static partial void RegisterItems();
+		static partial void RegisterSkills();
+		static partial void RegisterSocial();
+		static partial void RegisterContent();
+		static partial void RegisterBattle();
+		static partial void RegisterScenes();
+		static partial void RegisterTitle();
 
 		/// <summary>A common popup's prefab at "Prefabs/UI/Popup/" and its type's name: kept hidden,
 		/// on a panel of its own.</summary>

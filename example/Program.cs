@@ -1,6 +1,7 @@
 // The start: does the engine's part. It registers the scene table, loads "Logo" as the game does,
 // runs the frame loop and delivers typed commands as the engine delivers input:
-//   click <object>        a click on the object of that name (its OnClick)
+//   click <object> [n]    a click on the active object of that name or path (its OnClick); with n,
+//                         the n-th of that name (from 1), for repeated rows
 //   type <object> <text>  text typed into that object (its OnInput)
 //   wait <frames>         lets that many frames pass
 //   quit
@@ -57,6 +58,25 @@ namespace Example
 			return 0;
 		}
 
+		/// <summary>The n-th active object (from 1) of that name or path, in the order the scene
+		/// holds them.</summary>
+		public static GameObject Nth(string name, int n)
+		{
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+				if (IsAt(go, name)) found.Add(go);
+			return n >= 1 && n <= found.Count ? found[n - 1] : null;
+		}
+
+		static bool IsAt(GameObject go, string path)
+		{
+			string[] names = path.Split('/');
+			Transform t = go.transform;
+			for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+				if (t == null || t.name != names[i]) return false;
+			return true;
+		}
+
 		/// <summary>Runs one command, then one frame; false on quit.</summary>
 		static bool Command(string line)
 		{
@@ -71,13 +91,16 @@ namespace Example
 					return true;
 				case "click":
 				case "type":
-					GameObject go = words.Length > 1 ? GameObject.Find(words[1]) : null;
+					int nth;
+					GameObject go = words.Length < 2 ? null
+						: words[0] == "click" && words.Length > 2 && int.TryParse(words[2], out nth) ? Nth(words[1], nth)
+						: GameObject.Find(words[1]);
 					if (go == null) Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''"));
 					else if (words[0] == "click") go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:
-					Console.WriteLine("commands: click <object> | type <object> <text> | wait <frames> | quit");
+					Console.WriteLine("commands: click <object> [n] | type <object> <text> | wait <frames> | quit");
 					return true;
 			}
 			EngineLoop.Frame();

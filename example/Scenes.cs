@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 
 namespace Example
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		static List<KeyValuePair<Component, Action>> s_roots = new List<KeyValuePair<Component, Action>>();
 		/// <summary>Made at run time (CharacterManager creates the characters, TreasureBoxManager
@@ -67,7 +67,15 @@ namespace Example
 				Root<LobbySceneManager>("LobbySceneManager", m => { });
 				Root<LobbySceneUIManager>("LobbySceneUIManager", Lobby.UI);
 			});
+			RegisterBattle();
+			RegisterScenes();
+			RegisterViewers();
 		}
+
+		// Each part of the game's other scenes, in its own file (Scenes.*.cs).
+		static partial void RegisterBattle();
+		static partial void RegisterScenes();
+		static partial void RegisterViewers();
 
 		/// <summary>The four jobs' resource path tables. The clips are on the armours' models, so
 		/// they list none.</summary>

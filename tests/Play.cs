@@ -22,10 +22,11 @@ public static class Play
 		EngineLoop.Frame();
 	}
 
-	/// <summary>A click on the active object of that name, as the example delivers it.</summary>
-	public static void Click(string name)
+	/// <summary>A click on the active object of that name or path (with n, the n-th of them), as
+	/// the example delivers it.</summary>
+	public static void Click(string name, int n = 0)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = n > 0 ? Example.Program.Nth(name, n) : GameObject.Find(name);
 		Assert.True(go != null, "no active object named " + name);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 	}

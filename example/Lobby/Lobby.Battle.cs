@@ -20,8 +20,6 @@ namespace Example
 
 		static void Sinsu(SinsuBattleBaseController s) { }
 
-		static void StoneSmash(StoneSmashController s) { }
-
 		static void PartyRaid(PartyRaidController s) { }
 
 		static void DefenseStage(DefenseStageController s) { }

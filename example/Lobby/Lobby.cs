@@ -21,6 +21,7 @@ namespace Example
 			Social(m);
 			Content(m);
 			Battle(m);
+			OtherScenes(m);
 
 			m.m_baseTopbarController = Path<LobbySubBaseTopBarController>(m, Cam + "BaseTopBar", bar =>
 			{
