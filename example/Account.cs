@@ -41,6 +41,7 @@ namespace Example
 			CreateSocial();
 			CreateContent();
 			CreateBattle();
+			CreateScenes();
 		}
 
 		static partial void CreateItems(PbufCharacter character);
@@ -48,11 +49,14 @@ namespace Example
 		static partial void CreateSocial();
 		static partial void CreateContent();
 		static partial void CreateBattle();
+		static partial void CreateScenes();
 		static partial void ServeItems(GameServer.Server server);
 		static partial void ServeSkills(GameServer.Server server);
 		static partial void ServeSocial(GameServer.Server server);
 		static partial void ServeContent(GameServer.Server server);
 		static partial void ServeBattle(GameServer.Server server);
+		static partial void ServeScenes(GameServer.Server server);
+		static partial void ServeTitle(GameServer.Server server);
 
 		static void Equip(PbufCharacter character, E_EQUIP_TYPE slot, string uid, int tid)
 		{
@@ -78,6 +82,8 @@ namespace Example
 			ServeSocial(server);
 			ServeContent(server);
 			ServeBattle(server);
+			ServeScenes(server);
+			ServeTitle(server);
 		}
 
 		/// <summary>The town with a treasure box of each kind at its three box places.</summary>

@@ -64,7 +64,7 @@ namespace Example
 						m.m_treasurBoxPos[i].position = new Vector3(4f * i - 4f, 0f, 6f);
 					}
 				});
-				Root<LobbySceneManager>("LobbySceneManager", m => { });
+				Root<LobbySceneManager>("LobbySceneManager", Lobby.Town);
 				Root<LobbySceneUIManager>("LobbySceneUIManager", Lobby.UI);
 			});
 			RegisterBattle();

@@ -19,6 +19,9 @@ namespace Example
 			m.m_missionQuestTalkPopup = Path<MissionQuestTalkPopup>(m, Cam + "MissionQuestTalkPopup", MissionTalk);
 		}
 
+		/// <summary>The town: its NPCs.</summary>
+		internal static void Town(LobbySceneManager m) { }
+
 		static void Quest(QuestUIController s) { }
 
 		static void Shop(ShopUI s) { }
