@@ -4,6 +4,7 @@
 //                         the n-th of that name (from 1), for repeated rows
 //   type <object> <text>  text typed into that object (its OnInput)
 //   wait <frames>         lets that many frames pass
+//   show <object>         prints what the screen shows under that object: its active labels' texts
 //   quit
 // The engine's log goes to standard output, an error that repeats shown once (as the engine's
 // console collapses them). With input from a file or pipe, the program ends after the last command
@@ -89,6 +90,12 @@ namespace Example
 				case "wait":
 					EngineLoop.Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
 					return true;
+				case "show":
+					GameObject shown = words.Length > 1 ? GameObject.Find(words[1]) : null;
+					if (shown == null) Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''"));
+					else foreach (UILabel label in shown.GetComponentsInChildren<UILabel>())
+						if (!string.IsNullOrEmpty(label.text)) Console.WriteLine("  " + label.name + ": " + label.text);
+					return true;
 				case "click":
 				case "type":
 					int nth;
@@ -100,7 +107,7 @@ namespace Example
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:
-					Console.WriteLine("commands: click <object> [n] | type <object> <text> | wait <frames> | quit");
+					Console.WriteLine("commands: click <object> [n] | type <object> <text> | wait <frames> | show <object> | quit");
 					return true;
 			}
 			EngineLoop.Frame();
