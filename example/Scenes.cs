@@ -111,14 +111,15 @@ namespace Example
 		}
 
 		/// <summary>Serialized fields that the scene data leaves empty: an object for a
-		/// reference (the child named after the field, made if there is none), an empty array or
-		/// list, an empty string, a new serializable record.</summary>
+		/// reference (the child named after the field, made if there is none; three levels deep),
+		/// an empty array or list, an empty string, a new serializable record.</summary>
 		internal static void Fill(Component c, int depth)
 		{
 			foreach (FieldInfo f in EngineLoop.SerializedFields(c.GetType()))
 			{
 				Type t = f.FieldType;
 				if (f.GetValue(c) != null || t.IsAbstract || Array.Exists(s_madeAtRunTime, r => r.IsAssignableFrom(t))) continue;
+				if (depth > 2 && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) continue;
 				Transform named = c.transform.Find(f.Name);
 				GameObject kid = named != null ? named.gameObject : null;
 				if (t == typeof(GameObject))
@@ -132,7 +133,7 @@ namespace Example
 					Component value = root.Key ?? kid.GetComponent(t) ?? kid.AddComponent(t);
 					if (value is CButton && value.GetComponent<BoxCollider>() == null) value.gameObject.AddComponent<BoxCollider>();
 					f.SetValue(c, value);
-					if (root.Key == null && depth < 2) Fill(value, depth + 1);
+					if (root.Key == null) Fill(value, depth + 1);
 				}
 				else if (t.IsArray)
 					f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));

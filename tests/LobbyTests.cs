@@ -34,4 +34,31 @@ public class LobbyTests
 		log.AddRange(Log(() => { SceneManager.LoadScene("Title"); EngineLoop.Frames(10); }));
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
+
+	[Fact]
+	public void TheTopBarShowsTheAccountsMoneyAndEachMenuScreenOpensWithItsTitleAndGoesBack()
+	{
+		LoginTests.Login();
+		EngineLoop.Frames(30);
+		LobbySceneUIManager lobby = LobbySceneUIManager.GetClass();
+		Assert.Equal("50,000", lobby.m_baseTopbarController.lbl_gold.text);
+		Assert.Equal(10, MainGameManager.GetClass().GetTicketCount(E_TICKET_TYPE.STAGE));
+
+		List<string> log = Log(() =>
+		{
+			foreach (E_LOBBY_UI_SUB_TYPE type in lobby.m_lobbyAllMenuPopup.m_menuTypes)
+			{
+				Play.Click("btn_all_menu");
+				Play.Click("btn_menu_" + type);
+				EngineLoop.Frames(5);
+				Assert.Equal(type, lobby.m_nowSelectUISubType);
+				Assert.Equal(GameDataManager.GetClass().GetEnumText(type), lobby.m_lobbySubTobBarController.lbl_title.text);
+				Assert.NotEqual("", lobby.m_lobbySubTobBarController.lbl_title.text);
+				Play.Click("btn_back");
+				EngineLoop.Frames(5);
+				Assert.Equal(E_LOBBY_UI_SUB_TYPE.BASE, lobby.m_nowSelectUISubType);
+			}
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
 }
