@@ -35,8 +35,7 @@ public class AcceptItemPopup : SystemCommonPopupBase
 
 		Hide();
 
-		// The mail record carries no uid yet, so the request names the mail by an empty uid.
 		if (funcAccept != null)
-			funcAccept(string.Empty, m_mail.attach_category, m_mail);
+			funcAccept(m_mail.uid, m_mail.attach_category, m_mail);
 	}
 }

@@ -70,7 +70,11 @@ public class ChatUI : MonoBehaviour
 
 	void RefreshMessages()
 	{
-		m_listMessage = ChatManager.Instance.GetMessages(m_group, m_filter);
+		// A guild log shows the guild's chat, a type of its own, whatever the filter holds.
+		eChat_Message_Type filter = (m_group == eChat_Message_Group.Guild) ? (m_filter | eChat_Message_Type.Guild) : m_filter;
+		m_listMessage = ChatManager.Instance.GetMessages(m_group, filter);
+		if (m_listMessage.Count > 0)
+			Debug.Log("ChatUI " + name + ": " + m_listMessage[m_listMessage.Count - 1].GetCompleteMessage());
 
 		if (m_draggablePanel == null)
 			return;

@@ -46,6 +46,7 @@ public class FriendListScrollView : MonoBehaviour
 			nCount = m_listFriendInfo.Count;
 		}
 
+		Debug.Log("FriendListScrollView " + m_tabType + ": " + string.Join(", ", m_tabType == E_FRIEND_TAP.MY_FRIEND ? m_listFriend.ConvertAll(f => f.info.name) : m_listFriendInfo.ConvertAll(f => f.name)));
 		if (nCount == 0)
 			return;
 

@@ -67,6 +67,7 @@ public partial class GameDataManager : MonoBehaviour
 			new KeyValuePair<string, DeleFuncObject>("DTEnumTextInfo", ParserDTEnumTextInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTBgmSoundInfo", ParserDTBgmSoundInfo),
 			new KeyValuePair<string, DeleFuncObject>("DTFxSoundInfo", ParserDTFxSoundInfo),
+			new KeyValuePair<string, DeleFuncObject>("DTClanConnectReward", ParserDTClanConnectReward),
 			new KeyValuePair<string, DeleFuncObject>("DTClanGrade", ParserDTClanGrade),
 			new KeyValuePair<string, DeleFuncObject>("DTClanMark", ParserDTClanMark),
 			new KeyValuePair<string, DeleFuncObject>("DTColorRGB", ParserDTColorRGB),

@@ -229,6 +229,31 @@ public partial class GameDataManager : MonoBehaviour
 	}
 	#endregion	// DTClanGrade
 
+	#region DTClanConnectReward
+	/// <summary>
+	/// 3 columns: attendance reward step, money type, value.
+	/// </summary>
+	public void ParserDTClanConnectReward(object obj)
+	{
+		foreach (string[] v in TableRows(obj))
+		{
+			int i = 0;
+
+			DTClanConnectReward info = new DTClanConnectReward();
+			info._nStep = Value.GetInt(ref v[i++]);
+			info.m_moneyType = (E_MONEY_TYPE)int.Parse(v[i++]);
+			info._nValue = Value.GetInt(ref v[i++], true);
+
+			m_listDTClanConnectReward.Add(info);
+		}
+	}
+
+	public DTClanConnectReward GetDTClanConnectReward(int nStep)
+	{
+		return m_listDTClanConnectReward.Find(info => info._nStep == nStep);
+	}
+	#endregion	// DTClanConnectReward
+
 	#region DTClanMark
 	/// <summary>
 	/// 4 columns: tid, type (1 main, 2 background, tinted with the emblem color, 3 outline), icon

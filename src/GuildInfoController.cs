@@ -3,7 +3,8 @@ using the_nine_messages_game_guild;
 
 /// <summary>
 /// The first tab of the guild member screen: the guild's name and master, the player's own grade and
-/// guild points, and the daily attendance check, which refreshes the guild when it goes through.
+/// guild points, the daily attendance check, which refreshes the guild when it goes through, and the
+/// attendance rewards.
 /// </summary>
 public class GuildInfoController : MonoBehaviour
 {
@@ -13,11 +14,20 @@ public class GuildInfoController : MonoBehaviour
 	public UILabel m_lblMyPoint;
 	public CButton m_btnAttendance;
 	public GameObject obj_newAttendance;
+	// the attendance rewards, a button per step (index + 1), and the popup that shows one taken
+	public CButton[] m_btnRewards;
+	public GuildRewardPopup m_rewardPopup;
 
 	public void Init()
 	{
 		if (m_btnAttendance != null)
 			m_btnAttendance.m_btnFun = OnAttendance;
+
+		for (int i = 0; m_btnRewards != null && i < m_btnRewards.Length; i++)
+		{
+			int nStep = i + 1;
+			m_btnRewards[i].m_btnFun = () => OnReward(nStep);
+		}
 	}
 
 	/// <summary>
@@ -57,6 +67,35 @@ public class GuildInfoController : MonoBehaviour
 		GuildSubsciberController subController = GetComponentInParent<GuildSubsciberController>();
 		if (subController != null)
 			subController.GetGuildInfo();
+	}
+
+	void OnReward(int nStep)
+	{
+		string strGuildUid = MainGameManager.GetClass().NetUserInfoMine.User.guild_uuid;
+		if (string.IsNullOrEmpty(strGuildUid))
+			return;
+
+		Singleton<IFunNetworkManager>.Instance.RequestGuildAttendanceReward(strGuildUid, nStep, RecvGuildAttendanceReward);
+	}
+
+	/// <summary>
+	/// The reply carries the money's new total; the popup shows what was added.
+	/// </summary>
+	void RecvGuildAttendanceReward(RequestIFun reqIFun)
+	{
+		if (reqIFun.m_objRecv == null)
+			return;
+
+		ResGuildAttendanceReward res = reqIFun.m_objRecv as ResGuildAttendanceReward;
+		if (res.result != the_nine_messages_result.E_PROTO_RESULT.OK || res.money == null)
+			return;
+
+		int nBefore = MainGameManager.GetClass().GetMoney(res.money.type);
+		MainGameManager.GetClass().UpdateMoney(res.money);
+		LobbySubTopBarController.GetClass().UpdateMoney();
+
+		if (m_rewardPopup != null)
+			m_rewardPopup.Show(res.money, MainGameManager.GetClass().GetMoney(res.money.type) - nBefore, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetStaticText(30000927), null);
 	}
 
 	static void SetText(UILabel label, string text)

@@ -72,6 +72,7 @@ public class GuildScrollView : MonoBehaviour
 
 	void RefreshRows()
 	{
+		Debug.Log("GuildScrollView " + e_type + ": " + string.Join(", ", m_listMember.ConvertAll(member => member.nickname)));
 		if (m_draggablePanel == null)
 			return;
 

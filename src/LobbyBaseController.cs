@@ -4,8 +4,8 @@ using UnityEngine;
 using the_nine_define;
 
 /// <summary>
-/// The lobby's town view screen (BASE): the quest button's reward mark, the world boss ranking card
-/// and the way into the real-time PvP lobby.
+/// The lobby's town view screen (BASE): the quest button's reward mark, the world boss ranking card,
+/// the way into the real-time PvP lobby and the small chat.
 /// </summary>
 public class LobbyBaseController : LobbyUIControllerBase
 {
@@ -19,6 +19,8 @@ public class LobbyBaseController : LobbyUIControllerBase
 	public LobbyWorldRaidRankingPopup m_worldRankingPopup;
 	// on the quest button while some quest's reward can be taken
 	public GameObject obj_questNotiMark;
+	// the small chat; its button opens the main chat
+	public SimpleChatUIController m_simpleChatUI;
 
 	public static LobbyBaseController GetClass()
 	{
@@ -28,6 +30,20 @@ public class LobbyBaseController : LobbyUIControllerBase
 	public override void Init()
 	{
 		s_instance = this;
+
+		if (m_simpleChatUI != null)
+			m_simpleChatUI.Init();
+	}
+
+	/// <summary>
+	/// The small chat reopens with the town view.
+	/// </summary>
+	public override void Show()
+	{
+		base.Show();
+
+		if (m_simpleChatUI != null)
+			m_simpleChatUI.Show(LobbySceneUIManager.GetClass().ShowMainChatUI);
 	}
 
 	void OnDestroy()

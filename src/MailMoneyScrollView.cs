@@ -18,6 +18,7 @@ public class MailMoneyScrollView : MonoBehaviour
 
 		// A copy is kept, so the mailbox can change its own list while rows still point at mails.
 		m_listMail = new List<PbufMail>(mailList);
+		Debug.Log("MailMoneyScrollView: " + string.Join(", ", m_listMail.ConvertAll(mail => mail.attach_category.ToString())));
 
 		if (m_listMail.Count > 0)
 			m_draggablePanel.Init(m_listMail.Count, SetRow);

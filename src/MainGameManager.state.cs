@@ -138,6 +138,7 @@ public partial class MainGameManager : MonoBehaviour
 			return userInfo;
 
 		userInfo.User.uid = string.IsNullOrEmpty(uid) ? otherChar.account_uuid : uid;
+		userInfo.User.nickname = otherChar.nickname;
 
 		PbufCharacter character = new PbufCharacter();
 		character.char_id = otherChar.char_id;

@@ -81,6 +81,7 @@ namespace the_nine_messages_game
 		[ProtoMember(4)] public List<MapCharacterAbilityEntry> map_character_stat { get; } = new List<MapCharacterAbilityEntry>();
 		[ProtoMember(5)] public List<the_nine_messages_game_item.PbufEquipItem> equip_item { get; } = new List<the_nine_messages_game_item.PbufEquipItem>();
 		[ProtoMember(6)] public the_nine_messages_game_account.PbufSoulStone soulstone { get; set; }
+		[ProtoMember(7)] public string nickname { get; set; }
 	}
 
 	[ProtoContract]

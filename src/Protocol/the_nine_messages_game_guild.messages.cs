@@ -171,7 +171,45 @@ namespace the_nine_messages_game_guild
 	}
 
 	[ProtoContract]
+	public class ResChangeGuildEmblem : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney money { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResChangeGuildName : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney money { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResChangeGuildNotice : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
 	public class ResCreateGuild : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public the_nine_messages_game_account.PbufMoney money { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResGuildAttendance : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
+	public class ResGuildAttendanceReward : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
@@ -187,12 +225,26 @@ namespace the_nine_messages_game_guild
 	}
 
 	[ProtoContract]
+	public class ResGuildBanish : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
 	public class ResGuildInfo : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufGuild guild { get; set; }
 		[ProtoMember(3)] public PbufGuildMember my_info { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResGuildMasterHandOver : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 	}
 
 	[ProtoContract]

@@ -6,5 +6,6 @@ namespace the_nine_messages_game_mail
 	public class PbufMail : Extensible
 	{
 		[ProtoMember(1)] public the_nine_define.E_CATEGORY_TYPE attach_category { get; set; }
+		[ProtoMember(2)] public string uid { get; set; }
 	}
 }
