@@ -228,10 +228,15 @@ namespace Example
 			});
 			server.Handle("game_guild_ReqChangeGuildName", r =>
 			{
+				DTFixValue fix = GameDataManager.GetClass().m_dtFixValue;
 				s_guild.info.name = User.guild = ((ReqChangeGuildName)r.Message).change_name;
-				((ResChangeGuildName)r.Reply).money = Pay(GameDataManager.GetClass().m_dtFixValue.m_nChangeClanNameMoneyType, GameDataManager.GetClass().m_dtFixValue.nChangeClanNameValue);
+				((ResChangeGuildName)r.Reply).money = Pay(fix.m_nChangeClanNameMoneyType, fix.nChangeClanNameValue);
 			});
-			server.Handle("GUILD_ReqChangeGuildEmblem", r => ((ResChangeGuildEmblem)r.Reply).money = Pay(GameDataManager.GetClass().m_dtFixValue.m_nChangeClanMarkMoneyType, GameDataManager.GetClass().m_dtFixValue.nChangeClanMarkValue));
+			server.Handle("GUILD_ReqChangeGuildEmblem", r =>
+			{
+				DTFixValue fix = GameDataManager.GetClass().m_dtFixValue;
+				((ResChangeGuildEmblem)r.Reply).money = Pay(fix.m_nChangeClanMarkMoneyType, fix.nChangeClanMarkValue);
+			});
 			server.Handle("GUILD_ReqGuildAttendance", r => s_members.Find(m => m.account_uid == User.uid).last_login = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 			server.Handle("GUILD_ReqGuildAttendanceReward", r =>
 			{

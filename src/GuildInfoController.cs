@@ -94,8 +94,10 @@ public class GuildInfoController : MonoBehaviour
 		MainGameManager.GetClass().UpdateMoney(res.money);
 		LobbySubTopBarController.GetClass().UpdateMoney();
 
+		int nGain = MainGameManager.GetClass().GetMoney(res.money.type) - nBefore;
+		Debug.Log("GuildInfoController: reward " + res.money.type + " +" + nGain);
 		if (m_rewardPopup != null)
-			m_rewardPopup.Show(res.money, MainGameManager.GetClass().GetMoney(res.money.type) - nBefore, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetStaticText(30000927), null);
+			m_rewardPopup.Show(res.money, nGain, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetStaticText(30000927), null);
 	}
 
 	static void SetText(UILabel label, string text)
