@@ -28,6 +28,7 @@ namespace Example
 				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
 				Root<LogoSceneUIManager>("LogoSceneUIManager", m => { Fill(m, 0); m.sequence.Duration = 2f; });
 				Root<CharResPathInfoManager>("CharResPathInfoManager", CharResPaths);
+				Root<FadeInOutManager>("FadeInOutManager", m => Path<UnityEngine.UI.Image>(m, "Canvas/Image", x => { }));
 			});
 			Add("Title", () =>
 			{

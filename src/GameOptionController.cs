@@ -93,6 +93,7 @@ public class GameOptionController : SystemCommonPopupBase
 	public void PushSetting(bool bPushEnable)
 	{
 		SetPushCheck(bPushEnable);
+		Debug.Log("GameOptionController: push " + (bPushEnable ? "on" : "off"));
 	}
 
 	/// <summary>

@@ -237,6 +237,12 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 		AddLoginSend(send_msg, MessageType.game_skill_ReqUpgradeSkillBook, MessageType.game_skill_ResUpgradeSkillBook, recvFunc, true);
 	}
 
+	public void ReqEquipSkillbook(int skillTid, string skillBookUid, int slotIndex, DeleFuncIFun recvFunc)
+	{
+		ReqEquipSkillbook send_msg = new ReqEquipSkillbook { skill_tid = skillTid, skillbook_uid = skillBookUid, slot_index = slotIndex };
+		AddLoginSend(send_msg, MessageType.game_skill_ReqEquipSkillbook, MessageType.game_skill_ResEquipSkillbook, recvFunc, true);
+	}
+
 	public void ReqUnEquipSkillbook(int skillTid, string skillBookUid, int slotIndex, DeleFuncIFun recvFunc)
 	{
 		ReqUnEquipSkillbook send_msg = new ReqUnEquipSkillbook { skill_tid = skillTid, skillbook_uid = skillBookUid, slot_index = slotIndex };

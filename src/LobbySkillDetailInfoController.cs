@@ -15,6 +15,11 @@ public class LobbySkillDetailInfoController : LobbyUIControllerBase
 	int _selectSlotIndex = 0;
 	List<DTSkillInfo> _activeSkillList = new List<DTSkillInfo>();
 
+	public override E_LOBBY_UI_SUB_TYPE UI_TYPE
+	{
+		get { return E_LOBBY_UI_SUB_TYPE.SKILL_DETAIL_INFO; }
+	}
+
 	public the_nine_define.E_SKILL_PRESET_TYPE SelectPrestType
 	{
 		get; set;

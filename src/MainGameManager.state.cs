@@ -620,13 +620,13 @@ public partial class MainGameManager : MonoBehaviour
 		switch (grapicState)
 		{
 			case E_OPTION_GRAPIC_STATE.LOW:
-				SetGrapicValues(info, false, false, false, false, 35, 960, 540, 1);
+				SetGrapicValues(info, false, false, false, false, 35, 960, 540, 1, 0);
 				break;
 			case E_OPTION_GRAPIC_STATE.NORMAL:
-				SetGrapicValues(info, false, true, false, true, 40, 1024, 576, 0);
+				SetGrapicValues(info, false, true, false, true, 40, 1024, 576, 0, 0);
 				break;
 			case E_OPTION_GRAPIC_STATE.HIGH:
-				SetGrapicValues(info, true, true, true, true, 45, 1280, 720, 2);
+				SetGrapicValues(info, true, true, true, true, 45, 1280, 720, 2, 1);
 				break;
 		}
 
@@ -638,13 +638,17 @@ public partial class MainGameManager : MonoBehaviour
 
 		PlayerPrefs.SetInt(KEY_GRAPIC_STATE, (int)grapicState);
 		m_nineLocalUserInfo.SaveGrapicState();
+		Debug.Log(string.Format("Graphics {0}: hdr {1}, bloom {2}, motion blur {3}, shadow {4}, {5} fps, {6}x{7}, brightness {8}, hit fx {9}, skill fx {10}",
+			grapicState, info.m_bHdr, info.m_bBloom, info.m_bMotionBlur, info.m_bShdow, info.m_nFrameRate, info.m_nScreenWidth, info.m_nScreenHight,
+			info.m_nScreenBrightness, info.m_nHitFxState, info.m_nSkillFxState));
 	}
 
 	/// <summary>
-	/// A preset: nFxState is both the hit and the skill effect level.
+	/// A preset: the hit effect level (0 to 2) and the skill effect level (0 or 1, as its option's two
+	/// buttons).
 	/// </summary>
 	static void SetGrapicValues(GrapicStateInfo info, bool bHdr, bool bBloom, bool bMotionBlur, bool bShadow,
-		int nFrameRate, int nScreenWidth, int nScreenHight, int nFxState)
+		int nFrameRate, int nScreenWidth, int nScreenHight, int nHitFxState, int nSkillFxState)
 	{
 		info.m_bHdr = bHdr;
 		info.m_bBloom = bBloom;
@@ -653,8 +657,8 @@ public partial class MainGameManager : MonoBehaviour
 		info.m_nFrameRate = nFrameRate;
 		info.m_nScreenWidth = nScreenWidth;
 		info.m_nScreenHight = nScreenHight;
-		info.m_nHitFxState = nFxState;
-		info.m_nSkillFxState = nFxState;
+		info.m_nHitFxState = nHitFxState;
+		info.m_nSkillFxState = nSkillFxState;
 	}
 
 	/// <summary>

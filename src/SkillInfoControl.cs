@@ -2,10 +2,12 @@ using UnityEngine;
 using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_skill;
+using the_nine_messages_game_skillbook;
 
 /// <summary>
 /// Skill information panel of the lobby skill screen: icon, name, description, equip cost and,
-/// for a learned skill, its ability option.
+/// for a learned skill, its ability option; the skill's book slot ("book_slot": the equipped book
+/// of the skill's series) and the button to the skill detail screen ("btn_detail").
 /// </summary>
 public class SkillInfoControl : MonoBehaviour
 {
@@ -14,6 +16,7 @@ public class SkillInfoControl : MonoBehaviour
 	UILabel _lblDesc;
 	UILabel _lblCost;
 	UILabel _lblAttr;
+	SkillBookSlotInfo _bookSlot;
 
 	/// <summary>Tid of the skill shown, 0 before any.</summary>
 	public int _skillTid = 0;
@@ -25,6 +28,11 @@ public class SkillInfoControl : MonoBehaviour
 		_lblDesc = transform.FindChildComponent<UILabel>("lbl_desc");
 		_lblCost = transform.FindChildComponent<UILabel>("lbl_cost");
 		_lblAttr = transform.FindChildComponent<UILabel>("lbl_attr");
+		_bookSlot = transform.FindChildComponent<SkillBookSlotInfo>("book_slot");
+
+		CButton btnDetail = transform.FindChildComponent<CButton>("btn_detail");
+		if (btnDetail != null)
+			btnDetail.m_btnFun = OnBtnDetail;
 	}
 
 	public void SetSkill(int skillTid)
@@ -52,6 +60,30 @@ public class SkillInfoControl : MonoBehaviour
 		PbufCharacter character = MainGameManager.GetClass().GetSelectedCharacter();
 		PbufSkill skill = character.GetLearnSkillInfo(E_SKILL_TYPE.ACTIVE, skillTid);
 		SetText(_lblAttr, skill != null ? GameDataManager.GetClass().GetAbilityOptionString((E_ABILITY_TYPE)skill.ability_type, skill.ability_value) : string.Empty);
+
+		// The slot's equip button opens the book screen; an empty slot only when a spare book of
+		// the skill's series is at hand.
+		if (_bookSlot != null)
+		{
+			PbufAccountInven inven = MainGameManager.GetClass().NetUserInfoMine.Inven;
+			PbufSkillbook book = inven.inven_skillbook.Find((PbufSkillbook b) => b.equipped && GameDataManager.GetClass().GetDTSkillBookInfo(b.tid).seriesId == skillTid);
+			_bookSlot.SetData(book, inven.HaveSkillBook(skillTid));
+		}
+	}
+
+	/// <summary>
+	/// Opens the lobby's skill detail screen on this skill and the preset being edited.
+	/// </summary>
+	void OnBtnDetail()
+	{
+		LobbySceneUIManager lobbyUI = LobbySceneUIManager.GetClass();
+		if (lobbyUI == null)
+			return;
+
+		LobbySkillDetailInfoController detail = lobbyUI.FindLobbySubUIObject<LobbySkillDetailInfoController>();
+		detail.SelectSkillId = _skillTid;
+		detail.SelectPrestType = LobbySkillController.GetClass().Preset_Type;
+		lobbyUI.SetNowSelectUISubType(E_LOBBY_UI_SUB_TYPE.SKILL_DETAIL_INFO);
 	}
 
 	static void SetText(UILabel label, string text)

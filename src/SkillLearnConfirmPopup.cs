@@ -1,4 +1,5 @@
 using UnityEngine;
+using the_nine_messages_game_skill;
 using the_nine_messages_game_skillbook;
 
 /// <summary>
@@ -59,8 +60,33 @@ public class SkillLearnConfirmPopup : SystemCommonPopupBase
 	{
 		Hide();
 
-		// The protocol has no request that fits a skill book into a slot yet, so the choice goes no
-		// further than this log.
-		Debug.LogWarning("SkillLearnConfirmPopup: no request to fit skill book " + m_selectSkillBook.uid + " into slot " + m_nSlotIndex);
+		DTSkillbookInfo info = GameDataManager.GetClass().GetDTSkillBookInfo(m_selectSkillBook.tid);
+		IFunNetworkManager.Instance.ReqEquipSkillbook(info.seriesId, m_selectSkillBook.uid, m_nSlotIndex, RecvEquipSkillbook);
+	}
+
+	/// <summary>
+	/// The skill (learned with its first book) and the books that changed go into the account; the
+	/// skill screen then shows the skill with its book.
+	/// </summary>
+	void RecvEquipSkillbook(RequestIFun reqIFun)
+	{
+		if (reqIFun.m_objRecv == null)
+			return;
+
+		ResEquipSkillbook recvMessage = reqIFun.m_objRecv as ResEquipSkillbook;
+		if (recvMessage.result != the_nine_messages_result.E_PROTO_RESULT.OK)
+			return;
+
+		MainGameManager.GetClass().GetSelectedCharacter().UpdateSkill(recvMessage.skill);
+
+		the_nine_messages_game.PbufAccountInven inven = MainGameManager.GetClass().NetUserInfoMine.Inven;
+		inven.UpdateSkillBookItem(recvMessage.skillbook);
+		if (recvMessage.release_skillbook != null)
+			inven.UpdateSkillBookItem(recvMessage.release_skillbook);
+
+		LobbySkillController controller = LobbySkillController.GetClass();
+		controller.UpdateUI();
+		controller.SkillListItemSelect(recvMessage.skill.tid);
+		controller.SkillBooKLearnPopupShow(recvMessage.skillbook, m_nSlotIndex);
 	}
 }

@@ -444,9 +444,10 @@ public enum E_LOBBY_UI_SUB_TYPE
 	POINT_PVP,
   INFINITI_TOWER,
 	GUILD,
+	// The skill screen's detail screen.
+	SKILL_DETAIL_INFO,
   /// <summary>
-  /// WORLD_RAID is pinned at 28 while GUILD falls on 26. That leaves 27 without a name and makes
-  /// COUNT 29, not the number of screens.
+  /// WORLD_RAID is pinned at 28, right after SKILL_DETAIL_INFO (27); COUNT is 29.
   /// </summary>
   WORLD_RAID = 28,
   COUNT

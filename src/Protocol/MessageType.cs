@@ -265,5 +265,7 @@ namespace Fun
 		game_sync_pvp_ReqSyncPvpReconnect = 8441,
 		game_skill_ReqAutoEquipSkill = 8442,
 		game_skill_ResAutoEquipSkill = 8443,
+		game_skill_ReqEquipSkillbook = 8444,
+		game_skill_ResEquipSkillbook = 8445,
 	}
 }

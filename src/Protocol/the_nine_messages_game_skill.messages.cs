@@ -22,6 +22,18 @@ namespace the_nine_messages_game_skill
 	}
 
 	/// <summary>
+	/// Fits a skill book into a skill's slot (the skill is learned with its first book); the reply
+	/// is ResEquipSkillbook.
+	/// </summary>
+	[ProtoContract]
+	public class ReqEquipSkillbook : Extensible
+	{
+		[ProtoMember(1)] public int skill_tid { get; set; }
+		[ProtoMember(2)] public string skillbook_uid { get; set; }
+		[ProtoMember(3)] public int slot_index { get; set; }
+	}
+
+	/// <summary>
 	/// Takes a skill book out of a skill's slot; the reply is ResUnEquipSkillbook.
 	/// </summary>
 	[ProtoContract]
@@ -57,6 +69,19 @@ namespace the_nine_messages_game_skill
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public List<PbufSkill> change_skill_list { get; } = new List<PbufSkill>();
 		[ProtoMember(3)] public List<MapSkillPresetEntry> map_skill_preset { get; } = new List<MapSkillPresetEntry>();
+	}
+
+	/// <summary>
+	/// The skill with its book, the book fitted and the one it replaced (none for an empty slot).
+	/// </summary>
+	[ProtoContract]
+	public class ResEquipSkillbook : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public PbufSkill skill { get; set; }
+		[ProtoMember(3)] public the_nine_messages_game_skillbook.PbufSkillbook skillbook { get; set; }
+		[ProtoMember(4)] public the_nine_messages_game_skillbook.PbufSkillbook release_skillbook { get; set; }
 	}
 
 	[ProtoContract]
