@@ -60,6 +60,7 @@ public class SkillInfoControl : MonoBehaviour
 		PbufCharacter character = MainGameManager.GetClass().GetSelectedCharacter();
 		PbufSkill skill = character.GetLearnSkillInfo(E_SKILL_TYPE.ACTIVE, skillTid);
 		SetText(_lblAttr, skill != null ? GameDataManager.GetClass().GetAbilityOptionString((E_ABILITY_TYPE)skill.ability_type, skill.ability_value) : string.Empty);
+		Debug.Log("SkillInfoControl: " + skillInfo.GetName() + (skill != null ? " | " + _lblAttr.text : " | not learned"));
 
 		// The slot's equip button opens the book screen; an empty slot only when a spare book of
 		// the skill's series is at hand.

@@ -81,6 +81,7 @@ public class SkillsTests
 			Assert.Equal(3102, MainGameManager.GetClass().NetUserInfoMine.Inven.GetSkillBookItem("sb1").tid);
 			Assert.Equal(49000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
 			EngineLoop.Frames(90);
+			Assert.Equal("0/10", Text("Panel_top_info/label_item_select_count"));
 			Tap("btn_exit", "btn_back");
 
 			// The skill book screen: the grade 2 spare book up with the last book of its series.

@@ -151,6 +151,13 @@ namespace Example
 				Path<UISprite>(c, "SelectBookScrollview/Panel_back/none_" + i, x => { });
 				Path<CItemSlot>(c, "SelectBookScrollview/Panel_item/select_book" + i, BookCell);
 			}
+			// The sequence shows the book's new state halfway through.
+			c.seq_levelup = Path<WellFired.USSequencer>(c, "seq_levelup", seq => Path<WellFired.USSendMessageEvent>(seq, "SequenceSecondStep", e =>
+			{
+				e.receiver = c.gameObject;
+				e.action = "SequenceSecondStep";
+				e.FireTime = 0.5f;
+			}));
 			Transform lights = Child(c, "grade_light").transform;
 			c.obj_grade_light_effect = new GameObject[(int)the_nine_define.E_ITEM_GRADE.GRADE_7 + 1];
 			for (int i = 0; i < c.obj_grade_light_effect.Length; i++) c.obj_grade_light_effect[i] = Child(lights, "light_" + i);

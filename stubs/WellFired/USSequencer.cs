@@ -1,6 +1,6 @@
 // Stand-in for the WellFired uSequencer cut-scene player: a sequence plays for its Duration of
 // game time, then stops and reports PlaybackFinished. Its timelines (animation, sound, camera)
-// are not played.
+// are not played; its message events (USSendMessageEvent, under the sequence) are sent.
 using UnityEngine;
 
 namespace WellFired
@@ -29,11 +29,24 @@ namespace WellFired
 		void Update()
 		{
 			if (!IsPlaying) return;
+			float was = RunningTime;
 			RunningTime += Time.deltaTime;
+			foreach (USSendMessageEvent e in GetComponentsInChildren<USSendMessageEvent>(true))
+				if (e.FireTime >= was && e.FireTime < RunningTime && e.receiver != null)
+					e.receiver.SendMessage(e.action, SendMessageOptions.DontRequireReceiver);
 			if (RunningTime < Duration) return;
 			RunningTime = Duration;
 			IsPlaying = false;
 			if (PlaybackFinished != null) PlaybackFinished(this);
 		}
+	}
+
+	/// <summary>A message event of a sequence: at FireTime of its playback the sequence sends the
+	/// message action to receiver.</summary>
+	public class USSendMessageEvent : MonoBehaviour
+	{
+		public GameObject receiver;
+		public string action;
+		public float FireTime;
 	}
 }
