@@ -4,7 +4,6 @@
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
-using the_nine_messages_game_account;
 using the_nine_messages_game_item;
 using the_nine_messages_game_skill;
 using the_nine_messages_game_skillbook;

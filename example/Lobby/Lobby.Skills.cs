@@ -1,5 +1,4 @@
 // The Lobby's skill screens: skills (with the skill detail screen) and skill books.
-using System;
 using UnityEngine;
 using static Example.Scenes;
 
