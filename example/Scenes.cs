@@ -112,7 +112,7 @@ namespace Example
 
 		/// <summary>Serialized fields that the scene data leaves empty: an object for a
 		/// reference (the child named after the field, made if there is none), an empty array or
-		/// list, an empty string, a new serializable record.</summary>
+		/// list, an empty string, a new serializable record (a plain object field is not one).</summary>
 		internal static void Fill(Component c, int depth)
 		{
 			foreach (FieldInfo f in EngineLoop.SerializedFields(c.GetType()))
@@ -138,7 +138,7 @@ namespace Example
 					f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
 				else if (t == typeof(string))
 					f.SetValue(c, "");
-				else if ((t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || (t.IsSerializable && t.IsClass && t.GetConstructor(Type.EmptyTypes) != null))
+				else if ((t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || (t.IsSerializable && t.IsClass && t != typeof(object) && t.GetConstructor(Type.EmptyTypes) != null))
 					f.SetValue(c, Activator.CreateInstance(t));
 			}
 		}

@@ -115,7 +115,10 @@ public class EvolutionStoneConsumeTab : ConsumeInvenSubTab
 
 		ResAccountInven res = reqIFun.m_objRecv as ResAccountInven;
 		if (res != null && res.inven != null)
+		{
 			MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+			MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
+		}
 
 		if (LobbySubTopBarController.GetClass() != null)
 			LobbySubTopBarController.GetClass().UpdateMoney();

@@ -1,5 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
+using the_nine_define;
+using the_nine_messages_game;
 using the_nine_messages_game_item;
 
 /// <summary>
@@ -25,6 +27,11 @@ public class InvenBaseController : LobbyUIControllerBase
 	public InvenItemJewelEquipPopup m_jewelEquipPopup;
 	public ItemReinforceResultPopup m_resultPopup;
 	public GameObject m_setItemInfoPopup;
+	public AutoEquipConfirm m_autoEquipConfirm;
+	public EquipItemBatchSellPopup m_batchSellPopup;
+
+	public CButton m_btnAutoEquip;
+	public CButton m_btnBatchSell;
 
 	/// <summary>Backgrounds behind the reinforce directions: [0] grade-up, [1] compose.</summary>
 	public GameObject[] m_sequenceBG;
@@ -99,6 +106,24 @@ public class InvenBaseController : LobbyUIControllerBase
 		if (m_invenCharInfoPopup != null)
 			m_invenCharInfoPopup.gameObject.SetActive(false);
 
+		if (m_autoEquipConfirm != null)
+		{
+			m_autoEquipConfirm.Init();
+			m_autoEquipConfirm.gameObject.SetActive(false);
+		}
+
+		if (m_batchSellPopup != null)
+		{
+			m_batchSellPopup.Init();
+			m_batchSellPopup.Hide();
+		}
+
+		if (m_btnAutoEquip != null)
+			m_btnAutoEquip.m_btnFun = ShowAutoEquipConfirm;
+
+		if (m_btnBatchSell != null)
+			m_btnBatchSell.m_btnFun = m_batchSellPopup.Show;
+
 		CloseSetItemInfoPopup();
 		SetSequenceBG(-1);
 	}
@@ -132,6 +157,24 @@ public class InvenBaseController : LobbyUIControllerBase
 
 		if (m_invenCharInfoPopup != null)
 			m_invenCharInfoPopup.gameObject.SetActive(false);
+
+		if (m_autoEquipConfirm != null)
+		{
+			m_autoEquipConfirm.Init();
+			m_autoEquipConfirm.gameObject.SetActive(false);
+		}
+
+		if (m_batchSellPopup != null)
+		{
+			m_batchSellPopup.Init();
+			m_batchSellPopup.Hide();
+		}
+
+		if (m_btnAutoEquip != null)
+			m_btnAutoEquip.m_btnFun = ShowAutoEquipConfirm;
+
+		if (m_btnBatchSell != null)
+			m_btnBatchSell.m_btnFun = m_batchSellPopup.Show;
 
 		CloseSetItemInfoPopup();
 		SetSequenceBG(-1);
@@ -222,6 +265,55 @@ public class InvenBaseController : LobbyUIControllerBase
 			if (m_sequenceBG[i] != null)
 				m_sequenceBG[i].SetActive(i == index);
 		}
+	}
+
+	/// <summary>
+	/// Offers, for each equipment type, the unworn item of the character's class with the highest
+	/// combat power when it beats the one worn; the power after is the one before plus the gains.
+	/// </summary>
+	void ShowAutoEquipConfirm()
+	{
+		NetUserInfo userInfo = MainGameManager.GetClass().NetUserInfoMine;
+		PbufCharacter charInfo = MainGameManager.GetClass().GetSelectedCharacter();
+		PbufAccountInven inven = userInfo.Inven;
+		uint beforePower = charInfo.GetCombatPower(userInfo);
+		int gain = 0;
+		List<string> listUid = new List<string>();
+
+		foreach (E_EQUIP_TYPE equipType in new[] { E_EQUIP_TYPE.WEAPON, E_EQUIP_TYPE.ARMOR, E_EQUIP_TYPE.HELMET, E_EQUIP_TYPE.GLOVE, E_EQUIP_TYPE.NECKLACE, E_EQUIP_TYPE.BOOTS, E_EQUIP_TYPE.WING })
+		{
+			PbufEquipItem worn = inven.GetEquipItem(charInfo.class_type, equipType, charInfo);
+			int bestPower = worn != null ? worn.GetEquipItemCombatPower(inven) : 0;
+			int wornPower = bestPower;
+			PbufEquipItem best = null;
+
+			foreach (PbufEquipItem item in inven.inven_equip)
+			{
+				DTEquipItemInfo info = GameDataManager.GetClass().GetDTEquipItemInfo(item.tid);
+				if (info == null || info.m_equipType != equipType || item.isEquipItem())
+					continue;
+				if (info.m_classType != charInfo.class_type && info.m_classType != E_CHAR_JOB_TYPE.COMMON)
+					continue;
+
+				int power = item.GetEquipItemCombatPower(inven);
+				if (power > bestPower)
+				{
+					bestPower = power;
+					best = item;
+				}
+			}
+
+			if (best != null)
+			{
+				listUid.Add(best.uid);
+				gain += bestPower - wornPower;
+			}
+		}
+
+		if (listUid.Count == 0 || m_autoEquipConfirm == null)
+			return;
+
+		m_autoEquipConfirm.Show(beforePower, (uint)(beforePower + gain), listUid);
 	}
 
 	void OnEquipChanged(object item)

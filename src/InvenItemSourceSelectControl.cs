@@ -16,8 +16,8 @@ public class InvenItemSourceSelectControl : MonoBehaviour
 	public UILabel m_lblPage;
 	public GameObject m_objEmpty;
 
-	/// <summary>Category the slots show their items as.</summary>
-	public E_CATEGORY_TYPE CategoryType { get; set; }
+	/// <summary>Category the slots show their items as: equipment unless the owner sets another.</summary>
+	public E_CATEGORY_TYPE CategoryType { get; set; } = E_CATEGORY_TYPE.EQUIP;
 
 	/// <summary>When set, the items from the disable collector are shown greyed out and cannot be picked.</summary>
 	public bool Use_Disable_Filter { get; set; }

@@ -85,6 +85,7 @@ public abstract class JewelInvenSubTab : MonoBehaviour
 			return;
 
 		MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+		MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
 		LobbySubTopBarController.GetClass().UpdateMoney();
 
 		// The jewel the request produced is the one not held before.

@@ -87,6 +87,7 @@ public class JewelItemInfoPopup : SystemCommonPopupBase
 				return;
 
 			MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+			MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
 			popup.Hide();
 
 			if (funcDone != null)

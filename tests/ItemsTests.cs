@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using the_nine_define;
+using the_nine_messages_game;
+using the_nine_messages_game_item;
+using UnityEngine;
+using Xunit;
+
+public class ItemsTests
+{
+	static PbufAccountInven Inven { get { return MainGameManager.GetClass().NetUserInfoMine.Inven; } }
+
+	static PbufEquipItem Equip(string uid) { return Inven.FindEquipItemFromAllItemList(uid); }
+
+	static string Worn(E_EQUIP_TYPE type)
+	{
+		MapEquipEntry entry = MainGameManager.GetClass().GetSelectedCharacter().map_equip_item.Find(e => e.key == (int)type);
+		return entry != null ? entry.value : "";
+	}
+
+	/// <summary>A click as the player gives it, then frames for the reply.</summary>
+	static void Click(string name, int n = 0, int frames = 5)
+	{
+		Play.Click(name, n);
+		EngineLoop.Frames(frames);
+	}
+
+	/// <summary>Logs in and opens a screen from the all-menu.</summary>
+	static void Open(string screen)
+	{
+		LoginTests.Login();
+		EngineLoop.Frames(30);
+		Click("btn_all_menu");
+		Click("btn_menu_" + screen, 0, 20);
+	}
+
+	/// <summary>The list's n-th row (from 1) opens its item's info popup.</summary>
+	static PbufEquipItem Row(int n)
+	{
+		Click("inven_slot(Clone)", n);
+		return InvenBaseController.GetClass().m_itemInfoPopup.m_equipItem;
+	}
+
+	[Fact]
+	public void J5_TheEquipmentScreenEquipsSellsComposesGradesUpAndSetsAJewel()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			Open("INVEN");
+
+			// The weapon list: the magic weapon first, then the level 10 ones, then the worn one.
+			Assert.Equal("6", Row(1).uid);
+			Click("btn_equip", 0, 20);
+			Assert.Equal("6", Worn(E_EQUIP_TYPE.WEAPON));
+			Assert.Equal(0, Equip("1").equipped);
+
+			Click("equip_slot_1");
+			Click("btn_unequip", 0, 20);
+			Assert.Equal("", Worn(E_EQUIP_TYPE.WEAPON));
+
+			Click("btn_auto_equip");
+			Click("AutoEquipConfirm/btn_equip", 0, 30);
+			Assert.Equal("6", Worn(E_EQUIP_TYPE.WEAPON));
+
+			// Sell the spare armour, then the two wings of other jobs at once.
+			int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
+			Click("tab_armor");
+			Assert.Equal("7", Row(2).uid);
+			Click("btn_sell");
+			Click("btn_sell_ok", 0, 20);
+			Assert.Null(Equip("7"));
+			Click("btn_batch_sell");
+			Click("panel_grade/btn_0", 0, 2);
+			Click("panel_parts/btn_3", 0, 2);
+			Click("EquipItemBatchSellPopup/btn_sell");
+			Click("btn_yes", 0, 20);
+			Assert.Null(Equip("8"));
+			Assert.Null(Equip("9"));
+			Assert.Equal(gold + 300, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+
+			// Grade up a level 10 weapon: the stone and gold go, the magic weapon comes.
+			Click("tab_weapon");
+			Assert.Equal("3", Row(2).uid);
+			Click("btn_upgrade");
+			Click("btn_Gradeup", 0, 120);
+			Assert.Null(Equip("3"));
+			Assert.Equal(0, Inven.GetConsumeItemCount(20101));
+			ItemReinforceResultPopup result = InvenBaseController.GetClass().m_resultPopup;
+			Assert.True(result.gameObject.activeSelf);
+			PbufEquipItem upgraded = Inven.inven_equip.Find(i => i.uid == "100");
+			Assert.Equal(10301, upgraded.tid);
+			Click("common/btn_close");
+
+			// The other level 10 weapon: no stone left, no request goes.
+			Assert.Equal("5", Row(3).uid);
+			Click("btn_upgrade");
+			Click("btn_Gradeup", 0, 20);
+			Assert.NotNull(Equip("5"));
+			Click("InvenItemGradeupPopup/btn_exit");
+
+			// Compose it with the level 10 armour of another job: the two go for a magic weapon.
+			Assert.Equal("5", Row(3).uid);
+			Click("btn_compose");
+			Click("ComposeSourceSelectControl/slot_0");
+			Click("InvenItemComposePopup/btn_compose");
+			Click("btn_yes", 0, 120);
+			Assert.Null(Equip("5"));
+			Assert.Null(Equip("4"));
+			Assert.True(result.gameObject.activeSelf);
+			Click("common/btn_close");
+
+			// A jewel into the worn weapon's first socket.
+			Click("equip_slot_1");
+			Click("btn_jewel");
+			Click("base/panel_source_select/slot_0");
+			Click("JewelItemInfoPopup_right/btn_action", 0, 30);
+			Assert.Equal("j1", Equip("6").map_jewel_socket.Find(s => s.key == 0).value);
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+}
