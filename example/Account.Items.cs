@@ -29,6 +29,7 @@ namespace Example
 		/// other jobs (selling); jewels of three types and two grades; stones and potions.</summary>
 		static partial void CreateItems(PbufCharacter character)
 		{
+			s_nextUid = 100;
 			Item("3", 10001, 10);
 			Item("4", 10102, 10);
 			Item("5", 10001, 10);

@@ -81,6 +81,9 @@ public class EvolutionStoneConsumeTab : ConsumeInvenSubTab
 		if (lblCount != null)
 			lblCount.text = string.Format("{0}/{1}", have, recipe.nNeedMaterialCount);
 
+		DTConsumeItemInfo material = GameDataManager.GetClass().GetDTConsumeItemInfo(recipe.nMaterialTid);
+		Debug.Log(string.Format("EvolutionStoneConsumeTab: {0} {1}/{2}, {3} gold; {4} made", material != null ? material.GetItemName() : recipe.nMaterialTid.ToString(), have, recipe.nNeedMaterialCount, recipe.costValue, GetHaveCount(recipe.nTid)));
+
 		if (lblPrice != null)
 			lblPrice.text = UtilityEx.SetCountComma(recipe.costValue);
 

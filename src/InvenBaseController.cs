@@ -194,6 +194,22 @@ public class InvenBaseController : LobbyUIControllerBase
 			m_invenItemController.Refresh();
 			m_invenItemController.UpdateNewMark();
 		}
+
+		LogInven();
+	}
+
+	/// <summary>
+	/// Logs the equipment held (the character's worn pieces marked) and the gold.
+	/// </summary>
+	void LogInven()
+	{
+		PbufAccountInven inven = MainGameManager.GetClass().NetUserInfoMine.Inven;
+		PbufCharacter charInfo = MainGameManager.GetClass().GetSelectedCharacter();
+		List<string> items = new List<string>();
+		foreach (PbufEquipItem item in inven.inven_equip)
+			items.Add(GameDataManager.GetClass().GetDTEquipItemInfo(item.tid).GetItemName() + " +" + item.level + (item.equipped == charInfo.char_id ? " (worn)" : string.Empty));
+
+		Debug.Log(string.Format("Inven: {0}; {1} gold", string.Join(", ", items.ToArray()), MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD).SetCountComma()));
 	}
 
 	public void ShowInvenCharInfoPopup()
@@ -238,6 +254,7 @@ public class InvenBaseController : LobbyUIControllerBase
 
 		m_itemInfoPopup.gameObject.SetActive(true);
 		m_itemInfoPopup.SetInvenItemInfo(item);
+		Debug.Log(string.Format("ItemInfoPopup: {0} +{1}{2}", m_itemInfoPopup.m_labelName.text, item.level, item.isEquipItem() ? " (worn)" : string.Empty));
 	}
 
 	public void CloseSetItemInfoPopup()

@@ -90,6 +90,7 @@ public abstract class JewelInvenSubTab : MonoBehaviour
 
 		// The jewel the request produced is the one not held before.
 		PbufJewelItem newJewel = res.inven.inven_jewel.Find(item => !_beforeJewelUids.Contains(item.uid));
+		JewelItemInfoPopup.LogJewels();
 		OnJewelChanged(newJewel);
 		RefreshList();
 	}

@@ -88,10 +88,28 @@ public class JewelItemInfoPopup : SystemCommonPopupBase
 
 			MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
 			MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
+			LogJewels();
 			popup.Hide();
 
 			if (funcDone != null)
 				funcDone();
 		});
+	}
+
+	/// <summary>
+	/// Logs the jewels held (those set in equipment with their socket's item) and the gold.
+	/// </summary>
+	internal static void LogJewels()
+	{
+		PbufAccountInven inven = MainGameManager.GetClass().NetUserInfoMine.Inven;
+		System.Collections.Generic.List<string> jewels = new System.Collections.Generic.List<string>();
+		foreach (PbufJewelItem jewel in inven.inven_jewel)
+		{
+			DTJewelInfo info = GameDataManager.GetClass().GetDTJewelInfo(jewel.tid);
+			string name = info != null ? info.GetItemName() : jewel.tid.ToString();
+			jewels.Add(string.IsNullOrEmpty(jewel.equip_uid) ? name : name + " (in " + jewel.equip_uid + ")");
+		}
+
+		Debug.Log(string.Format("Jewels: {0}; {1} gold", string.Join(", ", jewels.ToArray()), MainGameManager.GetClass().GetMoney(the_nine_define.E_MONEY_TYPE.GOLD).SetCountComma()));
 	}
 }

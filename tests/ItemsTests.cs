@@ -117,4 +117,149 @@ public class ItemsTests
 		});
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
+
+	static PbufJewelItem Jewel(string uid) { return Inven.GetJewelItem(uid); }
+
+	/// <summary>The jewels the source list shows, in order.</summary>
+	static List<string> Listed()
+	{
+		List<string> uids = new List<string>();
+		foreach (CItemSlot slot in GameObject.Find("Panel_RootControl/panel_source_select").GetComponentsInChildren<CItemSlot>())
+			if (slot.m_itemObject != null) uids.Add(((PbufJewelItem)slot.m_itemObject).uid);
+		return uids;
+	}
+
+	[Fact]
+	public void J6_TheJewelScreenSellsComposesAndGradesUpAndTheConsumablesScreenListsTheStones()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			Open("JEWEL_ITEM_INVEN");
+			Assert.Equal(new[] { "j6", "j1", "j2", "j3", "j4", "j5" }, Listed());
+
+			// Sell the one magic jewel.
+			Click("btn_sell_all");
+			Click("grade_2/btn_check", 0, 2);
+			Click("JewelItemBatchSellPopup/btn_sell", 0, 30);
+			Assert.Null(Jewel("j6"));
+
+			// Compose the three common jewels for a magic one, for the compose price.
+			int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
+			Click("tab_all");
+			Click("panel_source_select/slot_1", 0, 2);
+			Click("panel_source_select/slot_2", 0, 2);
+			Click("panel_source_select/slot_3", 0, 2);
+			Click("Panel_jewel_compose/btn_compose", 0, 30);
+			Assert.Null(Jewel("j2"));
+			Assert.Equal(gold - 500, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+			PbufJewelItem made = Inven.inven_jewel.Find(j => j.tid == 30005);
+			Assert.NotNull(made);
+			Assert.True(GameObject.Find("JewelItemSimpleInfoPopup") != null);
+			Click("JewelItemSimpleInfoPopup/btn_close");
+
+			// Grade up the defence jewel.
+			Click("tab_gradeup");
+			Click("tab_defence");
+			Assert.Equal(new[] { "j5" }, Listed());
+			Click("panel_source_select/slot_0", 0, 2);
+			Click("btn_gradeup", 0, 30);
+			Assert.Equal(30007, Jewel("j5").tid);
+			Click("JewelItemSimpleInfoPopup/btn_close");
+			Click("btn_back", 0, 10);
+
+			// The consumables: a row per stone recipe with the stones held.
+			Click("btn_all_menu");
+			Click("btn_menu_CONSUME_ITEM_INVEN", 0, 20);
+			Assert.Equal("1/5", Program("lbl_count", 1).GetComponent<UILabel>().text);
+			Assert.Equal("6/5", Program("lbl_count", 2).GetComponent<UILabel>().text);
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	static GameObject Program(string name, int n) { return Example.Program.Nth(name, n); }
+
+	static bool Enabled(string name) { return GameObject.Find(name).GetComponent<UIButton>().isEnabled; }
+
+	static void SetGold(int count)
+	{
+		MainGameManager.GetClass().UpdateMoney(new the_nine_messages_game_account.PbufMoney { type = E_MONEY_TYPE.GOLD, count = count });
+	}
+
+	[Fact]
+	public void AGradeUpNeedsTheFullGoldCostAsWellAsTheStone()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			Open("INVEN");
+			SetGold(999);
+			Assert.Equal("3", Row(2).uid);
+			Click("btn_upgrade");
+			Assert.False(Enabled("btn_Gradeup"));
+			Click("btn_Gradeup", 0, 20);
+			Assert.NotNull(Equip("3"));
+
+			SetGold(1000);
+			Assert.True(Enabled("btn_Gradeup"));
+			Click("btn_Gradeup", 0, 20);
+			Assert.Null(Equip("3"));
+		});
+		Assert.Single(log, l => l == "C -> S : game_item_ReqUpgradeEquipItem");
+	}
+
+	[Fact]
+	public void ComposeOffersOnlyUnwornTopLevelItemsOfTheTargetsGradeAndNeedsItsGold()
+	{
+		Open("INVEN");
+		Assert.Equal("5", Row(3).uid);
+		Click("btn_compose");
+		List<string> offered = new List<string>();
+		foreach (CItemSlot slot in GameObject.Find("ComposeSourceSelectControl").GetComponentsInChildren<CItemSlot>())
+			if (slot.m_itemObject != null) offered.Add(((PbufEquipItem)slot.m_itemObject).uid);
+		Assert.Equal(new[] { "3", "4" }, offered);
+
+		SetGold(999);
+		Click("ComposeSourceSelectControl/slot_0");
+		Assert.False(Enabled("InvenItemComposePopup/btn_compose"));
+		SetGold(1000);
+		Assert.True(Enabled("InvenItemComposePopup/btn_compose"));
+	}
+
+	[Fact]
+	public void ABatchSellLeavesTheWornItemAndOtherPartsAndTheListHidesOtherJobsItemsUntilAsked()
+	{
+		Open("INVEN");
+		int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
+		Click("btn_batch_sell");
+		Click("panel_grade/btn_0", 0, 2);
+		Click("panel_parts/btn_0", 0, 2);
+		Click("EquipItemBatchSellPopup/btn_sell");
+		Click("btn_yes", 0, 20);
+		Assert.NotNull(Equip("1"));
+		Assert.Null(Equip("3"));
+		Assert.Null(Equip("5"));
+		Assert.NotNull(Equip("6"));
+		Assert.Equal(gold + 200, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+
+		// Another job's level 10 armour shows once the list is asked for every job's items.
+		Click("tab_armor");
+		Assert.Null(Example.Program.Nth("inven_slot(Clone)", 3).GetComponent<CItemSlot>().m_itemObject);
+		Click("btn_only_my_type");
+		Assert.Equal("4", Row(1).uid);
+	}
+
+	[Fact]
+	public void JewelComposeTakesThreeJewelsOfTheFirstOnesGradeOnly()
+	{
+		Open("JEWEL_ITEM_INVEN");
+		Click("panel_source_select/slot_1", 0, 2);
+		Assert.DoesNotContain("j6", Listed());
+		Click("panel_source_select/slot_2", 0, 2);
+		Assert.False(Enabled("Panel_jewel_compose/btn_compose"));
+		Click("panel_source_select/slot_3", 0, 2);
+		Assert.True(Enabled("Panel_jewel_compose/btn_compose"));
+
+		// Tapping a registered jewel takes it out again.
+		Click("register_slot_2", 0, 2);
+		Assert.False(Enabled("Panel_jewel_compose/btn_compose"));
+	}
 }
