@@ -121,7 +121,7 @@ public class InvenBaseController : LobbyUIControllerBase
 		if (m_btnAutoEquip != null)
 			m_btnAutoEquip.m_btnFun = ShowAutoEquipConfirm;
 
-		if (m_btnBatchSell != null)
+		if (m_btnBatchSell != null && m_batchSellPopup != null)
 			m_btnBatchSell.m_btnFun = m_batchSellPopup.Show;
 
 		CloseSetItemInfoPopup();
@@ -157,24 +157,6 @@ public class InvenBaseController : LobbyUIControllerBase
 
 		if (m_invenCharInfoPopup != null)
 			m_invenCharInfoPopup.gameObject.SetActive(false);
-
-		if (m_autoEquipConfirm != null)
-		{
-			m_autoEquipConfirm.Init();
-			m_autoEquipConfirm.gameObject.SetActive(false);
-		}
-
-		if (m_batchSellPopup != null)
-		{
-			m_batchSellPopup.Init();
-			m_batchSellPopup.Hide();
-		}
-
-		if (m_btnAutoEquip != null)
-			m_btnAutoEquip.m_btnFun = ShowAutoEquipConfirm;
-
-		if (m_btnBatchSell != null)
-			m_btnBatchSell.m_btnFun = m_batchSellPopup.Show;
 
 		CloseSetItemInfoPopup();
 		SetSequenceBG(-1);
