@@ -86,8 +86,7 @@ public class ItemsTests
 			Assert.Equal(0, Inven.GetConsumeItemCount(20101));
 			ItemReinforceResultPopup result = InvenBaseController.GetClass().m_resultPopup;
 			Assert.True(result.gameObject.activeSelf);
-			PbufEquipItem upgraded = Inven.inven_equip.Find(i => i.uid == "100");
-			Assert.Equal(10301, upgraded.tid);
+			Assert.Equal(10301, Equip("100").tid);
 			Click("common/btn_close");
 
 			// The other level 10 weapon: no stone left, no request goes.
@@ -105,6 +104,7 @@ public class ItemsTests
 			Click("btn_yes", 0, 120);
 			Assert.Null(Equip("5"));
 			Assert.Null(Equip("4"));
+			Assert.Equal(10301, Equip("101").tid);
 			Assert.True(result.gameObject.activeSelf);
 			Click("common/btn_close");
 
