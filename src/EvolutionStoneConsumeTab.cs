@@ -81,6 +81,9 @@ public class EvolutionStoneConsumeTab : ConsumeInvenSubTab
 		if (lblCount != null)
 			lblCount.text = string.Format("{0}/{1}", have, recipe.nNeedMaterialCount);
 
+		DTConsumeItemInfo material = GameDataManager.GetClass().GetDTConsumeItemInfo(recipe.nMaterialTid);
+		Debug.Log(string.Format("EvolutionStoneConsumeTab: {0} {1}/{2}, {3} gold; {4} made", material != null ? material.GetItemName() : recipe.nMaterialTid.ToString(), have, recipe.nNeedMaterialCount, recipe.costValue, GetHaveCount(recipe.nTid)));
+
 		if (lblPrice != null)
 			lblPrice.text = UtilityEx.SetCountComma(recipe.costValue);
 
@@ -115,7 +118,10 @@ public class EvolutionStoneConsumeTab : ConsumeInvenSubTab
 
 		ResAccountInven res = reqIFun.m_objRecv as ResAccountInven;
 		if (res != null && res.inven != null)
+		{
 			MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+			MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
+		}
 
 		if (LobbySubTopBarController.GetClass() != null)
 			LobbySubTopBarController.GetClass().UpdateMoney();

@@ -85,10 +85,12 @@ public abstract class JewelInvenSubTab : MonoBehaviour
 			return;
 
 		MainGameManager.GetClass().NetUserInfoMine.Inven = res.inven;
+		MainGameManager.GetClass().UpdateMoneyList(res.inven.moneys);
 		LobbySubTopBarController.GetClass().UpdateMoney();
 
 		// The jewel the request produced is the one not held before.
 		PbufJewelItem newJewel = res.inven.inven_jewel.Find(item => !_beforeJewelUids.Contains(item.uid));
+		JewelItemInfoPopup.LogJewels();
 		OnJewelChanged(newJewel);
 		RefreshList();
 	}
