@@ -2,7 +2,6 @@
 // and the handlers of the item requests, which apply a request to the account with the tables'
 // numbers (prices, compose and grade-up costs, the grade-up's result) as far as the reply needs.
 using System.Collections.Generic;
-using ProtoBuf;
 using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_account;
@@ -11,15 +10,6 @@ using the_nine_messages_result;
 
 namespace Example
 {
-	/// <summary>The reply to an item request whose reply the client's protocol set has no class
-	/// for (the jewel requests, the evolution stone compose): the client reads only that it came,
-	/// then loads the inventory again.</summary>
-	[ProtoContract]
-	public class ItemReply : Extensible
-	{
-		[ProtoMember(1)] public E_PROTO_RESULT result { get; set; }
-	}
-
 	public static partial class Account
 	{
 		static int s_nextUid = 100;
@@ -194,13 +184,11 @@ namespace Example
 				ReqEquipJewelItem req = (ReqEquipJewelItem)r.Message;
 				SetSocket(FindEquip(req.equip_item_uid), req.equip_item_slot, req.jewel_item_uid);
 				FindJewel(req.jewel_item_uid).equip_uid = req.equip_item_uid;
-				r.Reply = new ItemReply();
 			});
 			server.Handle("game_item_ReqUnEquipJewelItem", r =>
 			{
 				ReqUnEquipJewelItem req = (ReqUnEquipJewelItem)r.Message;
 				SetSocket(FindEquip(req.equip_item_uid), req.equip_item_slot, null);
-				r.Reply = new ItemReply();
 			});
 			// Compose: the materials go for a jewel of the first one's type a grade up, for the
 			// compose price of their grade.
@@ -211,7 +199,6 @@ namespace Example
 				Gold(-GameDataManager.GetClass().GetDtItemComponseInfo(E_CATEGORY_TYPE.JEWEL, first.m_jewelGrade).costValue);
 				Inven.inven_jewel.RemoveAll(j => uids.Contains(j.uid));
 				Inven.inven_jewel.Add(Jewel(new PbufJewelItem { uid = "j" + s_nextUid++, equip_uid = "" }, JewelTid(first.m_jewelType, first.m_jewelGrade + 1)));
-				r.Reply = new ItemReply();
 			});
 			// Grade-up: the jewel becomes its type's jewel of the next grade.
 			server.Handle("game_item_ReqUpgradeJewelItem", r =>
@@ -219,13 +206,11 @@ namespace Example
 				PbufJewelItem jewel = FindJewel(((ReqUpgradeJewelItem)r.Message).jewel_item_uid);
 				DTJewelInfo info = GameDataManager.GetClass().GetDTJewelInfo(jewel.tid);
 				Jewel(jewel, JewelTid(info.m_jewelType, info.m_jewelGrade + 1));
-				r.Reply = new ItemReply();
 			});
 			server.Handle("game_item_ReqSellJewelItem", r =>
 			{
 				List<string> uids = ((ReqSellJewelItem)r.Message).sell_item_uid;
 				Inven.inven_jewel.RemoveAll(j => uids.Contains(j.uid));
-				r.Reply = new ItemReply();
 			});
 			// Evolution stones: the recipe's materials and cost go for its stones.
 			server.Handle("game_ReqComposeEvolutionItem", r =>
@@ -235,7 +220,6 @@ namespace Example
 				Consume(recipe.nMaterialTid, -recipe.nNeedMaterialCount * req.evolution_count);
 				Money((E_MONEY_TYPE)recipe.costSubType).count -= recipe.costValue * req.evolution_count;
 				Consume(recipe.nTid, req.evolution_count);
-				r.Reply = new ItemReply();
 			});
 		}
 	}

@@ -182,6 +182,7 @@ public class SocialTests
 		LoginTests.Login();
 		Open("POST_BOX");
 		int gold = Game.GetMoney(E_MONEY_TYPE.GOLD);
+		int stones = Game.NetUserInfoMine.Inven.GetConsumeItemCount(20001);
 		Click("btn_accept", 1);
 		Click("AcceptItem_Popup/btn_ok");
 		Click("btnAcceptAll");
@@ -189,7 +190,7 @@ public class SocialTests
 		EngineLoop.Frames(5);
 
 		Assert.Equal(gold + 1000, Game.GetMoney(E_MONEY_TYPE.GOLD));
-		Assert.Equal(3, Game.NetUserInfoMine.Inven.GetConsumeItemCount(20001));
+		Assert.Equal(stones + 3, Game.NetUserInfoMine.Inven.GetConsumeItemCount(20001));
 		// The equipment stays in its mail: the accept-all takes money, tickets and items.
 		Assert.Equal("1/", GameObject.Find("Post/lbl_postcount").GetComponent<UILabel>().text);
 	}

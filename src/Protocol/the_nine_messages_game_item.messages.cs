@@ -106,6 +106,42 @@ namespace the_nine_messages_game_item
 	}
 
 	[ProtoContract]
+	public class ResComposeEvolutionItem : Extensible
+	{
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResComposeJewelItem : Extensible
+	{
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResEquipJewelItem : Extensible
+	{
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResSellJewelItem : Extensible
+	{
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResUnEquipJewelItem : Extensible
+	{
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResUpgradeJewelItem : Extensible
+	{
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get; set; }
+	}
+
+	[ProtoContract]
 	public class ResSellEquipItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
