@@ -3,6 +3,11 @@
 /// </summary>
 public class EvenetPopupForAttendMonth : EvenetPopupForAttendBase
 {
+	protected override NineEventData.E_ATTEND_TYPE AttendType
+	{
+		get { return NineEventData.E_ATTEND_TYPE.MONTH; }
+	}
+
 	protected override void OnEnable()
 	{
 		UIAtlasManager.Instance.LoadUIAtlasMat(E_ATLAS_TYPE.EventPopupForAttendMonth);

@@ -3,4 +3,8 @@
 /// </summary>
 public class EvenetPopupForAttendWeek : EvenetPopupForAttendBase
 {
+	protected override NineEventData.E_ATTEND_TYPE AttendType
+	{
+		get { return NineEventData.E_ATTEND_TYPE.WEEK; }
+	}
 }

@@ -27,7 +27,8 @@ public class NineEventList
 /// <summary>
 /// One running event: its kind and period; UUID keys the user's progress in it. A payment event
 /// adds RewardTID (event reward tids) to every purchase of ShopTid; a system buff event raises
-/// BuffType by BuffValue percent in ContentType.
+/// BuffType by BuffValue percent in ContentType; an attendance (login) event gives RewardTID[n-1]
+/// on day n (the user's condition n), shown by the attendance popup of its AttendType.
 /// </summary>
 [System.Serializable]
 public class NineEventData
@@ -43,8 +44,20 @@ public class NineEventData
         SYSTEM_BUFF,
     }
 
+    /// <summary>
+    /// The attendance popups: monthly, weekly, continuous.
+    /// </summary>
+    public enum E_ATTEND_TYPE
+    {
+        NONE = 0,
+        MONTH,
+        WEEK,
+        CONTINUITY,
+    }
+
     public string UUID;
     public E_NINE_EVENT_TYPE EventType;
+    public E_ATTEND_TYPE AttendType;
     public DateTime StartDateTime = DateTime.MinValue;
     public DateTime EndDateTime = DateTime.MaxValue;
 
@@ -168,6 +181,25 @@ public class NineEventManager : Singleton<NineEventManager>
         }
 
         return value;
+    }
+
+    /// <summary>
+    /// The running attendance event its popup shows, or null.
+    /// </summary>
+    public NineEventData GetAttendEvent(NineEventData.E_ATTEND_TYPE attendType)
+    {
+        return GetRunningEvents(NineEventData.E_NINE_EVENT_TYPE.LOGIN).Find(data => data.AttendType == attendType);
+    }
+
+    /// <summary>
+    /// The user's progress in the event, or null when the server sent none.
+    /// </summary>
+    public PbufEvent GetUserEvent(string uuid)
+    {
+        PbufEvent userEvent = null;
+        if (uuid != null)
+            _userEventTable.TryGetValue(uuid, out userEvent);
+        return userEvent;
     }
 
     public void SetRewardInLoginTypes(bool b)

@@ -5,7 +5,8 @@ using the_nine_define;
 
 /// <summary>
 /// Scroll list of one shop tab's goods. The base lists the tab's rows of the shop table, each with
-/// its icon, name, amount, price and buy button; the package shop derives its own rows from it.
+/// its icon, name, amount, price and buy button, and the event mark of goods that a running payment
+/// event adds items to; the package shop derives its own rows from it.
 /// </summary>
 public class ShopItemListUI : MonoBehaviour
 {
@@ -13,17 +14,20 @@ public class ShopItemListUI : MonoBehaviour
 	protected E_SHOP_TAB _tab;
 
 	Action<Int32, E_SHOP_TAB> _buyAction = null;
+	Action<Int32> _eventInfoAction = null;
 
 	/// <summary>
-	/// Sets the tab listed and the handler a row's buy button calls with the shop tid and tab.
+	/// Sets the tab listed, the handler a row's buy button calls with the shop tid and tab, and the
+	/// one its event mark calls with the shop tid.
 	/// </summary>
-	public void Init(E_SHOP_TAB tab, Action<Int32, E_SHOP_TAB> buyAction)
+	public void Init(E_SHOP_TAB tab, Action<Int32, E_SHOP_TAB> buyAction, Action<Int32> eventInfoAction = null)
 	{
 		_scrollList = transform.GetComponent<NGUIScrollList>();
 		_scrollList.Init();
 
 		_tab = tab;
 		_buyAction = buyAction;
+		_eventInfoAction = eventInfoAction;
 	}
 
 	public virtual void Show()
@@ -76,6 +80,18 @@ public class ShopItemListUI : MonoBehaviour
 		UILabel lblPrice = row.FindChildComponent<UILabel>("btn_buy/lbl_price");
 		if (lblPrice != null)
 			lblPrice.text = UtilityEx.SetCountComma(info.priceValue);
+
+		CButton btnEvent = row.FindChildComponent<CButton>("btn_event");
+		if (btnEvent != null)
+		{
+			int eventShopTid = info.nTid;
+			btnEvent.gameObject.SetActive(Singleton<NineEventManager>.Instance.GetPaymentAddItems(info.nTid).Count > 0);
+			btnEvent.m_btnFun = () =>
+			{
+				if (_eventInfoAction != null)
+					_eventInfoAction(eventShopTid);
+			};
+		}
 
 		CButton btnBuy = row.FindChildComponent<CButton>("btn_buy");
 		if (btnBuy != null)

@@ -2,10 +2,13 @@ using System.Collections.Generic;
 using UnityEngine;
 using the_nine_define;
 using the_nine_messages_game;
+using the_nine_messages_game_item;
 
 /// <summary>
 /// Lobby shop screen for goods bought with game money: one ShopItemListUI per shop tab. A buy
-/// asks for confirmation, checks the money and applies the purchase reply to the account.
+/// asks for confirmation, checks the money and applies the purchase reply to the account; the
+/// equipment a lottery box drew is turned over card by card (one card, or the eleven-card spread).
+/// Goods that a payment event adds to show the event's items in their popup.
 /// </summary>
 public class ShopUI : LobbyUIControllerBase
 {
@@ -14,9 +17,15 @@ public class ShopUI : LobbyUIControllerBase
 	public ShopItemListUI[] m_tabLists;
 	public E_SHOP_TAB[] m_shopTabs = new E_SHOP_TAB[] { E_SHOP_TAB.KEY, E_SHOP_TAB.TICKET, E_SHOP_TAB.GOODS_GEAR };
 	public UILabel m_lblTabDesc;
+	public PaymentEventItemInfoPopup m_paymentEventItemInfoPopup;
+
+	/// <summary>The lottery results' prefabs: one card (pooled), eleven cards.</summary>
+	const string LOTTERY_ONE_PATH = "UI/Shop/ShopOneLotteryResult";
+	const string LOTTERY_ELEVEN_PATH = "UI/Shop/ShopElevenLotteryResult";
 
 	int m_nNowTab = 0;
 	bool m_bWaitServer = false;
+	int m_nBuyShopTid = 0;
 
 	public override E_LOBBY_UI_SUB_TYPE UI_TYPE
 	{
@@ -28,6 +37,12 @@ public class ShopUI : LobbyUIControllerBase
 		if (m_radioTab != null)
 			m_radioTab.m_funcSelect = OnTabChanged;
 
+		if (m_paymentEventItemInfoPopup != null)
+		{
+			m_paymentEventItemInfoPopup.Init();
+			m_paymentEventItemInfoPopup.Hide();
+		}
+
 		if (m_tabLists == null)
 			return;
 
@@ -35,7 +50,7 @@ public class ShopUI : LobbyUIControllerBase
 		{
 			if (m_tabLists[i] != null)
 			{
-				m_tabLists[i].Init(m_shopTabs[i], OnItemBuy);
+				m_tabLists[i].Init(m_shopTabs[i], OnItemBuy, OnEventInfo);
 				m_tabLists[i].Hide();
 			}
 		}
@@ -123,6 +138,7 @@ public class ShopUI : LobbyUIControllerBase
 			if (b)
 			{
 				m_bWaitServer = true;
+				m_nBuyShopTid = shopTid;
 				Singleton<IFunNetworkManager>.Instance.RequestBuyShopItems(new List<int>() { shopTid }, tab, RecvBuyShopItems);
 			}
 		}, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(Base64.SecureInt(info._itemNameTid)), string.Empty);
@@ -150,6 +166,49 @@ public class ShopUI : LobbyUIControllerBase
 			inven.AcquireJewelItemList(response.jewels, true, true);
 
 			UpdateUI();
+
+			DTShopInfo info = GameDataManager.GetClass().GetDTShopInfo(m_nBuyShopTid);
+			if (info != null && info.m_itemType == E_CATEGORY_TYPE.RANDOM_BOX && response.equips.Count > 0)
+				ShowLotteryResult(response.equips);
+		}
+	}
+
+	void OnEventInfo(int shopTid)
+	{
+		if (m_paymentEventItemInfoPopup != null)
+			m_paymentEventItemInfoPopup.Show(shopTid);
+	}
+
+	/// <summary>
+	/// The cards of the drawn equipment over the lobby, its camera off until they close; they can
+	/// be opened at once.
+	/// </summary>
+	void ShowLotteryResult(List<PbufEquipItem> equips)
+	{
+		if (LobbySceneManager.GetClass() != null)
+			LobbySceneManager.GetClass().SetCameraActive(false);
+
+		if (equips.Count == 1)
+		{
+			ShopOneLotteryResult one = ResPoolManager.GetClass().RentRes(LOTTERY_ONE_PATH, null).GetComponent<ShopOneLotteryResult>();
+			one.Init(UpdateUI);
+			one.Show(E_CATEGORY_TYPE.EQUIP, equips[0].tid, equips[0]);
+			one.SetEnableOpen();
+		}
+		else
+		{
+			List<int> tids = new List<int>();
+			List<object> items = new List<object>();
+			for (int i = 0; i < equips.Count; ++i)
+			{
+				tids.Add(equips[i].tid);
+				items.Add(equips[i]);
+			}
+
+			ShopElevenLotteryResult eleven = ((GameObject)Instantiate(Resources.Load(LOTTERY_ELEVEN_PATH))).GetComponent<ShopElevenLotteryResult>();
+			eleven.Init(UpdateUI);
+			eleven.Show(E_CATEGORY_TYPE.EQUIP, tids, items);
+			eleven.SetEnableOpen();
 		}
 	}
 }

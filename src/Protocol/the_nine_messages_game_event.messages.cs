@@ -41,6 +41,16 @@ namespace the_nine_messages_game_event
 	}
 
 	/// <summary>
+	/// A day's or condition's reward was taken; read by the attendance popups.
+	/// </summary>
+	[ProtoContract]
+	public class ResGetEventReward : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	/// <summary>
 	/// The user's progress in every running event; read by the event manager.
 	/// </summary>
 	[ProtoContract]

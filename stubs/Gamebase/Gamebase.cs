@@ -128,9 +128,10 @@ namespace Toast.Gamebase
 				callback(new List<PurchasableItem>(), null);
 			}
 
-			/// <summary>Nothing is paid: every purchase is answered "not paid".</summary>
+			/// <summary>Nothing is paid: every purchase is answered "not paid" (and logged).</summary>
 			public static void RequestPurchase(long itemSeq, Action<PurchasableReceipt, GamebaseError> callback)
 			{
+				UnityEngine.Debug.Log("Gamebase: purchase of item " + itemSeq + " not paid");
 				callback(null, new GamebaseError(GamebaseErrorCode.NOT_PAID, "not paid"));
 			}
 

@@ -1,0 +1,195 @@
+// The account's content: quests, events with attendance, the shops' goods. Quests under way are the
+// client's (it counts them from the quest table); the account keeps which were finished and pays
+// their rewards. The events and packages on sale are the published data beside the stand-in
+// (GameServer/cdn: Event, Banner, Market); the account keeps the user's part of them.
+using System.Collections.Generic;
+using the_nine_define;
+using the_nine_messages_game;
+using the_nine_messages_game_account;
+using the_nine_messages_game_event;
+using the_nine_messages_game_item;
+using the_nine_messages_game_market;
+using the_nine_messages_game_quest;
+
+namespace Example
+{
+	public static partial class Account
+	{
+		/// <summary>The quests whose reward was taken.</summary>
+		static HashSet<int> s_finishedQuests;
+		/// <summary>The items made so far (bought or drawn), for their uids.</summary>
+		static int s_madeItems;
+		/// <summary>The user's progress in the events, by event uuid: a condition per attendance
+		/// day (attended: complete; its reward taken: receive_reward), or per event goal.</summary>
+		static Dictionary<string, PbufEvent> s_events;
+		/// <summary>The packages bought, by cash shop tid, with their level rewards' state.</summary>
+		static Dictionary<int, PbufMarketGoods> s_goods;
+
+		/// <summary>Four days of the month attended (today's reward not taken yet), three of the
+		/// week, two in a row; the level event's reward waits. The level-up package is bought
+		/// and its first level reward waits.</summary>
+		static partial void CreateContent()
+		{
+			s_finishedQuests = new HashSet<int>();
+			s_madeItems = 0;
+			s_events = new Dictionary<string, PbufEvent>();
+			s_events["event-attend-month"] = Conditions(4, 3);
+			s_events["event-attend-week"] = Conditions(3, 2);
+			s_events["event-attend-continuity"] = Conditions(2, 2);
+			s_events["event-level-up"] = Conditions(1, 0);
+			s_goods = new Dictionary<int, PbufMarketGoods>();
+			PbufMarketGoods levelup = new PbufMarketGoods { goods_buy_count = 1 };
+			foreach (int level in new[] { 1, 10, 20 })
+				levelup.market_condition.Add(new PbufMakretCondition { condition = level, complete = level <= User.characters[0].level });
+			s_goods[61003] = levelup;
+		}
+
+		/// <summary>Conditions 1 to done complete, the first taken of them received.</summary>
+		static PbufEvent Conditions(int done, int taken)
+		{
+			PbufEvent progress = new PbufEvent();
+			for (int i = 1; i <= done; i++) progress.event_condition.Add(new PbufCondition { condition = i, complete = true, receive_reward = i <= taken });
+			return progress;
+		}
+
+		static partial void ServeContent(GameServer.Server server)
+		{
+			server.Handle("game_quest_ReqQuestAccept", r => ((ResQuestAccept)r.Reply).quest = new PbufQuest { quest_tid = ((ReqQuestAccept)r.Message).quest_tid });
+			server.Handle("game_quest_ReqQuestCompleted", r => QuestCompleted((ReqQuestCompleted)r.Message, (ResQuestCompleted)r.Reply));
+			server.Handle("game_ReqBuyShopItems", r => BuyShopItems((ReqBuyShopItems)r.Message, (ResBuyShopItems)r.Reply));
+			server.Handle("REQ_GET_EVENT_LIST", r =>
+			{
+				foreach (KeyValuePair<string, PbufEvent> e in s_events) ((ResGetEventList)r.Reply).event_list.Add(new MapEventEntry { key = e.Key, value = e.Value });
+			});
+			server.Handle("REQ_GET_EVENT_REWARD", r =>
+			{
+				ReqGetEventReward req = (ReqGetEventReward)r.Message;
+				PbufEvent progress;
+				if (s_events.TryGetValue(req.event_uuid, out progress))
+					progress.event_condition.FindAll(c => c.condition == req.condition).ForEach(c => c.receive_reward = true);
+			});
+			server.Handle("game_market_ReqMarketGoodsList", r =>
+			{
+				foreach (KeyValuePair<int, PbufMarketGoods> g in s_goods) ((ResMarketGoodsList)r.Reply).goods_list.Add(new MapMarketGoodsEntry { key = g.Key, value = g.Value });
+			});
+			server.Handle("game_market_ReqMarketGoodsReward", r =>
+			{
+				ReqMarketGoodsReward req = (ReqMarketGoodsReward)r.Message;
+				PbufMarketGoods goods;
+				if (s_goods.TryGetValue(req.goods_tid, out goods))
+					goods.market_condition.FindAll(c => c.condition == req.condition).ForEach(c => c.receive_reward = true);
+			});
+		}
+
+		/// <summary>Each goods bought: its price taken (the client checks that the money is
+		/// there) and its items given; a lottery box draws its amount of items from its box's
+		/// list, draw n the list's n-th (round again past its end). The reply holds the new totals
+		/// (money, tickets, consumables) and the new items.</summary>
+		static void BuyShopItems(ReqBuyShopItems req, ResBuyShopItems res)
+		{
+			foreach (int tid in req.buy_tid)
+			{
+				DTShopInfo goods = GameDataManager.GetClass().GetDTShopInfo(tid);
+				if (goods == null) continue;
+				PbufMoney price = Money(goods.m_priceType);
+				price.count -= goods.priceValue;
+				res.money.Add(new PbufMoney { type = price.type, count = price.count });
+				if (goods.m_itemType != E_CATEGORY_TYPE.RANDOM_BOX)
+				{
+					Buy(goods.m_itemType, goods.itemTid, goods.itemAmountValue, res);
+					continue;
+				}
+				DTRandomItemInfo box = GameDataManager.GetClass().GetDTRandomItemInfo(goods.itemTid);
+				DTPackageItemBoxGroupInfo list = box == null ? null : GameDataManager.GetClass().GetDTPackageItemBoxGroupInfo(Base64.SecureInt(box._nRandomItemBoxTid));
+				List<DTPackageItemBoxGroupSubInfo> items = list == null ? new List<DTPackageItemBoxGroupSubInfo>()
+					: new List<DTPackageItemBoxGroupSubInfo>(list.m_packageItemBoxGroupSubInfos).FindAll(i => Base64.SecureInt(i._nRewardItemTid) != 0);
+				for (int n = 0; n < goods.itemAmountValue && items.Count > 0; n++)
+				{
+					DTPackageItemBoxGroupSubInfo item = items[n % items.Count];
+					Buy(item.m_categoryType, Base64.SecureInt(item._nRewardItemTid), Base64.SecureInt(item._nRewardItemCount), res);
+				}
+			}
+		}
+
+		/// <summary>Items bought into the account, in the reply: money, tickets and consumables
+		/// as their new totals, equipment and jewels as new items.</summary>
+		static void Buy(E_CATEGORY_TYPE category, int tid, int count, ResBuyShopItems res)
+		{
+			switch (category)
+			{
+				case E_CATEGORY_TYPE.GOLD:
+					PbufMoney money = Money((E_MONEY_TYPE)tid);
+					money.count += count;
+					res.buy_moneys.Add(new PbufMoney { type = money.type, count = money.count });
+					break;
+				case E_CATEGORY_TYPE.BLESS:
+					E_TICKET_TYPE type = GameDataManager.GetClass().GetDTTicketInfo(tid).m_ticketType;
+					PbufTicket ticket = Inven.tickets.Find(t => t.type == type);
+					if (ticket == null) Inven.tickets.Add(ticket = new PbufTicket { type = type });
+					ticket.count += count;
+					res.tickets.Add(new PbufTicket { type = type, count = ticket.count });
+					break;
+				case E_CATEGORY_TYPE.CONSUMEITEM:
+					PbufConsumeItem consume = Inven.inven_consume.Find(c => c.tid == tid);
+					if (consume == null) Inven.inven_consume.Add(consume = new PbufConsumeItem { tid = tid });
+					consume.num += count;
+					res.consumes.Add(new PbufConsumeItem { tid = tid, num = consume.num });
+					break;
+				case E_CATEGORY_TYPE.EQUIP:
+					for (int i = 0; i < count; i++)
+					{
+						PbufEquipItem equip = new PbufEquipItem { uid = "content-" + (++s_madeItems), tid = tid, level = 1 };
+						Inven.inven_equip.Add(equip);
+						res.equips.Add(equip);
+					}
+					break;
+				case E_CATEGORY_TYPE.JEWEL:
+					for (int i = 0; i < count; i++)
+					{
+						PbufJewelItem jewel = new PbufJewelItem { uid = "content-" + (++s_madeItems), tid = tid, equip_uid = "" };
+						Inven.inven_jewel.Add(jewel);
+						res.jewels.Add(jewel);
+					}
+					break;
+			}
+		}
+
+		/// <summary>The quest is finished: its table rewards go to the account (the money held now,
+		/// the items added), and the quest that follows it in its line is given.</summary>
+		static void QuestCompleted(ReqQuestCompleted req, ResQuestCompleted res)
+		{
+			DTQuestInfo quest = GameDataManager.GetClass().GetDTQuestInfo(req.quest_tid);
+			res.quest = new PbufQuest { quest_tid = req.quest_tid };
+			res.reward = new PbufStageReward();
+			s_finishedQuests.Add(req.quest_tid);
+			if (quest == null) return;
+			foreach (int reward in quest.m_listReward)
+			{
+				DTQuestRewardInfo info = GameDataManager.GetClass().GetDTQuestRewardInfo(Base64.SecureInt(reward));
+				if (info != null)
+					Give(info.m_category, Base64.SecureInt(info._rewardItemTid), Base64.SecureInt(info._rewardAmount), res.money, res.reward);
+			}
+			if (quest.HaveNextQuest()) res.connection_quest = new PbufQuest { quest_tid = quest.GetNextSequenceQuest().nTid };
+		}
+
+		/// <summary>A reward into the account: money (its new total in moneys), consumables (the
+		/// amount added, in reward).</summary>
+		static void Give(E_CATEGORY_TYPE category, int tid, int count, List<PbufMoney> moneys, PbufStageReward reward)
+		{
+			switch (category)
+			{
+				case E_CATEGORY_TYPE.GOLD:
+					PbufMoney money = Money((E_MONEY_TYPE)tid);
+					money.count += count;
+					moneys.Add(new PbufMoney { type = money.type, count = money.count });
+					break;
+				case E_CATEGORY_TYPE.CONSUMEITEM:
+					PbufConsumeItem item = Inven.inven_consume.Find(c => c.tid == tid);
+					if (item == null) Inven.inven_consume.Add(item = new PbufConsumeItem { tid = tid });
+					item.num += count;
+					reward.inven_consume.Add(new PbufConsumeItem { tid = tid, num = count });
+					break;
+			}
+		}
+	}
+}
