@@ -1,5 +1,6 @@
 // The content part's prefabs: the shop lottery's card spreads (one card, eleven cards), each its own
-// UI root with the cards and their open and close buttons.
+// UI root with the cards and their open and close buttons; the item buy popup that the popup
+// manager opens on a shop tab.
 using UnityEngine;
 
 namespace Example
@@ -12,6 +13,17 @@ namespace Example
 				Lottery(p, "Lottery_Direction_Card_One", "one_card_open", 1), false));
 			Add("UI/Shop/ShopElevenLotteryResult", () => Scenes.Prefab<ShopElevenLotteryResult>("ShopElevenLotteryResult", p =>
 				Lottery(p, "Lottery_Direction_Card_Eleven", "eleven_card_open", 11), false));
+			Add("Prefabs/UI/Popup/ItemBuyPopup", () => Scenes.Prefab<UIPanel>("ItemBuyPopup", p =>
+			{
+				p.gameObject.SetActive(false);
+				Scenes.Kid<UILabel>(p, "lbl_title");
+				Scenes.Button(p, "btn_close");
+				Scenes.Path<NGUIScrollList>(p, "item_list", list => list.itemPrefab = Scenes.Prefab<UISprite>("ItemBuyItem", row =>
+				{
+					Scenes.Kids<UILabel>(row, "lbl_name", "lbl_price");
+					Scenes.Button(row, "btn_buy");
+				}));
+			}, false));
 		}
 
 		/// <summary>A card spread under "UI Root/Camera/": its cards (one, or card_1 to card_11

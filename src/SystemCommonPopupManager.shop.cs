@@ -17,9 +17,9 @@ public partial class SystemCommonPopupManager
 	bool m_bItemBought;
 
 	/// <summary>
-	/// Opens the item buy popup on a shop tab: "ItemBuyPopup/lbl_title", one row per goods
-	/// ("ItemBuyPopup/item_1/lbl_name", ".../lbl_price", ".../btn_buy") and "ItemBuyPopup/btn_close".
-	/// onClose hears whether something was bought.
+	/// Opens the item buy popup ("Prefabs/UI/Popup/ItemBuyPopup") on a shop tab: "lbl_title",
+	/// "btn_close" and the list "item_list" with one row per goods ("lbl_name", "lbl_price",
+	/// "btn_buy"). onClose hears whether something was bought.
 	/// </summary>
 	public void ShowItemBuyPopup(E_SHOP_TAB tab, Action<bool> onClose = null)
 	{
@@ -33,31 +33,32 @@ public partial class SystemCommonPopupManager
 		m_funcItemBuyClose = onClose;
 		m_bItemBought = false;
 
-		m_objItemBuyPopup = new GameObject("ItemBuyPopup");
-		m_objItemBuyPopup.SetActive(false);
-		m_objItemBuyPopup.transform.SetParent(transform, false);
-		m_objItemBuyPopup.AddComponent<UIPanel>().depth = 900;
+		m_objItemBuyPopup = Instantiate(Resources.Load("Prefabs/UI/Popup/ItemBuyPopup") as GameObject, transform);
+		Transform popup = m_objItemBuyPopup.transform;
 
-		AddPrefabChild(m_objItemBuyPopup.transform, "lbl_title", typeof(UILabel)).GetComponent<UILabel>().text = GameDataManager.GetClass().GetEnumText(tab);
-		AddPrefabChild(m_objItemBuyPopup.transform, "btn_close", typeof(CButton)).GetComponent<CButton>().m_btnFun = CloseItemBuyPopup;
+		popup.FindChildComponent<UILabel>("lbl_title").text = GameDataManager.GetClass().GetEnumText(tab);
+		popup.FindChildComponent<CButton>("btn_close").m_btnFun = CloseItemBuyPopup;
+
+		NGUIScrollList list = popup.FindChildComponent<NGUIScrollList>("item_list");
+		list.Init();
 
 		List<DTShopInfo> listGoods = GameDataManager.GetClass().GetDTShopInfoByTab(tab);
+		list.AddItem(0, listGoods.Count, true);
 		for (int i = 0; i < listGoods.Count; i++)
 		{
 			DTShopInfo goods = listGoods[i];
-			string strRow = string.Format("item_{0}/", i + 1);
+			Transform row = list.GetItem(i).transform;
 
 			string strName = GameDataManager.GetClass().GetText(Base64.SecureInt(goods._itemNameTid));
 			if (string.IsNullOrEmpty(strName))
 				strName = GeneralItemInfoPopup.GetItemName(goods.m_itemType, goods.itemTid);
 
-			AddPrefabChild(m_objItemBuyPopup.transform, strRow + "lbl_name", typeof(UILabel)).GetComponent<UILabel>().text =
-				string.Format("{0} x{1}", strName, goods.itemAmountValue);
-			AddPrefabChild(m_objItemBuyPopup.transform, strRow + "lbl_price", typeof(UILabel)).GetComponent<UILabel>().text =
+			row.FindChildComponent<UILabel>("lbl_name").text = string.Format("{0} x{1}", strName, goods.itemAmountValue);
+			row.FindChildComponent<UILabel>("lbl_price").text =
 				string.Format("{0} {1}", GameDataManager.GetClass().GetEnumText(goods.m_priceType), UtilityEx.SetCountComma(goods.priceValue));
 
 			int nShopTid = goods.nTid;
-			AddPrefabChild(m_objItemBuyPopup.transform, strRow + "btn_buy", typeof(CButton)).GetComponent<CButton>().m_btnFun = delegate { BuyShopItem(nShopTid); };
+			row.FindChildComponent<CButton>("btn_buy").m_btnFun = delegate { BuyShopItem(nShopTid); };
 		}
 
 		m_objItemBuyPopup.SetActive(true);

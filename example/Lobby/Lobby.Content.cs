@@ -48,7 +48,6 @@ namespace Example
 				npc.m_lblMessageBallon = Kid<UILabel>(npc.m_sprMessageBallonBG, "lbl_message_ballon");
 				npc.meetNPCPos = Child(npc, "meet_pos").transform;
 				npc.meetNPCPos.localPosition = new Vector3(0f, 0f, -2f);
-				npc.m_motionStateInfos = new MotionStateInfo[0];
 
 				LobbyNPCTalkViewObject view = Kid<LobbyNPCTalkViewObject>(m.m_npcTalkViewOjbectGroup.transform, "npc_talk_view_" + tid);
 				view.nNPCTid = tid;
