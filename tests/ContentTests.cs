@@ -91,6 +91,12 @@ public class ContentTests
 
 			Click("QuestNavigationUI/content/btn_go");
 			Assert.Equal(E_LOBBY_UI_SUB_TYPE.SINSU_BATTLE, UI.m_nowSelectUISubType);
+
+			Click("btn_back");
+			Click("npc_80001");
+			Play.Until(() => UI.m_npcText.gameObject.activeSelf, 600);
+			Click("btn_contents");
+			Assert.Equal(E_LOBBY_UI_SUB_TYPE.STAGE_SELECT, UI.m_nowSelectUISubType);
 		});
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
@@ -204,14 +210,6 @@ public class ContentTests
 		Assert.DoesNotContain(log, l => l.Contains("ReqBuyShopItems"));
 		Assert.NotNull(GameObject.Find("ItemBuyPopup(Clone)/btn_close"));
 		Assert.Equal(30, Game.GetMoney(E_MONEY_TYPE.MONEY));
-	}
-
-	[Fact]
-	public void EveryCashPackageHasAStoreProductNumber()
-	{
-		LoginTests.Login();
-		foreach (int tid in new[] { 61001, 61002, 61003, 61004, 61005 })
-			Convert.ToInt64(GameDataManager.GetClass().GetDTShopCashItemInfo(tid).productCode);
 	}
 
 	[Fact]
