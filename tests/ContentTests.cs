@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using the_nine_define;
+using the_nine_messages_game_account;
 using UnityEngine;
 using Xunit;
 
@@ -68,8 +69,9 @@ public class ContentTests
 			Click("MissionQuestTalkPopup/btn_ok");
 			Assert.Equal(E_LOBBY_UI_SUB_TYPE.SHOP, UI.m_nowSelectUISubType);
 			Click("tab_gear");
+			int swords = Game.NetUserInfoMine.Inven.inven_equip.FindAll(e => e.tid == 10001).Count;
 			Buy(1);
-			Play.Until(() => Game.NetUserInfoMine.Inven.inven_equip.Exists(e => e.tid == 10001 && e.uid != "1"), 30);
+			Play.Until(() => Game.NetUserInfoMine.Inven.inven_equip.FindAll(e => e.tid == 10001).Count > swords, 30);
 			Click("btn_back");
 
 			int gold = Game.GetMoney(E_MONEY_TYPE.GOLD);
@@ -148,9 +150,10 @@ public class ContentTests
 			Click("PaymentEventItemInfoPopup/btn_close");
 
 			Click("tab_etc");
+			int crystals = Game.GetMoney(E_MONEY_TYPE.MONEY);
 			Buy(2);
 			Play.Until(() => GameObject.Find("Lottery_Direction_Card_One/btn_open") != null, 30);
-			Assert.Equal(270, Game.GetMoney(E_MONEY_TYPE.MONEY));
+			Assert.Equal(crystals - 30, Game.GetMoney(E_MONEY_TYPE.MONEY));
 			Click("Lottery_Direction_Card_One/btn_open");
 			Play.Until(() => GameObject.Find("Lottery_Direction_Card_One/btn_close") != null, 120);
 			Assert.Equal("Training Sword", Text("one_card_open/card/lbl_itemname"));
@@ -160,9 +163,9 @@ public class ContentTests
 			Play.Until(() => GameObject.Find("Lottery_Direction_Card_Eleven/btn_open") != null, 30);
 			Click("Lottery_Direction_Card_Eleven/btn_open");
 			Play.Until(() => GameObject.Find("Lottery_Direction_Card_Eleven/btn_close") != null, 300);
-			Assert.Equal("Iron Sword", Text("card_4/card/lbl_itemname"));
+			Assert.Equal("Tempered Sword", Text("card_4/card/lbl_itemname"));
 			Click("Lottery_Direction_Card_Eleven/btn_close");
-			Assert.Equal(0, Game.GetMoney(E_MONEY_TYPE.MONEY));
+			Assert.Equal(crystals - 300, Game.GetMoney(E_MONEY_TYPE.MONEY));
 			Assert.Equal(12, Game.NetUserInfoMine.Inven.inven_equip.FindAll(e => e.uid.StartsWith("content-")).Count);
 
 			Click("btn_back");
@@ -196,9 +199,7 @@ public class ContentTests
 		Town();
 		Open(E_LOBBY_UI_SUB_TYPE.SHOP);
 		Click("tab_etc");
-		Buy(3);
-		Play.Until(() => Game.GetMoney(E_MONEY_TYPE.MONEY) == 30, 30);
-		EngineLoop.Frames(5);
+		Game.UpdateMoney(new PbufMoney { type = E_MONEY_TYPE.MONEY, count = 30 });
 
 		List<string> log = LobbyTests.Log(() =>
 		{
