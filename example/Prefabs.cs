@@ -114,6 +114,7 @@ namespace Example
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>
 			{
 				Character(ctrl);
+				ctrl.gameObject.AddComponent<AiController>();
 				LobbyUserObject plate = ctrl.gameObject.AddComponent<LobbyUserObject>();
 				plate.m_lblGuildName = Scenes.Kid<UILabel>(ctrl, "lbl_guild_name");
 				plate.m_lblNickName = Scenes.Kid<UILabel>(ctrl, "lbl_nickname");
@@ -145,9 +146,11 @@ namespace Example
 			}, false);
 		}
 
-		/// <summary>What every body holds: its controller, status, range marks and common motions.</summary>
+		/// <summary>What every body holds: its character, controller, status, range marks and common
+		/// motions.</summary>
 		static void Character(CAniMotionCtrl ctrl)
 		{
+			ctrl.gameObject.AddComponent<Character>();
 			ctrl.gameObject.AddComponent<CharacterController>();
 			ctrl.gameObject.AddComponent<CapsuleCollider>();
 			ctrl.gameObject.AddComponent<NavMeshAgent>();

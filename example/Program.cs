@@ -1,13 +1,22 @@
-// The start: does the engine's part. It registers the scene table, loads "Logo" as the game does,
-// runs the frame loop and delivers typed commands as the engine delivers input:
+// The start: does the engine's part. It registers the scene table, loads "Logo" as the game does
+// (or, given a scene's name, that scene, as the editor plays any scene), runs the frame loop and
+// delivers typed commands as the engine delivers input:
 //   click <object> [n]    a click on the active object of that name or path (its OnClick); with n,
 //                         the n-th of that name (from 1), for repeated rows
 //   type <object> <text>  text typed into that object (its OnInput)
+//   tap                   a tap on the screen (the mouse button goes down in the next frame)
+//   press <label>         a press of the OnGUI button or toggle of that label, in the next frame
+//   close-session         the game server closes the sessions it has (as a restart of it does)
+//   show <object>         what the screen shows of the active object of that name or path: the
+//                         texts of its active labels
 //   wait <frames>         lets that many frames pass
 //   quit
+// Options: --editor runs as the editor (Application.isEditor); --prefs <file> keeps the saved
+// settings (PlayerPrefs) in that file (default: PlayerPrefs.txt beside the program), written when
+// the program ends; --idle <frames>: with input from a file or pipe, the program ends after the
+// last command and that many frames (150 unless given).
 // The engine's log goes to standard output, an error that repeats shown once (as the engine's
-// console collapses them). With input from a file or pipe, the program ends after the last command
-// and --idle frames (150 unless given).
+// console collapses them).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -22,9 +31,22 @@ namespace Example
 		public static int Main(string[] args)
 		{
 			int idle = 150;
-			for (int i = 0; i + 1 < args.Length; i++)
-				if (args[i] == "--idle") idle = int.Parse(args[i + 1]);
+			string scene = "Logo";
+			string prefs = System.IO.Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--idle" && i + 1 < args.Length) idle = int.Parse(args[++i]);
+				else if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+				else if (args[i] == "--editor") Application.isEditor = true;
+				else scene = args[i];
+			}
+			PlayerPrefs.file = prefs;
+			try { return Run(scene, idle); }
+			finally { PlayerPrefs.Save(); }
+		}
 
+		static int Run(string scene, int idle)
+		{
 			HashSet<string> shown = new HashSet<string>();
 			Debug.logger = line =>
 			{
@@ -32,7 +54,7 @@ namespace Example
 			};
 			Scenes.Register();
 			Host.Start();
-			SceneManager.LoadScene("Logo");
+			SceneManager.LoadScene(scene);
 			EngineLoop.Frame();
 
 			if (Console.IsInputRedirected)
@@ -89,6 +111,27 @@ namespace Example
 				case "wait":
 					EngineLoop.Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
 					return true;
+				case "tap":
+					Input.Tap();
+					break;
+				case "press":
+					GUI.Press(line.Trim().Substring(5).Trim());
+					break;
+				case "show":
+					GameObject shown = words.Length < 2 ? null : GameObject.Find(words[1]);
+					if (shown == null) Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''"));
+					else
+					{
+						List<string> texts = new List<string>();
+						foreach (UILabel label in shown.GetComponentsInChildren<UILabel>())
+							if (!string.IsNullOrEmpty(label.text)) texts.Add(label.name + ": " + label.text);
+						Console.WriteLine(words[1] + " is shown: " + (texts.Count == 0 ? "no text" : string.Join(" | ", texts)));
+					}
+					return true;
+				case "close-session":
+					Host.Server.Close();
+					Host.NewServer.Close();
+					break;
 				case "click":
 				case "type":
 					int nth;
@@ -100,7 +143,7 @@ namespace Example
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:
-					Console.WriteLine("commands: click <object> [n] | type <object> <text> | wait <frames> | quit");
+					Console.WriteLine("commands: click <object> [n] | type <object> <text> | tap | press <label> | close-session | show <object> | wait <frames> | quit");
 					return true;
 			}
 			EngineLoop.Frame();

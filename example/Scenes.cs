@@ -28,6 +28,7 @@ namespace Example
 				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
 				Root<LogoSceneUIManager>("LogoSceneUIManager", m => { Fill(m, 0); m.sequence.Duration = 2f; });
 				Root<CharResPathInfoManager>("CharResPathInfoManager", CharResPaths);
+				Root<CheatUI>("CheatUI", CheatConsole);
 			});
 			Add("Title", () =>
 			{
@@ -35,6 +36,14 @@ namespace Example
 				Root<UIRoot>("UI Root", m => { });
 				Root<TitleSceneUIManager>("TitleSceneUIManager", m =>
 				{
+					// The user ID panel (log in, create) and the nickname panel hold their inputs and buttons.
+					m.m_panel_createAccount = Kid<UIPanel>(m, "m_panel_createAccount");
+					m.m_inputUserID = Kid<UIInput>(m.m_panel_createAccount, "m_inputUserID");
+					m.m_btnLogin = Button(m.m_panel_createAccount, "m_btnLogin");
+					m.m_btnCreateAccount = Button(m.m_panel_createAccount, "m_btnCreateAccount");
+					m.m_nicknamePanel = Kid<UIPanel>(m, "m_nicknamePanel");
+					m.m_inputNickname = Kid<UIInput>(m.m_nicknamePanel, "m_inputNickname");
+					m.m_btnSetNIckname = Button(m.m_nicknamePanel, "m_btnSetNIckname");
 					Fill(m, 0);
 					m.TitleAni.AddComponent<Animator>();
 					m.m_inputUserID.onChange = m.OnUserIDInputValueChanged;

@@ -115,7 +115,8 @@ public partial class GameDataManager : MonoBehaviour
 
 	IEnumerator LoadDataTables(bool bAll)
 	{
-		foreach (KeyValuePair<string, DeleFuncObject> table in DataTables())
+		// The tables are read once: the title shown again (after a logout) finds them loaded.
+		foreach (KeyValuePair<string, DeleFuncObject> table in m_bBaseDownloadComplete ? new KeyValuePair<string, DeleFuncObject>[0] : DataTables())
 		{
 			Debug.Log("Loading table " + table.Key);
 			yield return StartCoroutine(LoadLocalDataTable(table.Key, table.Value));

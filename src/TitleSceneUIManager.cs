@@ -439,6 +439,7 @@ public class TitleSceneUIManager : MonoBehaviour
         m_btnPressScreen.m_btnFun = OnBtnPressScreen;
         m_btnCreateAccount.m_btnFun = OnBtnCreateAccount;
         m_btnLogin.m_btnFun = OnBtnLogin;
+        m_btnLogout.m_btnFun = OnBtnLogout;
         SoundBGMManager.GetClass().PlayBgm(1);
 
         m_btnSetNIckname.m_btnFun = OnBtnSetNickName;
@@ -524,6 +525,12 @@ public class TitleSceneUIManager : MonoBehaviour
         }
     }
 
+    // The reply (RecvLogout) shows the user ID panel.
+    private void OnBtnLogout()
+    {
+        Singleton<IFunNetworkManager>.Instance.SendLogoutMessage(RecvLogout);
+    }
+
 
     private bool CheckSpecialChar(string msg)
     {
@@ -553,7 +560,12 @@ public class TitleSceneUIManager : MonoBehaviour
             if (bCheckNickName && bLineAndUnderStroke)
             {
                 m_nicknamePanel.gameObject.SetActive(false);
-                Singleton<IFunNetworkManager>.Instance.RequestPlatformCreateUser(NativePlatformManager.GetClass().GetAccessToken(), NativePlatformManager.GetClass().GetUserID(), strNickname, RecvPlatformCreateUser);
+                // A user ID from the account panel creates that user; without one the platform
+                // account gets its game user.
+                if (!string.IsNullOrEmpty(m_inputUserID.value))
+                    Singleton<IFunNetworkManager>.Instance.SendCreateUserMessage(m_inputUserID.value, strNickname, RecvCreateUser);
+                else
+                    Singleton<IFunNetworkManager>.Instance.RequestPlatformCreateUser(NativePlatformManager.GetClass().GetAccessToken(), NativePlatformManager.GetClass().GetUserID(), strNickname, RecvPlatformCreateUser);
             }
             else
             {

@@ -14,6 +14,11 @@
 //     named like the reply type's last part (game_ResLogin -> ResLogin, RES_CREATE_USER ->
 //     ResCreateUser, case ignored), in the request's namespace first, then anywhere in the
 //     request's assembly; none: no reply, unless a handler makes one.
+//   - a request whose reply type the game leaves to the request's content (the game's GM command
+//     goes out as one message type, and the client waits for a reply of the command's family):
+//     the handler names the reply type (ReplyType) and makes the reply.
+//   - a session the server has closed (Close, as a restart does) has its requests answered by
+//     ClosedHandler instead of their type's handler.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,6 +40,8 @@ namespace GameServer
 		public object Message;
 		/// <summary>The reply to send: made as described at the top, or null.</summary>
 		public object Reply;
+		/// <summary>The reply's message type name: as described at the top, or null; a handler may set it.</summary>
+		public string ReplyType;
 	}
 
 	public delegate void RequestHandler(Request request);
@@ -43,6 +50,7 @@ namespace GameServer
 	{
 		readonly Dictionary<string, RequestHandler> m_handlers = new Dictionary<string, RequestHandler>();
 		readonly List<FunapiSession> m_sessions = new List<FunapiSession>();
+		readonly List<FunapiSession> m_closed = new List<FunapiSession>();
 		/// <summary>Chat channels: their members, with the name each joined under.</summary>
 		readonly Dictionary<string, Dictionary<FunapiSession, string>> m_channels = new Dictionary<string, Dictionary<FunapiSession, string>>();
 		readonly Type m_messageTypes;
@@ -60,6 +68,16 @@ namespace GameServer
 		public void Handle(string requestType, RequestHandler handler)
 		{
 			m_handlers[requestType] = handler;
+		}
+
+		/// <summary>Answers each request of a session the server has closed; null: as any other.</summary>
+		public RequestHandler ClosedHandler;
+
+		/// <summary>Closes the sessions connected now, as a restart of the server does: their requests
+		/// go to ClosedHandler from here on. A session connected later is not closed.</summary>
+		public void Close()
+		{
+			m_closed.AddRange(m_sessions);
 		}
 
 		/// <summary>Pushes a notification of that message type name to every connected session.</summary>
@@ -89,20 +107,26 @@ namespace GameServer
 			}
 
 			Enum replyType = ReplyTypeOf(msgType);
-			if (replyType == null)
+			RequestHandler handler;
+			if (m_closed.Contains(session) && ClosedHandler != null)
+				handler = ClosedHandler;
+			else if (!m_handlers.TryGetValue(msgType, out handler))
+				handler = null;
+			if (replyType == null && handler == null)
 				return;
 
 			Request request = new Request();
 			request.Message = body;
-			request.Reply = MakeReply(body, replyType.ToString());
+			request.ReplyType = replyType == null ? null : replyType.ToString();
+			request.Reply = replyType == null ? null : MakeReply(body, replyType.ToString());
 
-			RequestHandler handler;
-			if (m_handlers.TryGetValue(msgType, out handler))
+			if (handler != null)
 				handler(request);
 
-			if (request.Reply == null)
+			replyType = MessageTypeOf(request.ReplyType);
+			if (request.Reply == null || replyType == null)
 			{
-				FunDebug.LogWarning("GameServer: '{0}' is not answered, no reply message '{1}' is known.", msgType, replyType);
+				FunDebug.LogWarning("GameServer: '{0}' is not answered, no reply message '{1}' is known.", msgType, request.ReplyType);
 				return;
 			}
 
@@ -166,6 +190,7 @@ namespace GameServer
 		public void OnStopped(FunapiSession session)
 		{
 			m_sessions.Remove(session);
+			m_closed.Remove(session);
 			foreach (KeyValuePair<string, Dictionary<FunapiSession, string>> channel in new List<KeyValuePair<string, Dictionary<FunapiSession, string>>>(m_channels))
 			{
 				string sender;

@@ -1,9 +1,11 @@
 // Stand-in for the Unity engine's services: Time (simulated: one frame is captureDeltaTime of game
 // time), Debug (the engine's log, printed to standard output), Application, Screen, PlayerPrefs
-// (kept in memory), coroutine yield instructions and the inspector attributes.
+// (kept in a file on this machine, as the engine keeps them), coroutine yield instructions and the
+// inspector attributes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -52,7 +54,8 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static bool isEditor { get { return false; } }
+		/// <summary>Whether the game runs in the editor; the host says (false: a player build).</summary>
+		public static bool isEditor { get; set; }
 		/// <summary>While a scene load waits to be carried out.</summary>
 		public static bool isLoadingLevel { get { return SceneManagement.SceneManager.isLoading; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
@@ -73,18 +76,65 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
-	/// <summary>Kept in memory for the run.</summary>
+	/// <summary>Kept in memory, and in the host's file (file: null keeps them in memory only). As the
+	/// engine does, the values are written to the file on Save and when the game ends (the host
+	/// calls Save then), and read from it at the start (when the file is set).</summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+		static string s_file;
+
+		/// <summary>The file the values are kept in; setting it reads the values it holds.</summary>
+		public static string file
+		{
+			get { return s_file; }
+			set
+			{
+				s_file = value;
+				s_values.Clear();
+				if (s_file == null || !File.Exists(s_file)) return;
+				foreach (string line in File.ReadAllLines(s_file))
+				{
+					string[] cells = line.Split('\t');
+					if (cells.Length != 3) continue;
+					int n;
+					if (cells[0] == "i" && int.TryParse(cells[2], out n)) s_values[Unescape(cells[1])] = n;
+					else if (cells[0] == "s") s_values[Unescape(cells[1])] = Unescape(cells[2]);
+				}
+			}
+		}
+
 		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
 		public static void DeleteKey(string key) { s_values.Remove(key); }
 		public static void DeleteAll() { s_values.Clear(); }
-		public static void Save() { }
+		/// <summary>Writes the values to the file: a line per key (type, key, value, tab separated).</summary>
+		public static void Save()
+		{
+			if (s_file == null) return;
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, object> v in s_values)
+				lines.Add((v.Value is int ? "i" : "s") + "\t" + Escape(v.Key) + "\t" + (v.Value is int ? v.Value.ToString() : Escape((string)v.Value)));
+			string dir = Path.GetDirectoryName(Path.GetFullPath(s_file));
+			Directory.CreateDirectory(dir);
+			File.WriteAllLines(s_file, lines);
+		}
 		public static void SetInt(string key, int value) { s_values[key] = value; }
-		public static void SetString(string key, string value) { s_values[key] = value; }
+		public static void SetString(string key, string value) { s_values[key] = value ?? ""; }
 		public static int GetInt(string key, int defaultValue = 0) { object v; return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
+
+		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
+		static string Unescape(string s)
+		{
+			System.Text.StringBuilder b = new System.Text.StringBuilder();
+			for (int i = 0; i < s.Length; i++)
+			{
+				if (s[i] != '\\' || i + 1 == s.Length) { b.Append(s[i]); continue; }
+				char c = s[++i];
+				b.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
+			}
+			return b.ToString();
+		}
 	}
 
 	public class YieldInstruction { }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop. It holds the scene's objects and runs each frame as
 // the engine does: pending Start calls, Update, the engine's own component work (navigation,
-// triggers), Invoke calls and coroutines, LateUpdate, then destroys and scene loads. The example
+// triggers), Invoke calls and coroutines, LateUpdate, OnGUI, then destroys and scene loads. The example
 // (or a test) drives it with Frame(); time is simulated, one frame being Time.captureDeltaTime of
 // game time.
 using System;
@@ -179,6 +179,7 @@ namespace UnityEngine
 			}
 			ResumeCoroutines();
 			Broadcast("LateUpdate");
+			Broadcast("OnGUI");
 			foreach (KeyValuePair<Object, float> d in s_toDestroy.ToArray())
 			{
 				if (d.Value > Time.time) continue;
@@ -204,7 +205,8 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_toDestroy.Clear();
 			Time.Reset();
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.file = null;
+			Application.isEditor = false;
 			SceneManagement.SceneManager.Reset();
 		}
 

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's Input: there is no keyboard, mouse, joystick or touch screen
-// here, so no key or button reads as pressed, every axis is at rest and no finger touches.
+// Stand-in for the Unity engine's Input: there is no keyboard, joystick or touch screen here, so no
+// key reads as pressed, every axis is at rest and no finger touches. A tap on the screen arrives
+// from the host (Tap): the mouse button reads as gone down in the frame that follows.
 // (Clicks and typed text reach the UI through the stand-in UI's own events instead.)
 
 namespace UnityEngine
@@ -8,10 +9,20 @@ namespace UnityEngine
 
 	public static class Input
 	{
+		static int s_button = -1;
+		static int s_downFrame = -1;
+
+		/// <summary>A tap with that mouse button: GetMouseButtonDown reads it in the next frame.</summary>
+		public static void Tap(int button = 0)
+		{
+			s_button = button;
+			s_downFrame = Time.frameCount + 1;
+		}
+
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(string name) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return button == s_button && Time.frameCount == s_downFrame; }
 		public static float GetAxis(string axisName) { return 0f; }
 		public static int touchCount { get { return 0; } }
 	}
