@@ -36,7 +36,8 @@ namespace Example
 
 		/// <summary>The body of the character of that job (the job order of s_jobs), as the
 		/// character viewer's scene holds it: the game's body, each attack and class skill motion
-		/// in its three steps (prepare, action, end) whose speeds the viewer sets.</summary>
+		/// in its three steps (prepare, action, end) whose speeds the viewer sets, each playing the
+		/// skill's clip (the armours hold one clip a skill).</summary>
 		internal static GameObject ViewerBody(int job)
 		{
 			string name = "char_" + s_jobs[job];
@@ -48,10 +49,7 @@ namespace Example
 					string parent = info.transform.parent.name;
 					if (parent != "MotionStateInfosBaseSkill" && parent != "MotionStateInfosSkill") continue;
 					string clip = info.m_motionDatas[0].m_aniName;
-					info.m_motionDatas = new[]
-					{
-						new MotionData { m_aniName = clip + "_prepare" }, new MotionData { m_aniName = clip }, new MotionData { m_aniName = clip + "_end" },
-					};
+					info.m_motionDatas = new[] { new MotionData { m_aniName = clip }, new MotionData { m_aniName = clip }, new MotionData { m_aniName = clip } };
 				}
 				return body;
 			});

@@ -206,7 +206,6 @@ namespace UnityEngine
 			s_toDestroy.Clear();
 			Time.Reset();
 			PlayerPrefs.file = null;
-			Application.isEditor = false;
 			SceneManagement.SceneManager.Reset();
 		}
 
