@@ -108,7 +108,8 @@ namespace Example
 
 		/// <summary>A character's body: its motions (the common ones, the basic attack chain's
 		/// "MotionStateInfosBaseSkill/Base__N" and the class skills' "MotionStateInfosSkill/Skill_N"),
-		/// the places its party stands, its attack range marks. The armour put on it brings the model.</summary>
+		/// the places its party stands, its attack range marks, its AI (which the viewers switch off).
+		/// The armour put on it brings the model.</summary>
 		static GameObject Body(string name)
 		{
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>

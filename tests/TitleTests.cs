@@ -47,6 +47,11 @@ public class TitleTests
 		Play.Start("Logo");
 		TitleSceneUIManager title = LoggedOutOnTheNewServer();
 
+		Type("m_inputUserID", "nobody");
+		Play.Click("m_btnLogin");
+		Play.Until(() => title.m_panel_createAccount.gameObject.activeSelf, 30);
+		Assert.Equal("There is no account with this ID.", Object.FindObjectOfType<OKPopup>().lbl_msg.text);
+
 		Type("m_inputUserID", "player");
 		Play.Click("m_btnLogin");
 		Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY, 300);
@@ -68,6 +73,7 @@ public class TitleTests
 		Type("m_inputNickname", "Other");
 		Play.Click("m_btnSetNIckname");
 		Play.Until(() => title.m_panel_createAccount.gameObject.activeSelf, 30);
+		Assert.Equal("This ID is already taken.", Object.FindObjectOfType<OKPopup>().lbl_msg.text);
 		Assert.Equal("", title.m_inputUserID.value);
 
 		Type("m_inputUserID", "newbie");
