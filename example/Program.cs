@@ -8,7 +8,7 @@
 //   press <label>         a press of the OnGUI button or toggle of that label, in the next frame
 //   close-session         the game server closes the sessions it has (as a restart of it does)
 //   show <object>         what the screen shows of the active object of that name or path: the
-//                         texts of its active labels
+//                         texts of its active labels, the motions its models play
 //   wait <frames>         lets that many frames pass
 //   quit
 // Options: --editor runs as the editor (Application.isEditor); --prefs <file> keeps the saved
@@ -125,6 +125,9 @@ namespace Example
 						List<string> texts = new List<string>();
 						foreach (UILabel label in shown.GetComponentsInChildren<UILabel>())
 							if (!string.IsNullOrEmpty(label.text)) texts.Add(label.name + ": " + label.text);
+						foreach (Animation ani in shown.GetComponentsInChildren<Animation>())
+							foreach (AnimationState state in ani)
+								if (state.enabled) texts.Add(ani.transform.parent.name + "/" + ani.name + " plays " + state.name);
 						Console.WriteLine(words[1] + " is shown: " + (texts.Count == 0 ? "no text" : string.Join(" | ", texts)));
 					}
 					return true;

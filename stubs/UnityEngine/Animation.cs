@@ -88,7 +88,7 @@ namespace UnityEngine
 
 		internal AnimationState(AnimationClip clip, string name) { m_clip = clip; m_name = name; }
 
-		internal string name { get { return m_name; } }
+		public string name { get { return m_name; } }
 		public AnimationClip clip { get { return m_clip; } }
 		public float length { get { return m_clip != null ? m_clip.length : 0f; } }
 		/// <summary>Playing: a state that is not looping or clamped stops (and rewinds) at its end.</summary>
