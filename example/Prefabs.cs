@@ -108,12 +108,14 @@ namespace Example
 
 		/// <summary>A character's body: its motions (the common ones, the basic attack chain's
 		/// "MotionStateInfosBaseSkill/Base__N" and the class skills' "MotionStateInfosSkill/Skill_N"),
-		/// the places its party stands, its attack range marks. The armour put on it brings the model.</summary>
+		/// the places its party stands, its attack range marks, its AI (which the viewers switch off).
+		/// The armour put on it brings the model.</summary>
 		static GameObject Body(string name)
 		{
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>
 			{
 				Character(ctrl);
+				ctrl.gameObject.AddComponent<AiController>();
 				LobbyUserObject plate = ctrl.gameObject.AddComponent<LobbyUserObject>();
 				plate.m_lblGuildName = Scenes.Kid<UILabel>(ctrl, "lbl_guild_name");
 				plate.m_lblNickName = Scenes.Kid<UILabel>(ctrl, "lbl_nickname");
@@ -145,9 +147,11 @@ namespace Example
 			}, false);
 		}
 
-		/// <summary>What every body holds: its controller, status, range marks and common motions.</summary>
+		/// <summary>What every body holds: its character, controller, status, range marks and common
+		/// motions.</summary>
 		static void Character(CAniMotionCtrl ctrl)
 		{
+			ctrl.gameObject.AddComponent<Character>();
 			ctrl.gameObject.AddComponent<CharacterController>();
 			ctrl.gameObject.AddComponent<CapsuleCollider>();
 			ctrl.gameObject.AddComponent<NavMeshAgent>();
