@@ -21,13 +21,13 @@ namespace Example
 		static readonly Dictionary<string, KeyValuePair<PbufUser, PbufAccountInven>> s_accounts = new Dictionary<string, KeyValuePair<PbufUser, PbufAccountInven>>();
 		/// <summary>The platform guest's account on the new server.</summary>
 		static PbufUser s_guest;
-		static int s_nextUid;
+		static int s_nextTitleUid;
 
 		static partial void ServeTitle(GameServer.Server server)
 		{
 			s_accounts.Clear();
 			s_guest = null;
-			s_nextUid = 0;
+			s_nextTitleUid = 0;
 			server.Handle("game_ReqLogin", r => LoginByID((ReqLogin)r.Message, (ResLogin)r.Reply));
 			server.Handle("REQ_CREATE_USER", r => CreateUser((ReqCreateUser)r.Message, (ResCreateUser)r.Reply));
 			server.Handle("game_ReqPlatformCreateUser", r =>
@@ -73,7 +73,7 @@ namespace Example
 		static PbufUser NewAccount(string name, string nickname)
 		{
 			Create();
-			User.uid = "new-" + (++s_nextUid);
+			User.uid = "new-" + (++s_nextTitleUid);
 			User.name = name;
 			User.nickname = nickname;
 			s_accounts[name] = new KeyValuePair<PbufUser, PbufAccountInven>(User, Inven);
@@ -239,7 +239,7 @@ namespace Example
 			return new ResGMCommandConsumeItemResult { change_consume = item };
 		}
 
-		static string NewItemUid() { return "gm-" + (++s_nextUid); }
+		static string NewItemUid() { return "gm-" + (++s_nextTitleUid); }
 
 		/// <summary>"Equipitem Add tid": a new item of that tid, level 1.</summary>
 		static object AddEquipItem(int[] a)

@@ -1,6 +1,5 @@
 // The prefabs of the viewers' and test scenes, which those scenes reference: the viewer's character
-// bodies and the card reveals of the lottery tester; and the option popup, where the saved
-// settings are set, unless another part has it.
+// bodies and the card reveals of the lottery tester.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,17 +8,6 @@ namespace Example
 	public static partial class Prefabs
 	{
 		static readonly Dictionary<string, GameObject> s_viewerPrefabs = new Dictionary<string, GameObject>();
-
-		static partial void RegisterTitle()
-		{
-			// The option popup: its close button, push switch and graphics levels (LOW, NORMAL, HIGH).
-			if (!Resources.prefabs.ContainsKey("Prefabs/UI/Popup/GameOptionController"))
-				Popup<GameOptionController>(p =>
-				{
-					p.m_btnGrapicStates = new[] { Scenes.Button(p, "btn_grapic_low"), Scenes.Button(p, "btn_grapic_normal"), Scenes.Button(p, "btn_grapic_high") };
-					Scenes.Kid<UICheckbox>(p, "m_checkPush");
-				});
-		}
 
 		static GameObject Viewer(string name, System.Func<GameObject> build)
 		{

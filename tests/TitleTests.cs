@@ -248,7 +248,7 @@ public class TitleTests
 			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY, 300);
 			Play.Click("btn_all_menu");
 			Play.Click("btn_option");
-			Play.Click("btn_grapic_high");
+			Play.Click("btn_high");
 			PlayerPrefs.Save();
 
 			Play.Start("Logo");
