@@ -96,6 +96,7 @@ namespace Example
 
 		static void Login(ResPlatformLogin reply)
 		{
+			if (User == null && NewAccount) CreateNew();
 			if (User == null) Create();
 			reply.user = User;
 			reply.server_time = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -7,7 +7,8 @@
 //   quit
 // The engine's log goes to standard output, an error that repeats shown once (as the engine's
 // console collapses them). With input from a file or pipe, the program ends after the last command
-// and --idle frames (150 unless given).
+// and --idle frames (150 unless given). With --new-account the player who signs in has no game
+// account yet (the title asks for a nickname and makes one).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -24,6 +25,7 @@ namespace Example
 			int idle = 150;
 			for (int i = 0; i + 1 < args.Length; i++)
 				if (args[i] == "--idle") idle = int.Parse(args[i + 1]);
+			Account.NewAccount = Array.IndexOf(args, "--new-account") >= 0;
 
 			HashSet<string> shown = new HashSet<string>();
 			Debug.logger = line =>

@@ -361,11 +361,13 @@ namespace the_nine_define
 		HEUKTIL,
 		SITAL,
 		LIELETTE,
-		WARRIOR,
-		MAGE,
-		ARCHER,
-		ELEMENTALER,
-		HUNTER,
+		// The four jobs by their roles, in the same order (the select scene's views, the quests'
+		// and rebirths' per-job columns).
+		WARRIOR = YUTIL,
+		MAGE = HEUKTIL,
+		ARCHER = SITAL,
+		ELEMENTALER = LIELETTE,
+		HUNTER = 8,
 		TECHNICIAN,
 		E_CHAR_JOB_TYPE_KNIGHT,
 		E_CHAR_JOB_TYPE_ASSASSIN,

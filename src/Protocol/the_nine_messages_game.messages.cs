@@ -226,6 +226,17 @@ namespace the_nine_messages_game
 		[ProtoMember(7)] public List<the_nine_messages_game_item.PbufJewelItem> jewels { get; } = new List<the_nine_messages_game_item.PbufJewelItem>();
 	}
 
+	/// <summary>
+	/// The character picked with ReqChangeCharacter plays from now on.
+	/// </summary>
+	[ProtoContract]
+	public class ResChangeCharacter : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public int char_idx { get; set; }
+	}
+
 	[ProtoContract]
 	public class ResClearStage : Extensible
 	{

@@ -1,0 +1,66 @@
+// The other scenes: character select, stone smash, skill view, the real-time PvP lobby, training
+// and rebirth.
+using System;
+using UnityEngine;
+using WellFired;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		static partial void RegisterScenes()
+		{
+			Add("CharSelect", () =>
+			{
+				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
+				Root<UIRoot>("UI Root", m => { });
+				Root<CharViewControllerSelect>("CharViewControllerSelect", CharSelectViews);
+				Root<CharSelectSceneUIManager>("CharSelectSceneUIManager", m =>
+				{
+					m.m_btnJobs = new CButton[4];
+					for (int i = 0; i < 4; i++) m.m_btnJobs[i] = Button(m, "UI Root/btn_job_" + i);
+					m.m_btnStart = Button(m, "UI Root/btn_start");
+				});
+			});
+		}
+
+		/// <summary>The four view sets (a view per job, in job order), and per job its map, its
+		/// event object and its intro sequences: the intro, then the pose that follows it.</summary>
+		static void CharSelectViews(CharViewControllerSelect c)
+		{
+			CharView[][] sets = new CharView[4][];
+			for (int set = 0; set < 4; set++)
+			{
+				sets[set] = new CharView[4];
+				Transform parent = Child(c, "CharViews_" + set).transform;
+				for (int job = 0; job < 4; job++)
+				{
+					sets[set][job] = Child(parent, "CharView_" + job).AddComponent<CharView>();
+					sets[set][job].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)job;
+				}
+			}
+			c.m_charViews_0 = sets[0];
+			c.m_charViews_1 = sets[1];
+			c.m_charViews_2 = sets[2];
+			c.m_charViews_3 = sets[3];
+
+			c.m_objsCharEvent = new GameObject[4];
+			c.m_objMaps = new GameObject[4];
+			USSequencer[][] seqs = new USSequencer[4][];
+			for (int job = 0; job < 4; job++)
+			{
+				c.m_objsCharEvent[job] = Child(c, "CharEvent_" + job);
+				c.m_objMaps[job] = Child(c, "Map_" + job);
+				seqs[job] = new USSequencer[2];
+				seqs[job][0] = Kid<USSequencer>(c.m_objsCharEvent[job].transform, "seq_intro");
+				seqs[job][0].Duration = 2f;
+				seqs[job][1] = Kid<USSequencer>(c.m_objsCharEvent[job].transform, "seq_pose");
+				seqs[job][1].Duration = 4f;
+			}
+			c.m_seqsChar00 = seqs[0];
+			c.m_seqsChar01 = seqs[1];
+			c.m_seqsChar02 = seqs[2];
+			c.m_seqsChar03 = seqs[3];
+		}
+	}
+}
