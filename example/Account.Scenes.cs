@@ -1,9 +1,13 @@
 // The account's part for the other scenes: a new account (the example's --new-account: the player
 // signs in for the first time, and the account has no nickname until the title's nickname panel
-// gives it one), the character pick.
+// gives it one), the character pick; stone smash (the damage the account has dealt, ranked among
+// two other players).
+using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_account;
+using the_nine_messages_game_skill;
+using the_nine_messages_game_stone_smash;
 using the_nine_messages_result;
 
 namespace Example
@@ -13,7 +17,24 @@ namespace Example
 		/// <summary>The player signs in for the first time: the sign-in makes a new account.</summary>
 		public static bool NewAccount;
 
-		static partial void CreateScenes() { }
+		/// <summary>The stone smash damage the account has dealt.</summary>
+		static long s_stoneSmashDamage;
+
+		static partial void CreateScenes()
+		{
+			s_stoneSmashDamage = 0;
+			// Stone smash strikes with learned skills: a character that has learned none knows its
+			// job's first three.
+			foreach (PbufCharacter character in User.characters)
+				if (character.skills.Count == 0) LearnFirstSkills(character);
+		}
+
+		static void LearnFirstSkills(PbufCharacter character)
+		{
+			DTCharacterInfo info = GameDataManager.GetClass().GetDTCharacterInfo(character.char_id);
+			for (int i = 0; i < 3; i++)
+				character.skills.Add(new PbufSkill { tid = info.GetActiveSkillTid(i), type = E_SKILL_TYPE.ACTIVE });
+		}
 
 		static partial void ServeScenes(GameServer.Server server)
 		{
@@ -26,6 +47,37 @@ namespace Example
 				reply.server_time = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			});
 			server.Handle("REQ_CHANGE_CHARACTER", r => User.my_character_idx = ((ReqChangeCharacter)r.Message).char_idx);
+			server.Handle("game_stone_smash_ReqGetStoneSmashRankList", r => ((ResGetStoneSmashRankList)r.Reply).rank_list = StoneSmashRanks());
+			server.Handle("game_stone_smash_ReqSendStoneSmashDamage", r =>
+			{
+				// A turn takes a stage ticket; its damage adds to the account's.
+				PbufTicket ticket = Inven.tickets.Find(t => t.type == E_TICKET_TYPE.STAGE);
+				if (ticket.count > 0) ticket.count--;
+				s_stoneSmashDamage += ((ReqSendStoneSmashDamage)r.Message).damage;
+				((ResSendStoneSmashDamage)r.Reply).ticket = ticket;
+			});
+		}
+
+		/// <summary>The account and two other players, by damage; the account has a reward once it
+		/// has dealt any.</summary>
+		static PbufStoneSmashRankList StoneSmashRanks()
+		{
+			List<PbufStoneSmashRankListUnit> units = new List<PbufStoneSmashRankListUnit>
+			{
+				new PbufStoneSmashRankListUnit { user_uid = "2", nickname = "Rival", char_id = 2, total_damage = 50000 },
+				new PbufStoneSmashRankListUnit { user_uid = "3", nickname = "Mason", char_id = 3, total_damage = 1500 },
+			};
+			if (s_stoneSmashDamage > 0)
+				units.Add(new PbufStoneSmashRankListUnit { user_uid = User.uid, nickname = User.nickname, char_id = User.my_character_idx, total_damage = s_stoneSmashDamage });
+			units.Sort((a, b) => b.total_damage.CompareTo(a.total_damage));
+			PbufStoneSmashRankList list = new PbufStoneSmashRankList { total_damage = s_stoneSmashDamage, is_get_reward = s_stoneSmashDamage > 0 };
+			for (int i = 0; i < units.Count; i++)
+			{
+				units[i].rank = i + 1;
+				units[i].percentage = 100f * (i + 1) / units.Count;
+				list.rank_list.Add(units[i]);
+			}
+			return list;
 		}
 
 		/// <summary>A new account, still without a nickname: one level 1 character of each job in

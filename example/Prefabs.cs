@@ -107,8 +107,8 @@ namespace Example
 		static void Add(string path, Func<GameObject> build) { Resources.prefabs[path] = build; }
 
 		/// <summary>A character's body: its motions (the common ones, the basic attack chain's
-		/// "MotionStateInfosBaseSkill/Base__N" and the class skills' "MotionStateInfosSkill/Skill_N"),
-		/// the places its party stands, its attack range marks. The armour put on it brings the model.</summary>
+		/// "MotionStateInfosBaseSkill/Base__N" and the class skills' "MotionStateInfosSkill/Skill_N",
+		/// on the player layer), the places its party stands, its attack range marks. The armour put on it brings the model.</summary>
 		static GameObject Body(string name)
 		{
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>
@@ -124,11 +124,12 @@ namespace Example
 				Scenes.Child(ctrl, "PartyPos_1");
 				for (int i = 0; i < 3; i++) Motion(Scenes.Child(ctrl.transform.Find("MotionStateInfosBaseSkill") ?? Scenes.Child(ctrl, "MotionStateInfosBaseSkill").transform, "Base__" + i), E_CHAR_MOTION_STATE.UES_SKILL, "attack_" + i);
 				for (int i = 0; i < 5; i++) Motion(Scenes.Child(ctrl.transform.Find("MotionStateInfosSkill") ?? Scenes.Child(ctrl, "MotionStateInfosSkill").transform, "Skill_" + i), E_CHAR_MOTION_STATE.UES_SKILL, "skill_" + i);
+				foreach (MotionStateInfo info in ctrl.GetComponentsInChildren<MotionStateInfo>(true)) info.gameObject.layer = (int)CHARACTER_LAYER.PLAYER;
 			}, false);
 		}
 
 		/// <summary>A monster's body: as a character's, with its model, bones and AI on it; its
-		/// skills' motions in table order.</summary>
+		/// skills' motions in table order; its motions on the monster layer.</summary>
 		static GameObject Monster(string name)
 		{
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>
@@ -141,7 +142,10 @@ namespace Example
 				Transform skills = Scenes.Child(ctrl, "MotionStateInfosSkill").transform;
 				for (int i = 0; i < 3; i++) Motion(Scenes.Child(skills, "Skill_" + i), E_CHAR_MOTION_STATE.UES_SKILL, "skill_" + i);
 				foreach (MotionStateInfo info in ctrl.GetComponentsInChildren<MotionStateInfo>(true))
+				{
+					info.gameObject.layer = (int)CHARACTER_LAYER.MONSTER;
 					foreach (MotionData data in info.m_motionDatas) ani.AddClip(new AnimationClip(), data.m_aniName);
+				}
 			}, false);
 		}
 

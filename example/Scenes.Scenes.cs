@@ -22,6 +22,38 @@ namespace Example
 					m.m_btnStart = Button(m, "UI Root/btn_start");
 				});
 			});
+			Add("StoneSmash", () =>
+			{
+				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
+				Root<UIRoot>("UI Root", m => { });
+				Root<MoveCamera>("Main Camera", MainCamera);
+				Root<CharacterManager>("CharacterManager", m => { });
+				Root<StoneSmashSceneManager>("StoneSmashSceneManager", StoneSmash);
+			});
+		}
+
+		/// <summary>The camera that follows the player's character.</summary>
+		static void MainCamera(MoveCamera cam)
+		{
+			cam.gameObject.tag = "MainCamera";
+			cam.gameObject.AddComponent<Camera>();
+		}
+
+		/// <summary>Where the character and the stone stand (facing each other), what holds them
+		/// there, and the screen: start and exit, the notes and their judge button, the damage,
+		/// rate, tickets, skill and combo.</summary>
+		static void StoneSmash(StoneSmashSceneManager m)
+		{
+			m.characterPosition = Child(m, "characterPosition").transform;
+			m.stonePosition = Child(m, "stonePosition").transform;
+			m.stonePosition.position = new Vector3(0f, 0f, 3f);
+			m.stonePosition.rotation = Quaternion.Euler(0f, 180f, 0f);
+			m.uiController = Path<StoneSmashUIController>(m, "UI/StoneSmashUI", ui =>
+			{
+				ui.m_btnStart = Button(ui, "btn_start");
+				ui.m_btnExit = Button(ui, "btn_exit");
+				ui.noteJudgementUI = Path<NoteJudgementUI>(ui, "NoteJudgement", n => n.m_btnJudge = Button(n, "btn_judge"));
+			});
 		}
 
 		/// <summary>The four view sets (a view per job, in job order), and per job its map, its

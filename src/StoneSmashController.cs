@@ -174,7 +174,10 @@ public class StoneSmashController : LobbyUIControllerBase
                 , GameDataManager.GetClass().GetStaticText((int)the_nine_define.E_STATIC_TEXT_GROUP2.challenge2), GameDataManager.GetClass().GetText(29035), string.Empty);
             }
         }
-        
+        else
+        {
+            Singleton<IFunNetworkManager>.Instance.RequestStartStoneSmash();
+        }
     }
 
     void OnReceiveReward()
