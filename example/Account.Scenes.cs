@@ -1,7 +1,7 @@
 // The account's part for the other scenes: a new account (the example's --new-account: the player
 // signs in for the first time, and the account has no nickname until the title's nickname panel
 // gives it one), the character pick; stone smash (the damage the account has dealt, ranked among
-// two other players).
+// two other players); training and rebirth.
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
@@ -47,6 +47,22 @@ namespace Example
 				reply.server_time = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			});
 			server.Handle("REQ_CHANGE_CHARACTER", r => User.my_character_idx = ((ReqChangeCharacter)r.Message).char_idx);
+			server.Handle("game_ReqTrainingStart", r =>
+			{
+				long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+				User.GetSelectedCharacter().training_start = now;
+				((ResTrainingStart)r.Reply).training_start_time = now;
+			});
+			server.Handle("game_ReqRebirth", r =>
+			{
+				// The next rebirth's cost, from the rebirth table (its values kept encoded).
+				PbufCharacter character = User.GetSelectedCharacter();
+				DTRebirthInfo info = GameDataManager.GetClass().GetDTRebirthInfo(character.rebirth_count + 1);
+				ResRebirth reply = (ResRebirth)r.Reply;
+				reply.moneys.Add(Pay(info.m_eMoneyType01, Base64.SecureInt(info._nMoneyValue01)));
+				reply.moneys.Add(Pay(info.m_eMoneyType02, Base64.SecureInt(info._nMoneyValue02)));
+				reply.rebirth_count = ++character.rebirth_count;
+			});
 			server.Handle("game_stone_smash_ReqGetStoneSmashRankList", r => ((ResGetStoneSmashRankList)r.Reply).rank_list = StoneSmashRanks());
 			server.Handle("game_stone_smash_ReqSendStoneSmashDamage", r =>
 			{
@@ -56,6 +72,13 @@ namespace Example
 				s_stoneSmashDamage += ((ReqSendStoneSmashDamage)r.Message).damage;
 				((ResSendStoneSmashDamage)r.Reply).ticket = ticket;
 			});
+		}
+
+		static PbufMoney Pay(E_MONEY_TYPE type, int count)
+		{
+			PbufMoney money = Money(type);
+			money.count -= count;
+			return money;
 		}
 
 		/// <summary>The account and two other players, by damage; the account has a reward once it

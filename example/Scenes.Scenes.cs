@@ -30,6 +30,59 @@ namespace Example
 				Root<CharacterManager>("CharacterManager", m => { });
 				Root<StoneSmashSceneManager>("StoneSmashSceneManager", StoneSmash);
 			});
+			Add("Lobby_Training", () =>
+			{
+				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
+				Root<UIRoot>("UI Root", SubTopBar);
+				Root<CharViewController>("CharViewController", CharViews);
+				Root<LobbyTrainingController>("LobbyTrainingController", m =>
+				{
+					m.m_trainingStartPopup = Path<TrainingStartPopup>(m, "TrainingStartPopup", p =>
+					{
+						p.gameObject.SetActive(false);
+						Kid<UILabel>(p, "lbl_training_time");
+						foreach (string btn in new[] { "btn_x", "btn_cancel", "btn_distribute_point", "btn_start_training" }) Button(p, btn);
+					});
+				});
+			});
+			Add("Lobby_Rebirth", () =>
+			{
+				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
+				Root<UIRoot>("UI Root", SubTopBar);
+				Root<CharViewController>("CharViewController", CharViews);
+				Root<LobbyRebirthController>("LobbyRebirthController", m =>
+				{
+					m.m_btnRebirth = Button(m, "btn_rebirth");
+					m.m_rebirthResultPopup = Path<RebirthResultPopup>(m, "RebirthResultPopup", p =>
+					{
+						p.gameObject.SetActive(false);
+						Button(p, "panel_rebirth_count/btn_confirm");
+						Kids<UILabel>(p.transform.Find("panel_rebirth_count"), "lbl_prev_rebirth_count", "lbl_current_rebirth_count", "lbl_prev_rebirth_level", "lbl_current_rebirth_level");
+					});
+				});
+			});
+		}
+
+		/// <summary>A scene's view of the player's character: a view per job, in job order.</summary>
+		static void CharViews(CharViewController c)
+		{
+			c.m_charViews = new CharView[4];
+			for (int job = 0; job < 4; job++)
+			{
+				c.m_charViews[job] = Kid<CharView>(c, "CharView_" + job);
+				c.m_charViews[job].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)job;
+			}
+			c.m_transSelect = Child(c, "m_transSelect").transform;
+		}
+
+		/// <summary>The sub screens' top bar: money, title and the back button.</summary>
+		static void SubTopBar(UIRoot root)
+		{
+			Path<LobbySubTopBarController>(root, "Camera/SubTopBar", bar =>
+			{
+				bar.btn_back = Button(bar, "btn_back");
+				bar.sub_bg = new[] { Child(bar, "sub_bg_0"), Child(bar, "sub_bg_1") };
+			});
 		}
 
 		/// <summary>The camera that follows the player's character.</summary>

@@ -99,6 +99,14 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	}
 
 	/// <summary>
+	/// The selected character is reborn; the reply carries its new rebirth count and the money left.
+	/// </summary>
+	public void RequestRebirth(DeleFuncIFun recvFunc)
+	{
+		AddLoginSend(new ReqRebirth(), MessageType.game_ReqRebirth, MessageType.game_ResRebirth, recvFunc, true);
+	}
+
+	/// <summary>
 	/// A killed monster counts for the hunting quests; nothing is answered.
 	/// </summary>
 	public void SendKillMonster(int monsterTid)

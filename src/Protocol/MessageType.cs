@@ -265,5 +265,7 @@ namespace Fun
 		game_sync_pvp_ReqSyncPvpReconnect = 8441,
 		game_skill_ReqAutoEquipSkill = 8442,
 		game_skill_ResAutoEquipSkill = 8443,
+		game_ReqRebirth = 8460,
+		game_ResRebirth = 8461,
 	}
 }

@@ -151,6 +151,14 @@ namespace the_nine_messages_game
 	}
 
 	/// <summary>
+	/// The selected character is reborn; the reply is ResRebirth.
+	/// </summary>
+	[ProtoContract]
+	public class ReqRebirth : Extensible
+	{
+	}
+
+	/// <summary>
 	/// Buys a revival in the content being played; the reply is ResRevival.
 	/// </summary>
 	[ProtoContract]
@@ -332,6 +340,18 @@ namespace the_nine_messages_game
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufUser user { get; set; }
 		[ProtoMember(3)] public long server_time { get; set; }
+	}
+
+	/// <summary>
+	/// The character's rebirth count after the rebirth, and the money left of the kinds it cost.
+	/// </summary>
+	[ProtoContract]
+	public class ResRebirth : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public int rebirth_count { get; set; }
+		[ProtoMember(3)] public List<the_nine_messages_game_account.PbufMoney> moneys { get; } = new List<the_nine_messages_game_account.PbufMoney>();
 	}
 
 	[ProtoContract]
