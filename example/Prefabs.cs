@@ -106,7 +106,7 @@ namespace Example
 
 		static void Add(string path, Func<GameObject> build) { Resources.prefabs[path] = build; }
 
-		/// <summary>A character's body: its motions (the common ones, the basic attack chain's
+		/// <summary>A character's body, with its AI (for auto play): its motions (the common ones, the basic attack chain's
 		/// "MotionStateInfosBaseSkill/Base__N" and the class skills' "MotionStateInfosSkill/Skill_N",
 		/// on the player layer), the places its party stands, its attack range marks. The armour put on it brings the model.</summary>
 		static GameObject Body(string name)
@@ -114,6 +114,7 @@ namespace Example
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>
 			{
 				Character(ctrl);
+				ctrl.gameObject.AddComponent<AiController>();
 				LobbyUserObject plate = ctrl.gameObject.AddComponent<LobbyUserObject>();
 				plate.m_lblGuildName = Scenes.Kid<UILabel>(ctrl, "lbl_guild_name");
 				plate.m_lblNickName = Scenes.Kid<UILabel>(ctrl, "lbl_nickname");
@@ -152,6 +153,7 @@ namespace Example
 		/// <summary>What every body holds: its controller, status, range marks and common motions.</summary>
 		static void Character(CAniMotionCtrl ctrl)
 		{
+			ctrl.gameObject.AddComponent<Character>();
 			ctrl.gameObject.AddComponent<CharacterController>();
 			ctrl.gameObject.AddComponent<CapsuleCollider>();
 			ctrl.gameObject.AddComponent<NavMeshAgent>();

@@ -30,6 +30,13 @@ namespace Example
 				Root<CharacterManager>("CharacterManager", m => { });
 				Root<StoneSmashSceneManager>("StoneSmashSceneManager", StoneSmash);
 			});
+			Add("PvpRealTimeLobby", () =>
+			{
+				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
+				Root<UIRoot>("UI Root", SubTopBar);
+				Root<LobbyRealTimePvpController>("LobbyRealTimePvpController", m => m.m_btnMatch = Button(m, "btn_match"));
+				Root<PvpRealTimeLobbyController>("PvpRealTimeLobbyController", m => m.m_battleWait = Path<LobbyRealTimePvpBattleWait>(m, "BattleWait", BattleWait));
+			});
 			Add("Lobby_Training", () =>
 			{
 				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
@@ -83,6 +90,25 @@ namespace Example
 				bar.btn_back = Button(bar, "btn_back");
 				bar.sub_bg = new[] { Child(bar, "sub_bg_0"), Child(bar, "sub_bg_1") };
 			});
+		}
+
+		/// <summary>The real-time PvP wait screen: both fighters' status, the cancel button, the
+		/// searching label, the count and the intro sequence; the two fighters' models (hidden until
+		/// the wait shows).</summary>
+		static void BattleWait(LobbyRealTimePvpBattleWait w)
+		{
+			Kids<UILabel>(Path<Transform>(w, "StatusInfo/my_status_info", t => { }), "lbl_name", "lbl_value_0");
+			Path<UILabel>(w, "StatusInfo/victories_my_info/lbl_victories", l => { });
+			Kids<UILabel>(Path<Transform>(w, "EnemyStatusInfo/pUser_status_info", t => { }), "lbl_name", "lbl_value_0");
+			Button(w, "btnCancel");
+			Child(w, "lbl_matching");
+			Path<UISprite>(w, "direction/spr_countDown", x => { });
+			w.seq_battleStart = Kid<USSequencer>(w, "seq_battleStart");
+			w.seq_battleStart.Duration = 3f;
+			w.m_charViewParents = Child(w, "CharViews");
+			w.m_charViewParents.SetActive(false);
+			w.m_charAniViewerMine = Kid<CharAniViewerForSingle>(w.m_charViewParents.transform, "viewer_mine");
+			w.m_charAniViewerEnemy = Kid<CharAniViewerForSingle>(w.m_charViewParents.transform, "viewer_enemy");
 		}
 
 		/// <summary>The camera that follows the player's character.</summary>

@@ -98,22 +98,23 @@ public partial class GameDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Title's table step: loads every table, then sets m_bBaseDownloadComplete.
+	/// Title's table step: loads every table, then sets m_bBaseDownloadComplete and, every table
+	/// being in, m_bDownloadComplete.
 	/// </summary>
 	public void StartLoadBaseDataTables()
 	{
-		StartCoroutine(LoadDataTables(false));
+		StartCoroutine(LoadDataTables());
 	}
 
 	/// <summary>
-	/// The viewers' table load: the same tables, then m_bDownloadComplete as well.
+	/// The viewers' table load: the same tables.
 	/// </summary>
 	public void StartLoadDataTables()
 	{
-		StartCoroutine(LoadDataTables(true));
+		StartCoroutine(LoadDataTables());
 	}
 
-	IEnumerator LoadDataTables(bool bAll)
+	IEnumerator LoadDataTables()
 	{
 		foreach (KeyValuePair<string, DeleFuncObject> table in DataTables())
 		{
@@ -122,8 +123,7 @@ public partial class GameDataManager : MonoBehaviour
 		}
 
 		m_bBaseDownloadComplete = true;
-		if (bAll)
-			m_bDownloadComplete = true;
+		m_bDownloadComplete = true;
 	}
 
 	/// <summary>

@@ -470,6 +470,64 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	}
 
 	/// <summary>
+	/// Waits for a match; nothing is answered until the server has paired the player
+	/// (NotifySyncPvpEnterRoom).
+	/// </summary>
+	public void SendSyncPvpMatch()
+	{
+		if (SessionConditionIsBad())
+			return;
+
+		FunDebug.Log("SendSyncPvpMatch");
+
+		SendNow(new ReqSyncPvpMatch(), MessageType.game_sync_pvp_ReqSyncPvpMatch);
+	}
+
+	/// <summary>
+	/// The match is made: the room's two fighters go to the battle manager (the player's own entry
+	/// being the player's own info) and the wait screen shows them.
+	/// </summary>
+	private void OnNotifySyncPvpEnterRoom(string msg_type, object body)
+	{
+		NotifySyncPvpEnterRoom recv_msg = FunapiMessage.GetMessage(body as FunMessage, MessageType.game_sync_pvp_NotifySyncPvpEnterRoom) as NotifySyncPvpEnterRoom;
+		if (recv_msg == null || PvpRealTimeLobbyController.GetClass() == null)
+			return;
+
+		RealTimeBattleManager battle = RealTimeBattleManager.GetClass();
+		battle.ResetUserData();
+		battle.m_strRoomId = recv_msg.room_id;
+
+		NetUserInfo mine = MainGameManager.GetClass().NetUserInfoMine;
+		foreach (PbufSyncPvpUser user in recv_msg.users)
+		{
+			RealTimeUserInfo info = new RealTimeUserInfo();
+			info.m_userInfo = user.user.uid == mine.User.uid ? mine : new NetUserInfo { User = user.user, Inven = user.inven };
+			info.m_bMaster = user.master;
+			battle.AddRealTimeBattleUserInfo(info);
+		}
+
+		PvpRealTimeLobbyController.GetClass().SetState(E_REAL_TIME_PVP_LOBBY_STATE.ENTER_ROOM);
+	}
+
+	private void OnNotifySyncPvpCountDown(string msg_type, object body)
+	{
+		NotifySyncPvpCountDown recv_msg = FunapiMessage.GetMessage(body as FunMessage, MessageType.game_sync_pvp_NotifySyncPvpCountDown) as NotifySyncPvpCountDown;
+		if (recv_msg == null || PvpRealTimeLobbyController.GetClass() == null)
+			return;
+
+		PvpRealTimeLobbyController.GetClass().m_battleWait.CountDownForBattle(recv_msg.countdown);
+	}
+
+	/// <summary>
+	/// The wait ended without a match: the wait screen closes.
+	/// </summary>
+	private void OnNotifySyncPvpMatchCancel(string msg_type, object body)
+	{
+		if (PvpRealTimeLobbyController.GetClass() != null)
+			PvpRealTimeLobbyController.GetClass().SetState(E_REAL_TIME_PVP_LOBBY_STATE.STAND);
+	}
+
+	/// <summary>
 	/// Stops waiting for a match; nothing is answered.
 	/// </summary>
 	public void SendSyncPvpMatchCancel()

@@ -95,6 +95,9 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 			case nameof(MessageType.GUILD_NotifyGuildBanish): return OnNotifyGuildBanish;
 			case nameof(MessageType.GUILD_NotifyGuildMasterHandover): return OnNotifyGuildMasterHandover;
 			case nameof(MessageType.game_sync_pvp_NotifySyncPvpMessage): return OnNotifySyncPvpMessage;
+			case nameof(MessageType.game_sync_pvp_NotifySyncPvpEnterRoom): return OnNotifySyncPvpEnterRoom;
+			case nameof(MessageType.game_sync_pvp_NotifySyncPvpCountDown): return OnNotifySyncPvpCountDown;
+			case nameof(MessageType.game_sync_pvp_NotifySyncPvpMatchCancel): return OnNotifySyncPvpMatchCancel;
 		}
 		return null;
 	}

@@ -57,6 +57,7 @@ public class PvpRealTimeLobbyController : MonoBehaviour
 			case E_REAL_TIME_PVP_LOBBY_STATE.MATCH:
 				if (m_battleWait != null)
 					m_battleWait.Show();
+				Singleton<IFunNetworkManager>.Instance.SendSyncPvpMatch();
 				break;
 			case E_REAL_TIME_PVP_LOBBY_STATE.ENTER_ROOM:
 				if (m_battleWait != null)

@@ -267,5 +267,9 @@ namespace Fun
 		game_skill_ResAutoEquipSkill = 8443,
 		game_ReqRebirth = 8460,
 		game_ResRebirth = 8461,
+		game_sync_pvp_NotifySyncPvpCountDown = 8462,
+		game_sync_pvp_NotifySyncPvpEnterRoom = 8463,
+		game_sync_pvp_NotifySyncPvpMatchCancel = 8464,
+		game_sync_pvp_ReqSyncPvpMatch = 8465,
 	}
 }

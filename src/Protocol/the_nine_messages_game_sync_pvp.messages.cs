@@ -3,6 +3,33 @@ using ProtoBuf;
 namespace the_nine_messages_game_sync_pvp
 {
 	/// <summary>
+	/// A second of the count before the battle of the room (0: the battle starts).
+	/// </summary>
+	[ProtoContract]
+	public class NotifySyncPvpCountDown : Extensible
+	{
+		[ProtoMember(1)] public int countdown { get; set; }
+	}
+
+	/// <summary>
+	/// An opponent is found: the room and its two fighters.
+	/// </summary>
+	[ProtoContract]
+	public class NotifySyncPvpEnterRoom : Extensible
+	{
+		[ProtoMember(1)] public string room_id { get; set; }
+		[ProtoMember(2)] public System.Collections.Generic.List<PbufSyncPvpUser> users { get; } = new System.Collections.Generic.List<PbufSyncPvpUser>();
+	}
+
+	/// <summary>
+	/// The wait for a match ended without one (after ReqSyncPvpMatchCancel).
+	/// </summary>
+	[ProtoContract]
+	public class NotifySyncPvpMatchCancel : Extensible
+	{
+	}
+
+	/// <summary>
 	/// A real-time PVP message of the room, the sender's own ones too.
 	/// </summary>
 	[ProtoContract]
@@ -20,6 +47,15 @@ namespace the_nine_messages_game_sync_pvp
 	{
 		[ProtoMember(1)] public string room_id { get; set; }
 		[ProtoMember(2)] public string uid { get; set; }
+	}
+
+	/// <summary>
+	/// Waits for a real-time PVP match; nothing is answered: the server tells NotifySyncPvpEnterRoom
+	/// when it has paired the player.
+	/// </summary>
+	[ProtoContract]
+	public class ReqSyncPvpMatch : Extensible
+	{
 	}
 
 	/// <summary>

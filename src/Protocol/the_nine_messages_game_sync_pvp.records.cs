@@ -6,4 +6,16 @@ namespace the_nine_messages_game_sync_pvp
 	public class PbufSyncPVPRank : Extensible
 	{
 	}
+
+	/// <summary>
+	/// A fighter of the room: the user with the character it fights with, its items, and whether
+	/// it is the room's master.
+	/// </summary>
+	[ProtoContract]
+	public class PbufSyncPvpUser : Extensible
+	{
+		[ProtoMember(1)] public the_nine_messages_game.PbufUser user { get; set; }
+		[ProtoMember(2)] public the_nine_messages_game.PbufAccountInven inven { get; set; }
+		[ProtoMember(3)] public bool master { get; set; }
+	}
 }

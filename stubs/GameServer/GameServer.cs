@@ -9,7 +9,7 @@
 // enum, and the reply classes are found by reflection.
 //   - reply type name: REQ_X -> RES_X; otherwise the first "Req" that starts a word
 //     (game_ReqLogin, game_guild_ReqGuildInfo, FRIEND_ReqFriendList, kReqLogout) -> "Res";
-//     no such enum member: no reply.
+//     no such enum member: no reply (a handler still sees the request).
 //   - reply class: the request class ReqX -> ResX in the same namespace; otherwise the class
 //     named like the reply type's last part (game_ResLogin -> ResLogin, RES_CREATE_USER ->
 //     ResCreateUser, case ignored), in the request's namespace first, then anywhere in the
@@ -88,17 +88,19 @@ namespace GameServer
 				return;
 			}
 
+			// A request that nothing answers (no reply type) still reaches its handler.
 			Enum replyType = ReplyTypeOf(msgType);
-			if (replyType == null)
-				return;
 
 			Request request = new Request();
 			request.Message = body;
-			request.Reply = MakeReply(body, replyType.ToString());
+			request.Reply = replyType == null ? null : MakeReply(body, replyType.ToString());
 
 			RequestHandler handler;
 			if (m_handlers.TryGetValue(msgType, out handler))
 				handler(request);
+
+			if (replyType == null)
+				return;
 
 			if (request.Reply == null)
 			{
