@@ -37,6 +37,14 @@ namespace Example
 				Root<LobbyRealTimePvpController>("LobbyRealTimePvpController", m => m.m_btnMatch = Button(m, "btn_match"));
 				Root<PvpRealTimeLobbyController>("PvpRealTimeLobbyController", m => m.m_battleWait = Path<LobbyRealTimePvpBattleWait>(m, "BattleWait", BattleWait));
 			});
+			Add("SkillView", () =>
+			{
+				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
+				Root<UIRoot>("UI Root", SubTopBar);
+				Root<MoveCamera>("Main Camera", MainCamera);
+				Root<CharacterManager>("CharacterManager", m => { });
+				Root<SkillViewSceneManager>("SkillViewSceneManager", SkillView);
+			});
 			Add("Lobby_Training", () =>
 			{
 				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
@@ -90,6 +98,52 @@ namespace Example
 				bar.btn_back = Button(bar, "btn_back");
 				bar.sub_bg = new[] { Child(bar, "sub_bg_0"), Child(bar, "sub_bg_1") };
 			});
+		}
+
+		/// <summary>Where the character stands, and the screen: the pad with its four skill
+		/// buttons, the skill screen (as the Lobby's) whose four equip slots are the pages, a button
+		/// per page, the skill list's open and close buttons and the exit.</summary>
+		static void SkillView(SkillViewSceneManager m)
+		{
+			m.m_transformStart = Child(m, "m_transformStart").transform;
+			m.uiController = Path<SkillViewSceneUIController>(m, "UI/SkillViewUI", ui =>
+			{
+				ui.joyPad = Path<JoyPadEx>(ui, "JoyPad", JoyPad);
+				ui.m_skillController = Path<LobbySkillController>(ui, "LobbySkillController", Lobby.SkillScreen);
+				ui.m_equipSkillSlot = new EquipSkillSlotControl[4];
+				ui.btn_skillViewSlot = new SkillViewSlotButton[4];
+				for (int i = 0; i < 4; i++)
+				{
+					ui.m_equipSkillSlot[i] = Path<EquipSkillSlotControl>(ui.m_skillController, "panel_equip_slot/slots/Grid/slot_" + i, x => { });
+					ui.btn_skillViewSlot[i] = Button(ui, "btn_slot_" + i).gameObject.AddComponent<SkillViewSlotButton>();
+					ui.btn_skillViewSlot[i].m_nSlotIndex = i;
+					ui.btn_skillViewSlot[i].m_objSelectMark = Child(ui.btn_skillViewSlot[i], "select");
+				}
+				ui.btn_skillClose = Button(ui, "btn_skillClose");
+				ui.btn_exit = Button(ui, "btn_exit");
+				ui.btn_skillInfo = Button(ui, "btn_skillInfo");
+				SkillViewSkillOpenButton open = ui.btn_skillInfo.gameObject.AddComponent<SkillViewSkillOpenButton>();
+				open.m_objOpen = Child(open, "open");
+				open.m_objClose = Child(open, "close");
+			});
+		}
+
+		/// <summary>A pad's four skill buttons, each with its icon, cool time and masks.</summary>
+		static void JoyPad(JoyPadEx pad)
+		{
+			pad.m_btnSkills = new CButton[4];
+			pad.m_sprSkillIcons = new UISprite[4];
+			pad.m_labelCoolTimes = new UILabel[4];
+			pad.m_sprMasks = new UISprite[4];
+			pad.m_sprAbleEffect = new UISprite[4];
+			for (int i = 0; i < 4; i++)
+			{
+				pad.m_btnSkills[i] = Button(pad, "btn_skill_" + i);
+				pad.m_sprSkillIcons[i] = Kid<UISprite>(pad.m_btnSkills[i], "spr_icon");
+				pad.m_labelCoolTimes[i] = Kid<UILabel>(pad.m_btnSkills[i], "lbl_cool_time");
+				pad.m_sprMasks[i] = Kid<UISprite>(pad.m_btnSkills[i], "spr_mask");
+				pad.m_sprAbleEffect[i] = Kid<UISprite>(pad.m_btnSkills[i], "spr_able");
+			}
 		}
 
 		/// <summary>The real-time PvP wait screen: both fighters' status, the cancel button, the

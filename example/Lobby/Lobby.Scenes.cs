@@ -1,5 +1,5 @@
 // The Lobby's ways into the other scenes: stone smash, and the town view's button to the real-time
-// PvP lobby.
+// PvP lobby; the skill screen, which the SkillView scene holds too.
 using System;
 using UnityEngine;
 using static Example.Scenes;
@@ -14,6 +14,9 @@ namespace Example
 			LobbyBaseController town = (LobbyBaseController)m.m_uiControllers[(int)E_LOBBY_UI_SUB_TYPE.BASE];
 			Button(town, "btn_realtime_pvp").m_btnFun = town.OnRealTimePvpLobby;
 		}
+
+		/// <summary>The skill screen as the SkillView scene holds it: the Lobby's.</summary>
+		internal static void SkillScreen(LobbySkillController s) { Skill(s); }
 
 		/// <summary>The player's character, damage, combo and rank; the ranked players; the reward
 		/// list (hidden until asked for).</summary>
