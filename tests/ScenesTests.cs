@@ -1,16 +1,15 @@
 using System.Collections.Generic;
 using the_nine_define;
-using the_nine_messages_game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ScenesTests
 {
-	/// <summary>A player's first sign-in: the title asks for a nickname, and the account is made
-	/// with it. On a device that has played the tutorial battle the game goes to character
-	/// select.</summary>
-	static void NewAccount(bool tutorialPlayed)
+	/// <summary>A player's first sign-in (the account has no nickname yet): the title's nickname
+	/// panel refuses an empty nickname and one with a character it forbids, then names the
+	/// account. tutorialPlayed: the device has played the tutorial battle before.</summary>
+	static TitleSceneUIManager NewAccount(bool tutorialPlayed)
 	{
 		Play.Start("Logo");
 		Example.Account.NewAccount = true;
@@ -22,9 +21,35 @@ public class ScenesTests
 		EngineLoop.Frames(10);
 		Play.Click("m_btnGameStart");
 		Play.Until(() => title.m_nicknamePanel.gameObject.activeSelf, 120);
+		Example.Account.NewAccount = false;
+
+		Play.Click("m_btnSetNIckname");
+		title.m_inputNickname.value = "Bad_Name";
+		Play.Click("m_btnSetNIckname");
+		EngineLoop.Frames(5);
+		Assert.True(title.m_nicknamePanel.gameObject.activeSelf);
+		Assert.Equal("", Example.Account.User.nickname);
+
 		title.m_inputNickname.value = "Alice";
 		Play.Click("m_btnSetNIckname");
-		Example.Account.NewAccount = false;
+		return title;
+	}
+
+	[Fact]
+	public void ANewAccountIsNamedOnTheNicknamePanelAndStartsTheTutorialBattle()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			NewAccount(false);
+			Play.Until(() => Singleton<BattleTutorial>.Instance.BattleTutorialing, 300);
+		});
+
+		Assert.Equal("Alice", Example.Account.User.nickname);
+		Assert.Equal(4, MainGameManager.GetClass().NetUserInfoMine.User.characters.Count);
+		Assert.Equal(3, MainGameManager.GetClass().NetUserInfoMine.User.my_character_idx);
+		Assert.Equal(10109, MainGameManager.GetClass().m_nNowSelectStageTid);
+		Assert.Contains(log, l => l.StartsWith("OKPopup:") && l.Contains("letters and digits"));
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
 	[Fact]
@@ -52,5 +77,143 @@ public class ScenesTests
 		Assert.Equal(3, MainGameManager.GetClass().NetUserInfoMine.User.my_character_idx);
 		Assert.Equal(3, Example.Account.User.my_character_idx);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+	}
+
+	[Fact]
+	public void StoneSmashStrikesTheStoneThenTheRanksAndRewardsShowInTheLobby()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			EngineLoop.Frames(30);
+			Play.Click("btn_all_menu");
+			EngineLoop.Frame();
+			Play.Click("btn_menu_STONESMASH");
+			EngineLoop.Frames(5);
+			Play.Click("btn_challenge");
+			StoneSmashSceneManager smash = null;
+			Play.Until(() => (smash = Object.FindObjectOfType<StoneSmashSceneManager>()) != null && smash.Current_State == StoneSmashSceneManager.E_STATE.POSSIBLE_START, 200);
+
+			Play.Click("btn_start");
+			Assert.False(smash.EnableExitState());
+			EngineLoop.Frames(44);
+			Play.Click("btn_judge");
+			EngineLoop.Frame();
+			Assert.Equal("PERFECT", smash.uiController.noteJudgementUI.m_lblJudge.text);
+			Play.Until(() => smash.Current_State == StoneSmashSceneManager.E_STATE.RESULT, 300);
+			Assert.Equal("9", smash.uiController.m_lblTicket.text);
+
+			Play.Click("btn_exit");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Lobby", 200);
+			EngineLoop.Frames(30);
+			Play.Click("btn_all_menu");
+			EngineLoop.Frame();
+			Play.Click("btn_menu_STONESMASH");
+			EngineLoop.Frames(5);
+			Play.Click("btn_rewardlist");
+			EngineLoop.Frames(2);
+		});
+		StoneSmashRewardListScrollView rewards = Object.FindObjectOfType<StoneSmashRewardListScrollView>();
+		Assert.Equal(GameDataManager.GetClass().m_listDTStoneSmashRewardRankInfo.Count, rewards.m_draggablePanel.mList.Count);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	/// <summary>Logs in and opens the scene as its NPC does.</summary>
+	static void FromNpc(E_SCENE_TYPE type, string scene)
+	{
+		LoginTests.Login();
+		EngineLoop.Frames(30);
+		MainGameManager.GetClass().RunSceneChaneForCreateFade(type, scene);
+		Play.Until(() => SceneManager.GetActiveScene().name == scene, 100);
+		EngineLoop.Frames(5);
+	}
+
+	[Fact]
+	public void TrainingStartsFromItsPopupAndTheCharacterTrains()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			FromNpc(E_SCENE_TYPE.LOBBY_TRAINING, "Lobby_Training");
+			Play.Click("btn_start_training");
+			EngineLoop.Frames(5);
+		});
+		Assert.True(MainGameManager.GetClass().GetSelectedCharacter().InTraining());
+		Assert.Equal(Example.Account.User.characters[0].training_start, MainGameManager.GetClass().GetSelectedCharacter().training_start);
+		Assert.Null(Object.FindObjectOfType<TrainingStartPopup>());
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void RebirthTakesTheTablesCostAndTheResultPopupShowsTheCounts()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			FromNpc(E_SCENE_TYPE.LOBBY_REBIRTH, "Lobby_Rebirth");
+			Play.Click("btn_rebirth");
+			EngineLoop.Frames(5);
+		});
+		Assert.Equal(1, MainGameManager.GetClass().GetSelectedCharacter().rebirth_count);
+		Assert.Equal(40000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+		Assert.Equal(200, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY));
+		Assert.Equal("Rebirth 1", GameObject.Find("lbl_current_rebirth_count").GetComponent<UILabel>().text);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void ACharacterBelowItsMaxLevelCannotBeReborn()
+	{
+		LoginTests.Login();
+		MainGameManager.GetClass().GetSelectedCharacter().max_level = 10;
+		MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.LOBBY_REBIRTH, "Lobby_Rebirth");
+		Play.Until(() => SceneManager.GetActiveScene().name == "Lobby_Rebirth", 100);
+		EngineLoop.Frames(5);
+
+		Play.Click("btn_rebirth");
+		EngineLoop.Frames(5);
+		Assert.Equal(0, Example.Account.User.characters[0].rebirth_count);
+		Assert.Equal(50000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+	}
+
+	[Fact]
+	public void RealTimePvpWaitsCancelsThenMatchesTheSecondAccountAndCountsDown()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			EngineLoop.Frames(30);
+			Play.Click("btn_realtime_pvp");
+			Play.Until(() => PvpRealTimeLobbyController.GetClass() != null, 100);
+			EngineLoop.Frames(5);
+			LobbyRealTimePvpBattleWait wait = PvpRealTimeLobbyController.GetClass().m_battleWait;
+
+			Play.Click("btn_match");
+			EngineLoop.Frames(10);
+			Assert.True(wait.gameObject.activeSelf);
+			Play.Click("btnCancel");
+			Play.Until(() => !wait.gameObject.activeSelf, 10);
+
+			Play.Click("btn_match");
+			Play.Until(() => RealTimeBattleManager.GetClass().CheckBattleUserInfo(), 150);
+			Assert.Null(GameObject.Find("btnCancel"));
+			UISprite count = wait.transform.Find("direction/spr_countDown").GetComponent<UISprite>();
+			Play.Until(() => count.spriteName == "count_1", 150);
+			Assert.True(wait.gameObject.activeSelf);
+			Assert.Equal("LV 1  Rival", wait.transform.Find("EnemyStatusInfo/pUser_status_info/lbl_name").GetComponent<UILabel>().text);
+		});
+		Assert.True(RealTimeBattleManager.GetClass().m_battleUserInfoMine.m_bMaster);
+		Assert.Equal("room-1", RealTimeBattleManager.GetClass().m_strRoomId);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void TheRoleNamesOfTheJobsReadTheFourJobsColumns()
+	{
+		Play.Start("Logo");
+		GameDataManager data = GameDataManager.GetClass();
+		data.StartLoadDataTables();
+		Play.Until(() => data.m_bDownloadComplete, 300);
+
+		Assert.Equal(13, data.GetDTRebirthInfo(1).GetAddAbilityValue(E_CHAR_JOB_TYPE.LIELETTE).nAtk);
+		Assert.Equal(11, data.GetDTRebirthInfo(1).GetAddAbilityValue(E_CHAR_JOB_TYPE.HEUKTIL).nAtk);
 	}
 }
