@@ -13,7 +13,6 @@ using the_nine_messages_game_item;
 using the_nine_messages_game_stone_smash;
 using the_nine_messages_game_sync_pvp;
 using UnityEngine;
-using the_nine_messages_result;
 
 namespace Example
 {

@@ -1,6 +1,5 @@
-// The other scenes: character select, stone smash, skill view, the real-time PvP lobby, training
-// and rebirth.
-using System;
+// The other scenes: character select, stone smash, skill view, the real-time PvP lobby, the
+// tutorial battle's map, training and rebirth.
 using UnityEngine;
 using WellFired;
 
