@@ -99,22 +99,23 @@ public partial class GameDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Title's table step: loads every table, then sets m_bBaseDownloadComplete.
+	/// Title's table step: loads every table, then sets m_bBaseDownloadComplete and, every table
+	/// being in, m_bDownloadComplete.
 	/// </summary>
 	public void StartLoadBaseDataTables()
 	{
-		StartCoroutine(LoadDataTables(false));
+		StartCoroutine(LoadDataTables());
 	}
 
 	/// <summary>
-	/// The viewers' table load: the same tables, then m_bDownloadComplete as well.
+	/// The viewers' table load: the same tables.
 	/// </summary>
 	public void StartLoadDataTables()
 	{
-		StartCoroutine(LoadDataTables(true));
+		StartCoroutine(LoadDataTables());
 	}
 
-	IEnumerator LoadDataTables(bool bAll)
+	IEnumerator LoadDataTables()
 	{
 		// The tables are read once: the title shown again (after a logout) finds them loaded.
 		foreach (KeyValuePair<string, DeleFuncObject> table in m_bBaseDownloadComplete ? new KeyValuePair<string, DeleFuncObject>[0] : DataTables())
@@ -124,8 +125,7 @@ public partial class GameDataManager : MonoBehaviour
 		}
 
 		m_bBaseDownloadComplete = true;
-		if (bAll)
-			m_bDownloadComplete = true;
+		m_bDownloadComplete = true;
 	}
 
 	/// <summary>

@@ -267,5 +267,11 @@ namespace Fun
 		game_skill_ResAutoEquipSkill = 8443,
 		game_skill_ReqEquipSkillbook = 8444,
 		game_skill_ResEquipSkillbook = 8445,
+		game_ReqRebirth = 8460,
+		game_ResRebirth = 8461,
+		game_sync_pvp_NotifySyncPvpCountDown = 8462,
+		game_sync_pvp_NotifySyncPvpEnterRoom = 8463,
+		game_sync_pvp_NotifySyncPvpMatchCancel = 8464,
+		game_sync_pvp_ReqSyncPvpMatch = 8465,
 	}
 }

@@ -9,7 +9,7 @@
 // enum, and the reply classes are found by reflection.
 //   - reply type name: REQ_X -> RES_X; otherwise the first "Req" that starts a word
 //     (game_ReqLogin, game_guild_ReqGuildInfo, FRIEND_ReqFriendList, kReqLogout) -> "Res";
-//     no such enum member: no reply.
+//     no such enum member: no reply (a handler still sees the request).
 //   - reply class: the request class ReqX -> ResX in the same namespace; otherwise the class
 //     named like the reply type's last part (game_ResLogin -> ResLogin, RES_CREATE_USER ->
 //     ResCreateUser, case ignored), in the request's namespace first, then anywhere in the
@@ -106,6 +106,7 @@ namespace GameServer
 				return;
 			}
 
+			// A request that nothing answers (no reply type) still reaches its handler.
 			Enum replyType = ReplyTypeOf(msgType);
 			RequestHandler handler;
 			if (m_closed.Contains(session) && ClosedHandler != null)
@@ -122,6 +123,9 @@ namespace GameServer
 
 			if (handler != null)
 				handler(request);
+
+			if (request.ReplyType == null)
+				return;
 
 			replyType = MessageTypeOf(request.ReplyType);
 			if (request.Reply == null || replyType == null)
