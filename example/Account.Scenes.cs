@@ -1,6 +1,5 @@
-// The account's part for the other scenes: a new account (the example's --new-account: the player
-// signs in for the first time, and the account has no nickname until the title's nickname panel
-// gives it one), the character pick; stone smash (the damage the account has dealt, ranked among
+// The account's part for the other scenes: a new player's account (no nickname until the title's
+// nickname panel gives it one: the server list's new server makes one), the character pick; stone smash (the damage the account has dealt, ranked among
 // two other players); training and rebirth; the real-time PvP room (a second account the player is
 // paired with).
 using System.Collections;
@@ -18,9 +17,6 @@ namespace Example
 {
 	public static partial class Account
 	{
-		/// <summary>The player signs in for the first time: the sign-in makes a new account.</summary>
-		public static bool NewAccount;
-
 		/// <summary>The stone smash damage the account has dealt.</summary>
 		static long s_stoneSmashDamage;
 
@@ -42,14 +38,6 @@ namespace Example
 
 		static partial void ServeScenes(GameServer.Server server)
 		{
-			server.Handle("game_ReqPlatformCreateUser", r =>
-			{
-				ResPlatformCreateUser reply = (ResPlatformCreateUser)r.Reply;
-				User.nickname = ((ReqPlatformCreateUser)r.Message).nick_name;
-				foreach (PbufCharacter character in User.characters) character.name = User.nickname;
-				reply.user = User;
-				reply.server_time = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			});
 			server.Handle("REQ_CHANGE_CHARACTER", r => User.my_character_idx = ((ReqChangeCharacter)r.Message).char_idx);
 			server.Handle("game_ReqTrainingStart", r =>
 			{
@@ -80,13 +68,6 @@ namespace Example
 				s_stoneSmashDamage += ((ReqSendStoneSmashDamage)r.Message).damage;
 				((ResSendStoneSmashDamage)r.Reply).ticket = ticket;
 			});
-		}
-
-		static PbufMoney Pay(E_MONEY_TYPE type, int count)
-		{
-			PbufMoney money = Money(type);
-			money.count -= count;
-			return money;
 		}
 
 		/// <summary>The account and two other players, by damage; the account has a reward once it

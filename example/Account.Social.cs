@@ -247,13 +247,6 @@ namespace Example
 			});
 		}
 
-		static PbufMoney Pay(E_MONEY_TYPE type, int value)
-		{
-			PbufMoney money = Money(type);
-			money.count -= value;
-			return money;
-		}
-
 		static void ServeMail(GameServer.Server server)
 		{
 			server.Handle("game_mail_ReqGetMailList", r => ((ResGetMailList)r.Reply).mail_list.AddRange(s_mails.ConvertAll(m => m.mail)));

@@ -35,6 +35,7 @@ namespace Example
 				ResPlatformCreateUser reply = (ResPlatformCreateUser)r.Reply;
 				Accounts();
 				User.nickname = ((ReqPlatformCreateUser)r.Message).nick_name;
+				foreach (PbufCharacter character in User.characters) character.name = User.nickname;
 				reply.user = User;
 				reply.server_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			});
@@ -55,7 +56,7 @@ namespace Example
 			{
 				ResPlatformLogin reply = (ResPlatformLogin)r.Reply;
 				Accounts();
-				if (s_guest == null) s_guest = NewAccount(((ReqPlatformLogin)r.Message).user_key, string.Empty);
+				if (s_guest == null) s_guest = MakeAccount(((ReqPlatformLogin)r.Message).user_key, string.Empty);
 				Use(s_guest.name);
 				reply.user = User;
 				reply.server_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -69,10 +70,10 @@ namespace Example
 			if (!s_accounts.ContainsKey(User.name)) s_accounts[User.name] = new KeyValuePair<PbufUser, PbufAccountInven>(User, Inven);
 		}
 
-		/// <summary>A new account (a level 1 character, as the first one), signed in.</summary>
-		static PbufUser NewAccount(string name, string nickname)
+		/// <summary>A new player's account (CreateNew), signed in.</summary>
+		static PbufUser MakeAccount(string name, string nickname)
 		{
-			Create();
+			CreateNew();
 			User.uid = "new-" + (++s_nextTitleUid);
 			User.name = name;
 			User.nickname = nickname;
@@ -107,7 +108,7 @@ namespace Example
 				reply.result = E_PROTO_RESULT.PROTO_RESULT_ALREADY_EXIST_USERNAME;
 				return;
 			}
-			reply.user = NewAccount(req.name, req.nick_name);
+			reply.user = MakeAccount(req.name, req.nick_name);
 			reply.server_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 

@@ -72,6 +72,14 @@ namespace Example
 			return money;
 		}
 
+		/// <summary>Takes a price from the account's money of its type; the money after it.</summary>
+		static PbufMoney Pay(E_MONEY_TYPE type, int count)
+		{
+			PbufMoney money = Money(type);
+			money.count -= count;
+			return money;
+		}
+
 		public static void Serve(GameServer.Server server)
 		{
 			server.Handle("game_ReqPlatformLogin", r => Login((ResPlatformLogin)r.Reply));
@@ -96,7 +104,6 @@ namespace Example
 
 		static void Login(ResPlatformLogin reply)
 		{
-			if (User == null && NewAccount) CreateNew();
 			if (User == null) Create();
 			reply.user = User;
 			reply.server_time = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -16,8 +16,7 @@
 // the program ends; --idle <frames>: with input from a file or pipe, the program ends after the
 // last command and that many frames (150 unless given).
 // The engine's log goes to standard output, an error that repeats shown once (as the engine's
-// console collapses them). With --new-account the player who signs in has no game account yet
-// (the title asks for a nickname and makes one).
+// console collapses them).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -39,7 +38,6 @@ namespace Example
 				if (args[i] == "--idle" && i + 1 < args.Length) idle = int.Parse(args[++i]);
 				else if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
 				else if (args[i] == "--editor") Application.isEditor = true;
-				else if (args[i] == "--new-account") Account.NewAccount = true;
 				else scene = args[i];
 			}
 			PlayerPrefs.file = prefs;

@@ -6,22 +6,22 @@ using Xunit;
 
 public class ScenesTests
 {
-	/// <summary>A player's first sign-in (the account has no nickname yet): the title's nickname
+	/// <summary>A player's first sign-in, on the new server (the account has no nickname yet): the title's nickname
 	/// panel refuses an empty nickname and one with a character it forbids, then names the
 	/// account. tutorialPlayed: the device has played the tutorial battle before.</summary>
 	static TitleSceneUIManager NewAccount(bool tutorialPlayed)
 	{
 		Play.Start("Logo");
-		Example.Account.NewAccount = true;
 		if (tutorialPlayed) PlayerPrefs.SetString(BattleTutorial.KEY_BATTLE_TUTORIAL, "0");
 		TitleSceneUIManager title = null;
 		Play.Until(() => (title = TitleSceneUIManager.GetClass()) != null && title.m_nowLoginStep == E_LOGIN_STEP.LOAD_FX_SOUND_DATA && title.m_btnPressScreen.gameObject.activeSelf, 600);
 		Play.Click("m_btnPressScreen");
-		Play.Until(() => GameObject.Find("m_btnGameStart") != null, 60);
-		EngineLoop.Frames(10);
+		Play.Until(() => title.m_serverListUIBase.m_serverListPopup.m_dragPanel.mList.Count == 2, 60);
+		EngineLoop.Frames(2);
+		Play.Click("ServerInfoSlot(Clone)", 2);
+		Play.Click("m_BtnExit");
 		Play.Click("m_btnGameStart");
 		Play.Until(() => title.m_nicknamePanel.gameObject.activeSelf, 120);
-		Example.Account.NewAccount = false;
 
 		Play.Click("m_btnSetNIckname");
 		title.m_inputNickname.value = "Bad_Name";
@@ -146,15 +146,18 @@ public class ScenesTests
 	[Fact]
 	public void RebirthTakesTheTablesCostAndTheResultPopupShowsTheCounts()
 	{
+		int gold = 0, crystals = 0;
 		List<string> log = LobbyTests.Log(() =>
 		{
 			FromNpc(E_SCENE_TYPE.LOBBY_REBIRTH, "Lobby_Rebirth");
+			gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
+			crystals = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY);
 			Play.Click("btn_rebirth");
 			EngineLoop.Frames(5);
 		});
 		Assert.Equal(1, MainGameManager.GetClass().GetSelectedCharacter().rebirth_count);
-		Assert.Equal(40000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
-		Assert.Equal(200, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY));
+		Assert.Equal(gold - 10000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+		Assert.Equal(crystals - 100, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY));
 		Assert.Equal("Rebirth 1", GameObject.Find("lbl_current_rebirth_count").GetComponent<UILabel>().text);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
