@@ -1,8 +1,8 @@
 // The start: does the engine's part. It registers the scene table, loads "Logo" as the game does
 // (or, given a scene's name, that scene, as the editor plays any scene), runs the frame loop and
 // delivers typed commands as the engine delivers input:
-//   click <object> [n]    a click on the active object of that name or path (its OnClick); with n,
-//                         the n-th of that name (from 1), for repeated rows
+//   click <object> [n]    a click on the active object of that name or path (its OnClick; none
+//                         while its collider is off); with n, the n-th of that name (from 1)
 //   type <object> <text>  text typed into that object (its OnInput)
 //   tap                   a tap on the screen (the mouse button goes down in the next frame)
 //   press <label>         a press of the OnGUI button or toggle of that label, in the next frame
@@ -80,6 +80,15 @@ namespace Example
 			return 0;
 		}
 
+		/// <summary>A click, as the UI camera delivers it: an object whose collider is off (a
+		/// disabled button) takes none.</summary>
+		public static void Click(GameObject go)
+		{
+			Collider collider = go.GetComponent<Collider>();
+			if (collider != null && !collider.enabled) Console.WriteLine(go.name + " takes no click: its collider is off");
+			else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
 		/// <summary>The n-th active object (from 1) of that name or path, in the order the scene
 		/// holds them.</summary>
 		public static GameObject Nth(string name, int n)
@@ -142,7 +151,7 @@ namespace Example
 						: words[0] == "click" && words.Length > 2 && int.TryParse(words[2], out nth) ? Nth(words[1], nth)
 						: GameObject.Find(words[1]);
 					if (go == null) Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''"));
-					else if (words[0] == "click") go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+					else if (words[0] == "click") Click(go);
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:

@@ -28,7 +28,7 @@ public static class Play
 	{
 		GameObject go = n > 0 ? Example.Program.Nth(name, n) : GameObject.Find(name);
 		Assert.True(go != null, "no active object named " + name);
-		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		Example.Program.Click(go);
 	}
 
 	public static void Until(Func<bool> condition, int maxFrames)
