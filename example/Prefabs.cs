@@ -124,6 +124,7 @@ namespace Example
 				Scenes.Child(ctrl, "PartyPos_1");
 				for (int i = 0; i < 3; i++) Motion(Scenes.Child(ctrl.transform.Find("MotionStateInfosBaseSkill") ?? Scenes.Child(ctrl, "MotionStateInfosBaseSkill").transform, "Base__" + i), E_CHAR_MOTION_STATE.UES_SKILL, "attack_" + i);
 				for (int i = 0; i < 5; i++) Motion(Scenes.Child(ctrl.transform.Find("MotionStateInfosSkill") ?? Scenes.Child(ctrl, "MotionStateInfosSkill").transform, "Skill_" + i), E_CHAR_MOTION_STATE.UES_SKILL, "skill_" + i);
+				Layer(ctrl, CHARACTER_LAYER.PLAYER);
 			}, false);
 		}
 
@@ -134,7 +135,6 @@ namespace Example
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>
 			{
 				Character(ctrl);
-				ctrl.gameObject.AddComponent<AiController>();
 				GameObject model = Scenes.Child(ctrl, "model");
 				Animation ani = model.AddComponent<Animation>();
 				Bones(model.AddComponent<BoneLinks>());
@@ -142,17 +142,20 @@ namespace Example
 				for (int i = 0; i < 3; i++) Motion(Scenes.Child(skills, "Skill_" + i), E_CHAR_MOTION_STATE.UES_SKILL, "skill_" + i);
 				foreach (MotionStateInfo info in ctrl.GetComponentsInChildren<MotionStateInfo>(true))
 					foreach (MotionData data in info.m_motionDatas) ani.AddClip(new AnimationClip(), data.m_aniName);
+				Layer(ctrl, CHARACTER_LAYER.MONSTER);
 			}, false);
 		}
 
 		/// <summary>What every body holds: its controller, status, range marks and common motions.</summary>
 		static void Character(CAniMotionCtrl ctrl)
 		{
+			ctrl.gameObject.AddComponent<Character>();
 			ctrl.gameObject.AddComponent<CharacterController>();
 			ctrl.gameObject.AddComponent<CapsuleCollider>();
 			ctrl.gameObject.AddComponent<NavMeshAgent>();
 			ctrl.gameObject.AddComponent<CharStatus>();
-			Scenes.Child(ctrl, "AtkRangeMark").AddComponent<AtkRangeMarkCtrl>().m_atkRangeMarks = new AtkRangeMark[0];
+			Ai(ctrl.gameObject.AddComponent<AiController>());
+			RangeMarks(Scenes.Child(ctrl, "AtkRangeMark").AddComponent<AtkRangeMarkCtrl>());
 			Transform motions = Scenes.Child(ctrl, "MotionStateInfos").transform;
 			foreach (E_CHAR_MOTION_STATE state in s_motions) Motion(Scenes.Child(motions, state.ToString()), state, state.ToString().ToLowerInvariant());
 		}
@@ -166,6 +169,7 @@ namespace Example
 			info.m_motionDatasForPvp = info.m_motionDatasForRandom = info.m_motionDatasForLobby = new MotionData[0];
 			info.m_motionDatasForLobbyRandom = info.m_motionDatasForDefeneceTown = new MotionData[0];
 			info.m_camInfos = new MotionCamInfo[0];
+			Fight(info);
 		}
 
 		/// <summary>An armour: the model (its Animation holding a clip for each motion of the

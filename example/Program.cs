@@ -3,6 +3,9 @@
 //   click <object> [n]    a click on the active object of that name or path (its OnClick); with n,
 //                         the n-th of that name (from 1), for repeated rows
 //   type <object> <text>  text typed into that object (its OnInput)
+//   press <object> [x y]  a finger put down on that object (its OnPress) and held there, moved by
+//                         x, y pixels once down (a joypad steered that way)
+//   release <object>      the finger lifted from it
 //   wait <frames>         lets that many frames pass
 //   quit
 // The engine's log goes to standard output, an error that repeats shown once (as the engine's
@@ -89,6 +92,18 @@ namespace Example
 				case "wait":
 					EngineLoop.Frames(words.Length > 1 ? int.Parse(words[1]) : 1);
 					return true;
+				case "press":
+				case "release":
+					GameObject pad = words.Length < 2 ? null : GameObject.Find(words[1]);
+					if (pad == null) { Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''")); break; }
+					UICamera.MouseOrTouch finger = UICamera.GetTouch(UICamera.currentTouchID);
+					if (words[0] == "release") { Input.touchCount = 0; pad.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); break; }
+					Input.touchCount = 1;
+					finger.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+					pad.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+					string[] move = words.Length > 2 ? words[2].Split(' ') : new string[0];
+					if (move.Length == 2) finger.pos = new Vector2(finger.pos.x + float.Parse(move[0]), finger.pos.y + float.Parse(move[1]));
+					break;
 				case "click":
 				case "type":
 					int nth;
@@ -100,7 +115,7 @@ namespace Example
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:
-					Console.WriteLine("commands: click <object> [n] | type <object> <text> | wait <frames> | quit");
+					Console.WriteLine("commands: click <object> [n] | type <object> <text> | press <object> [x y] | release <object> | wait <frames> | quit");
 					return true;
 			}
 			EngineLoop.Frame();

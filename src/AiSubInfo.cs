@@ -232,11 +232,24 @@ public class AiSubInfo
 	}
 
 	/// <summary>
-	/// No enemy in reach: inside the chase area the fighter waits m_fMaxStayTime, then walks back
-	/// toward its home area; otherwise it idles.
+	/// No enemy in reach: the player's side heads for the next area when there is one; inside the
+	/// chase area the fighter waits m_fMaxStayTime, then walks back toward its home area; otherwise
+	/// it idles.
 	/// </summary>
 	void ProcNoTarget()
 	{
+		// The player's side walks on to the next area of the battle once this one is clear.
+		if (m_charOwner.m_charType != E_CHAR_TYPE.MONSTER && BattleAreaManager.GetClass() != null &&
+			BattleSceneManager.GetClass().m_battleModeType != E_BATTLE_MODE_TYPE.OPEN_FIELD)
+		{
+			Transform target = BattleAreaManager.GetClass().GetMoveBaseTarget();
+			if (target != null)
+			{
+				m_charOwner.RunAreaMove(target.gameObject);
+				return;
+			}
+		}
+
 		if (m_bCheckChaseArea && GetFlatDistance(m_charOwner.m_transform.position, m_posBuffer) > m_fMoveRange)
 		{
 			if (m_charOwner.m_nowCharMotionState == E_CHAR_MOTION_STATE.RUN)

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using the_nine_messages_game;
 
@@ -55,9 +56,10 @@ public class BattleSceneManager : MonoBehaviour
 	/// <summary>
 	/// Puts the player's side on the field (real-time PvP brings every fighter from its own
 	/// manager), points the camera at the player and starts the areas: nothing else calls
-	/// StartCheckArea or CreateBattleUserChars.
+	/// StartCheckArea or CreateBattleUserChars. The fight starts, and its UI shows, once the scene
+	/// change is over.
 	/// </summary>
-	void Start()
+	IEnumerator Start()
 	{
 		if (CharacterManager.GetClass() != null && BattleAreaManager.GetClass() != null)
 		{
@@ -84,6 +86,12 @@ public class BattleSceneManager : MonoBehaviour
 					myChar.SetBoneCamTarget();
 					myChar.SetMotionState(E_CHAR_MOTION_STATE.IDEL, true, true);
 					myChar.SetAutoMode(MainGameManager.GetClass().m_localSaveData.IsAutoBattle());
+
+					// The joypad steers the player's character.
+					if (BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_joyPad != null)
+					{
+						BattleSceneUIManager.GetClass().m_joyPad.SetTarget(objChar);
+					}
 				}
 			}
 
@@ -91,7 +99,18 @@ public class BattleSceneManager : MonoBehaviour
 		}
 
 		SetBattleState(E_BATTLE_STATE.START);
+
+		while (MainGameManager.GetClass().m_nowSceneType != MainGameManager.GetClass().m_reqSceneType)
+		{
+			yield return null;
+		}
+
 		SetBattleState(E_BATTLE_STATE.PLAY);
+
+		if (BattleSceneUIManager.GetClass() != null)
+		{
+			BattleSceneUIManager.GetClass().ShowBaseUI(true);
+		}
 	}
 
 	/// <summary>

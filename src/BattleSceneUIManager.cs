@@ -365,6 +365,7 @@ public class BattleSceneUIManager : MonoBehaviour
 		if (bShow)
 		{
 			m_popupStageModeRetry.Show();
+			Debug.Log("PopupStageModeRetry: " + m_popupStageModeRetry._labelTitle.text + " " + m_popupStageModeRetry._labelHaveMoneyNum.text);
 
 			if (BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.WORLD_RAID)
 			{

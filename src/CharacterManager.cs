@@ -318,6 +318,7 @@ public class CharacterManager : MonoBehaviour
 				m_listEnemys[i].SetTarget(null);
 		}
 
+		Debug.Log("CharacterManager: " + character.name + " leaves the field");
 		character.RestoreEquipItemObject();
 		ResPoolManager.GetClass().RestoreRes(character.gameObject);
 	}

@@ -40,6 +40,7 @@ public class DamageTextGenerator : Singleton<DamageTextGenerator>
 			color = bCritical ? Color.yellow : Color.white;
 
 		ShowBoard(pos, lDamage.ToString(), color, bCritical ? k_nFontSizeCritical : k_nFontSize);
+		Debug.Log(string.Format("Damage {0}{1} to the {2}", lDamage, bCritical ? " (critical)" : "", bOtherSide ? "enemy" : "player's side"));
 	}
 
 	public void ShowAddDamageBoard(Vector3 pos, long lAddDamage)

@@ -75,6 +75,7 @@ public partial class MonsterWaveController : MonoBehaviour
             PbufCharacter giCharInfo = MainGameManager.GetClass().GetSelectedCharacter();
 
             giCharInfo.stage_star_count = Recv.total_star_count;
+            giCharInfo.UpdateClearStage(Recv.stage);
 
             //UI초기화 처리
             BattleSceneUIManager.GetClass().m_popupStageClear.SetClearStageData(Recv);

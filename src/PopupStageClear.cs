@@ -93,6 +93,14 @@ public class PopupStageClear : MonoBehaviour
 		{
 			BattleSceneUIManager.GetClass().SetRunPopup(true);
 		}
+
+		int nStar = 0;
+		for (int i = 0; i < m_objStars.Length; ++i)
+		{
+			if (m_objStars[i] != null && m_objStars[i].activeSelf)
+				nStar++;
+		}
+		Debug.Log(string.Format("PopupStageClear: stars {0}, total stars {1}, {2} {3}", nStar, m_lblTotalStar != null ? m_lblTotalStar.text : "", m_lblLevel != null ? m_lblLevel.text : "", m_lblExp != null ? m_lblExp.text : ""));
 	}
 
 	/// <summary>

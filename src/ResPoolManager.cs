@@ -237,7 +237,15 @@ public class ResPoolManager : Singleton<ResPoolManager>
 			obj = MakeCopy(strResKey, pool);
 
 		if (obj != null)
+		{
+			// A copy back from an earlier use stands on the original's layer again (a fallen
+			// monster was moved off it).
+			GameObject origin = pool.m_objOrigin is Component ? ((Component)pool.m_objOrigin).gameObject : pool.m_objOrigin as GameObject;
+			if (origin != null)
+				obj.layer = origin.layer;
+
 			obj.SetActive(true);
+		}
 
 		return obj;
 	}

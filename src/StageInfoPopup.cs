@@ -70,6 +70,9 @@ public class StageInfoPopup : SystemCommonPopupBase
 		if (res.result == E_PROTO_RESULT.OK)
 		{
 			MainGameManager.GetClass().m_nNowSelectStageTid = m_nStageTid;
+			// The stage's waves are looked up by its chapter.
+			DTChapterInfo chapterInfo = GameDataManager.GetClass().GetDTChapterInfoForStageTid(m_chapterLevel, m_nStageTid);
+			MainGameManager.GetClass().m_nNowSelectChapterTid = chapterInfo != null ? chapterInfo.nChapterTID : 0;
 			MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.BATTLE_NORMAL, "BattleSceneBase");
 		}
 		else

@@ -275,12 +275,12 @@ public enum E_CHAR_TYPE
 	OPEN_FIELD_OTHER,
   DEFENSE_TARGET,
   WORLD_RAID_OTHER,
-  // Other names the code uses: the player's own character, party members, real-time players.
+  // Other names the code uses: the player's own character, real-time players.
   USER = MINE,
   OWNER = MINE,
   PLAYER = MINE,
   MASTER = MINE,
-  PARTY = PARTY_NET,
+  PARTY = MINE,
   REAL_TIME = REAL_TIME_OTHER_NET
 }
 

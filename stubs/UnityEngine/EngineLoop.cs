@@ -382,26 +382,59 @@ namespace UnityEngine
 			return fields;
 		}
 
-		static object CopyValue(object v)
+		/// <summary>A serialized value as the copy holds it: arrays, lists and the game's serializable
+		/// records are copied member by member, as a prefab file keeps them by value (to the
+		/// engine's depth of ten); objects of the engine stay references (Remap points them into
+		/// the copy).</summary>
+		static object CopyValue(object v, int depth = 0)
 		{
-			if (v is Array) return ((Array)v).Clone();
-			if (v is IList && v.GetType().IsGenericType) return Activator.CreateInstance(v.GetType(), v);
-			return v;
+			Array array = v as Array;
+			if (array != null)
+			{
+				Array copy = (Array)array.Clone();
+				if (depth < 10 && IsRecord(array.GetType().GetElementType()))
+					for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), depth + 1), i);
+				return copy;
+			}
+			if (v is IList && v.GetType().IsGenericType)
+			{
+				IList copy = (IList)Activator.CreateInstance(v.GetType(), v);
+				if (depth < 10 && IsRecord(v.GetType().GetGenericArguments()[0]))
+					for (int i = 0; i < copy.Count; i++) copy[i] = CopyValue(copy[i], depth + 1);
+				return copy;
+			}
+			if (v == null || depth >= 10 || !IsRecord(v.GetType()) || v.GetType().GetConstructor(Type.EmptyTypes) == null) return v;
+			object record = Activator.CreateInstance(v.GetType());
+			foreach (FieldInfo f in SerializedFields(v.GetType())) f.SetValue(record, CopyValue(f.GetValue(v), depth + 1));
+			return record;
 		}
 
-		/// <summary>References to objects inside the cloned tree point at their copies.</summary>
+		/// <summary>A serializable class of the game's (not the engine's objects, not the system's).</summary>
+		static bool IsRecord(Type t)
+		{
+			return t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+		}
+
+		/// <summary>References to objects inside the cloned tree point at their copies, in the
+		/// component's fields and in the lists and records they hold.</summary>
 		static void Remap(Component c, Dictionary<Object, Object> map)
 		{
-			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			foreach (FieldInfo f in SerializedFields(c.GetType())) f.SetValue(c, RemapValue(f.GetValue(c), map, 0));
+		}
+
+		static object RemapValue(object v, Dictionary<Object, Object> map, int depth)
+		{
+			Object mapped;
+			if (v is Object) return map.TryGetValue((Object)v, out mapped) ? mapped : v;
+			IList list = v as IList;
+			if (list != null)
 			{
-				object v = f.GetValue(c);
-				Object mapped;
-				if (v is Object && map.TryGetValue((Object)v, out mapped)) f.SetValue(c, mapped);
-				IList list = v as IList;
-				if (list != null)
-					for (int i = 0; i < list.Count; i++)
-						if (list[i] is Object && map.TryGetValue((Object)list[i], out mapped)) list[i] = mapped;
+				for (int i = 0; i < list.Count; i++) list[i] = RemapValue(list[i], map, depth + 1);
+				return v;
 			}
+			if (v != null && depth < 10 && IsRecord(v.GetType()))
+				foreach (FieldInfo f in SerializedFields(v.GetType())) f.SetValue(v, RemapValue(f.GetValue(v), map, depth + 1));
+			return v;
 		}
 
 		class RefEq : IEqualityComparer<Object>

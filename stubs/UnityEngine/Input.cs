@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Input: there is no keyboard, mouse, joystick or touch screen
-// here, so no key or button reads as pressed, every axis is at rest and no finger touches.
-// (Clicks and typed text reach the UI through the stand-in UI's own events instead.)
+// here, so no key or button reads as pressed and every axis is at rest. (Clicks and typed text
+// reach the UI through the stand-in UI's own events instead.) No finger touches but the one a
+// typed press holds down on the UI (the example sets touchCount while it is held).
 
 namespace UnityEngine
 {
@@ -13,6 +14,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static float GetAxis(string axisName) { return 0f; }
-		public static int touchCount { get { return 0; } }
+		public static int touchCount { get; set; }
 	}
 }

@@ -1,0 +1,138 @@
+// The battle scene: "BattleSceneBase", where the stages and the special modes are fought. Its roots:
+// the battle's managers, the areas the player walks through (each with its trigger, its monster
+// waves and their appear points, its walls), the main camera and the battle UI.
+using System;
+using UnityEngine;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		/// <summary>The areas, in the order they are walked (the last one ends the battle), along the
+		/// z axis from the start.</summary>
+		static readonly float[] s_areaZ = { 6f, 30f };
+
+		static partial void RegisterBattle()
+		{
+			Add("BattleSceneBase", () =>
+			{
+				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
+				Root<UIRoot>("UI Root", m => { });
+				Root<MoveCamera>("Main Camera", BattleCamera);
+				Root<CharacterManager>("CharacterManager", m => { });
+				Root<BattleAreaManager>("BattleAreaManager", Areas);
+				Root<BattleSceneManager>("BattleSceneManager", m => { });
+				Root<BattleSceneUIManager>("BattleSceneUIManager", BattleUI);
+			});
+		}
+
+		static void BattleCamera(MoveCamera cam)
+		{
+			cam.gameObject.tag = "MainCamera";
+			cam.gameObject.AddComponent<Camera>();
+		}
+
+		/// <summary>The start point and the areas: each a trigger box holding its wave controller
+		/// (with two appear points), its walls and the place the player walks to.</summary>
+		static void Areas(BattleAreaManager m)
+		{
+			m.m_transformStart = Child(m, "StartPos").transform;
+			m.m_areaInfos = new BattleAreaInfo[s_areaZ.Length];
+			for (int i = 0; i < s_areaZ.Length; i++)
+			{
+				int num = i;
+				m.m_areaInfos[i] = Path<BattleAreaInfo>(m, "Area_" + i, area => Area(area, num));
+			}
+		}
+
+		static void Area(BattleAreaInfo area, int num)
+		{
+			area.transform.position = new Vector3(0f, 0f, s_areaZ[num]);
+			area.m_nAreaNum = num;
+			area.m_eAreaType = num == s_areaZ.Length - 1 ? AREA_TYPE.END : AREA_TYPE.START;
+			area.gameObject.AddComponent<BoxCollider>().size = new Vector3(16f, 4f, 16f);
+			area.m_arrCamProperty = new[] { new Camproperty { m_eUseType = CAM_USE_TYPE.DEFAULT } };
+			area.m_mobWaveCtrl = Path<MonsterWaveController>(area, "MonsterWave", waves =>
+			{
+				waves.m_mobAppearPointList = Kid<MonsterAppearPointList>(waves, "AppearPoints");
+				for (int p = 0; p < 2; p++)
+				{
+					Transform point = Child(waves.m_mobAppearPointList, "Point_" + p).transform;
+					point.localPosition = new Vector3(p == 0 ? -3f : 3f, 0f, 3f);
+					waves.m_mobAppearPointList.m_listAppearPointInfo.Add(new AppearPointInfo { m_trans = point });
+				}
+			});
+			area.m_areaWallIn = Kid<BattleAreaWall>(area, "WallIn");
+			area.m_areaWallIn.transform.localPosition = new Vector3(0f, 0f, -8f);
+			area.m_areaWallOut = Kid<BattleAreaWall>(area, "WallOut");
+			area.m_areaWallOut.transform.localPosition = new Vector3(0f, 0f, 8f);
+			area.m_areaMoveBasePos = Child(area, "MoveBasePos");
+		}
+
+		/// <summary>The battle UI: the party's HP bars, the joypad with its skill buttons, the auto
+		/// battle buttons; the result, retry and quest talk popups (hidden).</summary>
+		static void BattleUI(BattleSceneUIManager m)
+		{
+			m.m_objBaseUI = Child(m, "BaseUI");
+			m.m_objBaseUI.SetActive(false);
+			m.m_listBattleCharInfoUi.Add(Kid<BattleCharcterUI>(m.m_objBaseUI.transform, "CharInfo_0"));
+			m.m_joyPad = Path<JoyPadEx>(m, "JoyPad", JoyPad);
+			m.m_joyPad.m_objTarget = null;
+			m.m_joyPad.gameObject.SetActive(false);
+			Button(m.m_objBaseUI.transform, "btn_auto_on").m_btnFun = () => m.SetAutoBattle(true);
+			Button(m.m_objBaseUI.transform, "btn_auto_off").m_btnFun = () => m.SetAutoBattle(false);
+			m.m_objAutoOn = Child(m.m_objBaseUI.transform, "auto_on");
+			m.m_popupStageClear = Path<PopupStageClear>(m, "PopupStageClear", p =>
+			{
+				p.m_objPanel = Child(p, "Panel");
+				p.m_objPanel.SetActive(false);
+				p.m_objStars = new[] { Child(p.m_objPanel.transform, "star_0"), Child(p.m_objPanel.transform, "star_1"), Child(p.m_objPanel.transform, "star_2") };
+				p.m_btnOk = Button(p.m_objPanel.transform, "btn_ok");
+			});
+			m.m_popupStageModeRetry = Path<PopupStageModeRetry>(m, "PopupStageModeRetry", p =>
+			{
+				Button(p, "btn_ok");
+				Button(p, "btn_cancel");
+				Kids<UILabel>(p, "label_title", "label_retry_msg", "label_have_money_num");
+				Path<UILabel>(p, "World/Rank/lbl_rank", l => { });
+				Path<UILabel>(p, "World/Total_Dmg/lbl_damage", l => { });
+				foreach (string btn in new[] { "btn_Skill", "btn_Skilbook", "btn_JewelItem", "btn_EquipItem", "btn_shop" }) Button(p, "Normal/" + btn);
+			});
+			m.m_objQuestTalk = Child(m, "QuestTalk");
+			m.m_objQuestTalk.SetActive(false);
+			m.m_lblQuestTalkTitle = Kid<UILabel>(m.m_objQuestTalk.transform, "lbl_title");
+			m.m_lblQuestTalkTarget = Kid<UILabel>(m.m_objQuestTalk.transform, "lbl_target");
+			m.m_btnQuestTalkNext = Button(m.m_objQuestTalk.transform, "btn_next");
+			foreach (string hidden in new[] { "m_objBloodEffect", "m_objSinsuFirstGetFx" }) Child(m, hidden).SetActive(false);
+			Path<PopupEventText>(m, "m_popupEventText", p => p.gameObject.SetActive(false));
+			Path<PopupDefenseResult>(m, "m_defenseResult", p => p.gameObject.SetActive(false));
+		}
+
+		/// <summary>The joypad: the move pad (its button, range and sprites), the dodge button, the
+		/// base attack and the four skill buttons with their cool time labels, masks and icons.</summary>
+		static void JoyPad(JoyPadEx pad)
+		{
+			pad.m_btnMove = Button(pad, "btn_move");
+			pad.m_colliderMove = pad.m_btnMove.GetComponent<BoxCollider>();
+			pad.m_btnDodge = Button(pad, "btn_dodge");
+			pad.m_btnBaseSkill = Button(pad, "btn_attack");
+			const int skills = 4;
+			pad.m_btnSkills = new CButton[skills];
+			pad.m_labelCoolTimes = new UILabel[skills];
+			pad.m_sprMasks = new UISprite[skills];
+			pad.m_sprSkillIcons = new UISprite[skills];
+			pad.m_sprAbleEffect = new UISprite[skills];
+			for (int i = 0; i < skills; i++)
+			{
+				CButton btn = pad.m_btnSkills[i] = Button(pad, "btn_skill_" + i);
+				pad.m_labelCoolTimes[i] = Kid<UILabel>(btn, "lbl_cool_time");
+				pad.m_sprMasks[i] = Kid<UISprite>(btn, "spr_mask");
+				pad.m_sprSkillIcons[i] = Kid<UISprite>(btn, "spr_icon");
+				pad.m_sprAbleEffect[i] = Kid<UISprite>(btn, "spr_able");
+				pad.m_sprAbleEffect[i].gameObject.SetActive(false);
+			}
+			pad.m_uiCamera = Kid<Camera>(pad, "UICamera");
+			pad.m_uiCamera.orthographic = true;
+		}
+	}
+}
