@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_account;
+using the_nine_messages_game_item;
+using the_nine_messages_game_town;
 
 namespace Example
 {
@@ -14,10 +16,41 @@ namespace Example
 		/// <summary>Revivals bought in the battle being played.</summary>
 		static int s_nRevivals;
 
+		/// <summary>The town defense: the level entered, the defenses played.</summary>
+		static E_DEFENSE_STAGE_LEVEL s_defenseLevel;
+		static int s_nDefenseCount;
+		/// <summary>The last uid given to an item the battles reward.</summary>
+		static int s_nItemUid;
+
+		/// <summary>A character of each job (the defense sends the others along), each with its
+		/// base weapon and armour; nothing played yet.</summary>
 		static partial void CreateBattle()
 		{
 			s_nStageTid = 0;
 			s_nRevivals = 0;
+			s_nDefenseCount = 0;
+			s_nItemUid = 900;
+			for (E_CHAR_JOB_TYPE job = E_CHAR_JOB_TYPE.HEUKTIL; job <= E_CHAR_JOB_TYPE.LIELETTE; job++)
+			{
+				E_CHAR_JOB_TYPE type = job;
+				if (User.characters.Exists(c => c.class_type == type))
+					continue;
+
+				DTCharacterInfo info = GameDataManager.GetClass().GetDTCharacterInfo(job);
+				PbufCharacter character = new PbufCharacter { char_id = (int)job + 1, class_type = job, name = job.ToString(), level = 1, max_level = 1, town_tid = 1 };
+				Equip(character, E_EQUIP_TYPE.WEAPON, (++s_nItemUid).ToString(), info.nBaseItemWeaponTid);
+				Equip(character, E_EQUIP_TYPE.ARMOR, (++s_nItemUid).ToString(), info.nBaseItemArmourTid);
+				User.characters.Add(character);
+			}
+			// Every character's soul stones, not yet raised, and their empty weapon slots.
+			foreach (PbufCharacter character in User.characters)
+				for (E_SOULSTONE_TYPE type = E_SOULSTONE_TYPE.SHOUT; type <= E_SOULSTONE_TYPE.BITE; type++)
+				{
+					if (character.GetSoulStone(type) == null)
+						character.soulstones.Add(new PbufSoulStone { type = type });
+					if (character.GetWeaponBlessingSlot(type) == null)
+						character.soulstone_slots.Add(new PbufSoulStoneSlot { type = type, uid = string.Empty });
+				}
 		}
 
 		static partial void ServeBattle(GameServer.Server server)
@@ -25,6 +58,112 @@ namespace Example
 			server.Handle("game_ReqEnterStage", r => { s_nStageTid = ((ReqEnterStage)r.Message).stage_tid; s_nRevivals = 0; });
 			server.Handle("game_ReqClearStage", r => ClearStage((ReqClearStage)r.Message, (ResClearStage)r.Reply));
 			server.Handle("game_ReqRevival", r => ((ResRevival)r.Reply).money = Revival(((ReqRevival)r.Message).content_type));
+			server.Handle("game_ReqClearWeaponBlessingStage", r => ClearSinsu((ReqClearWeaponBlessingStage)r.Message, (ResClearWeaponBlessingStage)r.Reply));
+			server.Handle("game_ReqSoulStoneEquip", r => { ReqSoulStoneEquip req = (ReqSoulStoneEquip)r.Message; SoulStoneSlot(req.type, req.equip_item_uid); });
+			server.Handle("game_ReqSoulStoneUnEquip", r => SoulStoneSlot(((ReqSoulStoneUnEquip)r.Message).type, string.Empty));
+			server.Handle("REQ_ENTER_DEFENSE_STAGE", r => EnterDefense((ReqEnterDefenseStage)r.Message, (ResEnterDefenseStage)r.Reply));
+			server.Handle("REQ_CLEAR_DEFENSE_STAGE", r => ClearDefense((ReqClearDefenseStage)r.Message, (ResClearDefenseStage)r.Reply));
+		}
+
+		/// <summary>A soul stone battle takes its tickets (DTWeaponBlessingStageInfo); a won one
+		/// gives the stone the stage's blessing exp, and the stone's level follows the exp (the
+		/// table's cumulative exp per level).</summary>
+		static void ClearSinsu(ReqClearWeaponBlessingStage req, ResClearWeaponBlessingStage res)
+		{
+			DTWeaponBlessingStageInfo stage = GameDataManager.GetClass().GetDTWeaponBlessingStageInfo(req.stage_tid);
+			Ticket(stage.m_ticketType, -stage._nTicketCount);
+			PbufSoulStone stone = User.GetSelectedCharacter().GetSoulStone(req.soulstone_type);
+			int level = stone.level;
+			if (req.is_clear)
+			{
+				stone.exp += stage._nWeaponBlessingExp;
+				for (DTWeaponBlessingInfo next = GameDataManager.GetClass().GetDTWeaponBlessingInfo(stone.type, stone.level + 1);
+					next != null && stone.exp >= next.nNeedExpForLvUp;
+					next = GameDataManager.GetClass().GetDTWeaponBlessingInfo(stone.type, stone.level + 1))
+					stone.level = next.nLv;
+			}
+			res.soulstone = stone;
+			res.soulstone_levelup = stone.level > level;
+		}
+
+		/// <summary>A weapon put into the soul stone's slot (empty: taken out); a weapon sits in one
+		/// slot at most.</summary>
+		static void SoulStoneSlot(E_SOULSTONE_TYPE type, string uid)
+		{
+			foreach (PbufSoulStoneSlot slot in User.GetSelectedCharacter().soulstone_slots)
+			{
+				if (slot.type == type)
+					slot.uid = uid;
+				else if (uid.Length > 0 && slot.uid == uid)
+					slot.uid = string.Empty;
+			}
+		}
+
+		/// <summary>The defense of the level takes its tickets (DTDefenseStageInfo).</summary>
+		static void EnterDefense(ReqEnterDefenseStage req, ResEnterDefenseStage res)
+		{
+			s_defenseLevel = req.stage_level;
+			s_nRevivals = 0;
+			DTDefenseStageInfo info = GameDataManager.GetClass().GetDTDefenseStageInfo(User.GetSelectedCharacter().town_tid, req.stage_level);
+			res.ticket = Ticket(info.m_ticketType, -info.nTicketCount);
+		}
+
+		/// <summary>A won defense gives the level's rewards (DTStageClearReward); every one played
+		/// counts.</summary>
+		static void ClearDefense(ReqClearDefenseStage req, ResClearDefenseStage res)
+		{
+			res.defense_stage_enter_count = ++s_nDefenseCount;
+			res.reward = new PbufStageReward();
+			if (req.isclear)
+			{
+				DTDefenseStageInfo info = GameDataManager.GetClass().GetDTDefenseStageInfo(User.GetSelectedCharacter().town_tid, s_defenseLevel);
+				Reward(res.reward, info.nStageRewardTid);
+			}
+		}
+
+		/// <summary>The tickets of a type after count more (less when negative).</summary>
+		static PbufTicket Ticket(E_TICKET_TYPE type, int count)
+		{
+			PbufTicket ticket = Inven.tickets.Find(t => t.type == type);
+			if (ticket == null) Inven.tickets.Add(ticket = new PbufTicket { type = type });
+			ticket.count += count;
+			return ticket;
+		}
+
+		/// <summary>The items and money of a reward row (DTStageClearReward) put into the account and
+		/// into the reply: a consumable as its new count, money as the new amount.</summary>
+		static void Reward(PbufStageReward reward, int nRewardTid)
+		{
+			DTStageClearReward row = GameDataManager.GetClass().GetDTStageClearReward(nRewardTid);
+			if (row == null)
+				return;
+
+			foreach (DTRewardInfo item in row.m_arrRewardItem)
+			{
+				switch (item.m_CategoryType)
+				{
+					case E_CATEGORY_TYPE.EQUIP:
+						PbufEquipItem equip = new PbufEquipItem { uid = (++s_nItemUid).ToString(), tid = item.RewardItemTid, level = 1 };
+						Inven.inven_equip.Add(equip);
+						reward.inven_equip.Add(equip);
+						break;
+					case E_CATEGORY_TYPE.JEWEL:
+						PbufJewelItem jewel = new PbufJewelItem { uid = (++s_nItemUid).ToString(), tid = item.RewardItemTid };
+						Inven.inven_jewel.Add(jewel);
+						reward.inven_jewel.Add(jewel);
+						break;
+					case E_CATEGORY_TYPE.CONSUMEITEM:
+						PbufConsumeItem consume = Inven.inven_consume.Find(c => c.tid == item.RewardItemTid);
+						if (consume == null) Inven.inven_consume.Add(consume = new PbufConsumeItem { tid = item.RewardItemTid });
+						consume.num += item.RewardItemCount;
+						reward.inven_consume.Add(consume);
+						break;
+					case E_CATEGORY_TYPE.GOLD:
+						reward.money = Money(E_MONEY_TYPE.GOLD);
+						reward.money.count += item.RewardItemCount;
+						break;
+				}
+			}
 		}
 
 		/// <summary>A revival's price (DTFixValue) taken from the money it is paid in: in a stage or

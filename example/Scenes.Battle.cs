@@ -106,6 +106,14 @@ namespace Example
 			foreach (string hidden in new[] { "m_objBloodEffect", "m_objSinsuFirstGetFx" }) Child(m, hidden).SetActive(false);
 			Path<PopupEventText>(m, "m_popupEventText", p => p.gameObject.SetActive(false));
 			Path<PopupDefenseResult>(m, "m_defenseResult", p => p.gameObject.SetActive(false));
+			m.m_raidBattleUIController = Path<RaidBattleUIController>(m, "RaidBattleUI", raid =>
+			{
+				raid.m_objResult = Child(raid, "Result");
+				raid.m_objResult.SetActive(false);
+				raid.m_btnResultOk = Button(raid.m_objResult.transform, "btn_ok");
+				raid.m_objReward = Child(raid, "Reward");
+				raid.m_objReward.SetActive(false);
+			});
 		}
 
 		/// <summary>The joypad: the move pad (its button, range and sprites), the dodge button, the

@@ -142,7 +142,7 @@ public class BattleSceneManager : MonoBehaviour
 
 	/// <summary>
 	/// The play time runs from the first PLAY and stops at the end of the battle (WIN, DIE, DRAW,
-	/// RESULT).
+	/// RESULT). A won raid shows its result.
 	/// </summary>
 	public void SetBattleState(E_BATTLE_STATE state)
 	{
@@ -161,6 +161,13 @@ public class BattleSceneManager : MonoBehaviour
 			case E_BATTLE_STATE.RESULT:
 				m_bCheckPlayTime = false;
 				break;
+		}
+
+		// The raids have no result popup of their own: the raid screen shows the won raid.
+		if (state == E_BATTLE_STATE.WIN && (m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID || m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID) &&
+			BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_raidBattleUIController != null)
+		{
+			BattleSceneUIManager.GetClass().m_raidBattleUIController.ShowResult();
 		}
 	}
 

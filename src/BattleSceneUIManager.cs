@@ -344,11 +344,31 @@ public class BattleSceneUIManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The effect of a soul stone's first win; the win follows once it has played.
+	/// </summary>
 	public void ShowPopupSinsuFirstGetFx(bool bShow)
 	{
 		if (m_objSinsuFirstGetFx != null)
 		{
 			m_objSinsuFirstGetFx.SetActive(bShow);
+		}
+
+		if (bShow)
+		{
+			Invoke("EndSinsuFirstGetFx", k_fSinsuFirstGetFxTime);
+		}
+	}
+
+	const float k_fSinsuFirstGetFxTime = 2.0f;
+
+	void EndSinsuFirstGetFx()
+	{
+		ShowPopupSinsuFirstGetFx(false);
+
+		if (BattleAreaManager.GetClass() != null)
+		{
+			BattleAreaManager.GetClass().GetNowMonsterWaveController().RunGameWin();
 		}
 	}
 

@@ -113,9 +113,20 @@ public partial class MainGameManager : MonoBehaviour
 		m_listDefensePartyCharId = new List<int>(listCharId);
 	}
 
+	/// <summary>
+	/// The characters that can defend the town with the selected one: the other jobs' characters,
+	/// in job order (a character's id is its job plus one).
+	/// </summary>
 	public List<int> GetDefenseCharaterIdList()
 	{
-		return m_listDefensePartyCharId;
+		List<int> listCharId = new List<int>();
+		E_CHAR_JOB_TYPE selectedJob = GetSelectedCharacter().class_type;
+		for (int nJob = (int)E_CHAR_JOB_TYPE.YUTIL; nJob <= (int)E_CHAR_JOB_TYPE.LIELETTE; nJob++)
+		{
+			if ((E_CHAR_JOB_TYPE)nJob != selectedJob)
+				listCharId.Add(nJob + 1);
+		}
+		return listCharId;
 	}
 
 	public int GetDefenseCharacterLevel(int nCharId)

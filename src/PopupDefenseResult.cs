@@ -39,6 +39,7 @@ public class PopupDefenseResult : SystemCommonPopupBase
 	{
 		m_listReward.Add(string.Format("{0} x{1}", GeneralItemInfoPopup.GetItemName(category, nTid), nCount));
 		lbl_reward.text = string.Join("\n", m_listReward.ToArray());
+		Debug.Log("PopupDefenseResult: reward " + m_listReward[m_listReward.Count - 1]);
 	}
 
 	void OnBtnOK()

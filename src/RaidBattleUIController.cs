@@ -14,12 +14,44 @@ public class RaidBattleUIController : MonoBehaviour
 	public GameObject m_objReward;
 	public ItemIcon m_rewardIcon;
 
+	// 결과: the raid is over; its ok button goes back to town.
+	public GameObject m_objResult;
+	public CButton m_btnResultOk;
+
 	public void BattleUIShowHide(bool bShow)
 	{
 		if (m_objBattleUI != null)
 		{
 			m_objBattleUI.SetActive(bShow);
 		}
+	}
+
+	/// <summary>
+	/// The won raid's result, until its ok button takes the player back to town.
+	/// </summary>
+	public void ShowResult()
+	{
+		if (m_objResult != null)
+		{
+			m_objResult.SetActive(true);
+		}
+
+		if (m_btnResultOk != null)
+		{
+			m_btnResultOk.m_btnFun = OnBtnResultOk;
+		}
+
+		Debug.Log("RaidBattleUIController: the raid is won");
+	}
+
+	void OnBtnResultOk()
+	{
+		if (m_objResult != null)
+		{
+			m_objResult.SetActive(false);
+		}
+
+		Singleton<IFunNetworkManager>.Instance.SendEnterTown(MainGameManager.GetClass().GetSelectedCharacter().town_tid);
 	}
 
 	/// <summary>

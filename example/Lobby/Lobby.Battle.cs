@@ -13,6 +13,7 @@ namespace Example
 			Screen<WeaponBlessingBaseController>(m, E_LOBBY_UI_SUB_TYPE.WEAPON_BLESSING, WeaponBlessing);
 			Screen<SinsuBattleBaseController>(m, E_LOBBY_UI_SUB_TYPE.SINSU_BATTLE, Sinsu);
 			Screen<PartyRaidController>(m, E_LOBBY_UI_SUB_TYPE.FRIEND_RAID, PartyRaid);
+			Screen<DefenseStageController>(m, E_LOBBY_UI_SUB_TYPE.DEFENSE_STAGE, DefenseStage);
 		}
 
 		/// <summary>The chapter map (difficulty tabs, chapter arrows, a button per stage) and the
@@ -35,12 +36,114 @@ namespace Example
 			});
 		}
 
-		static void WeaponBlessing(WeaponBlessingBaseController s) { }
+		/// <summary>The weapon blessing: a slot per soul stone and the popup that puts the chosen
+		/// weapon into one (hidden).</summary>
+		static void WeaponBlessing(WeaponBlessingBaseController s)
+		{
+			s.m_slots = SoulStoneSlots(s);
+			s.m_popupEquip = Path<PopupEquipWeaponBlessing>(s, "PopupEquipWeaponBlessing", p =>
+			{
+				p.gameObject.SetActive(false);
+				Button(p, "btn_ok");
+				Button(p, "btn_cancel");
+			});
+			s.Sprite_back = Kid<UITexture>(s, "Sprite_back");
+		}
 
-		static void Sinsu(SinsuBattleBaseController s) { }
+		/// <summary>The soul stone battles: a slot per soul stone (its ready button opens the ready
+		/// popup) and the ready popup (hidden) with a button per stage, the tickets and start.</summary>
+		static void Sinsu(SinsuBattleBaseController s)
+		{
+			s.m_objAction = Child(s, "Action");
+			SoulStoneSlots(s.m_objAction.transform);
+			s.m_popupReady = Child(s, "PopupReady");
+			s.m_lblReadyTitle = Kid<UILabel>(s.m_popupReady.transform, "lbl_title");
+			s.m_lblTicket = Kid<UILabel>(s.m_popupReady.transform, "lbl_ticket");
+			s.m_stageTids = new[] { 601, 602, 603 };
+			s.m_btnStages = new CButton[s.m_stageTids.Length];
+			for (int i = 0; i < s.m_btnStages.Length; i++) s.m_btnStages[i] = Button(s.m_popupReady.transform, "btn_stage_" + i);
+			s.m_btnStart = Button(s.m_popupReady.transform, "btn_start");
+			s.m_btnReadyClose = Button(s.m_popupReady.transform, "btn_close");
+		}
+
+		/// <summary>A slot per soul stone, in type order ("slot_SHOUT"...): its names, weapon slot,
+		/// ready and equip buttons, exp bar, and the lock and active panels.</summary>
+		static WeaponBlessingSlotInfo[] SoulStoneSlots(Component parent)
+		{
+			the_nine_define.E_SOULSTONE_TYPE[] types = { the_nine_define.E_SOULSTONE_TYPE.SHOUT, the_nine_define.E_SOULSTONE_TYPE.SLEEP, the_nine_define.E_SOULSTONE_TYPE.BITE };
+			return Array.ConvertAll(types, type => Path<WeaponBlessingSlotInfo>(parent, "slot_" + type, slot =>
+			{
+				slot.m_type = type;
+				slot.m_btnGoReady = Button(slot, "btn_ready");
+				slot.m_btnEquip = Button(slot, "btn_equip");
+				Kid<UILabel>(slot.m_btnEquip, "Label");
+				slot.m_itemSlot = Path<CItemSlot>(slot, "item_slot", i => i.m_sprIcon = Kid<UISprite>(i, "spr_icon"));
+			}));
+		}
 
 		static void PartyRaid(PartyRaidController s) { }
 
-		static void DefenseStage(DefenseStageController s) { }
+		/// <summary>The town defense: a flag, level, power and select mark per defender (the
+		/// account's other characters, each shown by a character view), the five level slots with
+		/// their rewards, the totals, and the ready panel with the start button.</summary>
+		static void DefenseStage(DefenseStageController s)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				Path<UILabel>(s, "Status/lv_" + i, l => { });
+				Path<UILabel>(s, "Status/combatPower_" + i, l => { });
+				s.btn_select[i] = Button(s, "spr_flag_" + i);
+				Kid<UISprite>(s.btn_select[i], "spr_flag");
+				Kid<UILabel>(s, "lbl_select_msg_" + i);
+				s.obj_selectIcon[i] = Child(s, "select_icon_" + i);
+				s.m_charView[i] = CharViews(s, "CharView_" + i);
+			}
+			Kids<UILabel>(s, "lbl_advise_power_value", "lbl_party_power_value");
+			for (int i = 0; i < s.levelRewardSlot.Length; i++)
+			{
+				s.obj_smallSelectLevel[i] = Child(s, "small_select_" + i);
+				int level = i;
+				s.levelRewardSlot[i] = Path<DefenceStageLevelSlot>(s, "level_" + i, slot =>
+				{
+					slot.stagelevel = level;
+					for (int j = 0; j < slot.spr_mark.Length; j++)
+					{
+						slot.spr_mark[j] = Kid<UISprite>(slot, "spr_mark_" + j);
+						slot.spr_bg[j] = Kid<UISprite>(slot, "spr_bg_" + j);
+						slot.lbl_stage_lv[j] = Kid<UILabel>(slot, "lbl_stage_lv_" + j);
+					}
+					slot.btn_icon = Button(slot, "btn_icon");
+					for (int j = 0; j < slot.slot_reward.Length; j++) slot.slot_reward[j] = Reward(slot, "reward_" + j);
+				});
+			}
+			s.m_readyForBattle = Path<PopupReadyForBattle>(s, "ReadyForBattle", p => Button(p, "btn_start"));
+			s.btnStart = s.m_readyForBattle.btn_start;
+		}
+
+		/// <summary>A character view with a model place per job, in job order.</summary>
+		static CharViewController CharViews(Component parent, string path)
+		{
+			return Path<CharViewController>(parent, path, v =>
+			{
+				v.m_charViews = new CharView[4];
+				for (int j = 0; j < v.m_charViews.Length; j++)
+				{
+					v.m_charViews[j] = Kid<CharView>(v, "char_" + j);
+					v.m_charViews[j].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)j;
+				}
+			});
+		}
+
+		/// <summary>A reward icon: its icon (on the goods atlas), grade marks and labels.</summary>
+		static RewardIcon Reward(Component parent, string path)
+		{
+			return Path<RewardIcon>(parent, path, r =>
+			{
+				r.spr_icon = Kid<UISprite>(r, "spr_icon");
+				r.spr_icon.atlas = Kid<UIAtlas>(r.spr_icon, E_ATLAS_TYPE.GoodsIconAtlas.ToString());
+				r.spr_grade = new UISprite[6];
+				for (int k = 0; k < r.spr_grade.Length; k++) r.spr_grade[k] = Kid<UISprite>(r, "spr_grade_" + k);
+			});
+		}
 	}
 }

@@ -339,6 +339,26 @@ namespace the_nine_messages_game
 		[ProtoMember(2)] public string nickname { get; set; }
 	}
 
+	/// <summary>
+	/// The weapon is in the soul stone's slot.
+	/// </summary>
+	[ProtoContract]
+	public class ResSoulStoneEquip : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	/// <summary>
+	/// The soul stone's slot is empty.
+	/// </summary>
+	[ProtoContract]
+	public class ResSoulStoneUnEquip : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
 	[ProtoContract]
 	public class ResTrainingStart : Extensible
 	{
