@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
 using the_nine_messages_game_account;
+using the_nine_messages_game_friend;
 using the_nine_messages_game_item;
 using the_nine_messages_game_town;
 
@@ -18,6 +19,8 @@ namespace Example
 
 		/// <summary>The town defense: the level entered, the defenses played.</summary>
 		static E_DEFENSE_STAGE_LEVEL s_defenseLevel;
+		/// <summary>The friend raid stage entered last.</summary>
+		static int s_nPartyRaidTid;
 		static int s_nDefenseCount;
 		/// <summary>The last uid given to an item the battles reward.</summary>
 		static int s_nItemUid;
@@ -61,8 +64,34 @@ namespace Example
 			server.Handle("game_ReqClearWeaponBlessingStage", r => ClearSinsu((ReqClearWeaponBlessingStage)r.Message, (ResClearWeaponBlessingStage)r.Reply));
 			server.Handle("game_ReqSoulStoneEquip", r => { ReqSoulStoneEquip req = (ReqSoulStoneEquip)r.Message; SoulStoneSlot(req.type, req.equip_item_uid); });
 			server.Handle("game_ReqSoulStoneUnEquip", r => SoulStoneSlot(((ReqSoulStoneUnEquip)r.Message).type, string.Empty));
+			server.Handle("FRIEND_ReqEnterPartyRaidStage", r => EnterPartyRaid((ReqEnterPartyRaidStage)r.Message, (ResEnterPartyRaidStage)r.Reply));
+			server.Handle("FRIEND_ReqClearPartyRaidStage", r => ClearPartyRaid((ReqClearPartyRaidStage)r.Message, (ResClearPartyRaidStage)r.Reply));
 			server.Handle("REQ_ENTER_DEFENSE_STAGE", r => EnterDefense((ReqEnterDefenseStage)r.Message, (ResEnterDefenseStage)r.Reply));
 			server.Handle("REQ_CLEAR_DEFENSE_STAGE", r => ClearDefense((ReqClearDefenseStage)r.Message, (ResClearDefenseStage)r.Reply));
+		}
+
+		/// <summary>The friend raid's stage takes its tickets (DTAiPartyRaidStageInfo).</summary>
+		static void EnterPartyRaid(ReqEnterPartyRaidStage req, ResEnterPartyRaidStage res)
+		{
+			s_nPartyRaidTid = req.stage_id;
+			s_nRevivals = 0;
+			DTAiPartyRaidStageInfo stage = GameDataManager.GetClass().GetDTAiPartyRaidStageInfo(req.stage_id);
+			res.ticket = Ticket(E_TICKET_TYPE.AI_PARTY_RAID_TICKET, -stage.nTicketCount);
+		}
+
+		/// <summary>A won friend raid gives the first jewel of the stage's rewards.</summary>
+		static void ClearPartyRaid(ReqClearPartyRaidStage req, ResClearPartyRaidStage res)
+		{
+			if (!req.IsClear)
+				return;
+
+			DTStageClearReward row = GameDataManager.GetClass().GetDTStageClearReward(GameDataManager.GetClass().GetDTAiPartyRaidStageInfo(s_nPartyRaidTid).nClearRewardTableTid);
+			DTRewardInfo jewel = row == null ? null : System.Array.Find(row.m_arrRewardItem, item => item.m_CategoryType == E_CATEGORY_TYPE.JEWEL);
+			if (jewel == null)
+				return;
+
+			res.reward = new PbufJewelItem { uid = (++s_nItemUid).ToString(), tid = jewel.RewardItemTid };
+			Inven.inven_jewel.Add(res.reward);
 		}
 
 		/// <summary>A soul stone battle takes its tickets (DTWeaponBlessingStageInfo); a won one

@@ -113,7 +113,19 @@ namespace Example
 				raid.m_btnResultOk = Button(raid.m_objResult.transform, "btn_ok");
 				raid.m_objReward = Child(raid, "Reward");
 				raid.m_objReward.SetActive(false);
+				raid.m_rewardIcon = Path<ItemIcon>(raid.m_objReward.transform, "reward_icon", ItemIconKids);
 			});
+		}
+
+		/// <summary>An item icon's children as it looks them up: the icon, its count and grade
+		/// labels, a background per item grade, and its button.</summary>
+		internal static void ItemIconKids(ItemIcon icon)
+		{
+			Kid<UISprite>(icon, "spr_icon");
+			Kids<UILabel>(icon, "label_count", "label_grade");
+			for (int i = 0; i < UtilityEx.GetEnumFieldCount<the_nine_define.E_ITEM_GRADE>(); i++) Path<UISprite>(icon, "grade_bg/grade_" + i, g => { });
+			icon.gameObject.AddComponent<CButton>();
+			icon.gameObject.AddComponent<BoxCollider>();
 		}
 
 		/// <summary>The joypad: the move pad (its button, range and sprites), the dodge button, the

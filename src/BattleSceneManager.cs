@@ -93,6 +93,12 @@ public class BattleSceneManager : MonoBehaviour
 						BattleSceneUIManager.GetClass().m_joyPad.SetTarget(objChar);
 					}
 				}
+
+				// The friends taken into the friend raid fight beside the player on their own.
+				if (m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID)
+				{
+					CreatePartyAiChars(MainGameManager.GetClass().m_listSelectPartyUserInfoForAiPartyRaid);
+				}
 			}
 
 			BattleAreaManager.GetClass().StartCheckArea();
@@ -110,6 +116,27 @@ public class BattleSceneManager : MonoBehaviour
 		if (BattleSceneUIManager.GetClass() != null)
 		{
 			BattleSceneUIManager.GetClass().ShowBaseUI(true);
+		}
+	}
+
+	/// <summary>
+	/// One party AI character per user, at the party's start places (the player's start when there
+	/// are fewer), each in the HP slot after the player's.
+	/// </summary>
+	void CreatePartyAiChars(System.Collections.Generic.List<NetUserInfo> listUserInfo)
+	{
+		Transform[] starts = BattleAreaManager.GetClass().m_transformStartForPartys;
+		for (int i = 0; i < listUserInfo.Count; i++)
+		{
+			NetUserInfo userInfo = listUserInfo[i];
+			Transform start = i < starts.Length ? starts[i] : BattleAreaManager.GetClass().m_transformStart;
+			GameObject objChar = null;
+
+			CharacterManager.GetClass().CreateChar(ref userInfo, ref start, out objChar, i + 1, E_CHAR_TYPE.PARTY_AI);
+			if (objChar != null)
+			{
+				objChar.GetComponent<Character>().SetAutoMode(true);
+			}
 		}
 	}
 

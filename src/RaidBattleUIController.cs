@@ -75,5 +75,7 @@ public class RaidBattleUIController : MonoBehaviour
 		{
 			m_rewardIcon.SetIcon(the_nine_define.E_CATEGORY_TYPE.EQUIP_JEWEL, reward.tid, 1, reward);
 		}
+
+		Debug.Log("RaidBattleUIController: reward " + GeneralItemInfoPopup.GetItemName(the_nine_define.E_CATEGORY_TYPE.EQUIP_JEWEL, reward.tid));
 	}
 }

@@ -81,7 +81,98 @@ namespace Example
 			}));
 		}
 
-		static void PartyRaid(PartyRaidController s) { }
+		/// <summary>The friend raid: a tile per raid type (the types in order), the raid's info
+		/// with its stages (a slot each, with their rewards) and its boss model, and the party
+		/// composition (hidden): the two friend slots, the recommended and friend lists, the
+		/// player's own card, the level marks and the ready panel.</summary>
+		static void PartyRaid(PartyRaidController s)
+		{
+			s.obj_base = Child(s, "Base");
+			s.obj_DungeonNotice = Child(s, "DungeonNotice");
+			s.m_partyDungeon = new PartyDungeonBase[4];
+			for (int i = 0; i < s.m_partyDungeon.Length; i++)
+			{
+				int type = i + 1;
+				s.m_partyDungeon[i] = Path<PartyDungeonBase>(s.obj_base.transform, "dungeon_" + type, d =>
+				{
+					d.boju_type = type;
+					d.btn_enter = Button(d, "btn_enter");
+				});
+			}
+			s.m_objBossmob = Child(Child(s, "BossModel").transform, "m_objBossmob");
+			s.m_infoDungeon = Path<PartyDungeonInfo>(s, "InfoDungeon", info =>
+			{
+				info.gameObject.SetActive(false);
+				info.spr_boss_bg = new GameObject[3];
+				info.obj_openday = new GameObject[3];
+				for (int i = 0; i < 3; i++)
+				{
+					info.spr_boss_bg[i] = Child(info, "spr_boss_bg_" + i);
+					info.obj_openday[i] = Child(info, "obj_openday_" + i);
+				}
+				info.btn_start = Button(info, "btn_start");
+				info.btn_close = Button(info, "btn_close");
+				info.btn_close.m_btnFun = s.OnBackBtn;
+				info._scrollView = Path<AiRaidRewardBojuScrollView>(info, "RewardList", list =>
+				{
+					list.m_draggablePanel = list.gameObject.AddComponent<UIDraggablePanel2>();
+					list.m_draggablePanel.itemPrefab = Prefab<RewardBojuSlot>("RewardBojuSlot", slot =>
+					{
+						for (int j = 0; j < slot.spr_mark.Length; j++)
+						{
+							slot.spr_mark[j] = Kid<UISprite>(slot, "spr_mark_" + j);
+							slot.spr_bg[j] = Kid<UISprite>(slot, "spr_bg_" + j);
+							slot.lbl_stage_lv[j] = Kid<UILabel>(slot, "lbl_stage_lv_" + j);
+						}
+						slot.slot_reward = new RewardIcon[2];
+						for (int j = 0; j < slot.slot_reward.Length; j++) slot.slot_reward[j] = Reward(slot, "reward_" + j);
+						slot.btn_icon = Button(slot, "btn_icon");
+					});
+				});
+			});
+			s.m_partyCompose = Path<PartyComposeBase>(s, "PartyCompose", c =>
+			{
+				c.gameObject.SetActive(false);
+				c.m_radioTab = Tabs(c, "Tab", "tab_recommend", "tab_friend");
+				c.m_memberSmallInfo = new MemberInfoSlot[2];
+				for (int i = 0; i < 2; i++) c.m_memberSmallInfo[i] = Member(c, "member_" + i, null);
+				c.m_scrollViews = new GameObject[2];
+				for (int i = 0; i < 2; i++)
+				{
+					int index = i;
+					c.m_scrollViews[i] = Path<PartyMemberScrollView>(c, "scroll_" + i, v =>
+					{
+						v.m_partyComposeBase = c;
+						v.slot_type = index == 0 ? PartyMemberScrollView.E_FRIEND_SLOT_TYPE.RECOMAND : PartyMemberScrollView.E_FRIEND_SLOT_TYPE.NORMAL;
+						v.m_draggablePanel = v.gameObject.AddComponent<UIDraggablePanel2>();
+						v.m_draggablePanel.itemPrefab = Prefab<MemberInfoSlot>("MemberInfoSlot", slot => Member(slot, null, slot));
+					}).gameObject;
+				}
+				c.obj_mySmallInfo = new[] { Kid<UISprite>(c, "my_icon").gameObject, Kid<UILabel>(c, "my_name").gameObject, Kid<UILabel>(c, "my_lv").gameObject, Kid<UILabel>(c, "my_power").gameObject };
+				c.obj_raid_level = new GameObject[5];
+				for (int i = 0; i < 5; i++) c.obj_raid_level[i] = Child(c, "raid_level_" + i);
+				c.m_readyForBattle = Path<PopupReadyForBattle>(c, "ReadyForBattle", p => Button(p, "btn_start"));
+			});
+			s.partyRaidBack = Kid<UITexture>(s, "Sprite_back");
+		}
+
+		/// <summary>A friend's card: its marks, icon, labels, the shown and empty panels; a list's card
+		/// is also its button.</summary>
+		static MemberInfoSlot Member(Component parent, string path, MemberInfoSlot slot)
+		{
+			Action<MemberInfoSlot> data = m =>
+			{
+				foreach (string sprite in new[] { "spr_selectMark", "spr_selectMark_disapear", "spr_icon" }) Kid<UISprite>(m, sprite);
+			};
+			if (slot != null)
+			{
+				data(slot);
+				slot.gameObject.AddComponent<CButton>();
+				slot.gameObject.AddComponent<BoxCollider>();
+				return slot;
+			}
+			return Path<MemberInfoSlot>(parent, path, data);
+		}
 
 		/// <summary>The town defense: a flag, level, power and select mark per defender (the
 		/// account's other characters, each shown by a character view), the five level slots with
