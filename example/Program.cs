@@ -6,6 +6,9 @@
 //   type <object> <text>  text typed into that object (its OnInput)
 //   tap                   a tap on the screen (the mouse button goes down in the next frame)
 //   press <label>         a press of the OnGUI button or toggle of that label, in the next frame
+//   hold <object> [x y]   a finger put down on that object (its OnPress) and held there, moved by
+//                         x, y pixels once down (a joypad steered that way)
+//   release <object>      the finger lifted from it
 //   close-session         the game server closes the sessions it has (as a restart of it does)
 //   show <object>         what the screen shows of the active object of that name or path: the
 //                         texts of its active labels, the motions its models play
@@ -144,6 +147,18 @@ namespace Example
 					Host.Server.Close();
 					Host.NewServer.Close();
 					break;
+				case "hold":
+				case "release":
+					GameObject pad = words.Length < 2 ? null : GameObject.Find(words[1]);
+					if (pad == null) { Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''")); break; }
+					UICamera.MouseOrTouch finger = UICamera.GetTouch(UICamera.currentTouchID);
+					if (words[0] == "release") { Input.touchCount = 0; pad.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); break; }
+					Input.touchCount = 1;
+					finger.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+					pad.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+					string[] move = words.Length > 2 ? words[2].Split(' ') : new string[0];
+					if (move.Length == 2) finger.pos = new Vector2(finger.pos.x + float.Parse(move[0]), finger.pos.y + float.Parse(move[1]));
+					break;
 				case "click":
 				case "type":
 					int nth;
@@ -155,7 +170,7 @@ namespace Example
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:
-					Console.WriteLine("commands: click <object> [n] | type <object> <text> | tap | press <label> | close-session | show <object> | wait <frames> | quit");
+					Console.WriteLine("commands: click <object> [n] | type <object> <text> | tap | press <label> | hold <object> [x y] | release <object> | close-session | show <object> | wait <frames> | quit");
 					return true;
 			}
 			EngineLoop.Frame();

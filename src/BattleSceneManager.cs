@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using the_nine_messages_game;
 
@@ -55,9 +56,10 @@ public class BattleSceneManager : MonoBehaviour
 	/// <summary>
 	/// Puts the player's side on the field (real-time PvP brings every fighter from its own
 	/// manager), points the camera at the player and starts the areas: nothing else calls
-	/// StartCheckArea or CreateBattleUserChars.
+	/// StartCheckArea or CreateBattleUserChars. The fight starts, and its UI shows, once the scene
+	/// change is over.
 	/// </summary>
-	void Start()
+	IEnumerator Start()
 	{
 		if (CharacterManager.GetClass() != null && BattleAreaManager.GetClass() != null)
 		{
@@ -84,6 +86,18 @@ public class BattleSceneManager : MonoBehaviour
 					myChar.SetBoneCamTarget();
 					myChar.SetMotionState(E_CHAR_MOTION_STATE.IDEL, true, true);
 					myChar.SetAutoMode(MainGameManager.GetClass().m_localSaveData.IsAutoBattle());
+
+					// The joypad steers the player's character.
+					if (BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_joyPad != null)
+					{
+						BattleSceneUIManager.GetClass().m_joyPad.SetTarget(objChar);
+					}
+				}
+
+				// The friends taken into the friend raid fight beside the player on their own.
+				if (m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID)
+				{
+					CreatePartyAiChars(MainGameManager.GetClass().m_listSelectPartyUserInfoForAiPartyRaid);
 				}
 			}
 
@@ -91,7 +105,39 @@ public class BattleSceneManager : MonoBehaviour
 		}
 
 		SetBattleState(E_BATTLE_STATE.START);
+
+		while (MainGameManager.GetClass().m_nowSceneType != MainGameManager.GetClass().m_reqSceneType)
+		{
+			yield return null;
+		}
+
 		SetBattleState(E_BATTLE_STATE.PLAY);
+
+		if (BattleSceneUIManager.GetClass() != null)
+		{
+			BattleSceneUIManager.GetClass().ShowBaseUI(true);
+		}
+	}
+
+	/// <summary>
+	/// One party AI character per user, at the party's start places (the player's start when there
+	/// are fewer), each in the HP slot after the player's.
+	/// </summary>
+	void CreatePartyAiChars(System.Collections.Generic.List<NetUserInfo> listUserInfo)
+	{
+		Transform[] starts = BattleAreaManager.GetClass().m_transformStartForPartys;
+		for (int i = 0; i < listUserInfo.Count; i++)
+		{
+			NetUserInfo userInfo = listUserInfo[i];
+			Transform start = i < starts.Length ? starts[i] : BattleAreaManager.GetClass().m_transformStart;
+			GameObject objChar = null;
+
+			CharacterManager.GetClass().CreateChar(ref userInfo, ref start, out objChar, i + 1, E_CHAR_TYPE.PARTY_AI);
+			if (objChar != null)
+			{
+				objChar.GetComponent<Character>().SetAutoMode(true);
+			}
+		}
 	}
 
 	/// <summary>
@@ -123,7 +169,7 @@ public class BattleSceneManager : MonoBehaviour
 
 	/// <summary>
 	/// The play time runs from the first PLAY and stops at the end of the battle (WIN, DIE, DRAW,
-	/// RESULT).
+	/// RESULT). A won raid shows its result.
 	/// </summary>
 	public void SetBattleState(E_BATTLE_STATE state)
 	{
@@ -142,6 +188,13 @@ public class BattleSceneManager : MonoBehaviour
 			case E_BATTLE_STATE.RESULT:
 				m_bCheckPlayTime = false;
 				break;
+		}
+
+		// The raids have no result popup of their own: the raid screen shows the won raid.
+		if (state == E_BATTLE_STATE.WIN && (m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID || m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID) &&
+			BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_raidBattleUIController != null)
+		{
+			BattleSceneUIManager.GetClass().m_raidBattleUIController.ShowResult();
 		}
 	}
 

@@ -344,11 +344,31 @@ public class BattleSceneUIManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The effect of a soul stone's first win; the win follows once it has played.
+	/// </summary>
 	public void ShowPopupSinsuFirstGetFx(bool bShow)
 	{
 		if (m_objSinsuFirstGetFx != null)
 		{
 			m_objSinsuFirstGetFx.SetActive(bShow);
+		}
+
+		if (bShow)
+		{
+			Invoke("EndSinsuFirstGetFx", k_fSinsuFirstGetFxTime);
+		}
+	}
+
+	const float k_fSinsuFirstGetFxTime = 2.0f;
+
+	void EndSinsuFirstGetFx()
+	{
+		ShowPopupSinsuFirstGetFx(false);
+
+		if (BattleAreaManager.GetClass() != null)
+		{
+			BattleAreaManager.GetClass().GetNowMonsterWaveController().RunGameWin();
 		}
 	}
 
@@ -365,6 +385,7 @@ public class BattleSceneUIManager : MonoBehaviour
 		if (bShow)
 		{
 			m_popupStageModeRetry.Show();
+			Debug.Log("PopupStageModeRetry: " + m_popupStageModeRetry._labelTitle.text + " " + m_popupStageModeRetry._labelHaveMoneyNum.text);
 
 			if (BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.WORLD_RAID)
 			{

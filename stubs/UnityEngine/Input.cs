@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Input: there is no keyboard, joystick or touch screen here, so no
-// key reads as pressed, every axis is at rest and no finger touches. A tap on the screen arrives
-// from the host (Tap): the mouse button reads as gone down in the frame that follows.
-// (Clicks and typed text reach the UI through the stand-in UI's own events instead.)
+// key reads as pressed and every axis is at rest. A tap on the screen arrives from the host (Tap):
+// the mouse button reads as gone down in the frame that follows. No finger touches but the one a
+// typed hold keeps down on the UI (the example sets touchCount while it is held). (Clicks and
+// typed text reach the UI through the stand-in UI's own events instead.)
 
 namespace UnityEngine
 {
@@ -24,6 +25,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButtonDown(int button) { return button == s_button && Time.frameCount == s_downFrame; }
 		public static float GetAxis(string axisName) { return 0f; }
-		public static int touchCount { get { return 0; } }
+		public static int touchCount { get; set; }
 	}
 }
