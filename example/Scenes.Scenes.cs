@@ -139,24 +139,6 @@ namespace Example
 			});
 		}
 
-		/// <summary>A pad's four skill buttons, each with its icon, cool time and masks.</summary>
-		static void JoyPad(JoyPadEx pad)
-		{
-			pad.m_btnSkills = new CButton[4];
-			pad.m_sprSkillIcons = new UISprite[4];
-			pad.m_labelCoolTimes = new UILabel[4];
-			pad.m_sprMasks = new UISprite[4];
-			pad.m_sprAbleEffect = new UISprite[4];
-			for (int i = 0; i < 4; i++)
-			{
-				pad.m_btnSkills[i] = Button(pad, "btn_skill_" + i);
-				pad.m_sprSkillIcons[i] = Kid<UISprite>(pad.m_btnSkills[i], "spr_icon");
-				pad.m_labelCoolTimes[i] = Kid<UILabel>(pad.m_btnSkills[i], "lbl_cool_time");
-				pad.m_sprMasks[i] = Kid<UISprite>(pad.m_btnSkills[i], "spr_mask");
-				pad.m_sprAbleEffect[i] = Kid<UISprite>(pad.m_btnSkills[i], "spr_able");
-			}
-		}
-
 		/// <summary>The real-time PvP wait screen: both fighters' status, the cancel button, the
 		/// searching label, the count and the intro sequence; the two fighters' models (hidden until
 		/// the wait shows).</summary>
