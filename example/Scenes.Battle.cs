@@ -54,6 +54,8 @@ namespace Example
 			area.m_arrCamProperty = new[] { new Camproperty { m_eUseType = CAM_USE_TYPE.DEFAULT } };
 			area.m_mobWaveCtrl = Path<MonsterWaveController>(area, "MonsterWave", waves =>
 			{
+				// The event defense brings its next wave on after this long.
+				waves.m_fGoNextWaveGapTime = 15f;
 				waves.m_mobAppearPointList = Kid<MonsterAppearPointList>(waves, "AppearPoints");
 				for (int p = 0; p < 2; p++)
 				{

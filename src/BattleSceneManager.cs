@@ -190,8 +190,10 @@ public class BattleSceneManager : MonoBehaviour
 				break;
 		}
 
-		// The raids have no result popup of their own: the raid screen shows the won raid.
-		if (state == E_BATTLE_STATE.WIN && (m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID || m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID) &&
+		// The raids and the event stages have no result popup of their own: the raid screen shows
+		// the won battle.
+		if (state == E_BATTLE_STATE.WIN && (m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID || m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID ||
+			m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE || m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE) &&
 			BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_raidBattleUIController != null)
 		{
 			BattleSceneUIManager.GetClass().m_raidBattleUIController.ShowResult();
