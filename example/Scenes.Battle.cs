@@ -37,6 +37,11 @@ namespace Example
 		static void Areas(BattleAreaManager m)
 		{
 			m.m_transformStart = Child(m, "StartPos").transform;
+			// The open field's gate to its first warp stage, past the last area.
+			OpenFieldGate gate = Kid<OpenFieldGate>(m, "OpenFieldGate_0");
+			gate.transform.position = new Vector3(0f, 0f, s_areaZ[s_areaZ.Length - 1] + 12f);
+			gate.gameObject.AddComponent<BoxCollider>().size = new Vector3(60f, 4f, 2f);
+			m.m_openFieldGates = new[] { gate };
 			m.m_areaInfos = new BattleAreaInfo[s_areaZ.Length];
 			for (int i = 0; i < s_areaZ.Length; i++)
 			{

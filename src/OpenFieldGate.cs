@@ -2,12 +2,23 @@ using UnityEngine;
 
 /// <summary>
 /// Gate of an open field to another field stage: once the areas start it is active, and the
-/// player's character walking in moves to m_nTargetOpenFieldStageTid.
+/// player's character walking in moves to m_nTargetOpenFieldStageTid, the field's warp stage of
+/// the gate's index (DTOpenFieldStage).
 /// </summary>
 public class OpenFieldGate : MonoBehaviour
 {
 	public bool m_bAcitveGate = false;
 	public int m_nTargetOpenFieldStageTid = 0;
+	public int m_nWarpIndex = 0;
+
+	void Awake()
+	{
+		DTOpenFieldStage stage = GameDataManager.GetClass().GetDTOpenFieldStage(MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid);
+		if (stage != null && m_nWarpIndex < stage.m_nWarpStageTids.Length)
+		{
+			m_nTargetOpenFieldStageTid = stage.GetnWarpStageTids(m_nWarpIndex);
+		}
+	}
 
 	public void OnTriggerEnter(Collider other)
 	{

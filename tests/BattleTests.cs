@@ -144,4 +144,103 @@ public class BattleTests
 		Assert.Same(mob, again);
 		Assert.Equal((int)CHARACTER_LAYER.MONSTER, again.layer);
 	}
+
+	static void OpenScreen(string menu)
+	{
+		Play.Click("btn_all_menu");
+		EngineLoop.Frame();
+		Play.Click("btn_menu_" + menu);
+		EngineLoop.Frames(10);
+	}
+
+	[Fact]
+	public void ASoulStoneBattleIsWonAndRaisesTheStoneWhoseBlessingThenTakesTheWeapon()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			OpenScreen("SINSU_BATTLE");
+			Play.Click("slot_SHOUT/btn_ready");
+			Play.Click("btn_stage_1");
+			StartStage();
+			Play.Click("btn_auto_on");
+			Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 3500);
+			Play.Click("RaidBattleUI/Result/btn_ok");
+			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
+			EngineLoop.Frames(10);
+
+			// What the weapon's info popup does on its blessing button: the blessing opens for it.
+			PbufCharacter mine = MainGameManager.GetClass().GetSelectedCharacter();
+			Assert.Equal(1, mine.GetSoulStone(the_nine_define.E_SOULSTONE_TYPE.SHOUT).level);
+			string weapon = mine.map_equip_item.Find(e => e.key == (int)the_nine_define.E_EQUIP_TYPE.WEAPON).value;
+			WeaponBlessingBaseController.GetClass().m_bEquipMode = true;
+			WeaponBlessingBaseController.GetClass().m_equipModeSelectItemUId = weapon;
+			OpenScreen("WEAPON_BLESSING");
+			Play.Click("slot_SHOUT/btn_equip");
+			EngineLoop.Frame();
+			Play.Click("PopupEquipWeaponBlessing/btn_ok");
+			Play.Until(() => mine.GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid == weapon, 30);
+		});
+
+		Assert.Equal(WeaponUid(), Example.Account.User.GetSelectedCharacter().GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	static string WeaponUid()
+	{
+		return MainGameManager.GetClass().GetSelectedCharacter().map_equip_item.Find(e => e.key == (int)the_nine_define.E_EQUIP_TYPE.WEAPON).value;
+	}
+
+	[Fact]
+	public void TheDefenseIsHeldByTheOtherJobsAndOnlyAWonOneGivesTheLevelsRewards()
+	{
+		LoginTests.Login();
+		IFunNetworkManager net = Singleton<IFunNetworkManager>.Instance;
+		Assert.Equal(new List<int> { 2, 3, 4 }, MainGameManager.GetClass().GetDefenseCharaterIdList());
+		int nTickets = MainGameManager.GetClass().GetTicketCount(the_nine_define.E_TICKET_TYPE.STAGE);
+
+		the_nine_messages_game_town.ResEnterDefenseStage enter = Reply<the_nine_messages_game_town.ResEnterDefenseStage>(f => net.RequestEnterDefenseStage(new List<int> { 2, 3 }, (the_nine_define.E_DEFENSE_STAGE_LEVEL)1, f));
+		the_nine_messages_game_town.ResClearDefenseStage lost = Reply<the_nine_messages_game_town.ResClearDefenseStage>(f => net.RequestClearDefenseStage(false, f));
+		the_nine_messages_game_town.ResClearDefenseStage won = Reply<the_nine_messages_game_town.ResClearDefenseStage>(f => net.RequestClearDefenseStage(true, f));
+
+		Assert.Equal(nTickets - 1, enter.ticket.count);
+		Assert.Empty(lost.reward.inven_jewel);
+		Assert.Equal(new[] { 30001, 30002 }, won.reward.inven_jewel.ConvertAll(j => j.tid).ToArray());
+		Assert.Equal(2, won.defense_stage_enter_count);
+	}
+
+	[Fact]
+	public void ASoulStoneRisesALevelOnlyWhenItsExpReachesThatLevelsTotal()
+	{
+		LoginTests.Login();
+		IFunNetworkManager net = Singleton<IFunNetworkManager>.Instance;
+		System.Func<int, bool, ResClearWeaponBlessingStage> clear = (stage, win) =>
+			Reply<ResClearWeaponBlessingStage>(f => net.RequestClearSinsuStage(the_nine_define.E_SOULSTONE_TYPE.SLEEP, stage, win, f));
+
+		ResClearWeaponBlessingStage half = clear(601, true);
+		ResClearWeaponBlessingStage lost = clear(603, false);
+		ResClearWeaponBlessingStage full = clear(601, true);
+		ResClearWeaponBlessingStage under = clear(603, true);
+
+		Assert.Equal(0, half.soulstone.level);
+		Assert.Equal(50, lost.soulstone.exp);
+		Assert.True(full.soulstone_levelup);
+		Assert.Equal(1, full.soulstone.level);
+		Assert.False(under.soulstone_levelup);
+		Assert.Equal(250, under.soulstone.exp);
+	}
+
+	[Fact]
+	public void EveryDayOffersTheFriendRaidsStagesOfEveryLevel()
+	{
+		LoginTests.Login();
+		for (int day = 0; day < 7; day++)
+		{
+			List<DTAiPartyRaidStageGroupInfo> groups = GameDataManager.GetClass().GetDTAiPartyRaidStageGroupList(day);
+			Assert.NotEmpty(groups);
+			foreach (DTAiPartyRaidStageGroupInfo group in groups)
+				for (int level = 1; level < group.m_listStageInfo.Count; level++)
+					Assert.NotNull(group.m_listStageInfo[level]);
+		}
+	}
 }
