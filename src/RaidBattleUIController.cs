@@ -14,7 +14,7 @@ public class RaidBattleUIController : MonoBehaviour
 	public GameObject m_objReward;
 	public ItemIcon m_rewardIcon;
 
-	// 결과: the raid is over; its ok button goes back to town.
+	// The result: the raid is over; its ok button goes back to town.
 	public GameObject m_objResult;
 	public CButton m_btnResultOk;
 

@@ -243,4 +243,31 @@ public class BattleTests
 					Assert.NotNull(group.m_listStageInfo[level]);
 		}
 	}
+
+	[Fact]
+	public void AnOpenFieldIsEnteredFromItsReadyPopupAndItsGateLeadsToTheFieldsWarpStage()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			// What the open field NPC's talk does.
+			SystemCommonPopupManager.Instance.GetPopup<SpecialStageBattleReadyPopup>().ShowForOpenField(98501);
+			EngineLoop.Frame();
+			Play.Click("btn_enter_openfield");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Assert.Equal(98601, MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid);
+
+			// The joypad held forward, as the example's press does.
+			Input.touchCount = 1;
+			try
+			{
+				GameObject.Find("btn_move").SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				Play.Until(() => MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid == 98602, 2000);
+			}
+			finally { Input.touchCount = 0; }
+		});
+
+		Assert.Contains(log, l => l == "Scene loaded: BattleSceneBase");
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
 }
