@@ -118,6 +118,39 @@ public class ScenesTests
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
+	[Fact]
+	public void SkillViewFromTheSkillScreenGivesTheCharacterThePresetsSkills()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			EngineLoop.Frames(30);
+			Play.Click("btn_all_menu");
+			EngineLoop.Frame();
+			Play.Click("btn_menu_SKILL");
+			EngineLoop.Frames(5);
+			Play.Click("btn_preview");
+			Play.Until(() => SkillViewSceneManager.GetClass() != null, 100);
+			EngineLoop.Frames(10);
+			JoyPadEx pad = SkillViewSceneManager.GetClass().uiController.joyPad;
+			CharStatus status = CharacterManager.GetClass().m_NowSelectChar.m_charStatus;
+			Assert.Equal(1101, status.GetSkillInfoBySlotIdx(0).m_dtSkillInfos[0].nTid);
+			Assert.Equal(1103, status.GetSkillInfoBySlotIdx(1).m_dtSkillInfos[0].nTid);
+			Assert.Equal("skill_icon_1103", pad.m_sprSkillIcons[1].spriteName);
+			Assert.False(pad.m_sprSkillIcons[2].gameObject.activeSelf);
+
+			Play.Click("btn_slot_1");
+			Assert.Equal("2", GameObject.Find("lbl_slot_num").GetComponent<UILabel>().text);
+			Play.Click("btn_skillInfo");
+			Assert.False(pad.gameObject.activeSelf);
+			Play.Click("btn_exit");
+			Assert.True(pad.gameObject.activeSelf);
+			Play.Click("btn_exit");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Lobby", 200);
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+	}
+
 	/// <summary>Logs in and opens the scene as its NPC does.</summary>
 	static void FromNpc(E_SCENE_TYPE type, string scene)
 	{
