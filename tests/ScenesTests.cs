@@ -151,12 +151,15 @@ public class ScenesTests
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
 	}
 
-	/// <summary>Logs in and opens the scene as its NPC does.</summary>
-	static void FromNpc(E_SCENE_TYPE type, string scene)
+	/// <summary>Logs in, walks to the NPC (at the table's move speed) and opens the scene with
+	/// its talk's service button.</summary>
+	static void FromNpc(string npc, string scene)
 	{
 		LoginTests.Login();
 		EngineLoop.Frames(30);
-		MainGameManager.GetClass().RunSceneChaneForCreateFade(type, scene);
+		Play.Click(npc);
+		Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
+		Play.Click("btn_contents");
 		Play.Until(() => SceneManager.GetActiveScene().name == scene, 100);
 		EngineLoop.Frames(5);
 	}
@@ -166,7 +169,7 @@ public class ScenesTests
 	{
 		List<string> log = LobbyTests.Log(() =>
 		{
-			FromNpc(E_SCENE_TYPE.LOBBY_TRAINING, "Lobby_Training");
+			FromNpc("npc_80003", "Lobby_Training");
 			Play.Click("btn_start_training");
 			EngineLoop.Frames(5);
 		});
@@ -182,7 +185,7 @@ public class ScenesTests
 		int gold = 0, crystals = 0;
 		List<string> log = LobbyTests.Log(() =>
 		{
-			FromNpc(E_SCENE_TYPE.LOBBY_REBIRTH, "Lobby_Rebirth");
+			FromNpc("npc_80004", "Lobby_Rebirth");
 			gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
 			crystals = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY);
 			Play.Click("btn_rebirth");
