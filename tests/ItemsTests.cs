@@ -118,6 +118,26 @@ public class ItemsTests
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
+	[Fact]
+	public void EquippingAStrongerWeaponRaisesTheCombatPowerShown()
+	{
+		PopupChangeCombatPower popup = null;
+		int before = 0;
+		List<string> log = LobbyTests.Log(() =>
+		{
+			Open("INVEN");
+			before = InvenBaseController.GetClass().m_equipCtrl.GetCharacterCombatPower();
+			Assert.Equal(10301, Row(1).tid);
+			Click("btn_equip", 0, 20);
+			popup = Object.FindObjectOfType<PopupChangeCombatPower>();
+		});
+		int after = InvenBaseController.GetClass().m_equipCtrl.GetCharacterCombatPower();
+		Assert.True(before > 0 && after > before, before + " -> " + after);
+		Assert.Equal(UtilityEx.SetCountComma(before), popup.lbl_before.text);
+		Assert.Equal(UtilityEx.SetCountComma(after), popup.lbl_after.text);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
 	static PbufJewelItem Jewel(string uid) { return Inven.GetJewelItem(uid); }
 
 	/// <summary>The jewels the source list shows, in order.</summary>
