@@ -118,12 +118,48 @@ public class ScenesTests
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
-	/// <summary>Logs in and opens the scene as its NPC does.</summary>
-	static void FromNpc(E_SCENE_TYPE type, string scene)
+	[Fact]
+	public void SkillViewFromTheSkillScreenGivesTheCharacterThePresetsSkills()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			EngineLoop.Frames(30);
+			Play.Click("btn_all_menu");
+			EngineLoop.Frame();
+			Play.Click("btn_menu_SKILL");
+			EngineLoop.Frames(5);
+			Play.Click("btn_preview");
+			Play.Until(() => SkillViewSceneManager.GetClass() != null, 100);
+			EngineLoop.Frames(10);
+			JoyPadEx pad = SkillViewSceneManager.GetClass().uiController.joyPad;
+			CharStatus status = CharacterManager.GetClass().m_NowSelectChar.m_charStatus;
+			Assert.Equal(1101, status.GetSkillInfoBySlotIdx(0).m_dtSkillInfos[0].nTid);
+			Assert.Equal(1103, status.GetSkillInfoBySlotIdx(1).m_dtSkillInfos[0].nTid);
+			Assert.Equal("skill_icon_1103", pad.m_sprSkillIcons[1].spriteName);
+			Assert.False(pad.m_sprSkillIcons[2].gameObject.activeSelf);
+
+			Play.Click("btn_slot_1");
+			Assert.Equal("2", GameObject.Find("lbl_slot_num").GetComponent<UILabel>().text);
+			Play.Click("btn_skillInfo");
+			Assert.False(pad.gameObject.activeSelf);
+			Play.Click("btn_exit");
+			Assert.True(pad.gameObject.activeSelf);
+			Play.Click("btn_exit");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Lobby", 200);
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+	}
+
+	/// <summary>Logs in, walks to the NPC (at the table's move speed) and opens the scene with
+	/// its talk's service button.</summary>
+	static void FromNpc(string npc, string scene)
 	{
 		LoginTests.Login();
 		EngineLoop.Frames(30);
-		MainGameManager.GetClass().RunSceneChaneForCreateFade(type, scene);
+		Play.Click(npc);
+		Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
+		Play.Click("btn_contents");
 		Play.Until(() => SceneManager.GetActiveScene().name == scene, 100);
 		EngineLoop.Frames(5);
 	}
@@ -133,7 +169,7 @@ public class ScenesTests
 	{
 		List<string> log = LobbyTests.Log(() =>
 		{
-			FromNpc(E_SCENE_TYPE.LOBBY_TRAINING, "Lobby_Training");
+			FromNpc("npc_80003", "Lobby_Training");
 			Play.Click("btn_start_training");
 			EngineLoop.Frames(5);
 		});
@@ -149,7 +185,7 @@ public class ScenesTests
 		int gold = 0, crystals = 0;
 		List<string> log = LobbyTests.Log(() =>
 		{
-			FromNpc(E_SCENE_TYPE.LOBBY_REBIRTH, "Lobby_Rebirth");
+			FromNpc("npc_80004", "Lobby_Rebirth");
 			gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
 			crystals = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.MONEY);
 			Play.Click("btn_rebirth");
