@@ -1,8 +1,6 @@
 // The account's part for the other scenes: a new player's account (no nickname until the title's
 // nickname panel gives it one: the server list's new server makes one), the character pick; stone smash (the damage the account has dealt, ranked among
-// two other players); training and rebirth; the real-time PvP room (a second account the player is
-// paired with).
-using System.Collections;
+// two other players); training and rebirth; the real-time PvP record (its room: Account.Pvp.cs).
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
@@ -23,6 +21,7 @@ namespace Example
 		static partial void CreateScenes()
 		{
 			s_stoneSmashDamage = 0;
+			s_pvpRank = new PbufSyncPVPRank();
 			// Stone smash strikes with learned skills: a character that has learned none knows its
 			// job's first three.
 			foreach (PbufCharacter character in User.characters)
@@ -55,10 +54,6 @@ namespace Example
 				reply.moneys.Add(Pay(info.m_eMoneyType02, Base64.SecureInt(info._nMoneyValue02)));
 				reply.rebirth_count = ++character.rebirth_count;
 			});
-			server.Handle("game_sync_pvp_ReqSyncPvpMatch", r => PvpRoom.Open(server));
-			server.Handle("game_sync_pvp_ReqSyncPvpMatchCancel", r => PvpRoom.Cancel(server));
-			server.Handle("game_sync_pvp_ReqSyncPvpMessage", r => server.Notify("game_sync_pvp_NotifySyncPvpMessage",
-				new NotifySyncPvpMessage { sender_uid = User.uid, message = ((ReqSyncPvpMessage)r.Message).message }));
 			server.Handle("game_stone_smash_ReqGetStoneSmashRankList", r => ((ResGetStoneSmashRankList)r.Reply).rank_list = StoneSmashRanks());
 			server.Handle("game_stone_smash_ReqSendStoneSmashDamage", r =>
 			{
@@ -92,22 +87,6 @@ namespace Example
 			return list;
 		}
 
-		/// <summary>The second account: a level 1 character of the second job with its base weapon
-		/// and armour.</summary>
-		internal static PbufSyncPvpUser Rival()
-		{
-			DTCharacterInfo info = GameDataManager.GetClass().GetDTCharacterInfo(E_CHAR_JOB_TYPE.HEUKTIL);
-			PbufUser user = new PbufUser { uid = "2", name = "rival", nickname = "Rival", my_character_idx = 2, tutorial_step = 100 };
-			PbufCharacter character = new PbufCharacter { char_id = 2, class_type = E_CHAR_JOB_TYPE.HEUKTIL, name = "Rival", level = 1, max_level = 1, town_tid = 1 };
-			user.characters.Add(character);
-			PbufAccountInven inven = new PbufAccountInven();
-			inven.inven_equip.Add(new PbufEquipItem { uid = "r1", tid = info.nBaseItemWeaponTid, level = 1, equipped = 2 });
-			inven.inven_equip.Add(new PbufEquipItem { uid = "r2", tid = info.nBaseItemArmourTid, level = 1, equipped = 2 });
-			character.map_equip_item.Add(new MapEquipEntry { key = (int)E_EQUIP_TYPE.WEAPON, value = "r1" });
-			character.map_equip_item.Add(new MapEquipEntry { key = (int)E_EQUIP_TYPE.ARMOR, value = "r2" });
-			return new PbufSyncPvpUser { user = user, inven = inven };
-		}
-
 		/// <summary>A new account, still without a nickname: one level 1 character of each job in
 		/// town 1 (char ids 1 to 4, in job order), each with its job's base weapon and armour;
 		/// starting money and tickets; no tutorial finished.</summary>
@@ -126,53 +105,6 @@ namespace Example
 			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.GOLD, count = 10000 });
 			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.MONEY, count = 100 });
 			Inven.tickets.Add(new PbufTicket { type = E_TICKET_TYPE.STAGE, count = 10 });
-		}
-
-		/// <summary>The server's real-time PvP room, on the engine's frames: the waiting player is paired
-		/// with the second account after a wait (the player, who asked first, is the room's master),
-		/// then the seconds to the battle are counted down. A cancel before the pairing ends the
-		/// wait.</summary>
-		class PvpRoom : MonoBehaviour
-		{
-			const float WAIT_FOR_OPPONENT = 3f;
-			static PvpRoom s_room;
-
-			GameServer.Server m_server;
-			bool m_bPaired;
-
-			internal static void Open(GameServer.Server server)
-			{
-				if (s_room != null) return;
-				GameObject go = new GameObject("GameServer.PvpRoom");
-				DontDestroyOnLoad(go);
-				s_room = go.AddComponent<PvpRoom>();
-				s_room.m_server = server;
-			}
-
-			internal static void Cancel(GameServer.Server server)
-			{
-				if (s_room == null || s_room.m_bPaired) return;
-				Destroy(s_room.gameObject);
-				s_room = null;
-				server.Notify("game_sync_pvp_NotifySyncPvpMatchCancel", new NotifySyncPvpMatchCancel());
-			}
-
-			IEnumerator Start()
-			{
-				yield return new WaitForSeconds(WAIT_FOR_OPPONENT);
-				m_bPaired = true;
-				NotifySyncPvpEnterRoom room = new NotifySyncPvpEnterRoom { room_id = "room-1" };
-				room.users.Add(new PbufSyncPvpUser { user = User, inven = Inven, master = true });
-				room.users.Add(Rival());
-				m_server.Notify("game_sync_pvp_NotifySyncPvpEnterRoom", room);
-				for (int count = 3; count >= 0; count--)
-				{
-					yield return new WaitForSeconds(1f);
-					m_server.Notify("game_sync_pvp_NotifySyncPvpCountDown", new NotifySyncPvpCountDown { countdown = count });
-				}
-				s_room = null;
-				Destroy(gameObject);
-			}
 		}
 	}
 }

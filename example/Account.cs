@@ -56,6 +56,7 @@ namespace Example
 		static partial void ServeContent(GameServer.Server server);
 		static partial void ServeBattle(GameServer.Server server);
 		static partial void ServeScenes(GameServer.Server server);
+		static partial void ServePvp(GameServer.Server server);
 		static partial void ServeTitle(GameServer.Server server);
 
 		static void Equip(PbufCharacter character, E_EQUIP_TYPE slot, string uid, int tid)
@@ -91,6 +92,7 @@ namespace Example
 			ServeContent(server);
 			ServeBattle(server);
 			ServeScenes(server);
+			ServePvp(server);
 			ServeTitle(server);
 		}
 

@@ -37,6 +37,7 @@ namespace Example
 		static void Areas(BattleAreaManager m)
 		{
 			m.m_transformStart = Child(m, "StartPos").transform;
+			RealTimePvpStart(m);
 			// The open field's gate to its first warp stage, past the last area.
 			OpenFieldGate gate = Kid<OpenFieldGate>(m, "OpenFieldGate_0");
 			gate.transform.position = new Vector3(0f, 0f, s_areaZ[s_areaZ.Length - 1] + 12f);
@@ -122,6 +123,7 @@ namespace Example
 				raid.m_objReward.SetActive(false);
 				raid.m_rewardIcon = Path<ItemIcon>(raid.m_objReward.transform, "reward_icon", ItemIconKids);
 			});
+			RealTimePvpUI(m);
 		}
 
 		/// <summary>An item icon's children as it looks them up: the icon, its count and grade

@@ -57,7 +57,7 @@ public class BattleSceneManager : MonoBehaviour
 	/// Puts the player's side on the field (real-time PvP brings every fighter from its own
 	/// manager), points the camera at the player and starts the areas: nothing else calls
 	/// StartCheckArea or CreateBattleUserChars. The fight starts, and its UI shows, once the scene
-	/// change is over.
+	/// change is over (in real-time PvP, once both fighters are ready).
 	/// </summary>
 	IEnumerator Start()
 	{
@@ -68,6 +68,12 @@ public class BattleSceneManager : MonoBehaviour
 				if (RealTimeBattleManager.GetClass() != null)
 				{
 					RealTimeBattleManager.GetClass().CreateBattleUserChars();
+
+					// The joypad steers the player's own fighter.
+					if (BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_joyPad != null && CharacterManager.GetClass().m_NowSelectChar != null)
+					{
+						BattleSceneUIManager.GetClass().m_joyPad.SetTarget(CharacterManager.GetClass().m_NowSelectChar.gameObject);
+					}
 				}
 			}
 			else
@@ -109,6 +115,19 @@ public class BattleSceneManager : MonoBehaviour
 		while (MainGameManager.GetClass().m_nowSceneType != MainGameManager.GetClass().m_reqSceneType)
 		{
 			yield return null;
+		}
+
+		// Real-time PvP: the player says it is ready, and the fight starts once both fighters are.
+		if (m_battleModeType == E_BATTLE_MODE_TYPE.REAL_TIME_PVP && RealTimeBattleManager.GetClass().CheckBattleUserInfo())
+		{
+			RealTimeBattleManager.GetClass().CompleteReadyBattleUser(MainGameManager.GetClass().NetUserInfoMine.User.uid);
+
+			while (RealTimeBattleManager.GetClass().CheckAllReady() == false)
+			{
+				yield return null;
+			}
+
+			RealTimeBattleManager.GetClass().m_bBattleStart = true;
 		}
 
 		SetBattleState(E_BATTLE_STATE.PLAY);

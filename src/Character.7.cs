@@ -69,6 +69,12 @@ public partial class Character : MonoBehaviour
 						m_hpGauageCtrl = this.gameObject.GetComponentInChildren<GauageCtrl>();
                     }
                     break;
+                case E_BATTLE_MODE_TYPE.REAL_TIME_PVP:
+                    {
+						// The other fighter's HP is the real-time PvP screen's second bar.
+						m_hpGauageCtrl = BattleSceneUIManager.GetClass().m_realTimePvpBattleUIController.m_battleUI.bar_aiHp.GetComponent<GauageCtrl>();
+                    }
+                    break;
 				}
 			}
 

@@ -150,7 +150,11 @@ public partial class Character : MonoBehaviour
 
         switch (m_nowCharMotionState)
         {
-            case E_CHAR_MOTION_STATE.UES_SKILL:			ProcSkill(); break;
+            case E_CHAR_MOTION_STATE.UES_SKILL:
+                // A real-time fighter of another player only shows its skill: its hits come from its own game.
+                if (m_charType != E_CHAR_TYPE.REAL_TIME_OTHER_NET)
+                    ProcSkill();
+                break;
             case E_CHAR_MOTION_STATE.RUN:				ProcMove(); break;
             case E_CHAR_MOTION_STATE.DASH:				ProcDash(); break;
             case E_CHAR_MOTION_STATE.DODGE:				ProcDodge(); break;

@@ -463,7 +463,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	}
 
 	/// <summary>
-	/// The match is over (uid is the user the result is sent for); nothing is answered.
+	/// The match is over (uid: its winner); the server tells the room NotifySyncPvpEnd.
 	/// </summary>
 	public void SendSyncPvpEnd(string uid)
 	{
@@ -473,6 +473,22 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 		FunDebug.Log("SendSyncPvpEnd uid : " + uid);
 
 		SendNow(new ReqSyncPvpEnd { room_id = SyncPvpRoomId, uid = uid }, MessageType.game_sync_pvp_ReqSyncPvpEnd);
+	}
+
+	/// <summary>
+	/// The match is over: the player's record and reward, then the battle screen shows the end.
+	/// </summary>
+	private void OnNotifySyncPvpEnd(string msg_type, object body)
+	{
+		NotifySyncPvpEnd recv_msg = FunapiMessage.GetMessage(body as FunMessage, MessageType.game_sync_pvp_NotifySyncPvpEnd) as NotifySyncPvpEnd;
+		if (recv_msg == null || RealTimeBattleManager.GetClass() == null || !RealTimeBattleManager.GetClass().CheckBattleUserInfo())
+			return;
+
+		RealTimeBattleManager.GetClass().m_myPvpRankInfo = recv_msg.rank;
+		MainGameManager.GetClass().UpdateMoneyList(recv_msg.moneys);
+
+		if (BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_realTimePvpBattleUIController != null)
+			BattleSceneUIManager.GetClass().m_realTimePvpBattleUIController.ShowResult(recv_msg.win_uid, recv_msg.rank, recv_msg.rewards);
 	}
 
 	/// <summary>

@@ -98,6 +98,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 			case nameof(MessageType.game_sync_pvp_NotifySyncPvpEnterRoom): return OnNotifySyncPvpEnterRoom;
 			case nameof(MessageType.game_sync_pvp_NotifySyncPvpCountDown): return OnNotifySyncPvpCountDown;
 			case nameof(MessageType.game_sync_pvp_NotifySyncPvpMatchCancel): return OnNotifySyncPvpMatchCancel;
+			case nameof(MessageType.game_sync_pvp_NotifySyncPvpEnd): return OnNotifySyncPvpEnd;
 		}
 		return null;
 	}

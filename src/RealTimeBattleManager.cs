@@ -158,7 +158,7 @@ public class RealTimeBattleManager : MonoBehaviour
 		var j = JSON.Parse(msg);
 		var type = (string)j["t"];
 
-		E_REAL_TIME_DATA_TYPE dataType = (E_REAL_TIME_DATA_TYPE)Value.GetInt(ref type, true);
+		E_REAL_TIME_DATA_TYPE dataType = (E_REAL_TIME_DATA_TYPE)Value.GetInt(ref type);
 
 		m_listbufferDataType.Add(dataType);
 		if(m_listbufferDataType.Count>=20)
@@ -248,9 +248,9 @@ public class RealTimeBattleManager : MonoBehaviour
 							bCri = true;
 						}
 						strTemp = (string)j["s"];
-						nTid = Value.GetInt(ref strTemp, true);
+						nTid = Value.GetInt(ref strTemp);
 						strTemp = (string)j["a"];
-						nIndex = Value.GetInt(ref strTemp, true);
+						nIndex = Value.GetInt(ref strTemp);
 	
 						CharStatusSkillInfo skillInfo = m_battleUserInfoEnemy.m_charCtrl.m_charStatus.GetSkillInfoBySkillTid(nTid);
 						DamageInfo damageInfo = m_battleUserInfoEnemy.m_charCtrl.MakeDamageInfo(skillInfo, nIndex);
@@ -272,9 +272,9 @@ public class RealTimeBattleManager : MonoBehaviour
                 float fRestTime = 0;
 				
 				strTemp = (string)j["s"];
-				nTid = Value.GetInt(ref strTemp, true);
+				nTid = Value.GetInt(ref strTemp);
 				strTemp = (string)j["a"];
-				nIndex = Value.GetInt(ref strTemp, true);
+				nIndex = Value.GetInt(ref strTemp);
 
                 strTemp = (string)j["r"];
                 fRestTime = Value.GetFloat(ref strTemp);
@@ -448,7 +448,7 @@ public class RealTimeBattleManager : MonoBehaviour
 		var j = JSON.Parse(msg);
 		var type = (string)j["t"];
 		
-		E_REAL_TIME_DATA_TYPE dataType = (E_REAL_TIME_DATA_TYPE)Value.GetInt(ref type, true);
+		E_REAL_TIME_DATA_TYPE dataType = (E_REAL_TIME_DATA_TYPE)Value.GetInt(ref type);
 		
 		switch (dataType)
 		{
@@ -828,6 +828,12 @@ public class RealTimeBattleManager : MonoBehaviour
 			charCtrl.SetDirection(fLookDirection);
 			
 			realTimeUserInfo.m_charCtrl = charCtrl;
+
+			// The other fighter holds its start place until its own moves come.
+			if (realTimeUserInfo != m_battleUserInfoMine)
+			{
+				charCtrl.SetTransformData(charObject.transform.position, fLookDirection, 0f);
+			}
 		}
 
 		if (m_battleUserInfoMine.m_bMaster == false)

@@ -273,5 +273,6 @@ namespace Fun
 		game_sync_pvp_NotifySyncPvpEnterRoom = 8463,
 		game_sync_pvp_NotifySyncPvpMatchCancel = 8464,
 		game_sync_pvp_ReqSyncPvpMatch = 8465,
+		game_sync_pvp_NotifySyncPvpEnd = 8466,
 	}
 }

@@ -22,6 +22,20 @@ namespace the_nine_messages_game_sync_pvp
 	}
 
 	/// <summary>
+	/// The match of the room is over (after ReqSyncPvpEnd): its winner (empty: a draw), the
+	/// player's record, the reward it gave (the amounts given) and the money held after it.
+	/// </summary>
+	[ProtoContract]
+	public class NotifySyncPvpEnd : Extensible
+	{
+		[ProtoMember(1)] public string room_id { get; set; }
+		[ProtoMember(2)] public string win_uid { get; set; }
+		[ProtoMember(3)] public PbufSyncPVPRank rank { get; set; }
+		[ProtoMember(4)] public System.Collections.Generic.List<the_nine_messages_game_account.PbufMoney> rewards { get; } = new System.Collections.Generic.List<the_nine_messages_game_account.PbufMoney>();
+		[ProtoMember(5)] public System.Collections.Generic.List<the_nine_messages_game_account.PbufMoney> moneys { get; } = new System.Collections.Generic.List<the_nine_messages_game_account.PbufMoney>();
+	}
+
+	/// <summary>
 	/// The wait for a match ended without one (after ReqSyncPvpMatchCancel).
 	/// </summary>
 	[ProtoContract]
@@ -40,7 +54,8 @@ namespace the_nine_messages_game_sync_pvp
 	}
 
 	/// <summary>
-	/// The real-time PVP match is over; nothing is answered.
+	/// The real-time PVP match is over (uid: its winner); the server tells the room
+	/// NotifySyncPvpEnd.
 	/// </summary>
 	[ProtoContract]
 	public class ReqSyncPvpEnd : Extensible

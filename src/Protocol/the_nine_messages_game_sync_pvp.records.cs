@@ -2,9 +2,15 @@ using ProtoBuf;
 
 namespace the_nine_messages_game_sync_pvp
 {
+	/// <summary>
+	/// The player's real-time PVP record after a match: its rank, wins and losses.
+	/// </summary>
 	[ProtoContract]
 	public class PbufSyncPVPRank : Extensible
 	{
+		[ProtoMember(1)] public int rank { get; set; }
+		[ProtoMember(2)] public int win_count { get; set; }
+		[ProtoMember(3)] public int lose_count { get; set; }
 	}
 
 	/// <summary>
