@@ -214,8 +214,9 @@ public class ScenesTests
 	}
 
 	[Fact]
-	public void RealTimePvpWaitsCancelsThenMatchesTheSecondAccountAndCountsDown()
+	public void RealTimePvpWaitsCancelsThenMatchesTheSecondAccountFightsItAndShowsTheResult()
 	{
+		int gold = 0;
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
@@ -234,13 +235,33 @@ public class ScenesTests
 			Play.Click("btn_match");
 			Play.Until(() => RealTimeBattleManager.GetClass().CheckBattleUserInfo(), 150);
 			Assert.Null(GameObject.Find("btnCancel"));
+			Assert.True(RealTimeBattleManager.GetClass().m_battleUserInfoMine.m_bMaster);
 			UISprite count = wait.transform.Find("direction/spr_countDown").GetComponent<UISprite>();
 			Play.Until(() => count.spriteName == "count_1", 150);
-			Assert.True(wait.gameObject.activeSelf);
 			Assert.Equal("LV 1  Rival", wait.transform.Find("EnemyStatusInfo/pUser_status_info/lbl_name").GetComponent<UILabel>().text);
+
+			// The battle: both fighters ready, the player fights on auto until the second account falls.
+			gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Assert.True(RealTimeBattleManager.GetClass().CheckAllReady());
+			Play.Click("btn_auto_on");
+			Play.Until(() => GameObject.Find("ResultPopup") != null, 6000);
+			RealTimeBattleManager battle = RealTimeBattleManager.GetClass();
+			Assert.Equal(E_PVP_RESULT.WIN, battle.m_battleUserInfoMine.m_pvpResult);
+			Assert.Equal(0, battle.m_battleUserInfoEnemy.m_charCtrl.m_charStatus.m_lNowHp);
+			Assert.True(battle.m_battleUserInfoMine.m_charCtrl.m_charStatus.m_lNowHp < battle.m_battleUserInfoMine.m_charCtrl.m_charStatus.m_lMaxHp);
+			Assert.Equal(1, battle.m_myPvpRankInfo.win_count);
+
+			Play.Click("btn_ok");
+			Play.Until(() => LobbyRealTimePvpController.GetClass() != null, 300);
+			EngineLoop.Frames(5);
 		});
-		Assert.True(RealTimeBattleManager.GetClass().m_battleUserInfoMine.m_bMaster);
-		Assert.Equal("room-1", RealTimeBattleManager.GetClass().m_strRoomId);
+		Assert.Contains(log, l => l.StartsWith("Damage") && l.EndsWith("to the enemy"));
+		Assert.Contains(log, l => l.StartsWith("Damage") && l.EndsWith("to the player's side"));
+		Assert.Contains(log, l => l.StartsWith("C -> S : game_sync_pvp_ReqSyncPvpEnd"));
+		// The win's reward: the rank table's row of the player's rank (2nd: 5000 gold).
+		Assert.Equal(gold + 5000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+		Assert.Equal(1, LobbyRealTimePvpController.GetClass().GetMyAddWinCount());
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
