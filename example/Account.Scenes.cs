@@ -109,8 +109,8 @@ namespace Example
 		}
 
 		/// <summary>A new account, still without a nickname: one level 1 character of each job in
-		/// town 1 (char ids 1 to 4, in job order), each with its job's base weapon and armour;
-		/// starting money and tickets; no tutorial finished.</summary>
+		/// town 1 (char ids 1 to 4, in job order), each with its job's base weapon and armour and its
+		/// first skills; starting money and tickets; no tutorial finished.</summary>
 		static void CreateNew()
 		{
 			Inven = new PbufAccountInven();
@@ -121,6 +121,17 @@ namespace Example
 				PbufCharacter character = new PbufCharacter { char_id = job + 1, class_type = (E_CHAR_JOB_TYPE)job, name = "", level = 1, max_level = 1, town_tid = 1, open_contents = (int)E_CONTENT_TYPE.STAGE };
 				Equip(character, E_EQUIP_TYPE.WEAPON, (100 + job + 1).ToString(), info.nBaseItemWeaponTid);
 				Equip(character, E_EQUIP_TYPE.ARMOR, (200 + job + 1).ToString(), info.nBaseItemArmourTid);
+				// The job's first four skills learned, each in its slot of both presets: the slots the
+				// tutorial battle lends its skills through.
+				int[][] slots = new int[4][];
+				for (int i = 0; i < 4; i++)
+				{
+					slots[i] = new[] { info.GetActiveSkillTid(i) };
+					character.skills.Add(new PbufSkill { tid = slots[i][0], type = E_SKILL_TYPE.ACTIVE, cost = GameDataManager.GetClass().GetDTSkillInfo(slots[i][0]).nEquipCost });
+				}
+				character.map_skill_preset.Add(Preset(E_SKILL_PRESET_TYPE.DEFAULT, slots));
+				character.map_skill_preset.Add(Preset(E_SKILL_PRESET_TYPE.PVP, slots));
+				EquipSlots(character);
 				User.characters.Add(character);
 			}
 			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.GOLD, count = 10000 });

@@ -1,5 +1,5 @@
-// The other scenes: character select, stone smash, skill view, the real-time PvP lobby, the
-// tutorial battle's map, training and rebirth.
+// The other scenes: character select, stone smash, skill view, the real-time PvP lobby, training
+// and rebirth.
 using UnityEngine;
 using WellFired;
 
@@ -43,18 +43,6 @@ namespace Example
 				Root<MoveCamera>("Main Camera", MainCamera);
 				Root<CharacterManager>("CharacterManager", m => { });
 				Root<SkillViewSceneManager>("SkillViewSceneManager", SkillView);
-			});
-			// The tutorial battle's map, loaded over the battle scene: where the party stands before
-			// and after the boss, the camera's place at the end, the boss's gate.
-			Add("Battle_Tutorial", () =>
-			{
-				for (int i = 1; i <= 4; i++)
-				{
-					new GameObject("Boss_Start_Point_" + i).transform.position = new Vector3(2f * i - 5f, 0f, 20f);
-					new GameObject("Boss_End_Point_" + i).transform.position = new Vector3(2f * i - 5f, 0f, 26f);
-				}
-				new GameObject("End_Cam_Point").transform.position = new Vector3(0f, 3f, 34f);
-				new GameObject("GT_8").transform.position = new Vector3(0f, 0f, 30f);
 			});
 			Add("Lobby_Training", () =>
 			{

@@ -80,12 +80,14 @@ namespace Example
 			RegisterBattle();
 			RegisterScenes();
 			RegisterViewers();
+			RegisterTutorial();
 		}
 
 		// Each part of the game's other scenes, in its own file (Scenes.*.cs).
 		static partial void RegisterBattle();
 		static partial void RegisterScenes();
 		static partial void RegisterViewers();
+		static partial void RegisterTutorial();
 
 		/// <summary>The four jobs' resource path tables. The clips are on the armours' models, so
 		/// they list none.</summary>

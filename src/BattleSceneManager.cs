@@ -61,6 +61,15 @@ public class BattleSceneManager : MonoBehaviour
 	/// </summary>
 	IEnumerator Start()
 	{
+		// The tutorial battle is fought on its own map (loaded over this scene by the next frame),
+		// with its panels.
+		if (Singleton<BattleTutorial>.Instance.BattleTutorialing)
+		{
+			Singleton<BattleTutorial>.Instance.TutorialMapLoading();
+			yield return null;
+			Singleton<BattleTutorial>.Instance.InitUI();
+		}
+
 		if (CharacterManager.GetClass() != null && BattleAreaManager.GetClass() != null)
 		{
 			if (m_battleModeType == E_BATTLE_MODE_TYPE.REAL_TIME_PVP)
@@ -109,6 +118,14 @@ public class BattleSceneManager : MonoBehaviour
 		while (MainGameManager.GetClass().m_nowSceneType != MainGameManager.GetClass().m_reqSceneType)
 		{
 			yield return null;
+		}
+
+		// The tutorial's first talk holds the battle (PAUSE) until it is read to its end (START).
+		if (Singleton<BattleTutorial>.Instance.BattleTutorialing)
+		{
+			Singleton<BattleTutorial>.Instance.BattleTutorialStart();
+			while (m_battleState == E_BATTLE_STATE.PAUSE)
+				yield return null;
 		}
 
 		SetBattleState(E_BATTLE_STATE.PLAY);

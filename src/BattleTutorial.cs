@@ -388,10 +388,10 @@ public class BattleTutorial : Singleton<BattleTutorial>
     {
         ++this._eTutorialStep;
         // ProcTutorial increments before dispatching, so the step field always names the handler
-        // that is running. Starting at BATTLE_ASSASSIN_START, the first call runs index 5, the
-        // warrior BattleStart, so the assassin slots and BattleTutorialStart are reached only if
-        // the field is reset or set from the inspector. Calling this past BATTLE_TUTORIAL_END
-        // indexes past the array and throws.
+        // that is running. Starting at BATTLE_ASSASSIN_START (the first character fights from the
+        // battle's start, after the battle scene has run BattleTutorialStart), the first call runs
+        // BATTLE_ASSASSIN_END. Calling this past BATTLE_TUTORIAL_END indexes past the array and
+        // throws.
         this.eventTutorial[(int)this._eTutorialStep]();
     }
     private void BattleFadeOut()

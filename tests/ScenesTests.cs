@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using the_nine_define;
+using the_nine_messages_game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -35,19 +36,49 @@ public class ScenesTests
 		return title;
 	}
 
+	/// <summary>The tutorial battle, as a player plays it: each talk read to its end with its next
+	/// button, the fights between them fought by auto battle, the win's quit pressed.</summary>
 	[Fact]
-	public void ANewAccountIsNamedOnTheNicknamePanelAndStartsTheTutorialBattle()
+	public void ANewAccountIsNamedThenPlaysTheTutorialBattleToItsEndAndPicksACharacterForTheTown()
 	{
+		List<string> players = new List<string>();
+		int talks = 0, party = 0;
 		List<string> log = LobbyTests.Log(() =>
 		{
 			NewAccount(false);
 			Play.Until(() => Singleton<BattleTutorial>.Instance.BattleTutorialing, 300);
+			Assert.Equal(10109, MainGameManager.GetClass().m_nNowSelectStageTid);
+			Assert.Equal(10303, MainGameManager.GetClass().NetUserInfoMine.Inven.GetEquipItem(E_CHAR_JOB_TYPE.SITAL, E_EQUIP_TYPE.WEAPON, MainGameManager.GetClass().GetSelectedCharacter()).tid);
+			for (int area = 0; area < 5; area++)
+			{
+				Play.Until(() => Object.FindObjectOfType<Panel_Battle_Tutorial>() != null, 2500);
+				players.Add(GameObject.Find("_lblCharName").GetComponent<UILabel>().text);
+				party = CharacterManager.GetClass().m_listPartyChars.Count;
+				for (; Object.FindObjectOfType<Panel_Battle_Tutorial>() != null; talks++)
+				{
+					Play.Click("_btnNext");
+					EngineLoop.Frame();
+				}
+			}
+			Play.Until(() => Object.FindObjectOfType<Panel_Battle_Tutorial>() != null, 2500);
+			Assert.Null(Object.FindObjectOfType<Panel_Battle_TutorialChar>());
+			Play.Click("_btnQuit");
+			Play.Until(() => SceneManager.GetActiveScene().name == "CharSelect", 300);
+			EngineLoop.Frames(10);
+			Play.Click("btn_start");
+			Play.Until(() => SceneManager.GetActiveScene().name == "Lobby", 300);
 		});
 
 		Assert.Equal("Alice", Example.Account.User.nickname);
-		Assert.Equal(4, MainGameManager.GetClass().NetUserInfoMine.User.characters.Count);
-		Assert.Equal(3, MainGameManager.GetClass().NetUserInfoMine.User.my_character_idx);
-		Assert.Equal(10109, MainGameManager.GetClass().m_nNowSelectStageTid);
+		Assert.Equal(new[] { "Archer", "Mage", "Elementalist", "Warrior", "Warrior" }, players);
+		Assert.Equal(12, talks);
+		Assert.Equal(4, party);
+		Assert.False(Singleton<BattleTutorial>.Instance.BattleTutorialing);
+		// The equipment and skills the tutorial lent are the account's own again.
+		PbufCharacter archer = MainGameManager.GetClass().NetUserInfoMine.User.characters[2];
+		Assert.Equal(10003, MainGameManager.GetClass().NetUserInfoMine.Inven.GetEquipItem(E_CHAR_JOB_TYPE.SITAL, E_EQUIP_TYPE.WEAPON, archer).tid);
+		Assert.Equal(new List<int> { 1301 }, archer.GetSkillPreset(E_SKILL_PRESET_TYPE.E_SKILL_PRESET_TYPE_MAP).map_skill_preset[0].value.skills);
+		Assert.Equal(4, Example.Account.User.my_character_idx);
 		Assert.Contains(log, l => l.StartsWith("OKPopup:") && l.Contains("letters and digits"));
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
