@@ -789,6 +789,8 @@ public class BattleTutorial : Singleton<BattleTutorial>
         }
         BattleSceneUIManager.GetClass().m_openFieldUI.ExpUpdate();
         CharacterManager.GetClass().SetNowSelectChar(objCharBase);
+        CharacterManager.GetClass().m_NowSelectChar.SetBoneCamTarget();       // the camera and the pad follow the new character
+        BattleSceneUIManager.GetClass().m_joyPad.SetTarget(objCharBase);
         CharacterManager.GetClass().m_NowSelectChar.SetMotionState(E_CHAR_MOTION_STATE.IDEL, true, true);
 
         this._panelTutorialChar.UpdateTutorialCharacter();

@@ -41,7 +41,7 @@ public class ScenesTests
 	[Fact]
 	public void ANewAccountIsNamedThenPlaysTheTutorialBattleToItsEndAndPicksACharacterForTheTown()
 	{
-		List<string> players = new List<string>();
+		List<string> players = new List<string>(), padIcons = new List<string>();
 		int talks = 0, party = 0;
 		List<string> log = LobbyTests.Log(() =>
 		{
@@ -53,6 +53,8 @@ public class ScenesTests
 			{
 				Play.Until(() => Object.FindObjectOfType<Panel_Battle_Tutorial>() != null, 2500);
 				players.Add(GameObject.Find("_lblCharName").GetComponent<UILabel>().text);
+				padIcons.Add(BattleSceneUIManager.GetClass().m_joyPad.m_sprSkillIcons[0].spriteName);
+				Assert.Same(CharacterManager.GetClass().m_NowSelectChar.m_boneLinks.m_BipRoot.gameObject, BattleSceneManager.GetClass().m_cam.TargetObject);
 				party = CharacterManager.GetClass().m_listPartyChars.Count;
 				for (; Object.FindObjectOfType<Panel_Battle_Tutorial>() != null; talks++)
 				{
@@ -71,6 +73,8 @@ public class ScenesTests
 
 		Assert.Equal("Alice", Example.Account.User.nickname);
 		Assert.Equal(new[] { "Archer", "Mage", "Elementalist", "Warrior", "Warrior" }, players);
+		// The pad steers the character played now: its first slot holds the skill the tutorial lent it.
+		Assert.Equal(new[] { "skill_icon_1301", "skill_icon_1201", "skill_icon_1401", "skill_icon_1101", "skill_icon_1101" }, padIcons);
 		Assert.Equal(12, talks);
 		Assert.Equal(4, party);
 		Assert.False(Singleton<BattleTutorial>.Instance.BattleTutorialing);
@@ -80,6 +84,35 @@ public class ScenesTests
 		Assert.Equal(new List<int> { 1301 }, archer.GetSkillPreset(E_SKILL_PRESET_TYPE.E_SKILL_PRESET_TYPE_MAP).map_skill_preset[0].value.skills);
 		Assert.Equal(4, Example.Account.User.my_character_idx);
 		Assert.Contains(log, l => l.StartsWith("OKPopup:") && l.Contains("letters and digits"));
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	/// <summary>The tutorial character panel's quit button asks first: no goes back to the fight, yes
+	/// leaves the tutorial for character select, the lent weapon and skills given back.</summary>
+	[Fact]
+	public void LeavingTheTutorialBattleAsksFirstThenGivesBackWhatItLent()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			NewAccount(false);
+			Play.Until(() => Object.FindObjectOfType<Panel_Battle_Tutorial>() != null, 300);
+			for (int i = 0; i < 3; i++) Play.Click("_btnNext");
+			Play.Until(() => BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 30);
+			Play.Click("_btnQuit");
+			EngineLoop.Frames(2);
+			Assert.Equal(E_BATTLE_STATE.PAUSE, BattleSceneManager.GetClass().m_battleState);
+			Play.Click("btn_no");
+			Assert.Equal(E_BATTLE_STATE.PLAY, BattleSceneManager.GetClass().m_battleState);
+			Play.Click("_btnQuit");
+			EngineLoop.Frames(2);
+			Play.Click("btn_yes");
+			Play.Until(() => SceneManager.GetActiveScene().name == "CharSelect", 300);
+		});
+
+		PbufCharacter archer = MainGameManager.GetClass().NetUserInfoMine.User.characters[2];
+		Assert.Equal(10003, MainGameManager.GetClass().NetUserInfoMine.Inven.GetEquipItem(E_CHAR_JOB_TYPE.SITAL, E_EQUIP_TYPE.WEAPON, archer).tid);
+		Assert.Equal(new List<int> { 1301 }, archer.GetSkillPreset(E_SKILL_PRESET_TYPE.E_SKILL_PRESET_TYPE_MAP).map_skill_preset[0].value.skills);
+		Assert.Contains(log, l => l.StartsWith("YesNoPopup:") && l.Contains("Leave this screen?"));
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
