@@ -45,8 +45,11 @@ namespace Example
 				Equip(character, E_EQUIP_TYPE.ARMOR, (++s_nItemUid).ToString(), info.nBaseItemArmourTid);
 				User.characters.Add(character);
 			}
-			// Every character's soul stones, not yet raised, and their empty weapon slots.
+			// Every character's soul stones, not yet raised, and their empty weapon slots; the open
+			// field is open to each (its NPC offers it).
 			foreach (PbufCharacter character in User.characters)
+			{
+				character.open_contents |= (int)E_CONTENT_TYPE.OPEN_FIELD;
 				for (E_SOULSTONE_TYPE type = E_SOULSTONE_TYPE.SHOUT; type <= E_SOULSTONE_TYPE.BITE; type++)
 				{
 					if (character.GetSoulStone(type) == null)
@@ -54,6 +57,7 @@ namespace Example
 					if (character.GetWeaponBlessingSlot(type) == null)
 						character.soulstone_slots.Add(new PbufSoulStoneSlot { type = type, uid = string.Empty });
 				}
+			}
 		}
 
 		static partial void ServeBattle(GameServer.Server server)
@@ -70,13 +74,15 @@ namespace Example
 			server.Handle("REQ_CLEAR_DEFENSE_STAGE", r => ClearDefense((ReqClearDefenseStage)r.Message, (ResClearDefenseStage)r.Reply));
 		}
 
-		/// <summary>The friend raid's stage takes its tickets (DTAiPartyRaidStageInfo).</summary>
+		/// <summary>The friend raid's stage takes its tickets (DTAiPartyRaidStageInfo); the chosen
+		/// players' characters come back, in the order asked, to fight beside the player.</summary>
 		static void EnterPartyRaid(ReqEnterPartyRaidStage req, ResEnterPartyRaidStage res)
 		{
 			s_nPartyRaidTid = req.stage_id;
 			s_nRevivals = 0;
 			DTAiPartyRaidStageInfo stage = GameDataManager.GetClass().GetDTAiPartyRaidStageInfo(req.stage_id);
 			res.ticket = Ticket(E_TICKET_TYPE.AI_PARTY_RAID_TICKET, -stage.nTicketCount);
+			foreach (string uid in req.friend_uid) res.friend.Add(Character(Player(uid)));
 		}
 
 		/// <summary>A won friend raid gives the first jewel of the stage's rewards.</summary>

@@ -82,7 +82,8 @@ namespace Example
 		{
 			m.m_objBaseUI = Child(m, "BaseUI");
 			m.m_objBaseUI.SetActive(false);
-			m.m_listBattleCharInfoUi.Add(Kid<BattleCharcterUI>(m.m_objBaseUI.transform, "CharInfo_0"));
+			// The player's and its two party members' (friends in the friend raid).
+			for (int i = 0; i < 3; i++) m.m_listBattleCharInfoUi.Add(Kid<BattleCharcterUI>(m.m_objBaseUI.transform, "CharInfo_" + i));
 			m.m_joyPad = Path<JoyPadEx>(m, "JoyPad", JoyPad);
 			m.m_joyPad.m_objTarget = null;
 			m.m_joyPad.gameObject.SetActive(false);

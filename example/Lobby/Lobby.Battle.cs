@@ -156,13 +156,19 @@ namespace Example
 			s.partyRaidBack = Kid<UITexture>(s, "Sprite_back");
 		}
 
-		/// <summary>A friend's card: its marks, icon, labels, the shown and empty panels; a list's card
-		/// is also its button.</summary>
+		/// <summary>A friend's card: its marks, icon, light, labels, the shown and empty panels; a
+		/// list's card is also its button.</summary>
 		static MemberInfoSlot Member(Component parent, string path, MemberInfoSlot slot)
 		{
 			Action<MemberInfoSlot> data = m =>
 			{
 				foreach (string sprite in new[] { "spr_selectMark", "spr_selectMark_disapear", "spr_icon" }) Kid<UISprite>(m, sprite);
+				// The mark fades out as it is set; the light sweeps over a card as a friend fills it.
+				m.transform.Find("spr_selectMark_disapear").gameObject.AddComponent<TweenAlpha>();
+				SelectLightMove light = Kid<SelectLightMove>(m, "light_mover");
+				light.gameObject.AddComponent<TweenAlpha>();
+				light.gameObject.AddComponent<TweenPosition>();
+				light.gameObject.SetActive(false);
 			};
 			if (slot != null)
 			{
