@@ -44,11 +44,14 @@ namespace Example
 		}
 
 		/// <summary>A motion's battle data: a skill step hits at the middle of its clip; a dodge
-		/// moves the body along its facing (the code sets the speed); a hit reaction is short.</summary>
+		/// moves the body along its facing (the code sets the speed); a hit reaction is short; a run
+		/// turns as it goes (the joypad steers it).</summary>
 		static void Fight(MotionStateInfo info)
 		{
 			MotionData data = info.m_motionDatas[0];
-			if (info.m_charMotionState == E_CHAR_MOTION_STATE.UES_SKILL)
+			if (info.m_charMotionState == E_CHAR_MOTION_STATE.RUN)
+				data.m_bActiveAngleChange = true;
+			else if (info.m_charMotionState == E_CHAR_MOTION_STATE.UES_SKILL)
 				data.m_attackDatas = new[] { new AttackInfo { m_fCheckNormal = 0.5f } };
 			else if (info.m_charMotionState == E_CHAR_MOTION_STATE.DODGE)
 				data.m_moveData = new MoveInfo { m_bMove = true, m_fEndNormal = 1f };
