@@ -94,10 +94,15 @@ public class BattleSceneManager : MonoBehaviour
 					}
 				}
 
-				// The friends taken into the friend raid fight beside the player on their own.
+				// The friends taken into the friend raid fight beside the player on their own, and so
+				// do the characters chosen to defend the town.
 				if (m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID)
 				{
 					CreatePartyAiChars(MainGameManager.GetClass().m_listSelectPartyUserInfoForAiPartyRaid);
+				}
+				else if (m_battleModeType == E_BATTLE_MODE_TYPE.DEFENSE_STAGE)
+				{
+					CreatePartyAiChars(MainGameManager.GetClass().GetDefensePartyUserInfos());
 				}
 			}
 

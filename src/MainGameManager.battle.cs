@@ -114,6 +114,24 @@ public partial class MainGameManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The chosen defense party as the battle puts it on the field: per character, the user's own
+	/// data with that character selected.
+	/// </summary>
+	public List<NetUserInfo> GetDefensePartyUserInfos()
+	{
+		List<NetUserInfo> listUserInfo = new List<NetUserInfo>();
+		for (int i = 0; i < m_listDefensePartyCharId.Count; i++)
+		{
+			NetUserInfo userInfo = new NetUserInfo();
+			userInfo.User = new PbufUser { uid = NetUserInfoMine.User.uid, nickname = NetUserInfoMine.User.nickname, my_character_idx = m_listDefensePartyCharId[i] };
+			userInfo.User.characters.AddRange(NetUserInfoMine.User.characters);
+			userInfo.Inven = NetUserInfoMine.Inven;
+			listUserInfo.Add(userInfo);
+		}
+		return listUserInfo;
+	}
+
+	/// <summary>
 	/// The characters that can defend the town with the selected one: the other jobs' characters,
 	/// in job order (a character's id is its job plus one).
 	/// </summary>
