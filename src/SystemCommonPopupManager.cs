@@ -5,8 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// Makes the common popups from their prefabs and keeps one of each type, and shows the scene cover,
-/// the shop's item buy popup and the reserved quest notice. It lives across scenes, and so do the
-/// popups it holds (a popup put under another parent goes with that parent).
+/// the shop's item buy popup and the reserved quest notice. It lives across scenes; the popups it
+/// holds are the scene's, as the scene's UI is: they go with the scene (a popup put under another
+/// parent goes with that parent) and the next scene makes its own.
 /// </summary>
 public partial class SystemCommonPopupManager : MonoBehaviour
 {
@@ -14,6 +15,8 @@ public partial class SystemCommonPopupManager : MonoBehaviour
 
 	/// <summary>The popups made so far, one per type; a destroyed one is made again.</summary>
 	Dictionary<Type, MonoBehaviour> m_dicPopup = new Dictionary<Type, MonoBehaviour>();
+	/// <summary>The holder of the popups in the scene being played (gone with that scene).</summary>
+	Transform m_scenePopups;
 
 	public static SystemCommonPopupManager Instance
 	{
@@ -43,11 +46,13 @@ public partial class SystemCommonPopupManager : MonoBehaviour
 
 	/// <summary>
 	/// The popup of type T, made from its prefab on first use (hidden, with Init run once). It is put
-	/// under parent, or under this manager when parent is null.
+	/// under parent, or under the scene's popup holder when parent is null.
 	/// </summary>
 	public T GetPopup<T>(Transform parent = null) where T : MonoBehaviour
 	{
-		Transform target = (parent != null) ? parent : transform;
+		if (m_scenePopups == null)
+			m_scenePopups = new GameObject("SystemCommonPopups").transform;
+		Transform target = (parent != null) ? parent : m_scenePopups;
 
 		MonoBehaviour cached;
 		if (m_dicPopup.TryGetValue(typeof(T), out cached) && cached != null)
