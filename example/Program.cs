@@ -5,6 +5,8 @@
 //                         while its collider is off); with n, the n-th of that name (from 1)
 //   type <object> <text>  text typed into that object (its OnInput)
 //   tap                   a tap on the screen (the mouse button goes down in the next frame)
+//   key <name>            a key pressed and let go, read in the next frame (Escape: the device's
+//                         back button)
 //   press <label>         a press of the OnGUI button or toggle of that label, in the next frame
 //   hold <object> [x y]   a finger put down on that object (its OnPress) and held there, moved by
 //                         x, y pixels once down (a joypad steered that way)
@@ -126,6 +128,11 @@ namespace Example
 				case "tap":
 					Input.Tap();
 					break;
+				case "key":
+					KeyCode key;
+					if (words.Length > 1 && Enum.TryParse(words[1], out key)) Input.Key(key);
+					else Console.WriteLine("keys: " + string.Join(", ", Enum.GetNames(typeof(KeyCode))));
+					break;
 				case "press":
 					GUI.Press(line.Trim().Substring(5).Trim());
 					break;
@@ -170,7 +177,7 @@ namespace Example
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:
-					Console.WriteLine("commands: click <object> [n] | type <object> <text> | tap | press <label> | hold <object> [x y] | release <object> | close-session | show <object> | wait <frames> | quit");
+					Console.WriteLine("commands: click <object> [n] | type <object> <text> | tap | key <name> | press <label> | hold <object> [x y] | release <object> | close-session | show <object> | wait <frames> | quit");
 					return true;
 			}
 			EngineLoop.Frame();
