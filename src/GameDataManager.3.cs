@@ -189,12 +189,12 @@ public partial class GameDataManager : MonoBehaviour
 
             Int32 _townGroup = 0;
             // Four town columns in a row; only non-zero ids are kept, so m_nTownTids holds just
-            // the towns that are set.
+            // the towns that are set, as plain tids (the NPC talk looks the towns up by them).
             for (int ii = 0; ii < 4; ii++ )
             {
                 _townGroup = Value.GetInt(ref _data[_index++], true);
                 if (Base64.SecureInt(_townGroup) != 0)
-                    _read.m_nTownTids.Add(_townGroup);
+                    _read.m_nTownTids.Add(Base64.SecureInt(_townGroup));
             }
 
             _read.m_nOpenFieldStageGroup = new Int32[5];

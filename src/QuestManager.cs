@@ -383,13 +383,19 @@ public class QuestManager
 	}
 
 	/// <summary>
-	/// Sends the player toward the quest: the lobby screen it names, or its NPC, who then talks
-	/// about it first.
+	/// Sends the player toward the quest: an event stage's ready popup (the quest's goal is its
+	/// defense), the lobby screen it names, or its NPC, who then talks about it first.
 	/// </summary>
 	public void FastGoQuest(DTQuestInfo dtQuestInfo)
 	{
 		if (dtQuestInfo == null)
 			return;
+
+		if (dtQuestInfo.m_eGoalType == E_QUEST_GOALTYPE.EVENT_DEFENSE || dtQuestInfo.m_eGoalType == E_QUEST_GOALTYPE.EVENT_DEFENSE_MOVING)
+		{
+			SystemCommonPopupManager.Instance.GetPopup<SpecialStageBattleReadyPopup>().ShowForQuest(dtQuestInfo.nTid);
+			return;
+		}
 
 		QuickMoveQuestTid = dtQuestInfo.nTid;
 

@@ -218,12 +218,12 @@ public class ContentTests
 	{
 		LoginTests.Login();
 		QuestManager quests = Game.GetQuestManager();
-		Assert.Equal(new[] { 70101, 70111 }, quests.GetUserQuestList(E_QUEST_TYPE.SEQUENCE).ConvertAll(q => q.nTid));
+		Assert.Equal(new[] { 70101, 70111, 70010, 70011 }, quests.GetUserQuestList(E_QUEST_TYPE.SEQUENCE).ConvertAll(q => q.nTid));
 		Assert.Single(quests.GetProgressMissionQuestFromNPC(80001));
 
 		quests.SetQuestState(E_QUEST_TYPE.SEQUENCE, 70101, E_QUEST_STATE.COMPLETE);
 		quests.ClearQuestCount(E_QUEST_TYPE.SEQUENCE);
 		quests.RequestMissionQuestList();
-		Assert.Equal(new[] { 70111, 70102 }, quests.GetUserQuestList(E_QUEST_TYPE.SEQUENCE).ConvertAll(q => q.nTid));
+		Assert.Equal(new[] { 70111, 70010, 70011, 70102 }, quests.GetUserQuestList(E_QUEST_TYPE.SEQUENCE).ConvertAll(q => q.nTid));
 	}
 }
