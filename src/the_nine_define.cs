@@ -796,7 +796,7 @@ namespace the_nine_define
 	/// </summary>
 	public enum E_STATIC_TEXT_GROUP2
 	{
-		Daccumulation_level,
+		Daccumulation_level = 30000951,
 		Dcombo,
 		Dscore,
 		challenge2
@@ -807,7 +807,7 @@ namespace the_nine_define
 	/// </summary>
 	public enum E_STATIC_TEXT_GROUP3
 	{
-		rank,
+		rank = 30000955,
 		acc_dmg
 	}
 
