@@ -43,16 +43,26 @@ namespace Example
 			};
 		}
 
-		/// <summary>A motion's battle data: a skill step hits at the middle of its clip; a dodge
-		/// moves the body along its facing (the code sets the speed); a hit reaction is short; a run
-		/// turns as it goes (the joypad steers it).</summary>
+		/// <summary>The bullet a bullet skill fires (its motion's bullet effect).</summary>
+		static GameObject s_bullet;
+
+		/// <summary>A motion's battle data: a skill step hits at the middle of its clip, and fires
+		/// the bullet when its skill is a bullet skill; a dodge moves the body along its facing (the
+		/// code sets the speed); a hit reaction is short; a run turns as it goes (the joypad steers
+		/// it).</summary>
 		static void Fight(MotionStateInfo info)
 		{
 			MotionData data = info.m_motionDatas[0];
 			if (info.m_charMotionState == E_CHAR_MOTION_STATE.RUN)
 				data.m_bActiveAngleChange = true;
 			else if (info.m_charMotionState == E_CHAR_MOTION_STATE.UES_SKILL)
+			{
 				data.m_attackDatas = new[] { new AttackInfo { m_fCheckNormal = 0.5f } };
+				EffectData bullet = info.gameObject.AddComponent<EffectData>();
+				bullet.m_bBullet = true;
+				bullet.m_effectObject = s_bullet ?? (s_bullet = Scenes.Prefab<Bullet>("bullet", null, false));
+				data.m_effectData = new[] { bullet };
+			}
 			else if (info.m_charMotionState == E_CHAR_MOTION_STATE.DODGE)
 				data.m_moveData = new MoveInfo { m_bMove = true, m_fEndNormal = 1f };
 			else if (info.m_charMotionState == E_CHAR_MOTION_STATE.HIT)
