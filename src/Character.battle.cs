@@ -389,8 +389,9 @@ public partial class Character : MonoBehaviour
     }
 
     /// <summary>
-    /// bDestory true takes the character off the field as a fallen one: AI off, hidden and out of
-    /// the lists. False only clears the flag.
+    /// bDestory true takes the character off the field as a fallen one: AI off and hidden. It stays
+    /// the scene's character (the waves still face it) until the scene goes. False only clears the
+    /// flag.
     /// </summary>
     public void SetDestory(bool bDestory)
     {
@@ -408,11 +409,6 @@ public partial class Character : MonoBehaviour
 
         m_listCharSubEvent.Clear();
         SetActiveMesh(false);
-
-        if (CharacterManager.GetClass() != null)
-        {
-            CharacterManager.GetClass().RemoveChar(this);
-        }
     }
     #endregion
 
