@@ -94,6 +94,24 @@ namespace Example
 			else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
+		/// <summary>A finger put down on the object (its OnPress) at the screen's middle and kept
+		/// there, moved by x, y pixels once down.</summary>
+		public static void Hold(GameObject go, float x, float y)
+		{
+			UICamera.MouseOrTouch finger = UICamera.GetTouch(UICamera.currentTouchID);
+			Input.touchCount = 1;
+			finger.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			finger.pos = new Vector2(finger.pos.x + x, finger.pos.y + y);
+		}
+
+		/// <summary>The finger lifted from the object.</summary>
+		public static void Release(GameObject go)
+		{
+			Input.touchCount = 0;
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		}
+
 		/// <summary>The n-th active object (from 1) of that name or path, in the order the scene
 		/// holds them.</summary>
 		public static GameObject Nth(string name, int n)
@@ -158,13 +176,10 @@ namespace Example
 				case "release":
 					GameObject pad = words.Length < 2 ? null : GameObject.Find(words[1]);
 					if (pad == null) { Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "''")); break; }
-					UICamera.MouseOrTouch finger = UICamera.GetTouch(UICamera.currentTouchID);
-					if (words[0] == "release") { Input.touchCount = 0; pad.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver); break; }
-					Input.touchCount = 1;
-					finger.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-					pad.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+					if (words[0] == "release") { Release(pad); break; }
 					string[] move = words.Length > 2 ? words[2].Split(' ') : new string[0];
-					if (move.Length == 2) finger.pos = new Vector2(finger.pos.x + float.Parse(move[0]), finger.pos.y + float.Parse(move[1]));
+					if (move.Length == 2) Hold(pad, float.Parse(move[0]), float.Parse(move[1]));
+					else Hold(pad, 0f, 0f);
 					break;
 				case "click":
 				case "type":

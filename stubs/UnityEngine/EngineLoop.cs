@@ -205,6 +205,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_toDestroy.Clear();
 			Time.Reset();
+			Input.Reset();
 			PlayerPrefs.file = null;
 			SceneManagement.SceneManager.Reset();
 		}

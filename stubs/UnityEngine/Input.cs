@@ -31,6 +31,13 @@ namespace UnityEngine
 		static KeyCode s_key;
 		static int s_keyFrame = -1;
 
+		/// <summary>A fresh engine: no tap or key waits to be read.</summary>
+		internal static void Reset()
+		{
+			s_downFrame = -1;
+			s_keyFrame = -1;
+		}
+
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(string name) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return key == s_key && Time.frameCount == s_keyFrame; }
