@@ -153,8 +153,16 @@ public class BattleTests
 		EngineLoop.Frames(10);
 	}
 
+	/// <summary>The battle's result popup's ok, then the town again.</summary>
+	static void BackToTown(string ok)
+	{
+		Play.Click(ok);
+		Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
+		EngineLoop.Frames(10);
+	}
+
 	[Fact]
-	public void ASoulStoneBattleIsWonAndRaisesTheStoneWhoseBlessingThenTakesTheWeapon()
+	public void ASoulStoneBattleIsWonAndRaisesTheStoneWhoseBlessingThenTakesTheWeaponFromItsInfoAndGivesItBack()
 	{
 		List<string> log = LobbyTests.Log(() =>
 		{
@@ -165,24 +173,32 @@ public class BattleTests
 			StartStage();
 			Play.Click("btn_auto_on");
 			Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 3500);
-			Play.Click("RaidBattleUI/Result/btn_ok");
-			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
-			EngineLoop.Frames(10);
-
-			// What the weapon's info popup does on its blessing button: the blessing opens for it.
+			BackToTown("RaidBattleUI/Result/btn_ok");
 			PbufCharacter mine = MainGameManager.GetClass().GetSelectedCharacter();
 			Assert.Equal(1, mine.GetSoulStone(the_nine_define.E_SOULSTONE_TYPE.SHOUT).level);
-			string weapon = mine.map_equip_item.Find(e => e.key == (int)the_nine_define.E_EQUIP_TYPE.WEAPON).value;
-			WeaponBlessingBaseController.GetClass().m_bEquipMode = true;
-			WeaponBlessingBaseController.GetClass().m_equipModeSelectItemUId = weapon;
-			OpenScreen("WEAPON_BLESSING");
+
+			// The worn weapon's info, its blessing button, the slot's equip button.
+			OpenScreen("INVEN");
+			Play.Click("equip_slot_1");
+			EngineLoop.Frames(5);
+			Play.Click("btn_blessing");
+			EngineLoop.Frames(5);
+			Assert.Equal(E_LOBBY_UI_SUB_TYPE.WEAPON_BLESSING, LobbySceneUIManager.GetClass().m_nowSelectUISubType);
 			Play.Click("slot_SHOUT/btn_equip");
 			EngineLoop.Frame();
 			Play.Click("PopupEquipWeaponBlessing/btn_ok");
-			Play.Until(() => mine.GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid == weapon, 30);
+			Play.Until(() => mine.GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid == WeaponUid(), 30);
+			EngineLoop.Frame();
+			Assert.Equal(WeaponUid(), Example.Account.User.GetSelectedCharacter().GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid);
+			Assert.Equal("Take out", GameObject.Find("slot_SHOUT/btn_equip/Label").GetComponent<UILabel>().text);
+
+			Play.Click("slot_SHOUT/btn_equip");
+			EngineLoop.Frame();
+			Play.Click("PopupEquipWeaponBlessing/btn_ok");
+			Play.Until(() => mine.GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid == "", 30);
 		});
 
-		Assert.Equal(WeaponUid(), Example.Account.User.GetSelectedCharacter().GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid);
+		Assert.Equal("", Example.Account.User.GetSelectedCharacter().GetWeaponBlessingSlot(the_nine_define.E_SOULSTONE_TYPE.SHOUT).uid);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
@@ -244,30 +260,198 @@ public class BattleTests
 		}
 	}
 
+	/// <summary>From the login through the town gate to the second town, to the talk of its open
+	/// field NPC.</summary>
+	static void OpenFieldNpc()
+	{
+		LoginTests.Login();
+		EngineLoop.Frames(30);
+		Play.Click("npc_80005");
+		Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
+		Play.Click("btn_contents");
+		Play.Until(() => MainGameManager.GetClass().m_townInfo != null && MainGameManager.GetClass().m_townInfo.town_tid == 2 && LobbySceneManager.GetClass() != null && GameObject.Find("npc_80007") != null, 400);
+		EngineLoop.Frames(5);
+		Play.Click("npc_80007");
+		Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
+	}
+
+	static void Hold(string name, float x, float y) { Example.Program.Hold(GameObject.Find(name), x, y); }
+	static void Release(string name) { Example.Program.Release(GameObject.Find(name)); }
+
 	[Fact]
-	public void AnOpenFieldIsEnteredFromItsReadyPopupAndItsGateLeadsToTheFieldsWarpStage()
+	public void AnOpenFieldFromItsNpcIsFoughtSteeredWithThePadAfterAutoThroughItsGateAndLeftWithTheBackKey()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			OpenFieldNpc();
+			Play.Click("btn_contents");
+			EngineLoop.Frame();
+			Play.Click("btn_enter_openfield");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Assert.Equal(98603, MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid);
+
+			// Auto battle for a while, then the pad held to the right turns and runs the character so.
+			Play.Click("btn_auto_on");
+			EngineLoop.Frames(600);
+			Play.Click("btn_auto_off");
+			Character mine = CharacterManager.GetClass().m_NowSelectChar;
+			Vector3 from = mine.transform.position;
+			Hold("btn_move", 100f, 0f);
+			EngineLoop.Frames(60);
+			Release("btn_move");
+			Assert.Equal(90f, mine.transform.eulerAngles.y, 0);
+			Assert.True(mine.transform.position.x - from.x > 1f);
+
+			// Forward to the gate: the field's warp stage.
+			BattleSceneManager first = BattleSceneManager.GetClass();
+			Hold("btn_move", 0f, 100f);
+			Play.Until(() => MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid == 98602, 2000);
+			Release("btn_move");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass() != first && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+
+			EngineLoop.Frames(60);
+			Input.Key(KeyCode.Escape);
+			EngineLoop.Frames(2);
+			Play.Click("btn_yes");
+			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
+		});
+
+		Assert.Equal(2, log.FindAll(l => l == "Scene loaded: BattleSceneBase").Count);
+		Assert.Contains("C -> S : game_town_ReqLeaveOpenField", log);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void TheOpenFieldNpcsMissionsOpenTheEventDefenseAndTheMovingDefenseWhichAreWonBackToTown()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			OpenFieldNpc();
+			foreach (int quest in new[] { 1, 2 })
+			{
+				if (quest == 2)
+				{
+					Play.Click("npc_80007");
+					Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
+				}
+				Play.Click("btn_quest_" + quest);
+				EngineLoop.Frame();
+				Play.Click("MissionQuestTalkPopup/btn_ok");
+				EngineLoop.Frame();
+				Assert.Equal(quest == 1 ? "Hold the Gate" : "Guard the Wagon", GameObject.Find("SpecialStageBattleReadyPopup(Clone)/lbl_title").GetComponent<UILabel>().text);
+				Play.Click("btn_enter_event_stage");
+				Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+				Assert.Equal(quest == 1 ? E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE : E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE, BattleSceneManager.GetClass().m_battleModeType);
+				Play.Click("btn_auto_on");
+				Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 3500);
+				Assert.Equal(E_BATTLE_STATE.WIN, BattleSceneManager.GetClass().m_battleState);
+				BackToTown("RaidBattleUI/Result/btn_ok");
+				if (quest == 1)
+				{
+					// Back in the home town: through the gate again.
+					Play.Click("npc_80005");
+					Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
+					Play.Click("btn_contents");
+					Play.Until(() => MainGameManager.GetClass().m_townInfo.town_tid == 2 && LobbySceneManager.GetClass() != null && GameObject.Find("npc_80007") != null, 400);
+					EngineLoop.Frames(5);
+				}
+			}
+		});
+
+		Assert.Equal(2, log.FindAll(l => l == "RaidBattleUIController: the raid is won").Count);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void TheFriendRaidTakesTwoOfTheAccountsFriendsWhoFightBesideThePlayerToItsEnd()
 	{
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			// What the open field NPC's talk does.
-			SystemCommonPopupManager.Instance.GetPopup<SpecialStageBattleReadyPopup>().ShowForOpenField(98501);
-			EngineLoop.Frame();
-			Play.Click("btn_enter_openfield");
+			OpenScreen("FRIEND_RAID");
+			Play.Click("dungeon_2/btn_enter");
+			EngineLoop.Frames(5);
+			Play.Click("InfoDungeon/btn_start");
+			EngineLoop.Frames(5);
+			Play.Click("tab_friend");
+			EngineLoop.Frames(5);
+			Play.Click("MemberInfoSlot(Clone)", 1);
+			EngineLoop.Frames(5);
+			Play.Click("MemberInfoSlot(Clone)", 3);
+			EngineLoop.Frames(5);
+			Assert.Equal("2/2", GameObject.Find("PartyCompose/lbl_select_friend_count").GetComponent<UILabel>().text);
+			Play.Click("ReadyForBattle/btn_start");
 			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
-			Assert.Equal(98601, MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid);
 
-			// The joypad held forward, as the example's press does.
-			Input.touchCount = 1;
-			try
-			{
-				GameObject.Find("btn_move").SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-				Play.Until(() => MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid == 98602, 2000);
-			}
-			finally { Input.touchCount = 0; }
+			List<Character> party = CharacterManager.GetClass().m_listPartyChars;
+			Assert.Equal(new[] { "Aria", "Cleo" }, party.FindAll(c => c.m_charType == E_CHAR_TYPE.PARTY_AI).ConvertAll(c => FriendName(c.m_userUid)).ToArray());
+
+			// The player stands; the friends clear the first wave.
+			Play.Click("btn_auto_off");
+			Play.Until(() => CharacterManager.GetClass().m_listEnemys.Count == 3, 300);
+			List<Character> wave = new List<Character>(CharacterManager.GetClass().m_listEnemys);
+			Play.Until(() => wave.TrueForAll(c => !CharacterManager.GetClass().m_listEnemys.Contains(c)), 1500);
+			Assert.Equal(E_CHAR_MOTION_STATE.IDEL, CharacterManager.GetClass().m_NowSelectChar.m_nowCharMotionState);
+
+			Play.Click("btn_auto_on");
+			Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 3500);
+			BackToTown("RaidBattleUI/Result/btn_ok");
 		});
 
-		Assert.Contains(log, l => l == "Scene loaded: BattleSceneBase");
+		Assert.Contains("C -> S : FRIEND_ReqClearPartyRaidStage", log);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	static string FriendName(string uid)
+	{
+		return MainGameManager.GetClass().m_listFriendInfo.Find(f => f.uid == uid).info.name;
+	}
+
+	[Fact]
+	public void TheTownDefenseFromTheMenuIsHeldByThePlayerAndTheTwoChosenCharactersAndWonForItsReward()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			OpenScreen("DEFENSE_STAGE");
+			foreach (string flag in new[] { "spr_flag_0", "spr_flag_1" })
+			{
+				Hold(flag, 0f, 0f);
+				Release(flag);
+			}
+			int jewels = MainGameManager.GetClass().NetUserInfoMine.Inven.inven_jewel.Count;
+			Play.Click("ReadyForBattle/btn_start");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Assert.Equal(new[] { 2, 3 }, CharacterManager.GetClass().m_listPartyChars.FindAll(c => c.m_charType == E_CHAR_TYPE.PARTY_AI).ConvertAll(c => c.m_charInfo.char_id).ToArray());
+
+			Play.Click("btn_auto_on");
+			Play.Until(() => GameObject.Find("m_defenseResult/btn_ok") != null, 3500);
+			Assert.Equal("Victory", GameObject.Find("m_defenseResult/lbl_result").GetComponent<UILabel>().text);
+			Assert.Equal(jewels + 1, MainGameManager.GetClass().NetUserInfoMine.Inven.inven_jewel.Count);
+			BackToTown("m_defenseResult/btn_ok");
+		});
+
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void AMonstersFireHitHurtsAsMuchAsItsPlainHitAgainstNoResistance()
+	{
+		LoginTests.Login();
+		OpenStage(0);
+		StartStage();
+		Play.Click("btn_auto_off");
+		Play.Until(() => CharacterManager.GetClass().m_listEnemys.Count > 0, 600);
+		Character mob = CharacterManager.GetClass().m_listEnemys.Find(c => c.m_charStatus.GetSkillInfoBySkillTid(1901) != null);
+		Character mine = CharacterManager.GetClass().m_NowSelectChar;
+
+		DamageInfo fire = mob.MakeDamageInfo(mob.m_charStatus.GetSkillInfoBySkillTid(1901), 0);
+		DamageInfo plain = new DamageInfo();
+		plain.SetDataForRealTime(fire);
+		plain.m_attrivuteType = the_nine_define.E_ATTRIBUTE_TYPE.NONE;
+
+		Assert.Equal(the_nine_define.E_ATTRIBUTE_TYPE.FIRE, fire.m_attrivuteType);
+		Assert.True(mine.GetTotalDamage(plain, false, 100) > fire.m_nFixedDamageValue);
+		Assert.Equal(mine.GetTotalDamage(plain, false, 100), mine.GetTotalDamage(fire, false, 100));
 	}
 }

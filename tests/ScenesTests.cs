@@ -82,6 +82,7 @@ public class ScenesTests
 	[Fact]
 	public void StoneSmashStrikesTheStoneThenTheRanksAndRewardsShowInTheLobby()
 	{
+		long damage = 0;
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
@@ -102,6 +103,9 @@ public class ScenesTests
 			Assert.Equal("PERFECT", smash.uiController.noteJudgementUI.m_lblJudge.text);
 			Play.Until(() => smash.Current_State == StoneSmashSceneManager.E_STATE.RESULT, 300);
 			Assert.Equal("9", smash.uiController.m_lblTicket.text);
+			damage = MainGameManager.GetClass().total_damage;
+			Assert.True(damage > 0);
+			Assert.Equal(damage.ToString(), smash.uiController.m_lblTotalDamage.text);
 
 			Play.Click("btn_exit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Lobby", 200);
@@ -110,9 +114,13 @@ public class ScenesTests
 			EngineLoop.Frame();
 			Play.Click("btn_menu_STONESMASH");
 			EngineLoop.Frames(5);
+			Assert.Equal(UtilityEx.SetCountComma(damage), GameObject.Find("my_dmg_info/lbl_total_dmg").GetComponent<UILabel>().text);
+			Assert.Equal("3 (top 100%)", GameObject.Find("my_ranking_info/lbl_my_rank ").GetComponent<UILabel>().text);
 			Play.Click("btn_rewardlist");
 			EngineLoop.Frames(2);
 		});
+		Assert.Contains("Damage " + damage + " to the enemy", log);
+		Assert.Contains("1 place", System.Array.ConvertAll(Object.FindObjectsOfType<StoneSmashRewardSlot>(), r => r.lbl_No.text));
 		StoneSmashRewardListScrollView rewards = Object.FindObjectOfType<StoneSmashRewardListScrollView>();
 		Assert.Equal(GameDataManager.GetClass().m_listDTStoneSmashRewardRankInfo.Count, rewards.m_draggablePanel.mList.Count);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
