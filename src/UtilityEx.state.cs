@@ -211,8 +211,6 @@ public static partial class UtilityEx
 				return "icon_attr_water";
 			case E_ATTRIBUTE_TYPE.THUNDER:
 				return "icon_attr_thunder";
-			case E_ATTRIBUTE_TYPE.DARK:
-				return "icon_attr_dark";
 		}
 
 		return string.Empty;

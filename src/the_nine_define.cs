@@ -171,7 +171,8 @@ namespace the_nine_define
 		FIRE,
 		WATER,
 		THUNDER,
-		DARK,
+		// The damage code's name of the third element: its hits take the thunder rates.
+		DARK = THUNDER,
 
 		// No attribute: the damage formula's, the skill effects' and the weapon's names.
 		NOMAL = NONE,

@@ -435,23 +435,25 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void AMonstersFireHitHurtsAsMuchAsItsPlainHitAgainstNoResistance()
+	public void AMonstersFireOrThunderHitHurtsAsMuchAsItsPlainHitAgainstNoResistance()
 	{
 		LoginTests.Login();
 		OpenStage(0);
 		StartStage();
-		Play.Click("btn_auto_off");
-		Play.Until(() => CharacterManager.GetClass().m_listEnemys.Count > 0, 600);
-		Character mob = CharacterManager.GetClass().m_listEnemys.Find(c => c.m_charStatus.GetSkillInfoBySkillTid(1901) != null);
+		Play.Click("btn_auto_on");
 		Character mine = CharacterManager.GetClass().m_NowSelectChar;
+		foreach (int skill in new[] { 1901, 1903 })
+		{
+			Play.Until(() => CharacterManager.GetClass().m_listEnemys.Exists(c => c.m_charStatus.GetSkillInfoBySkillTid(skill) != null), 2000);
+			Character mob = CharacterManager.GetClass().m_listEnemys.Find(c => c.m_charStatus.GetSkillInfoBySkillTid(skill) != null);
+			DamageInfo hit = mob.MakeDamageInfo(mob.m_charStatus.GetSkillInfoBySkillTid(skill), 0);
+			DamageInfo plain = new DamageInfo();
+			plain.SetDataForRealTime(hit);
+			plain.m_attrivuteType = the_nine_define.E_ATTRIBUTE_TYPE.NONE;
 
-		DamageInfo fire = mob.MakeDamageInfo(mob.m_charStatus.GetSkillInfoBySkillTid(1901), 0);
-		DamageInfo plain = new DamageInfo();
-		plain.SetDataForRealTime(fire);
-		plain.m_attrivuteType = the_nine_define.E_ATTRIBUTE_TYPE.NONE;
-
-		Assert.Equal(the_nine_define.E_ATTRIBUTE_TYPE.FIRE, fire.m_attrivuteType);
-		Assert.True(mine.GetTotalDamage(plain, false, 100) > fire.m_nFixedDamageValue);
-		Assert.Equal(mine.GetTotalDamage(plain, false, 100), mine.GetTotalDamage(fire, false, 100));
+			Assert.Equal(skill == 1901 ? the_nine_define.E_ATTRIBUTE_TYPE.FIRE : the_nine_define.E_ATTRIBUTE_TYPE.THUNDER, hit.m_attrivuteType);
+			Assert.True(mine.GetTotalDamage(plain, false, 100) > hit.m_nFixedDamageValue);
+			Assert.Equal(mine.GetTotalDamage(plain, false, 100), mine.GetTotalDamage(hit, false, 100));
+		}
 	}
 }
