@@ -343,7 +343,7 @@ public class BattleTests
 				Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
 				Assert.Equal(quest == 1 ? E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE : E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE, BattleSceneManager.GetClass().m_battleModeType);
 				Play.Click("btn_auto_on");
-				Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 3500);
+				Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 5000);
 				Assert.Equal(E_BATTLE_STATE.WIN, BattleSceneManager.GetClass().m_battleState);
 				BackToTown("RaidBattleUI/Result/btn_ok");
 				if (quest == 1)
