@@ -197,8 +197,11 @@ namespace UnityEngine
 		/// <summary>Destroys every object, as when the program ends; tests start from here.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in Objects())
-				if (go.transform.m_parent == null) DestroyNow(go);
+			// Twice: an object made while the others go (a singleton a popup's OnDisable asks for)
+			// goes too, instead of living on outside the engine.
+			for (int pass = 0; pass < 2; pass++)
+				foreach (GameObject go in Objects())
+					if (go.transform.m_parent == null) DestroyNow(go);
 			s_objects.Clear();
 			s_toStart.Clear();
 			s_coroutines.Clear();
