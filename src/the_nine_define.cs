@@ -171,7 +171,8 @@ namespace the_nine_define
 		FIRE,
 		WATER,
 		THUNDER,
-		DARK,
+		// The damage code's name of the third element: its hits take the thunder rates.
+		DARK = THUNDER,
 
 		// No attribute: the damage formula's, the skill effects' and the weapon's names.
 		NOMAL = NONE,
@@ -796,7 +797,7 @@ namespace the_nine_define
 	/// </summary>
 	public enum E_STATIC_TEXT_GROUP2
 	{
-		Daccumulation_level,
+		Daccumulation_level = 30000951,
 		Dcombo,
 		Dscore,
 		challenge2
@@ -807,7 +808,7 @@ namespace the_nine_define
 	/// </summary>
 	public enum E_STATIC_TEXT_GROUP3
 	{
-		rank,
+		rank = 30000955,
 		acc_dmg
 	}
 
