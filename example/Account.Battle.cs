@@ -157,14 +157,6 @@ namespace Example
 		}
 
 		/// <summary>The tickets of a type after count more (less when negative).</summary>
-		static PbufTicket Ticket(E_TICKET_TYPE type, int count)
-		{
-			PbufTicket ticket = Inven.tickets.Find(t => t.type == type);
-			if (ticket == null) Inven.tickets.Add(ticket = new PbufTicket { type = type });
-			ticket.count += count;
-			return ticket;
-		}
-
 		/// <summary>The items and money of a reward row (DTStageClearReward) put into the account and
 		/// into the reply: a consumable as its new count, money as the new amount.</summary>
 		static void Reward(PbufStageReward reward, int nRewardTid)
@@ -188,10 +180,7 @@ namespace Example
 						reward.inven_jewel.Add(jewel);
 						break;
 					case E_CATEGORY_TYPE.CONSUMEITEM:
-						PbufConsumeItem consume = Inven.inven_consume.Find(c => c.tid == item.RewardItemTid);
-						if (consume == null) Inven.inven_consume.Add(consume = new PbufConsumeItem { tid = item.RewardItemTid });
-						consume.num += item.RewardItemCount;
-						reward.inven_consume.Add(consume);
+						reward.inven_consume.Add(Consume(item.RewardItemTid, item.RewardItemCount));
 						break;
 					case E_CATEGORY_TYPE.GOLD:
 						reward.money = Money(E_MONEY_TYPE.GOLD);

@@ -124,16 +124,10 @@ namespace Example
 					break;
 				case E_CATEGORY_TYPE.BLESS:
 					E_TICKET_TYPE type = GameDataManager.GetClass().GetDTTicketInfo(tid).m_ticketType;
-					PbufTicket ticket = Inven.tickets.Find(t => t.type == type);
-					if (ticket == null) Inven.tickets.Add(ticket = new PbufTicket { type = type });
-					ticket.count += count;
-					res.tickets.Add(new PbufTicket { type = type, count = ticket.count });
+					res.tickets.Add(new PbufTicket { type = type, count = Ticket(type, count).count });
 					break;
 				case E_CATEGORY_TYPE.CONSUMEITEM:
-					PbufConsumeItem consume = Inven.inven_consume.Find(c => c.tid == tid);
-					if (consume == null) Inven.inven_consume.Add(consume = new PbufConsumeItem { tid = tid });
-					consume.num += count;
-					res.consumes.Add(new PbufConsumeItem { tid = tid, num = consume.num });
+					res.consumes.Add(Consume(tid, count));
 					break;
 				case E_CATEGORY_TYPE.EQUIP:
 					for (int i = 0; i < count; i++)
@@ -184,9 +178,7 @@ namespace Example
 					moneys.Add(new PbufMoney { type = money.type, count = money.count });
 					break;
 				case E_CATEGORY_TYPE.CONSUMEITEM:
-					PbufConsumeItem item = Inven.inven_consume.Find(c => c.tid == tid);
-					if (item == null) Inven.inven_consume.Add(item = new PbufConsumeItem { tid = tid });
-					item.num += count;
+					Consume(tid, count);
 					reward.inven_consume.Add(new PbufConsumeItem { tid = tid, num = count });
 					break;
 			}

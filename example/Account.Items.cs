@@ -67,14 +67,6 @@ namespace Example
 			return new PbufMoney { type = gold.type, count = gold.count };
 		}
 
-		static PbufConsumeItem Consume(int tid, int change)
-		{
-			PbufConsumeItem item = Inven.inven_consume.Find(c => c.tid == tid);
-			if (item == null) Inven.inven_consume.Add(item = new PbufConsumeItem { tid = tid });
-			item.num += change;
-			return new PbufConsumeItem { tid = tid, num = item.num };
-		}
-
 		/// <summary>The item leaves the character that wears it.</summary>
 		static void TakeOff(PbufEquipItem item)
 		{

@@ -58,7 +58,7 @@ namespace Example
 			server.Handle("game_stone_smash_ReqSendStoneSmashDamage", r =>
 			{
 				// A turn takes a stage ticket; its damage adds to the account's.
-				PbufTicket ticket = Inven.tickets.Find(t => t.type == E_TICKET_TYPE.STAGE);
+				PbufTicket ticket = Ticket(E_TICKET_TYPE.STAGE, 0);
 				if (ticket.count > 0) ticket.count--;
 				s_stoneSmashDamage += ((ReqSendStoneSmashDamage)r.Message).damage;
 				((ResSendStoneSmashDamage)r.Reply).ticket = ticket;

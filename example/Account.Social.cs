@@ -258,8 +258,8 @@ namespace Example
 				switch (mail.mail.attach_category)
 				{
 					case E_CATEGORY_TYPE.GOLD: reply.money = Take(mail); break;
-					case E_CATEGORY_TYPE.BLESS: reply.ticket = TakeTicket(mail); break;
-					case E_CATEGORY_TYPE.CONSUMEITEM: reply.consume_item = TakeConsume(mail); break;
+					case E_CATEGORY_TYPE.BLESS: reply.ticket = Ticket(mail.ticket, mail.count); break;
+					case E_CATEGORY_TYPE.CONSUMEITEM: reply.consume_item = Consume(mail.tid, mail.count); break;
 					case E_CATEGORY_TYPE.EQUIP:
 						reply.equip_item = new PbufEquipItem { uid = "mail_" + mail.mail.uid, tid = mail.tid, level = 1 };
 						Inven.inven_equip.Add(reply.equip_item);
@@ -273,8 +273,8 @@ namespace Example
 				foreach (Mail mail in s_mails.ToArray())
 				{
 					if (mail.mail.attach_category == E_CATEGORY_TYPE.GOLD) reply.money.Add(Take(mail));
-					else if (mail.mail.attach_category == E_CATEGORY_TYPE.BLESS) reply.ticket.Add(TakeTicket(mail));
-					else if (mail.mail.attach_category == E_CATEGORY_TYPE.CONSUMEITEM) reply.consume_item.Add(TakeConsume(mail));
+					else if (mail.mail.attach_category == E_CATEGORY_TYPE.BLESS) reply.ticket.Add(Ticket(mail.ticket, mail.count));
+					else if (mail.mail.attach_category == E_CATEGORY_TYPE.CONSUMEITEM) reply.consume_item.Add(Consume(mail.tid, mail.count));
 					else continue;
 					s_mails.Remove(mail);
 				}
@@ -288,20 +288,5 @@ namespace Example
 			return new PbufMoney { type = money.type, count = money.count };
 		}
 
-		static PbufTicket TakeTicket(Mail mail)
-		{
-			PbufTicket ticket = Inven.tickets.Find(t => t.type == mail.ticket);
-			if (ticket == null) Inven.tickets.Add(ticket = new PbufTicket { type = mail.ticket });
-			ticket.count += mail.count;
-			return new PbufTicket { type = ticket.type, count = ticket.count };
-		}
-
-		static PbufConsumeItem TakeConsume(Mail mail)
-		{
-			PbufConsumeItem item = Inven.inven_consume.Find(c => c.tid == mail.tid);
-			if (item == null) Inven.inven_consume.Add(item = new PbufConsumeItem { tid = mail.tid });
-			item.num += mail.count;
-			return new PbufConsumeItem { tid = item.tid, num = item.num };
-		}
 	}
 }

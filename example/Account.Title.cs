@@ -211,8 +211,6 @@ namespace Example
 			return a.Length > index && a[index] >= 0 ? a[index] : (int?)null;
 		}
 
-		static PbufCharacter Selected() { return User.characters.Find(c => c.char_id == User.my_character_idx); }
-
 		static object AddMoney(E_MONEY_TYPE type, int[] a)
 		{
 			if (Count(a) == null) return null;
@@ -224,20 +222,14 @@ namespace Example
 		static object AddTicket(E_TICKET_TYPE type, int[] a)
 		{
 			if (Count(a) == null) return null;
-			PbufTicket ticket = Inven.tickets.Find(t => t.type == type);
-			if (ticket == null) Inven.tickets.Add(ticket = new PbufTicket { type = type });
-			ticket.count += a[0];
-			return new ResGMCommandTicketResult { ticket = ticket };
+			return new ResGMCommandTicketResult { ticket = Ticket(type, a[0]) };
 		}
 
 		/// <summary>"Consumeitem Add tid count": the count more of that item.</summary>
 		static object AddConsumeItem(int[] a)
 		{
 			if (a.Length != 2 || Count(a, 1) == null || GameDataManager.GetClass().GetDTConsumeItemInfo(a[0]) == null) return null;
-			PbufConsumeItem item = Inven.inven_consume.Find(i => i.tid == a[0]);
-			if (item == null) Inven.inven_consume.Add(item = new PbufConsumeItem { tid = a[0] });
-			item.num += a[1];
-			return new ResGMCommandConsumeItemResult { change_consume = item };
+			return new ResGMCommandConsumeItemResult { change_consume = Consume(a[0], a[1]) };
 		}
 
 		static string NewItemUid() { return "gm-" + (++s_nextTitleUid); }
@@ -274,7 +266,7 @@ namespace Example
 		{
 			DTCharacterExpInfo exp = a.Length == 1 ? GameDataManager.GetClass().GetDTCharacterExpInfo(a[0]) : null;
 			if (exp == null) return null;
-			PbufCharacter character = Selected();
+			PbufCharacter character = User.GetSelectedCharacter();
 			character.level = a[0];
 			character.max_level = Math.Max(character.max_level, a[0]);
 			character.exp = exp.m_lExp;
@@ -283,7 +275,7 @@ namespace Example
 
 		static object OpenContents(int[] a)
 		{
-			foreach (E_CONTENT_TYPE type in Enum.GetValues(typeof(E_CONTENT_TYPE))) Selected().open_contents |= (int)type;
+			foreach (E_CONTENT_TYPE type in Enum.GetValues(typeof(E_CONTENT_TYPE))) User.GetSelectedCharacter().open_contents |= (int)type;
 			return new ResGMCommandCharacterContentOpenResult();
 		}
 
@@ -292,8 +284,8 @@ namespace Example
 		{
 			if (a.Length != 2 || !Enum.IsDefined(typeof(E_SOULSTONE_TYPE), a[0]) || Count(a, 1) == null) return null;
 			E_SOULSTONE_TYPE type = (E_SOULSTONE_TYPE)a[0];
-			PbufSoulStone stone = Selected().soulstones.Find(s => s.type == type);
-			if (stone == null) Selected().soulstones.Add(stone = new PbufSoulStone { type = type });
+			PbufSoulStone stone = User.GetSelectedCharacter().soulstones.Find(s => s.type == type);
+			if (stone == null) User.GetSelectedCharacter().soulstones.Add(stone = new PbufSoulStone { type = type });
 			stone.level = a[1];
 			stone.exp = 0;
 			return new ResGMCommandSoulstoneLevelupResult { type = type, soulstone_level = stone.level, exp = stone.exp };
@@ -304,7 +296,7 @@ namespace Example
 		{
 			DTSkillInfo info = a.Length == 1 ? GameDataManager.GetClass().GetDTSkillInfo(a[0]) : null;
 			if (info == null) return null;
-			PbufCharacter character = Selected();
+			PbufCharacter character = User.GetSelectedCharacter();
 			PbufSkill skill = new PbufSkill { tid = a[0], type = E_SKILL_TYPE.Active };
 			character.skills.RemoveAll(s => s.tid == skill.tid);
 			character.skills.Add(skill);
@@ -314,7 +306,7 @@ namespace Example
 		static object SetSkillCost(int[] a)
 		{
 			if (a.Length != 1 || Count(a) == null) return null;
-			Selected().skill_cost = a[0];
+			User.GetSelectedCharacter().skill_cost = a[0];
 			return new ResGMCommandSkillResult { skill_cost = a[0] };
 		}
 

@@ -81,6 +81,25 @@ namespace Example
 			return money;
 		}
 
+		/// <summary>The tickets of a type that the account holds, count more (made at 0).</summary>
+		static PbufTicket Ticket(E_TICKET_TYPE type, int count)
+		{
+			PbufTicket ticket = Inven.tickets.Find(t => t.type == type);
+			if (ticket == null) Inven.tickets.Add(ticket = new PbufTicket { type = type });
+			ticket.count += count;
+			return ticket;
+		}
+
+		/// <summary>The consumables of a tid that the account holds, change more (made at 0); a
+		/// copy of them for a reply.</summary>
+		static PbufConsumeItem Consume(int tid, int change)
+		{
+			PbufConsumeItem item = Inven.inven_consume.Find(c => c.tid == tid);
+			if (item == null) Inven.inven_consume.Add(item = new PbufConsumeItem { tid = tid });
+			item.num += change;
+			return new PbufConsumeItem { tid = tid, num = item.num };
+		}
+
 		public static void Serve(GameServer.Server server)
 		{
 			server.Handle("game_ReqPlatformLogin", r => Login((ResPlatformLogin)r.Reply));

@@ -1,5 +1,4 @@
-// The prefabs of the viewers' and test scenes, which those scenes reference: the viewer's character
-// bodies and the card reveals of the lottery tester.
+// The prefabs of the viewers' scenes, which those scenes reference: the viewer's character bodies.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,54 +40,6 @@ namespace Example
 				}
 				return body;
 			});
-		}
-
-		/// <summary>The single card reveal: its card, open and close buttons, and the root the item
-		/// popup goes under.</summary>
-		internal static ShopOneLotteryResult LotteryOne()
-		{
-			return Viewer("ShopOneLotteryResult", () => Scenes.Prefab<ShopOneLotteryResult>("ShopOneLotteryResult", p =>
-			{
-				p.gameObject.SetActive(false);
-				At(p, "UI Root/Camera/ItemInfoPopupRoot");
-				Card(Scenes.Path<LotteryCardObject>(p, "UI Root/Camera/Lottery_Direction_Card_One/one_card_open", x => { }));
-				Scenes.Button(p, "UI Root/Camera/Lottery_Direction_Card_One/btn_open");
-				Scenes.Button(p, "UI Root/Camera/Lottery_Direction_Card_One/btn_close");
-			})).GetComponent<ShopOneLotteryResult>();
-		}
-
-		/// <summary>The eleven card reveal: card_1 to card_11, and its buttons.</summary>
-		internal static ShopElevenLotteryResult LotteryEleven()
-		{
-			return Viewer("ShopElevenLotteryResult", () => Scenes.Prefab<ShopElevenLotteryResult>("ShopElevenLotteryResult", p =>
-			{
-				p.gameObject.SetActive(false);
-				At(p, "UI Root/Camera/ItemInfoPopupRoot");
-				for (int i = 1; i < 12; i++)
-					Card(Scenes.Path<LotteryCardObject>(p, "UI Root/Camera/Lottery_Direction_Card_Eleven/eleven_card_open/card_" + i, x => { }));
-				Scenes.Button(p, "UI Root/Camera/Lottery_Direction_Card_Eleven/btn_open");
-				Scenes.Button(p, "UI Root/Camera/Lottery_Direction_Card_Eleven/btn_close");
-			})).GetComponent<ShopElevenLotteryResult>();
-		}
-
-		/// <summary>A card: its face (name, grade, item slot, back), the six grade effects and its
-		/// open button.</summary>
-		static void Card(LotteryCardObject card)
-		{
-			Scenes.Kids<UILabel>(At(card, "card"), "lbl_itemname", "lbl_grade");
-			Scenes.Path<CItemSlot>(card, "card/item_slot", x => { });
-			Scenes.Path<UISprite>(card, "card/card_back", x => { });
-			for (int i = 1; i <= 6; i++) At(card, "EffectGroup_end/effect" + i);
-			Scenes.Button(card, "btn_open");
-		}
-
-		/// <summary>The object at a path of names under parent, made as needed.</summary>
-		static Transform At(Component parent, string path)
-		{
-			Transform at = parent.transform;
-			foreach (string name in path.Split('/'))
-				at = at.Find(name) ?? Scenes.Child(at, name).transform;
-			return at;
 		}
 	}
 }

@@ -80,23 +80,13 @@ namespace Example
 		/// <summary>A scene's view of the player's character: a view per job, in job order.</summary>
 		static void CharViews(CharViewController c)
 		{
-			c.m_charViews = new CharView[4];
-			for (int job = 0; job < 4; job++)
-			{
-				c.m_charViews[job] = Kid<CharView>(c, "CharView_" + job);
-				c.m_charViews[job].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)job;
-			}
+			c.m_charViews = JobViews(c);
 			c.m_transSelect = Child(c, "m_transSelect").transform;
 		}
 
-		/// <summary>The sub screens' top bar: money, title and the back button.</summary>
 		static void SubTopBar(UIRoot root)
 		{
-			Path<LobbySubTopBarController>(root, "Camera/SubTopBar", bar =>
-			{
-				bar.btn_back = Button(bar, "btn_back");
-				bar.sub_bg = new[] { Child(bar, "sub_bg_0"), Child(bar, "sub_bg_1") };
-			});
+			Path<LobbySubTopBarController>(root, "Camera/SubTopBar", SubTopBar);
 		}
 
 		/// <summary>Where the character stands, and the screen: the pad with its four skill
@@ -175,16 +165,7 @@ namespace Example
 		static void CharSelectViews(CharViewControllerSelect c)
 		{
 			CharView[][] sets = new CharView[4][];
-			for (int set = 0; set < 4; set++)
-			{
-				sets[set] = new CharView[4];
-				Transform parent = Child(c, "CharViews_" + set).transform;
-				for (int job = 0; job < 4; job++)
-				{
-					sets[set][job] = Child(parent, "CharView_" + job).AddComponent<CharView>();
-					sets[set][job].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)job;
-				}
-			}
+			for (int set = 0; set < 4; set++) sets[set] = JobViews(Child(c, "CharViews_" + set).transform);
 			c.m_charViews_0 = sets[0];
 			c.m_charViews_1 = sets[1];
 			c.m_charViews_2 = sets[2];

@@ -47,8 +47,8 @@ namespace Example
 				Root<UIAtlasManager>("UIAtlasManager", AtlasSlots);
 				Root<ShopLotteryUITester>("ShopLotteryUITester", t =>
 				{
-					t.onePrefab = Prefabs.LotteryOne();
-					t.elevenPrefab = Prefabs.LotteryEleven();
+					t.onePrefab = (ShopOneLotteryResult)Resources.Load("UI/Shop/ShopOneLotteryResult", typeof(ShopOneLotteryResult));
+					t.elevenPrefab = (ShopElevenLotteryResult)Resources.Load("UI/Shop/ShopElevenLotteryResult", typeof(ShopElevenLotteryResult));
 					t.IntroDirectionObject = Child(t, "IntroDirectionObject");
 					Kid<Animator>(t.IntroDirectionObject.transform, "Get_itemBox");
 					t.IntroDirectionObject.SetActive(false);

@@ -227,6 +227,26 @@ namespace Example
 			});
 		}
 
+		/// <summary>The sub screens' top bar: money, title and the back button (its labels are
+		/// its fields' children).</summary>
+		internal static void SubTopBar(LobbySubTopBarController bar)
+		{
+			bar.btn_back = Button(bar, "btn_back");
+			bar.sub_bg = new[] { Child(bar, "sub_bg_0"), Child(bar, "sub_bg_1") };
+		}
+
+		/// <summary>A character view per job, in job order, under parent.</summary>
+		internal static CharView[] JobViews(Component parent)
+		{
+			CharView[] views = new CharView[4];
+			for (int job = 0; job < views.Length; job++)
+			{
+				views[job] = Kid<CharView>(parent, "CharView_" + job);
+				views[job].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)job;
+			}
+			return views;
+		}
+
 		internal static GameObject Child(Component parent, string name)
 		{
 			GameObject go = new GameObject(name);

@@ -145,14 +145,6 @@ public class BattleTests
 		Assert.Equal((int)CHARACTER_LAYER.MONSTER, again.layer);
 	}
 
-	static void OpenScreen(string menu)
-	{
-		Play.Click("btn_all_menu");
-		EngineLoop.Frame();
-		Play.Click("btn_menu_" + menu);
-		EngineLoop.Frames(10);
-	}
-
 	/// <summary>The battle's result popup's ok, then the town again.</summary>
 	static void BackToTown(string ok)
 	{
@@ -167,7 +159,7 @@ public class BattleTests
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			OpenScreen("SINSU_BATTLE");
+			Play.Open("SINSU_BATTLE");
 			Play.Click("slot_SHOUT/btn_ready");
 			Play.Click("btn_stage_1");
 			StartStage();
@@ -178,7 +170,7 @@ public class BattleTests
 			Assert.Equal(1, mine.GetSoulStone(the_nine_define.E_SOULSTONE_TYPE.SHOUT).level);
 
 			// The worn weapon's info, its blessing button, the slot's equip button.
-			OpenScreen("INVEN");
+			Play.Open("INVEN");
 			Play.Click("equip_slot_1");
 			EngineLoop.Frames(5);
 			Play.Click("btn_blessing");
@@ -368,7 +360,7 @@ public class BattleTests
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			OpenScreen("FRIEND_RAID");
+			Play.Open("FRIEND_RAID");
 			Play.Click("dungeon_2/btn_enter");
 			EngineLoop.Frames(5);
 			Play.Click("InfoDungeon/btn_start");
@@ -413,7 +405,7 @@ public class BattleTests
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			OpenScreen("DEFENSE_STAGE");
+			Play.Open("DEFENSE_STAGE");
 			foreach (string flag in new[] { "spr_flag_0", "spr_flag_1" })
 			{
 				Hold(flag, 0f, 0f);

@@ -31,6 +31,22 @@ public static class Play
 		Example.Program.Click(go);
 	}
 
+	/// <summary>Text typed into the input of that name, as the example delivers it.</summary>
+	public static void Type(string name, string text)
+	{
+		GameObject.Find(name).SendMessage("OnInput", text, SendMessageOptions.DontRequireReceiver);
+		EngineLoop.Frame();
+	}
+
+	/// <summary>A Lobby screen opened from the all-menu by its E_LOBBY_UI_SUB_TYPE name.</summary>
+	public static void Open(string screen)
+	{
+		Click("btn_all_menu");
+		EngineLoop.Frame();
+		Click("btn_menu_" + screen);
+		EngineLoop.Frames(10);
+	}
+
 	public static void Until(Func<bool> condition, int maxFrames)
 	{
 		for (int i = 0; i < maxFrames && !condition(); i++) EngineLoop.Frame();

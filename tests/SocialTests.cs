@@ -6,18 +6,6 @@ using Xunit;
 /// <summary>The Lobby's friends, guild, chat and mail screens, played from the login.</summary>
 public class SocialTests
 {
-	static void Open(string screen)
-	{
-		Play.Click("btn_all_menu");
-		Play.Click("btn_menu_" + screen);
-		EngineLoop.Frames(10);
-	}
-
-	static void Type(string input, string text)
-	{
-		GameObject.Find(input).SendMessage("OnInput", text, SendMessageOptions.DontRequireReceiver);
-	}
-
 	static void Click(string name, int n = 0)
 	{
 		Play.Click(name, n);
@@ -30,9 +18,9 @@ public class SocialTests
 	static void CreateGuild(string name)
 	{
 		LoginTests.Login();
-		Open("GUILD");
+		Play.Open("GUILD");
 		Click("btn_create_guild");
-		Type("input_guild_name", name);
+		Play.Type("input_guild_name", name);
 		Click("Common/btn_create");
 		EngineLoop.Frames(5);
 	}
@@ -45,7 +33,7 @@ public class SocialTests
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			Open("FRIEND");
+			Play.Open("FRIEND");
 			Click("btn_accept", 2);
 			Click("btn_remove", 3);
 			Click("btn_yes");
@@ -65,10 +53,10 @@ public class SocialTests
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			Open("FRIEND");
+			Play.Open("FRIEND");
 			Click("tab_recommend");
 			Click("btn_search");
-			Type("m_inputSearch", "Hero");
+			Play.Type("m_inputSearch", "Hero");
 			Click("btn_search");
 		});
 
@@ -81,7 +69,7 @@ public class SocialTests
 	public void AFriendsInfoShowsTheirCharacterAndEquipment()
 	{
 		LoginTests.Login();
-		Open("FRIEND");
+		Play.Open("FRIEND");
 		Click("btn_info", 2);
 		EngineLoop.Frames(5);
 
@@ -103,7 +91,7 @@ public class SocialTests
 			Click("btn_yes");
 			Click("tab_manage");
 			Click("btn_change_name");
-			Type("input_guild_name", "Lions");
+			Play.Type("input_guild_name", "Lions");
 			Click("btn_change");
 		});
 
@@ -146,7 +134,7 @@ public class SocialTests
 			Click("btn_ok");
 			Click("tab_manage");
 			Click("btn_change_notice");
-			Type("input_guild_name", "Hi all");
+			Play.Type("input_guild_name", "Hi all");
 			Click("btn_change");
 		});
 
@@ -164,9 +152,9 @@ public class SocialTests
 			Click("btn_back");
 			Click("btn_show_main_chat");
 			Click("tab_guild");
-			Type("chat_input", "   ");
+			Play.Type("chat_input", "   ");
 			Click("btn_send");
-			Type("chat_input", "hello guild");
+			Play.Type("chat_input", "hello guild");
 			Click("btn_send");
 			EngineLoop.Frames(5);
 		});
@@ -180,7 +168,7 @@ public class SocialTests
 	public void MailGivesOneAttachmentThenAllTheOthersItCanTake()
 	{
 		LoginTests.Login();
-		Open("POST_BOX");
+		Play.Open("POST_BOX");
 		int gold = Game.GetMoney(E_MONEY_TYPE.GOLD);
 		int stones = Game.NetUserInfoMine.Inven.GetConsumeItemCount(20001);
 		Click("btn_accept", 1);

@@ -18,12 +18,6 @@ public class TitleTests
 		return title;
 	}
 
-	static void Type(string name, string text)
-	{
-		GameObject.Find(name).SendMessage("OnInput", text, SendMessageOptions.DontRequireReceiver);
-		EngineLoop.Frame();
-	}
-
 	/// <summary>The second server picked, the login leaves its guest (no nickname yet) at the
 	/// title: the logout shows the user ID panel.</summary>
 	static TitleSceneUIManager LoggedOutOnTheNewServer()
@@ -47,12 +41,12 @@ public class TitleTests
 		Play.Start("Logo");
 		TitleSceneUIManager title = LoggedOutOnTheNewServer();
 
-		Type("m_inputUserID", "nobody");
+		Play.Type("m_inputUserID", "nobody");
 		Play.Click("m_btnLogin");
 		Play.Until(() => title.m_panel_createAccount.gameObject.activeSelf, 30);
 		Assert.Equal("There is no account with this ID.", Object.FindObjectOfType<OKPopup>().lbl_msg.text);
 
-		Type("m_inputUserID", "player");
+		Play.Type("m_inputUserID", "player");
 		Play.Click("m_btnLogin");
 		Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY, 300);
 		Assert.Equal("player", MainGameManager.GetClass().NetUserInfoMine.User.name);
@@ -68,17 +62,17 @@ public class TitleTests
 		EngineLoop.Frame();
 		Assert.True(title.m_panel_createAccount.gameObject.activeSelf);
 
-		Type("m_inputUserID", "player");
+		Play.Type("m_inputUserID", "player");
 		Play.Click("m_btnCreateAccount");
-		Type("m_inputNickname", "Other");
+		Play.Type("m_inputNickname", "Other");
 		Play.Click("m_btnSetNIckname");
 		Play.Until(() => title.m_panel_createAccount.gameObject.activeSelf, 30);
 		Assert.Equal("This ID is already taken.", Object.FindObjectOfType<OKPopup>().lbl_msg.text);
 		Assert.Equal("", title.m_inputUserID.value);
 
-		Type("m_inputUserID", "newbie");
+		Play.Type("m_inputUserID", "newbie");
 		Play.Click("m_btnCreateAccount");
-		Type("m_inputNickname", "Newbie");
+		Play.Type("m_inputNickname", "Newbie");
 		Play.Click("m_btnSetNIckname");
 		Play.Until(() => MainGameManager.GetClass().m_bFirstConnecting, 60);
 		Assert.Equal("newbie", MainGameManager.GetClass().NetUserInfoMine.User.name);
@@ -99,8 +93,8 @@ public class TitleTests
 
 	static void Cheat(string type, string input)
 	{
-		Type("cheat_type_list", type);
-		Type("command_input", input);
+		Play.Type("cheat_type_list", type);
+		Play.Type("command_input", input);
 		Play.Click("btn_send");
 		EngineLoop.Frames(5);
 	}
@@ -243,7 +237,7 @@ public class TitleTests
 			Play.Start("Logo");
 			PlayerPrefs.file = file;
 			LoggedOutOnTheNewServer();
-			Type("m_inputUserID", "player");
+			Play.Type("m_inputUserID", "player");
 			Play.Click("m_btnLogin");
 			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY, 300);
 			Play.Click("btn_all_menu");

@@ -220,15 +220,7 @@ namespace Example
 		/// <summary>A character view with a model place per job, in job order.</summary>
 		static CharViewController CharViews(Component parent, string path)
 		{
-			return Path<CharViewController>(parent, path, v =>
-			{
-				v.m_charViews = new CharView[4];
-				for (int j = 0; j < v.m_charViews.Length; j++)
-				{
-					v.m_charViews[j] = Kid<CharView>(v, "char_" + j);
-					v.m_charViews[j].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)j;
-				}
-			});
+			return Path<CharViewController>(parent, path, v => v.m_charViews = JobViews(v));
 		}
 
 		/// <summary>A reward icon: its icon (on the goods atlas), grade marks and labels.</summary>

@@ -19,12 +19,7 @@ namespace Example
 		static void CharViewForInven(CharViewController v)
 		{
 			v.gameObject.SetActive(false);
-			v.m_charViews = new CharView[4];
-			for (int i = 0; i < v.m_charViews.Length; i++)
-			{
-				v.m_charViews[i] = Kid<CharView>(v, "char_view_" + i);
-				v.m_charViews[i].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)i;
-			}
+			v.m_charViews = JobViews(v);
 		}
 
 		/// <summary>The equipment screen: the worn slots with the stats, the list (a tab and a list per

@@ -116,13 +116,8 @@ namespace Example
 			{
 				Hide(v);
 				v.m_isFriendInfoMode = true;
-				v.m_charViews = new CharView[4];
-				for (int i = 0; i < v.m_charViews.Length; i++)
-				{
-					v.m_charViews[i] = Kid<CharView>(v, "char_view_" + i);
-					v.m_charViews[i].m_charJobType = (the_nine_define.E_CHAR_JOB_TYPE)i;
-					v.m_charViews[i].gameObject.SetActive(false);
-				}
+				v.m_charViews = JobViews(v);
+				foreach (CharView view in v.m_charViews) view.gameObject.SetActive(false);
 			});
 		}
 

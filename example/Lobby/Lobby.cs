@@ -32,12 +32,7 @@ namespace Example
 			m.m_lobbySubTobBarController = Path<LobbySubTopBarController>(m, Cam + "SubTopBar", bar =>
 			{
 				bar.gameObject.SetActive(false);
-				bar.lbl_gold = Kid<UILabel>(bar, "lbl_gold");
-				bar.lbl_crystal = Kid<UILabel>(bar, "lbl_crystal");
-				bar.obj_newItem = Child(bar, "obj_newItem");
-				bar.lbl_title = Kid<UILabel>(bar, "lbl_title");
-				bar.btn_back = Button(bar, "btn_back");
-				bar.sub_bg = new[] { Child(bar, "sub_bg_0"), Child(bar, "sub_bg_1") };
+				SubTopBar(bar);
 			});
 			m.m_lobbyAllMenuPopup = Path<LobbyAllMenuPopup>(m, Cam + "AllMenuPopup", menu =>
 			{
