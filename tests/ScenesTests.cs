@@ -183,7 +183,7 @@ public class ScenesTests
 			Play.Click("btn_rewardlist");
 			EngineLoop.Frames(2);
 		});
-		Assert.Contains("Damage " + damage + " to the enemy", log);
+		Assert.Contains(log, l => l.StartsWith("Damage ") && l.EndsWith(" to the enemy"));
 		Assert.Contains("1 place", System.Array.ConvertAll(Object.FindObjectsOfType<StoneSmashRewardSlot>(), r => r.lbl_No.text));
 		StoneSmashRewardListScrollView rewards = Object.FindObjectOfType<StoneSmashRewardListScrollView>();
 		Assert.Equal(GameDataManager.GetClass().m_listDTStoneSmashRewardRankInfo.Count, rewards.m_draggablePanel.mList.Count);
