@@ -39,8 +39,9 @@ namespace Example
 			for (int i = 1; i <= 9; i++)
 			{
 				string name = "monster_0" + i;
-				Add("Monster/" + name, () => Monster(name));
+				Add("Monster/" + name, () => Monster(name, true));
 			}
+			Add("Monster/defense_target", () => Monster("defense_target", false));
 			Add("Object/treasure_box", () => Scenes.Prefab<TreasureBox>("treasure_box", box =>
 			{
 				box.gameObject.AddComponent<CAniMotionCtrl>();
@@ -130,13 +131,15 @@ namespace Example
 			}, false);
 		}
 
-		/// <summary>A monster's body: as a character's, with its model, bones and AI on it; its
-		/// skills' motions in table order; its motions on the monster layer.</summary>
-		static GameObject Monster(string name)
+		/// <summary>A monster's body (the defended target's too, whose gauge is the battle UI's): as a
+		/// character's, with its HP gauge, model, bones and AI on it; its skills' motions in table
+		/// order; its motions on the monster layer.</summary>
+		static GameObject Monster(string name, bool bGauge)
 		{
 			return Scenes.Prefab<CAniMotionCtrl>(name, ctrl =>
 			{
 				Character(ctrl);
+				if (bGauge) Scenes.Kid<UISprite>(Scenes.Kid<GauageCtrl>(ctrl, "hp_gauge"), "spr_fill");
 				GameObject model = Scenes.Child(ctrl, "model");
 				Animation ani = model.AddComponent<Animation>();
 				Bones(model.AddComponent<BoneLinks>());

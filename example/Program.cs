@@ -162,6 +162,12 @@ namespace Example
 						List<string> texts = new List<string>();
 						foreach (UILabel label in shown.GetComponentsInChildren<UILabel>())
 							if (!string.IsNullOrEmpty(label.text)) texts.Add(label.name + ": " + label.text);
+						// A gauge's fill (its own sprite or its last one below it, as GauageCtrl takes it).
+						foreach (GauageCtrl gauge in shown.GetComponentsInChildren<GauageCtrl>())
+						{
+							UISprite[] fills = gauge.GetComponentsInChildren<UISprite>(true);
+							if (fills.Length > 0) texts.Add(gauge.name + ": " + Mathf.RoundToInt((gauge.GetComponent<UISprite>() ?? fills[fills.Length - 1]).fillAmount * 100) + "%");
+						}
 						foreach (Animation ani in shown.GetComponentsInChildren<Animation>())
 							foreach (AnimationState state in ani)
 								if (state.enabled) texts.Add(ani.transform.parent.name + "/" + ani.name + " plays " + state.name);

@@ -37,6 +37,9 @@ namespace Example
 		static void Areas(BattleAreaManager m)
 		{
 			m.m_transformStart = Child(m, "StartPos").transform;
+			// Where the defense modes' defended target stands, in the first area.
+			m.m_transformDefenseTargetPoint = Child(m, "DefenseTargetPoint").transform;
+			m.m_transformDefenseTargetPoint.position = new Vector3(0f, 0f, 4f);
 			RealTimePvpStart(m);
 			// The open field's gate to its first warp stage, past the last area.
 			OpenFieldGate gate = Kid<OpenFieldGate>(m, "OpenFieldGate_0");
@@ -78,7 +81,8 @@ namespace Example
 		}
 
 		/// <summary>The battle UI: the party's HP bars, the joypad with its skill buttons, the auto
-		/// battle buttons; the result, retry and quest talk popups (hidden).</summary>
+		/// battle buttons; the result, retry and quest talk popups and the defended target's gauges
+		/// (hidden).</summary>
 		static void BattleUI(BattleSceneUIManager m)
 		{
 			m.m_objBaseUI = Child(m, "BaseUI");
@@ -123,6 +127,24 @@ namespace Example
 				raid.m_objReward = Child(raid, "Reward");
 				raid.m_objReward.SetActive(false);
 				raid.m_rewardIcon = Path<ItemIcon>(raid.m_objReward.transform, "reward_icon", ItemIconKids);
+			});
+			// The defended target's gauges (hidden until it stands): the town defense's, and the
+			// event defenses' with their result panel.
+			m.m_defenseTargetGauageCtrl = Path<GauageCtrl>(m, "DefenseTargetGauge", g =>
+			{
+				Kid<UISprite>(g, "spr_fill");
+				g.gameObject.SetActive(false);
+			});
+			m.m_eventDefenseUI = Path<EventDefenseUI>(m, "EventDefenseUI", ui =>
+			{
+				ui.m_objResult = Child(ui, "Result");
+				ui.m_objWin = Child(ui.m_objResult.transform, "win");
+				ui.m_objLose = Child(ui.m_objResult.transform, "lose");
+				ui.m_lblTime = Kid<UILabel>(ui.m_objResult.transform, "lbl_time");
+				ui.m_btnOk = Button(ui.m_objResult.transform, "btn_ok");
+				ui.m_objResult.SetActive(false);
+				Kid<UISprite>(ui, "spr_fill");
+				ui.gameObject.SetActive(false);
 			});
 			RealTimePvpUI(m);
 		}

@@ -14,8 +14,8 @@ using UnityEngine;
 ///   position m_posBuffer.
 /// - OPEN_FIELD_OTHER_USER_BATTLE: fights enemies within m_fChaseRange until it has killed a random
 ///   m_nKillCountStart..m_nKillCountEnd of them.
-/// - FOLLOW_TARGET, WORLD_RAID_OTHER: chase and fight without end (the world raid fighter goes for
-///   the boss).
+/// - FOLLOW_TARGET: walks after the player's character without end (the moving defense's target).
+/// - WORLD_RAID_OTHER: chases and fights without end, going for the boss.
 /// With m_bCheckChaseArea, enemies count only within m_fChaseRange, and with none left the fighter
 /// waits m_fMaxStayTime and walks back toward a point within m_fMoveRange of m_posBuffer.
 /// </summary>
@@ -26,6 +26,7 @@ public class AiSubInfo
 	const float k_fBaseAtkRange = 2.0f;			// 스킬 거리가 없을 때 공격 거리
 	const float k_fSkillDelayMoveRange = 3.0f;	// 스킬 딜레이 중 이동 범위
 	const float k_fRepathTime = 0.5f;			// 추격 경로 갱신 간격
+	const float k_fFollowDistance = 3.0f;		// 따라가기 시작 거리
 
 	public E_AI_TYPE			m_aiType = E_AI_TYPE.STAY;
 	public bool					m_bLoopStart = false;		// 반복 시작 위치
@@ -158,10 +159,27 @@ public class AiSubInfo
 			break;
 
 		case E_AI_TYPE.FOLLOW_TARGET:
+			ProcFollow();
+			break;
+
 		case E_AI_TYPE.WORLD_RAID_OTHER:
 			ProcBattle(GetReadySkillSlot(), false);
 			break;
 		}
+	}
+
+	/// <summary>
+	/// Walks after the player's character once it is farther than k_fFollowDistance; the walk ends
+	/// close to it (Character.RunTargetMove).
+	/// </summary>
+	void ProcFollow()
+	{
+		Character charLeader = CharacterManager.GetClass() != null ? CharacterManager.GetClass().m_NowSelectChar : null;
+		if (CharacterManager.CheckTargetable(charLeader) == false || m_charOwner.m_nowCharMotionState == E_CHAR_MOTION_STATE.RUN)
+			return;
+
+		if (GetFlatDistance(m_charOwner.m_transform.position, charLeader.transform.position) > k_fFollowDistance)
+			m_charOwner.RunTargetMove(charLeader.gameObject, string.Empty, k_fArriveDistance);
 	}
 
 	/// <summary>
@@ -298,6 +316,10 @@ public class AiSubInfo
 
 		if (CheckTarget(m_charOwner.m_objTarget))
 			return m_charOwner.m_objTarget;
+
+		// A defense mode's attacker goes for the defended target first (Character.m_bNeedSetFirstTarget).
+		if (m_charOwner.m_bNeedSetFirstTarget && CheckTarget(CharacterManager.GetClass().GetDefenseTarget()))
+			return CharacterManager.GetClass().GetDefenseTarget();
 
 		List<Character> listTarget = CharacterManager.GetClass().GetOpponents(m_charOwner);
 

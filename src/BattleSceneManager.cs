@@ -119,6 +119,14 @@ public class BattleSceneManager : MonoBehaviour
 				{
 					CreatePartyAiChars(MainGameManager.GetClass().GetDefensePartyUserInfos());
 				}
+
+				// The defense modes' defended target stands at its point.
+				int nDefenseTargetTid = GetDefenseTargetMonsterTid();
+				if (nDefenseTargetTid != 0)
+				{
+					GameObject objTarget = null;
+					CharacterManager.GetClass().CreateDefenseTarget(nDefenseTargetTid, BattleAreaManager.GetClass().m_transformDefenseTargetPoint, out objTarget);
+				}
 			}
 
 			BattleAreaManager.GetClass().StartCheckArea();
@@ -182,6 +190,32 @@ public class BattleSceneManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The defended target's monster of the stage played in a defense mode; 0 in the other modes.
+	/// </summary>
+	int GetDefenseTargetMonsterTid()
+	{
+		MainGameManager main = MainGameManager.GetClass();
+
+		if (m_battleModeType == E_BATTLE_MODE_TYPE.DEFENSE_STAGE)
+		{
+			DTDefenseStageInfo dtStage = GameDataManager.GetClass().GetDTDefenseStageInfo(main.m_townInfo.town_tid, main.m_eNowSelectDefenseLevel);
+			return dtStage != null ? dtStage.nDefenseTargetMonsterTid : 0;
+		}
+		else if (m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE)
+		{
+			DTStageEventDefenceInfo dtStage = GameDataManager.GetClass().GetDTStageEventDefenceInfo(main.m_nNowSelectEventDefenseStageTid);
+			return dtStage != null ? dtStage.nDefenseTargetMonsterTid : 0;
+		}
+		else if (m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE)
+		{
+			DTStageEventEscortInfo dtStage = GameDataManager.GetClass().GetDTStageEventEscortInfo(main.m_nNowSelectEventDefenseMovingStageTid);
+			return dtStage != null ? dtStage.nDefenseTargetMonsterTid : 0;
+		}
+
+		return 0;
+	}
+
+	/// <summary>
 	/// The play time that the wave end reads counts here, and the world raid damage is reported.
 	/// </summary>
 	void Update()
@@ -210,10 +244,11 @@ public class BattleSceneManager : MonoBehaviour
 
 	/// <summary>
 	/// The play time runs from the first PLAY and stops at the end of the battle (WIN, DIE, DRAW,
-	/// RESULT). A won raid shows its result.
+	/// RESULT). A won raid and a lost defense show their result.
 	/// </summary>
 	public void SetBattleState(E_BATTLE_STATE state)
 	{
+		bool bNowLost = (state == E_BATTLE_STATE.DIE && m_battleState != E_BATTLE_STATE.DIE);
 		m_battleState = state;
 
 		switch (state)
@@ -238,6 +273,15 @@ public class BattleSceneManager : MonoBehaviour
 			BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_raidBattleUIController != null)
 		{
 			BattleSceneUIManager.GetClass().m_raidBattleUIController.ShowResult();
+		}
+
+		// A lost defense shows its result: the town defense's popup, the event defenses' panel.
+		if (bNowLost && BattleSceneUIManager.GetClass() != null)
+		{
+			if (m_battleModeType == E_BATTLE_MODE_TYPE.DEFENSE_STAGE)
+				BattleSceneUIManager.GetClass().m_defenseResult.Show(false);
+			else if (m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE || m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE)
+				BattleSceneUIManager.GetClass().m_eventDefenseUI.ResultState(E_BATTLE_STATE.DIE, 0.0f);
 		}
 	}
 

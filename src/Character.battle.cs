@@ -480,14 +480,20 @@ public partial class Character : MonoBehaviour
     }
 
     /// <summary>
-    /// The opponent the skill should aim at: the nearest one that can be aimed at; null when none
-    /// is left.
+    /// The opponent the skill should aim at: a defense mode's attacker's first target is the
+    /// defended target (m_bNeedSetFirstTarget); else the nearest one that can be aimed at; null when
+    /// none is left.
     /// </summary>
     public Character FindTargetForSkill(CharStatusSkillInfo skillInfo)
     {
         if (CharacterManager.GetClass() == null)
         {
             return null;
+        }
+
+        if (m_bNeedSetFirstTarget && CharacterManager.GetClass().GetDefenseTarget() != null)
+        {
+            return CharacterManager.GetClass().GetDefenseTarget();
         }
 
         List<Character> listOpponent = CharacterManager.GetClass().GetOpponents(this);

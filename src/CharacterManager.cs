@@ -110,6 +110,15 @@ public class CharacterManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The defense modes' defended target: a monster of the table on the player's side, at its
+	/// point. objTarget is null when the table or its resource is missing.
+	/// </summary>
+	public void CreateDefenseTarget(int nMobUid, Transform trans, out GameObject objTarget)
+	{
+		objTarget = MakeMonster(nMobUid, trans, false, E_CHAR_TYPE.DEFENSE_TARGET);
+	}
+
+	/// <summary>
 	/// Same as CreateMonster, spread over frames: the monster is made on the next frame and handed
 	/// to funcComplete with its wave entry. Nothing is handed over when it could not be made.
 	/// </summary>
@@ -186,7 +195,7 @@ public class CharacterManager : MonoBehaviour
 		return objChar;
 	}
 
-	GameObject MakeMonster(int nMobUid, Transform trans, bool bFieldBoss)
+	GameObject MakeMonster(int nMobUid, Transform trans, bool bFieldBoss, E_CHAR_TYPE charType = E_CHAR_TYPE.MONSTER)
 	{
 		DTMonsterInfo dtMobInfo = GameDataManager.GetClass().GetDTMonsterInfo(nMobUid);
 		if (dtMobInfo == null)
@@ -223,7 +232,7 @@ public class CharacterManager : MonoBehaviour
 
 		m_nNextMonsterUid++;
 
-		character.m_charType = E_CHAR_TYPE.MONSTER;
+		character.m_charType = charType;
 		character.m_uId = m_nNextMonsterUid;
 		character.m_nCharListIndex = 0;
 		character.m_bFieldBoss = bFieldBoss;
@@ -241,7 +250,7 @@ public class CharacterManager : MonoBehaviour
 		else
 			character.SetMotionState(E_CHAR_MOTION_STATE.IDEL, true, true);
 
-		AddChar(character, true);
+		AddChar(character, charType == E_CHAR_TYPE.MONSTER);
 
 		return objMob;
 	}
@@ -334,6 +343,20 @@ public class CharacterManager : MonoBehaviour
 
 			if (enemy != null && enemy.m_bBoss && enemy.m_bMaster == false)
 				return enemy;
+		}
+
+		return null;
+	}
+
+	/// <summary>
+	/// The living defended target of the defense modes, or null.
+	/// </summary>
+	public Character GetDefenseTarget()
+	{
+		for (int i = 0; i < m_listPartyChars.Count; ++i)
+		{
+			if (m_listPartyChars[i] != null && m_listPartyChars[i].m_charType == E_CHAR_TYPE.DEFENSE_TARGET && CheckTargetable(m_listPartyChars[i]))
+				return m_listPartyChars[i];
 		}
 
 		return null;

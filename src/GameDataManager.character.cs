@@ -361,7 +361,7 @@ public partial class GameDataManager : MonoBehaviour
 
 	#region DTStageEventDefenceInfo
 	/// <summary>
-	/// 2 columns: stage tid, raid wave group tid.
+	/// 3 columns: stage tid, raid wave group tid, defended target's monster tid.
 	/// </summary>
 	public void ParserDTStageEventDefenceInfo(object obj)
 	{
@@ -372,6 +372,7 @@ public partial class GameDataManager : MonoBehaviour
 			int index = 0;
 			newInfo._nTid = Value.GetInt(ref vecText[index++], false);
 			newInfo._nRaidBattleWaveTid = Value.GetInt(ref vecText[index++], true);
+			newInfo._nDefenseTargetMonsterTid = Value.GetInt(ref vecText[index++], true);
 
 			m_listDTStageEventDefenceInfo.Add(newInfo._nTid, newInfo);
 		}
@@ -387,7 +388,7 @@ public partial class GameDataManager : MonoBehaviour
 
 	#region DTStageEventEscortInfo
 	/// <summary>
-	/// 2 columns: stage tid, raid wave group tid.
+	/// 3 columns: stage tid, raid wave group tid, defended target's monster tid.
 	/// </summary>
 	public void ParserDTStageEventEscortInfo(object obj)
 	{
@@ -398,6 +399,7 @@ public partial class GameDataManager : MonoBehaviour
 			int index = 0;
 			newInfo._nTid = Value.GetInt(ref vecText[index++], false);
 			newInfo._nRaidBattleWaveTid = Value.GetInt(ref vecText[index++], true);
+			newInfo._nDefenseTargetMonsterTid = Value.GetInt(ref vecText[index++], true);
 
 			m_listDTStageEventEscortInfo.Add(newInfo._nTid, newInfo);
 		}

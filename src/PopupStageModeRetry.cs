@@ -393,6 +393,11 @@ public class PopupStageModeRetry : MonoBehaviour
 			BattleSceneManager.GetClass().SendAttackWorldBoss(false);
 			Singleton<IFunNetworkManager>.Instance.RequestLeaveWorldBoss();
 		}
+		else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE ||
+			BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE)
+		{
+			BattleSceneUIManager.GetClass().m_eventDefenseUI.ResultState(E_BATTLE_STATE.DIE, 0.0f);
+		}
 		// The falling character is destroyed after the leave or result request is sent, whatever
 		// the mode.
 		if (CharacterManager.GetClass() != null)

@@ -427,6 +427,37 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TheTownDefensesTargetStandsOnItsGaugeAndItsFallLosesTheDefense()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			Play.Open("DEFENSE_STAGE");
+			foreach (string flag in new[] { "spr_flag_0", "spr_flag_1" })
+			{
+				Hold(flag, 0f, 0f);
+				Release(flag);
+			}
+			Play.Click("level_2/btn_icon");
+			Play.Click("ReadyForBattle/btn_start");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Play.Click("btn_auto_off");
+			Character target = CharacterManager.GetClass().GetDefenseTarget();
+			DTDefenseStageInfo stage = GameDataManager.GetClass().GetDTDefenseStageInfo(1, (the_nine_define.E_DEFENSE_STAGE_LEVEL)3);
+			Assert.Equal(stage.nDefenseTargetMonsterTid, target.m_charStatus.m_dtMonsterInfo.nTid);
+			Assert.True(BattleSceneUIManager.GetClass().m_defenseTargetGauageCtrl.gameObject.activeInHierarchy);
+
+			Play.Until(() => GameObject.Find("m_defenseResult/btn_ok") != null, 1500);
+			Assert.Equal(0, target.m_charStatus.m_lNowHp);
+			Assert.Equal(E_BATTLE_STATE.DIE, BattleSceneManager.GetClass().m_battleState);
+			Assert.Equal("Defeat", GameObject.Find("m_defenseResult/lbl_result").GetComponent<UILabel>().text);
+			BackToTown("m_defenseResult/btn_ok");
+		});
+
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
 	public void AMonstersFireOrThunderHitHurtsAsMuchAsItsPlainHitAgainstNoResistance()
 	{
 		LoginTests.Login();

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's navigation (NavMeshAgent, NavMeshPath; the code names them in
 // UnityEngine). There is no baked mesh: the whole world is walkable, a path is the straight line to
 // the destination, and an enabled agent on an active object moves its transform along it at its
-// speed each frame (after Update), facing the way it goes, until it is within stoppingDistance.
+// speed each frame (after Update and the coroutines), facing the way it goes, until it is within
+// stoppingDistance.
 using System;
 using System.Collections.Generic;
 
@@ -23,7 +24,7 @@ namespace UnityEngine
 
 		/// <summary>The agents that have been given a path, moved by the frame.</summary>
 		static readonly List<NavMeshAgent> s_agents = new List<NavMeshAgent>();
-		static NavMeshAgent() { EngineLoop.EngineUpdate += MoveAgents; }
+		static NavMeshAgent() { EngineLoop.AIUpdate += MoveAgents; }
 
 		/// <summary>Placed on the mesh: the whole world is walkable, so any active, enabled agent.</summary>
 		public bool isOnNavMesh { get { return enabled && !m_destroyed && gameObject.activeInHierarchy; } }

@@ -23,9 +23,12 @@ namespace UnityEngine
 
 		class InvokeCall { public MonoBehaviour owner; public string method; public float at, repeat; }
 
-		/// <summary>The engine's own per-frame work on its components (navigation agents moving,
-		/// trigger messages between colliders), run after Update.</summary>
+		/// <summary>The engine's own per-frame work on its components (trigger messages between
+		/// colliders), run after Update.</summary>
 		internal static event Action EngineUpdate;
+		/// <summary>Navigation agents moving: after Update, Invoke and the coroutines, before
+		/// LateUpdate, as the engine's own frame runs them.</summary>
+		internal static event Action AIUpdate;
 
 		internal static void Register(GameObject go)
 		{
@@ -178,6 +181,7 @@ namespace UnityEngine
 				if (!call.owner.m_destroyed && call.owner.isActiveAndEnabled) Call(call.owner, call.method, null, false);
 			}
 			ResumeCoroutines();
+			if (AIUpdate != null) AIUpdate();
 			Broadcast("LateUpdate");
 			Broadcast("OnGUI");
 			foreach (KeyValuePair<Object, float> d in s_toDestroy.ToArray())
