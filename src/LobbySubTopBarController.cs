@@ -88,12 +88,21 @@ public class LobbySubTopBarController : LobbySubBaseTopBarController
 	/// scene change; a sub view named by default_ui_sub_type (blessing, skill book, a guild
 	/// member's info) closes back to the screen it was opened over; in the lobby every other sub
 	/// screen returns to the base view; from a scene's main view the player returns to the town.
+	/// The skill screen with a changed preset asks to save it first (CancelButtonPressed).
 	/// </summary>
 	public void OnBtnBack()
 	{
 		if (SkillViewSceneManager.GetClass() != null)
 		{
 			SkillViewSceneManager.GetClass().uiController.SceneChangeAction();
+			return;
+		}
+
+		// Unchanged, CancelButtonPressed comes back here.
+		LobbySkillController skill = LobbySkillController.GetClass();
+		if (skill != null && skill.gameObject.activeInHierarchy && skill.ExistChangePreset())
+		{
+			skill.CancelButtonPressed();
 			return;
 		}
 

@@ -48,6 +48,10 @@ public class SkillsTests
 		{
 			LoginTests.Login();
 			Open(E_LOBBY_UI_SUB_TYPE.SKILL);
+			// A changed preset, back, and no: the town, and the preset as it was.
+			Tap("slot_1/btn_clear_slot", "btn_back", "btn_no");
+			Assert.Equal(E_LOBBY_UI_SUB_TYPE.BASE, LobbySceneUIManager.GetClass().m_nowSelectUISubType);
+			Open(E_LOBBY_UI_SUB_TYPE.SKILL);
 			Assert.Equal("6/8", Text("lbl_total_cost"));
 			Tap("tab_pvp");
 			Assert.Equal("3/8", Text("lbl_total_cost"));
