@@ -588,12 +588,13 @@ public class LobbySceneUIManager : MonoBehaviour
 
     void InitData()
     {
-        // The BASE screen is selected only if no screen is chosen yet, so an earlier selection is
-        // kept.
+        // The screen the previous scene asked for (m_lobbyStartSubType, cleared once the lobby is
+        // set up) is selected only if no screen is chosen yet, so an earlier selection is kept.
         if (m_nowSelectUISubType == E_LOBBY_UI_SUB_TYPE.NONE)
-            SetNowSelectUISubType(E_LOBBY_UI_SUB_TYPE.BASE);
+            SetNowSelectUISubType(MainGameManager.GetClass().m_lobbyStartSubType);
 
         DelayInitData();
+        MainGameManager.GetClass().m_lobbyStartSubType = E_LOBBY_UI_SUB_TYPE.BASE;
     }
 
     public void ShowCharViewCtrlBase(bool bShow)

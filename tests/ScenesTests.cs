@@ -219,6 +219,7 @@ public class ScenesTests
 			Assert.True(pad.gameObject.activeSelf);
 			Play.Click("btn_exit");
 			Play.Until(() => SceneManager.GetActiveScene().name == "Lobby", 200);
+			Play.Until(() => LobbySceneUIManager.GetClass().m_nowSelectUISubType == E_LOBBY_UI_SUB_TYPE.SKILL, 10);
 		});
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
 	}
