@@ -268,7 +268,7 @@ public class InvenBaseController : LobbyUIControllerBase
 
 	/// <summary>
 	/// Offers, for each equipment type, the unworn item of the character's class with the highest
-	/// combat power when it beats the one worn; the power after is the one before plus the gains.
+	/// combat power when it beats the one worn; the power after is the character's with them worn.
 	/// </summary>
 	void ShowAutoEquipConfirm()
 	{
@@ -276,14 +276,14 @@ public class InvenBaseController : LobbyUIControllerBase
 		PbufCharacter charInfo = MainGameManager.GetClass().GetSelectedCharacter();
 		PbufAccountInven inven = userInfo.Inven;
 		uint beforePower = charInfo.GetCombatPower(userInfo);
-		int gain = 0;
+		PbufCharacter afterInfo = UtilityEx.DeepCopy(charInfo) as PbufCharacter;
+		NetUserInfo afterUser = new NetUserInfo { Inven = UtilityEx.DeepCopy(inven) as PbufAccountInven };
 		List<string> listUid = new List<string>();
 
 		foreach (E_EQUIP_TYPE equipType in new[] { E_EQUIP_TYPE.WEAPON, E_EQUIP_TYPE.ARMOR, E_EQUIP_TYPE.HELMET, E_EQUIP_TYPE.GLOVE, E_EQUIP_TYPE.NECKLACE, E_EQUIP_TYPE.BOOTS, E_EQUIP_TYPE.WING })
 		{
 			PbufEquipItem worn = inven.GetEquipItem(charInfo.class_type, equipType, charInfo);
 			int bestPower = worn != null ? worn.GetEquipItemCombatPower(inven) : 0;
-			int wornPower = bestPower;
 			PbufEquipItem best = null;
 
 			foreach (PbufEquipItem item in inven.inven_equip)
@@ -305,14 +305,18 @@ public class InvenBaseController : LobbyUIControllerBase
 			if (best != null)
 			{
 				listUid.Add(best.uid);
-				gain += bestPower - wornPower;
+				// Worn in the copies: the slot, and the flags that the set bonuses count.
+				afterInfo.SetEquipItem(equipType, best.uid);
+				afterUser.Inven.FindEquipItemFromAllItemList(best.uid).equipped = charInfo.char_id;
+				if (worn != null)
+					afterUser.Inven.FindEquipItemFromAllItemList(worn.uid).equipped = 0;
 			}
 		}
 
 		if (listUid.Count == 0 || m_autoEquipConfirm == null)
 			return;
 
-		m_autoEquipConfirm.Show(beforePower, (uint)(beforePower + gain), listUid);
+		m_autoEquipConfirm.Show(beforePower, afterInfo.GetCombatPower(afterUser), listUid);
 	}
 
 	void OnEquipChanged(object item)

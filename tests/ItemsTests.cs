@@ -58,8 +58,10 @@ public class ItemsTests
 			Assert.Equal("", Worn(E_EQUIP_TYPE.WEAPON));
 
 			Click("btn_auto_equip");
+			string after = GameObject.Find("lbl_title_value1").GetComponent<UILabel>().text;
 			Click("AutoEquipConfirm/btn_equip", 0, 30);
 			Assert.Equal("6", Worn(E_EQUIP_TYPE.WEAPON));
+			Assert.Equal(after, UtilityEx.SetCountComma(InvenBaseController.GetClass().m_equipCtrl.GetCharacterCombatPower()));
 
 			// Sell the spare armour, then the two wings of other jobs at once.
 			int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
