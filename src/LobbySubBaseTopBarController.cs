@@ -20,11 +20,15 @@ public class LobbySubBaseTopBarController : MonoBehaviour
 
 	/// <summary>
 	/// Shows the money the player holds now; called after anything that spends or grants money.
+	/// Callers name the sub screens' bar; in the town the base view's bar is the one shown.
 	/// </summary>
 	public void UpdateMoney()
 	{
 		if (MainGameManager.GetClass() == null)
 			return;
+
+		if (LobbySceneUIManager.GetClass() != null && LobbySceneUIManager.GetClass().m_baseTopbarController != this)
+			LobbySceneUIManager.GetClass().m_baseTopbarController.UpdateMoney();
 
 		if (lbl_gold != null)
 			lbl_gold.text = UtilityEx.SetCountComma(MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));

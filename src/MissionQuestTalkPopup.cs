@@ -113,6 +113,7 @@ public class MissionQuestTalkPopup : MonoBehaviour
 			return;
 
 		DailyQuestListItem.ApplyQuestCompleted(recv);
+		LobbySubTopBarController.GetClass().UpdateMoney();
 		MainGameManager.GetClass().GetQuestManager().UpdateQuestStateUI();
 
 		Hide();

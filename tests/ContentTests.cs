@@ -80,6 +80,7 @@ public class ContentTests
 			Assert.StartsWith("Well equipped", Text("MissionQuestTalkPopup/lbl_talk"));
 			Click("MissionQuestTalkPopup/btn_ok");
 			Play.Until(() => Game.GetMoney(E_MONEY_TYPE.GOLD) == gold + 1000, 30);
+			Assert.Equal(UtilityEx.SetCountComma(gold + 1000), UI.m_baseTopbarController.lbl_gold.text);
 			Assert.Contains(Game.GetQuestManager().GetUserQuestList(E_QUEST_TYPE.SEQUENCE), q => q.nTid == 70102);
 
 			Open(E_LOBBY_UI_SUB_TYPE.QUEST_INFO);

@@ -114,7 +114,7 @@ public class TitleTests
 			});
 
 			Assert.Equal(50500, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
-			Assert.Equal("50,500", LobbySubTopBarController.GetClass().lbl_gold.text);
+			Assert.Equal("50,500", LobbySceneUIManager.GetClass().m_baseTopbarController.lbl_gold.text);
 			Assert.Equal(7, MainGameManager.GetClass().GetSelectedCharacter().level);
 			Assert.Equal(7, Example.Account.User.characters[0].level);
 			Assert.Contains(MainGameManager.GetClass().NetUserInfoMine.Inven.inven_equip, e => e.tid == 10002);
@@ -219,6 +219,7 @@ public class TitleTests
 			LotteryCardObject[] cards = Object.FindObjectOfType<ShopElevenLotteryResult>().GetComponentsInChildren<LotteryCardObject>();
 			Assert.Equal(11, cards.Length);
 			Assert.All(cards, c => Assert.Equal(LotteryCardObject.E_CARD_STATE.OPENED, c.State));
+			Assert.Equal("Training Sword", GameObject.Find("card/lbl_itemname").GetComponent<UILabel>().text);
 
 			Play.Start("TestGo");
 			EngineLoop.Frame();
