@@ -108,10 +108,17 @@ public partial class GameDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The viewers' table load: the same tables.
+	/// The viewers' table load: the same tables, and the text table that the Logo scene parses
+	/// where they start without it.
 	/// </summary>
 	public void StartLoadDataTables()
 	{
+		if (m_dicDTTextInfo.Count == 0)
+		{
+			// In the language that MainGameManager picks as it wakes.
+			MainGameManager.GetClass();
+			ParserDTTextInfoXMLTwo((Resources.Load("Text/ResourcesText_Table") as TextAsset).text);
+		}
 		StartCoroutine(LoadDataTables());
 	}
 
