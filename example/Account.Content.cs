@@ -1,7 +1,8 @@
 // The account's content: quests, events with attendance, the shops' goods. Quests under way are the
 // client's (it counts them from the quest table); the account keeps which were finished and pays
 // their rewards. The events and packages on sale are the published data beside the stand-in
-// (GameServer/cdn: Event, Banner, Market); the account keeps the user's part of them.
+// (GameServer/cdn: Event, Banner, Market); the account keeps the user's part of them, and the
+// rewards taken of them reach it as mail.
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
@@ -61,28 +62,37 @@ namespace Example
 			{
 				foreach (KeyValuePair<string, PbufEvent> e in s_events) ((ResGetEventList)r.Reply).event_list.Add(new MapEventEntry { key = e.Key, value = e.Value });
 			});
+			// A day's reward (day n: the event's n-th reward tid) goes to the mail, once.
 			server.Handle("REQ_GET_EVENT_REWARD", r =>
 			{
 				ReqGetEventReward req = (ReqGetEventReward)r.Message;
 				PbufEvent progress;
-				if (s_events.TryGetValue(req.event_uuid, out progress))
-					progress.event_condition.FindAll(c => c.condition == req.condition).ForEach(c => c.receive_reward = true);
+				PbufCondition day = s_events.TryGetValue(req.event_uuid, out progress) ? progress.event_condition.Find(c => c.condition == req.condition) : null;
+				if (!CanTake(r.Reply, day != null && day.complete && !day.receive_reward)) return;
+				day.receive_reward = true;
+				NineEventData data = NineEventList.ParseData(Published("Event/Event.json")).Events.Find(e => e.UUID == req.event_uuid);
+				if (data != null && req.condition <= data.RewardTID.Count) MailReward(data.RewardTID[(int)req.condition - 1]);
 			});
 			server.Handle("game_market_ReqMarketGoodsList", r =>
 			{
 				foreach (KeyValuePair<int, PbufMarketGoods> g in s_goods) ((ResMarketGoodsList)r.Reply).goods_list.Add(new MapMarketGoodsEntry { key = g.Key, value = g.Value });
 			});
+			// A package's level reward goes to the mail, once.
 			server.Handle("game_market_ReqMarketGoodsReward", r =>
 			{
 				ReqMarketGoodsReward req = (ReqMarketGoodsReward)r.Message;
 				PbufMarketGoods goods;
-				if (s_goods.TryGetValue(req.goods_tid, out goods))
-					goods.market_condition.FindAll(c => c.condition == req.condition).ForEach(c => c.receive_reward = true);
+				PbufMakretCondition level = s_goods.TryGetValue(req.goods_tid, out goods) ? goods.market_condition.Find(c => c.condition == req.condition) : null;
+				if (!CanTake(r.Reply, level != null && level.complete && !level.receive_reward)) return;
+				level.receive_reward = true;
+				NineMarketInfo info = NineMarketList.ParseData(Published("Market/Market.json")).Markets.Find(m => m.TID == req.goods_tid);
+				NineMarketCondition rewards = info != null ? info.Conditions.Find(c => c.Condition == req.condition) : null;
+				if (rewards != null) rewards.RewardTID.ForEach(MailReward);
 			});
 		}
 
-		/// <summary>Each goods bought: its price taken (the client checks that the money is
-		/// there) and its items given; a lottery box draws its amount of items from its box's
+		/// <summary>Each goods bought: its price taken (refused when the account does not hold
+		/// it) and its items given; a lottery box draws its amount of items from its box's
 		/// list, draw n the list's n-th (round again past its end). The reply holds the new totals
 		/// (money, tickets, consumables) and the new items.</summary>
 		static void BuyShopItems(ReqBuyShopItems req, ResBuyShopItems res)
@@ -91,6 +101,7 @@ namespace Example
 			{
 				DTShopInfo goods = GameDataManager.GetClass().GetDTShopInfo(tid);
 				if (goods == null) continue;
+				if (!CanPay(res, goods.m_priceType, goods.priceValue)) return;
 				PbufMoney price = Money(goods.m_priceType);
 				price.count -= goods.priceValue;
 				res.money.Add(new PbufMoney { type = price.type, count = price.count });
@@ -164,6 +175,12 @@ namespace Example
 					Give(info.m_category, Base64.SecureInt(info._rewardItemTid), Base64.SecureInt(info._rewardAmount), res.money, res.reward);
 			}
 			if (quest.HaveNextQuest()) res.connection_quest = new PbufQuest { quest_tid = quest.GetNextSequenceQuest().nTid };
+		}
+
+		/// <summary>The published data beside the stand-in (GameServer/cdn) in that file.</summary>
+		static string Published(string file)
+		{
+			return System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServer", "cdn", file));
 		}
 
 		/// <summary>A reward into the account: money (its new total in moneys), consumables (the

@@ -46,10 +46,12 @@ namespace Example
 			});
 			server.Handle("game_ReqRebirth", r =>
 			{
-				// The next rebirth's cost, from the rebirth table (its values kept encoded).
+				// The next rebirth's cost, from the rebirth table (its values kept encoded); refused
+				// unless the account holds both.
 				PbufCharacter character = User.GetSelectedCharacter();
 				DTRebirthInfo info = GameDataManager.GetClass().GetDTRebirthInfo(character.rebirth_count + 1);
 				ResRebirth reply = (ResRebirth)r.Reply;
+				if (!CanPay(reply, info.m_eMoneyType01, Base64.SecureInt(info._nMoneyValue01)) || !CanPay(reply, info.m_eMoneyType02, Base64.SecureInt(info._nMoneyValue02))) return;
 				reply.moneys.Add(Pay(info.m_eMoneyType01, Base64.SecureInt(info._nMoneyValue01)));
 				reply.moneys.Add(Pay(info.m_eMoneyType02, Base64.SecureInt(info._nMoneyValue02)));
 				reply.rebirth_count = ++character.rebirth_count;

@@ -27,7 +27,7 @@ namespace Example
 		static PbufGuild s_guild;
 		static List<PbufGuildMember> s_members, s_awaiters;
 
-		/// <summary>A mail and what it holds: money, a ticket, a consume item or an equip item.</summary>
+		/// <summary>A mail and what it holds: money, a ticket, a consume, equip or jewel item.</summary>
 		class Mail
 		{
 			public PbufMail mail;
@@ -36,6 +36,9 @@ namespace Example
 			public int tid, count;
 		}
 		static List<Mail> s_mails;
+		static int s_rewardMails;
+		/// <summary>The guild attendance reward steps taken.</summary>
+		static HashSet<int> s_guildRewardSteps;
 
 		static partial void CreateSocial()
 		{
@@ -70,6 +73,8 @@ namespace Example
 				new Mail { mail = new PbufMail { uid = "m4", attach_category = E_CATEGORY_TYPE.EQUIP }, tid = 10001, count = 1 },
 				new Mail { mail = new PbufMail { uid = "m5", attach_category = E_CATEGORY_TYPE.CONSUMEITEM }, tid = 20002, count = 2 },
 			};
+			s_rewardMails = 0;
+			s_guildRewardSteps = new HashSet<int>();
 		}
 
 		static PbufGuildMember Member(PbufFriendInfo player, int grade)
@@ -190,6 +195,7 @@ namespace Example
 			{
 				ReqCreateGuild req = (ReqCreateGuild)r.Message;
 				DTClanGrade grade = GameDataManager.GetClass().GetDTClanGrade(1);
+				if (!CanPay(r.Reply, grade.m_nMoneyType01, grade.nCostValue01)) return;
 				PbufMoney money = Money(grade.m_nMoneyType01);
 				money.count -= grade.nCostValue01;
 				((ResCreateGuild)r.Reply).money = money;
@@ -229,18 +235,22 @@ namespace Example
 			server.Handle("game_guild_ReqChangeGuildName", r =>
 			{
 				DTFixValue fix = GameDataManager.GetClass().m_dtFixValue;
+				if (!CanPay(r.Reply, fix.m_nChangeClanNameMoneyType, fix.nChangeClanNameValue)) return;
 				s_guild.info.name = User.guild = ((ReqChangeGuildName)r.Message).change_name;
 				((ResChangeGuildName)r.Reply).money = Pay(fix.m_nChangeClanNameMoneyType, fix.nChangeClanNameValue);
 			});
 			server.Handle("GUILD_ReqChangeGuildEmblem", r =>
 			{
 				DTFixValue fix = GameDataManager.GetClass().m_dtFixValue;
+				if (!CanPay(r.Reply, fix.m_nChangeClanMarkMoneyType, fix.nChangeClanMarkValue)) return;
 				((ResChangeGuildEmblem)r.Reply).money = Pay(fix.m_nChangeClanMarkMoneyType, fix.nChangeClanMarkValue);
 			});
 			server.Handle("GUILD_ReqGuildAttendance", r => s_members.Find(m => m.account_uid == User.uid).last_login = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 			server.Handle("GUILD_ReqGuildAttendanceReward", r =>
 			{
-				DTClanConnectReward reward = GameDataManager.GetClass().GetDTClanConnectReward(((ReqGuildAttendanceReward)r.Message).reward_step);
+				int step = ((ReqGuildAttendanceReward)r.Message).reward_step;
+				if (!CanTake(r.Reply, s_guildRewardSteps.Add(step))) return;
+				DTClanConnectReward reward = GameDataManager.GetClass().GetDTClanConnectReward(step);
 				PbufMoney money = Money(reward.m_moneyType);
 				money.count += reward.nValue;
 				((ResGuildAttendanceReward)r.Reply).money = money;
@@ -264,6 +274,10 @@ namespace Example
 						reply.equip_item = new PbufEquipItem { uid = "mail_" + mail.mail.uid, tid = mail.tid, level = 1 };
 						Inven.inven_equip.Add(reply.equip_item);
 						break;
+					case E_CATEGORY_TYPE.JEWEL:
+						reply.jewel_item = Jewel(new PbufJewelItem { uid = "mail_" + mail.mail.uid, equip_uid = "" }, mail.tid);
+						Inven.inven_jewel.Add(reply.jewel_item);
+						break;
 				}
 			});
 			// All takes what the mailbox's accept-all takes: money, tickets and consume items.
@@ -279,6 +293,17 @@ namespace Example
 					s_mails.Remove(mail);
 				}
 			});
+		}
+
+		/// <summary>A reward of the event reward table sent to the account's mail: its item and count.</summary>
+		static void MailReward(int rewardTid)
+		{
+			DTEventRewardInfo info = GameDataManager.GetClass().GetDTEventRewardInfo(rewardTid);
+			if (info == null) return;
+			Mail mail = new Mail { mail = new PbufMail { uid = "r" + (++s_rewardMails), attach_category = info.m_eCategoryType }, tid = info.nItemTid, count = info.nCount };
+			if (info.m_eCategoryType == E_CATEGORY_TYPE.GOLD) mail.money = (E_MONEY_TYPE)info.nItemTid;
+			if (info.m_eCategoryType == E_CATEGORY_TYPE.BLESS) mail.ticket = GameDataManager.GetClass().GetDTTicketInfo(info.nItemTid).m_ticketType;
+			s_mails.Add(mail);
 		}
 
 		static PbufMoney Take(Mail mail)

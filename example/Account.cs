@@ -9,6 +9,7 @@ using the_nine_messages_game;
 using the_nine_messages_game_account;
 using the_nine_messages_game_item;
 using the_nine_messages_game_town;
+using the_nine_messages_result;
 
 namespace Example
 {
@@ -79,6 +80,24 @@ namespace Example
 			PbufMoney money = Money(type);
 			money.count -= count;
 			return money;
+		}
+
+		/// <summary>Whether the account holds the price; if not, the reply refuses the request with
+		/// the result the client's handlers take as a state that does not allow it (INVALID_STATE)
+		/// and the handler pays nothing.</summary>
+		static bool CanPay(object reply, E_MONEY_TYPE type, int count)
+		{
+			if (Money(type).count >= count) return true;
+			Result(reply, E_PROTO_RESULT.E_PROTO_INVALID_STATE);
+			return false;
+		}
+
+		/// <summary>Whether a reward is there to take; one taken already (or not earned) is refused
+		/// with the result the client's handlers take as had already (ALREADY_BOUGHT).</summary>
+		static bool CanTake(object reply, bool untaken)
+		{
+			if (!untaken) Result(reply, E_PROTO_RESULT.RESULT_ALREADY_BOUGHT);
+			return untaken;
 		}
 
 		/// <summary>The tickets of a type that the account holds, count more (made at 0).</summary>

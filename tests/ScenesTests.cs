@@ -271,6 +271,25 @@ public class ScenesTests
 	}
 
 	[Fact]
+	public void ARebirthTheAccountCannotPayIsRefusedAndItsGoldStays()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			FromNpc("npc_80004", "Lobby_Rebirth");
+			// 10,000 and 20,000 gold of the 50,000; the third's 30,000 is more than is left.
+			for (int i = 0; i < 3; i++)
+			{
+				Play.Click("btn_rebirth");
+				EngineLoop.Frames(5);
+			}
+		});
+		Assert.Equal(2, MainGameManager.GetClass().GetSelectedCharacter().rebirth_count);
+		Assert.Equal(20000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+		Assert.Equal("Rebirth 2", GameObject.Find("lbl_current_rebirth_count").GetComponent<UILabel>().text);
+		Assert.Contains("OKPopup: Notice | This cannot be done now.", log);
+	}
+
+	[Fact]
 	public void ACharacterBelowItsMaxLevelCannotBeReborn()
 	{
 		LoginTests.Login();
