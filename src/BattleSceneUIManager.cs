@@ -136,7 +136,7 @@ public class BattleSceneUIManager : MonoBehaviour
 			{
 				m_popupStageModeRetry.OnBtnCancel();
 			}
-		}, GameDataManager.GetClass().GetText(29060), GameDataManager.GetClass().GetText(29007), string.Empty);
+		}, GameDataManager.GetClass().GetText(30000980), GameDataManager.GetClass().GetText(30000981), string.Empty);
 	}
 	#endregion
 
