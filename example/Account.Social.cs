@@ -1,7 +1,7 @@
 // The account's social part: the other players it knows (friends, recommendations, friend requests
-// each way), the guild it may make with the players who ask to join it, and its mail with their
-// attachments. The handlers answer the friend, guild and mail requests from these lists and apply
-// each request to them as far as its reply needs.
+// each way), the guild it may make with the players who ask to join it, the other players' guilds
+// it may find and ask to join, and its mail with their attachments. The handlers answer the friend,
+// guild and mail requests from these lists and apply each request to them as far as its reply needs.
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
@@ -26,6 +26,9 @@ namespace Example
 
 		static PbufGuild s_guild;
 		static List<PbufGuildMember> s_members, s_awaiters;
+		// The other players' guilds, their members by guild uuid, and those the account asked to join.
+		static List<PbufGuild> s_guilds, s_joins;
+		static Dictionary<string, List<PbufGuildMember>> s_guildMembers;
 
 		/// <summary>A mail and what it holds: money, a ticket, a consume item or an equip item.</summary>
 		class Mail
@@ -61,6 +64,18 @@ namespace Example
 			s_awaiters = new List<PbufGuildMember>();
 			for (int i = 10; i < 13; i++)
 				s_awaiters.Add(Member(s_players[i], (int)E_GUILD_POSITION.WAITING));
+
+			// Each guild's master and one member; Cleo, Storm's master, is online.
+			s_guilds = new List<PbufGuild>();
+			s_joins = new List<PbufGuild>();
+			s_guildMembers = new Dictionary<string, List<PbufGuildMember>>();
+			string[] guilds = { "Dawn", "Storm", "Tide" };
+			for (int i = 0; i < guilds.Length; i++)
+			{
+				PbufGuild guild = new PbufGuild { info = new PbufGuildInfo { uuid = "g" + (2 + i), name = guilds[i] }, master_name = s_players[1 + i].name };
+				s_guilds.Add(guild);
+				s_guildMembers[guild.info.uuid] = new List<PbufGuildMember> { Member(s_players[1 + i], (int)E_GUILD_POSITION.MASTER), Member(s_players[4 + i], (int)E_GUILD_POSITION.NORMAL) };
+			}
 
 			s_mails = new List<Mail>
 			{
@@ -217,7 +232,13 @@ namespace Example
 			});
 			server.Handle("GUILD_ReqRefuseJoinGuild", r => s_awaiters.RemoveAll(m => m.account_uid == ((ReqRefuseJoinGuild)r.Message).account_uid));
 			server.Handle("GUILD_ReqGuildMemberInfo", r => ((ResGuildMemberInfo)r.Reply).member_info = Character(Player(((ReqGuildMemberInfo)r.Message).account_uid)));
-			server.Handle("GUILD_ReqGuildBanish", r => s_members.RemoveAll(m => m.account_uid == ((ReqGuildBanish)r.Message).member_uid));
+			server.Handle("GUILD_ReqGuildBanish", r =>
+			{
+				// The master cannot banish himself: he hands the guild over first.
+				string uid = ((ReqGuildBanish)r.Message).member_uid;
+				if (uid == User.uid) ((ResGuildBanish)r.Reply).result = E_PROTO_RESULT.E_PROTO_INVALID_STATE;
+				else s_members.RemoveAll(m => m.account_uid == uid);
+			});
 			server.Handle("GUILD_ReqGuildMasterHandover", r =>
 			{
 				PbufGuildMember master = s_members.Find(m => m.account_uid == ((ReqGuildMasterHandOver)r.Message).account_uid);
@@ -237,6 +258,7 @@ namespace Example
 				DTFixValue fix = GameDataManager.GetClass().m_dtFixValue;
 				((ResChangeGuildEmblem)r.Reply).money = Pay(fix.m_nChangeClanMarkMoneyType, fix.nChangeClanMarkValue);
 			});
+			ServeJoinGuild(server);
 			server.Handle("GUILD_ReqGuildAttendance", r => s_members.Find(m => m.account_uid == User.uid).last_login = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 			server.Handle("GUILD_ReqGuildAttendanceReward", r =>
 			{
@@ -244,6 +266,52 @@ namespace Example
 				PbufMoney money = Money(reward.m_moneyType);
 				money.count += reward.nValue;
 				((ResGuildAttendanceReward)r.Reply).money = money;
+			});
+		}
+
+		/// <summary>The other guilds: recommended, searched by name, asked to join (a master online
+		/// approves at once, the others leave the request waiting) and the request cancelled; and the
+		/// account's leaving of its guild, which a master cannot do.</summary>
+		static void ServeJoinGuild(GameServer.Server server)
+		{
+			server.Handle("GUILD_ReqRecommendGuild", r => ((ResRecommendGuild)r.Reply).guild_list.AddRange(s_guilds));
+			server.Handle("GUILD_ReqSearchGuild", r =>
+			{
+				ResSearchGuild reply = (ResSearchGuild)r.Reply;
+				reply.guild_list.AddRange(s_guilds.FindAll(g => g.info.name == ((ReqSearchGuild)r.Message).name));
+				if (reply.guild_list.Count == 0) reply.result = E_PROTO_RESULT.E_PROTO_RESULT_ERROR_INVALID_ARG;
+			});
+			server.Handle("GUILD_ReqWaitforJoinGuildInfo", r => ((ResWaitForJoinGuildInfo)r.Reply).guild_list.AddRange(s_joins));
+			server.Handle("GUILD_ReqCancelJoinGuild", r => s_joins.RemoveAll(g => g.info.uuid == ((ReqCancelJoinGuild)r.Message).uuid));
+			server.Handle("GUILD_ReqJoinGuild", r =>
+			{
+				PbufGuild guild = s_guilds.Find(g => g.info.uuid == ((ReqJoinGuild)r.Message).uuid);
+				List<PbufGuildMember> members = s_guildMembers[guild.info.uuid];
+				if (!s_joins.Contains(guild)) s_joins.Add(guild);
+				if (members.Find(m => m.grade == (int)E_GUILD_POSITION.MASTER).last_login != 0) return;
+
+				// Approved: the account's other requests go.
+				s_joins.Clear();
+				s_guild = guild;
+				s_members = members;
+				PbufGuildMember me = Member(Player(User.uid), (int)E_GUILD_POSITION.NORMAL);
+				s_members.Add(me);
+				User.guild_uuid = guild.info.uuid;
+				User.guild = guild.info.name;
+				server.Notify("GUILD_NotifyJoinGuild", new NotifyJoinGuild { guild = s_guild, my_info = me });
+			});
+			server.Handle("GUILD_ReqGuildWithdraw", r =>
+			{
+				PbufGuildMember me = s_members.Find(m => m.account_uid == User.uid);
+				if (me.grade == (int)E_GUILD_POSITION.MASTER)
+				{
+					((ResGuildWithdraw)r.Reply).result = E_PROTO_RESULT.E_PROTO_INVALID_STATE;
+					return;
+				}
+				s_members.Remove(me);
+				s_guild = null;
+				s_members = new List<PbufGuildMember>();
+				User.guild_uuid = User.guild = "";
 			});
 		}
 

@@ -171,6 +171,13 @@ namespace the_nine_messages_game_guild
 	}
 
 	[ProtoContract]
+	public class ResCancelJoinGuild : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
 	public class ResChangeGuildEmblem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
@@ -264,9 +271,47 @@ namespace the_nine_messages_game_guild
 	}
 
 	[ProtoContract]
+	public class ResGuildWithdraw : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
+	public class ResJoinGuild : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
+	public class ResRecommendGuild : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public List<PbufGuild> guild_list { get; } = new List<PbufGuild>();
+	}
+
+	[ProtoContract]
 	public class ResRefuseJoinGuild : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+	}
+
+	[ProtoContract]
+	public class ResSearchGuild : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public List<PbufGuild> guild_list { get; } = new List<PbufGuild>();
+	}
+
+	[ProtoContract]
+	public class ResWaitForJoinGuildInfo : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public List<PbufGuild> guild_list { get; } = new List<PbufGuild>();
 	}
 }
