@@ -7,7 +7,9 @@ using the_nine_messages_game_guild;
 /// A list of guild members (e_type MEMBER) or of players waiting to join (MEMBER_WAITING), one row
 /// per member: grade, level, guild points and last login, with the info and manage buttons on a
 /// member row and approve and refuse on a waiting row. It sits under the guild member screen
-/// (GuildSubsciberController), which the member buttons call.
+/// (GuildSubsciberController), which the member buttons call. Under the no-guild screen it lists
+/// guilds (RECOMMANG, WAITING: the player's join requests), a row per guild with its name, master
+/// and one button, join or cancel.
 /// </summary>
 public class GuildScrollView : MonoBehaviour
 {
@@ -18,6 +20,8 @@ public class GuildScrollView : MonoBehaviour
 
 	List<PbufGuildMember> m_listMember = new List<PbufGuildMember>();
 	Action<string, string, bool> m_funcApproveRefuse;
+	List<PbufGuild> m_listGuild = new List<PbufGuild>();
+	Action<PbufGuild> m_funcGuild;
 
 	void Awake()
 	{
@@ -28,6 +32,7 @@ public class GuildScrollView : MonoBehaviour
 	public void DelAllItem()
 	{
 		m_listMember.Clear();
+		m_listGuild.Clear();
 
 		if (m_draggablePanel != null)
 			m_draggablePanel.RemoveAll();
@@ -57,6 +62,23 @@ public class GuildScrollView : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Guild rows (RECOMMANG, WAITING); funcGuild gets the guild of the row whose button was pressed.
+	/// </summary>
+	public void GuildResetData(List<PbufGuild> listGuild, Action<PbufGuild> funcGuild)
+	{
+		DelAllItem();
+
+		m_funcGuild = funcGuild;
+		m_listGuild.AddRange(listGuild);
+		RefreshRows();
+	}
+
+	bool IsGuildList()
+	{
+		return e_type == E_GUILD_SCROLL_TYPE.RECOMMANG || e_type == E_GUILD_SCROLL_TYPE.WAITING;
+	}
+
+	/// <summary>
 	/// Drops the waiting member with this account uid, after an approve or refuse went through.
 	/// </summary>
 	public void RemoveAwaiter(string uid)
@@ -72,21 +94,28 @@ public class GuildScrollView : MonoBehaviour
 
 	void RefreshRows()
 	{
-		Debug.Log("GuildScrollView " + e_type + ": " + string.Join(", ", m_listMember.ConvertAll(member => member.nickname)));
+		List<string> listName = IsGuildList() ? m_listGuild.ConvertAll(guild => guild.info.name) : m_listMember.ConvertAll(member => member.nickname);
+		Debug.Log("GuildScrollView " + e_type + ": " + string.Join(", ", listName));
 		if (m_draggablePanel == null)
 			return;
 
-		if (m_listMember.Count == 0)
+		if (listName.Count == 0)
 		{
 			m_draggablePanel.RemoveAll();
 			return;
 		}
 
-		m_draggablePanel.Init(m_listMember.Count, FillRow);
+		m_draggablePanel.Init(listName.Count, FillRow);
 	}
 
 	void FillRow(UIListItem item, int index)
 	{
+		if (IsGuildList())
+		{
+			FillGuildRow(item.Target.transform, m_listGuild[index]);
+			return;
+		}
+
 		PbufGuildMember member = m_listMember[index];
 		Transform row = item.Target.transform;
 
@@ -106,6 +135,13 @@ public class GuildScrollView : MonoBehaviour
 			SetRowButton(row, "btn_info", () => OnMemberInfo(member));
 			SetRowButton(row, "btn_manage", () => OnManageMember(member));
 		}
+	}
+
+	void FillGuildRow(Transform row, PbufGuild guild)
+	{
+		SetRowText(row, "lbl_name", guild.info.name);
+		SetRowText(row, "lbl_master", guild.master_name);
+		SetRowButton(row, e_type == E_GUILD_SCROLL_TYPE.RECOMMANG ? "btn_join" : "btn_cancel", () => m_funcGuild(guild));
 	}
 
 	void OnApproveRefuse(PbufGuildMember member, bool bApprove)

@@ -139,9 +139,10 @@ namespace Example
 			s.m_new = new[] { Child(s, "obj_new_0"), Child(s, "obj_new_1") };
 		}
 
-		/// <summary>The guild screen: the view without a guild (create, with its popup) and the
-		/// member view (its tabs: info with attendance and rewards, members, management, join
-		/// requests); a member's details open in the friend info screen.</summary>
+		/// <summary>The guild screen: the view without a guild (create, with its popup; the
+		/// recommended or searched guilds, a join button a row; the join requests, a cancel button a
+		/// row; the search by name) and the member view (its tabs: info with attendance and rewards,
+		/// members, management, join requests); a member's details open in the friend info screen.</summary>
 		static void Guild(GuildController s, FriendInfoController info)
 		{
 			s.m_friendInfoController = info;
@@ -157,6 +158,10 @@ namespace Example
 					Path<UILabel>(p, "Gold/lbl_price", x => { });
 					Path<UIInput>(p, "input_guild_name", Input).onChange = p.CheckGuildName;
 				});
+				n.m_scrollView_recommend = Path<GuildScrollView>(n, "ScrollView_Recommend", v => v.m_draggablePanel = List(v, GuildRow("RecommendSlot", "btn_join")));
+				n.m_scrollView_waiting = Path<GuildScrollView>(n, "ScrollView_Waiting", v => v.m_draggablePanel = List(v, GuildRow("WaitingSlot", "btn_cancel")));
+				n.m_inputSearch = Path<UIInput>(n, "input_search_guild", Input);
+				n.m_btnSearch = Button(n, "btn_search_guild");
 			});
 			s.m_SubController = Path<GuildSubsciberController>(s, "Subscriber", g =>
 			{
@@ -266,6 +271,16 @@ namespace Example
 				Kids<UILabel>(row, "lbl_name", "lbl_grade", "lbl_level", "lbl_point", "lbl_last_login");
 				Button(row, button1);
 				Button(row, button2);
+			});
+		}
+
+		/// <summary>A guild list's row: the guild's name and master, and its button.</summary>
+		static GameObject GuildRow(string name, string button)
+		{
+			return Row<UISprite>(name, row =>
+			{
+				Kids<UILabel>(row, "lbl_name", "lbl_master");
+				Button(row, button);
 			});
 		}
 
