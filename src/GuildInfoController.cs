@@ -4,7 +4,8 @@ using the_nine_messages_game_guild;
 /// <summary>
 /// The first tab of the guild member screen: the guild's name and master, the player's own grade and
 /// guild points, the daily attendance check, which refreshes the guild when it goes through, and the
-/// attendance rewards.
+/// attendance rewards, and the member's leaving of the guild, after which the guild screen shows the
+/// no-guild view.
 /// </summary>
 public class GuildInfoController : MonoBehaviour
 {
@@ -17,6 +18,7 @@ public class GuildInfoController : MonoBehaviour
 	// the attendance rewards, a button per step (index + 1), and the popup that shows one taken
 	public CButton[] m_btnRewards;
 	public GuildRewardPopup m_rewardPopup;
+	public CButton m_btnWithdraw;
 
 	public void Init()
 	{
@@ -28,6 +30,9 @@ public class GuildInfoController : MonoBehaviour
 			int nStep = i + 1;
 			m_btnRewards[i].m_btnFun = () => OnReward(nStep);
 		}
+
+		if (m_btnWithdraw != null)
+			m_btnWithdraw.m_btnFun = OnWithdraw;
 	}
 
 	/// <summary>
@@ -98,6 +103,38 @@ public class GuildInfoController : MonoBehaviour
 		Debug.Log("GuildInfoController: reward " + res.money.type + " +" + nGain);
 		if (m_rewardPopup != null)
 			m_rewardPopup.Show(res.money, nGain, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetStaticText(30000927), null);
+	}
+
+	void OnWithdraw()
+	{
+		string strGuildUid = MainGameManager.GetClass().NetUserInfoMine.User.guild_uuid;
+		if (string.IsNullOrEmpty(strGuildUid))
+			return;
+
+		Singleton<IFunNetworkManager>.Instance.RequestGuildWithdraw(strGuildUid, RecvGuildWithdraw);
+	}
+
+	/// <summary>
+	/// Out of the guild: its data goes as a banish clears it, with the name, and its chat channel.
+	/// </summary>
+	void RecvGuildWithdraw(RequestIFun reqIFun)
+	{
+		if (reqIFun.m_objRecv == null)
+			return;
+
+		ResGuildWithdraw res = reqIFun.m_objRecv as ResGuildWithdraw;
+		if (res.result != the_nine_messages_result.E_PROTO_RESULT.OK)
+			return;
+
+		NetUserInfo userInfo = MainGameManager.GetClass().NetUserInfoMine;
+		userInfo.Guild = null;
+		userInfo.GuilMemberInfoMine = null;
+		userInfo.User.guild_uuid = userInfo.User.guild = string.Empty;
+		MainGameManager.GetClass().SetUserCharacterName();
+		Singleton<ChatManager>.Instance.LeaveGuildChannel();
+
+		if (GuildController.GetClass() != null)
+			GuildController.GetClass().Show();
 	}
 
 	static void SetText(UILabel label, string text)

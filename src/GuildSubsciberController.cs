@@ -214,8 +214,8 @@ public class GuildSubsciberController : MonoBehaviour
 			}
 		}
 		
-		// Only tab 1 (members) and tab 6 (awaiters) fetch from the server. Other tabs only switch
-		// which objects are visible.
+		// Only tab 1 (members) and tab 6 (awaiters) fetch from the server; tab 0 (info) is drawn
+		// from the guild held now. Other tabs only switch which objects are visible.
 		if( value == 1 )
 		{
 			RefreshGuildMemberList();
@@ -223,6 +223,10 @@ public class GuildSubsciberController : MonoBehaviour
 		else if( value == 6 )
 		{
 			RefreshAwaiterList();
+		}
+		else if( value == 0 )
+		{
+			m_infoController.Show();
 		}
 	}
 

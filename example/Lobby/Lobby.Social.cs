@@ -198,10 +198,16 @@ namespace Example
 			});
 		}
 
-		/// <summary>The guild info tab: the attendance button, a reward button per step and the
-		/// popup that shows a reward.</summary>
+		/// <summary>The guild info tab: the guild's name and master, the player's grade and points,
+		/// the attendance button, a reward button per step, the popup that shows a reward and the
+		/// button that leaves the guild.</summary>
 		static void GuildInfo(GuildInfoController s)
 		{
+			s.m_lblGuildName = Kid<UILabel>(s, "lbl_guild_name");
+			s.m_lblMasterName = Kid<UILabel>(s, "lbl_master_name");
+			s.m_lblMyGrade = Kid<UILabel>(s, "lbl_my_grade");
+			s.m_lblMyPoint = Kid<UILabel>(s, "lbl_my_point");
+			s.m_btnWithdraw = Button(s, "btn_withdraw");
 			s.m_btnAttendance = Button(s, "btn_attendance");
 			s.m_btnRewards = new[] { Button(s, "btn_reward_1"), Button(s, "btn_reward_2"), Button(s, "btn_reward_3") };
 			s.m_rewardPopup = Path<GuildRewardPopup>(s, "GuildRewardPopup", p =>
