@@ -104,6 +104,25 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void AGuildWhoseMasterApprovesIsJoinedFromTheRecommendedListAndLeft()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			Play.Open("GUILD");
+			Click("btn_join", 2);
+			Click("btn_ok");
+			Assert.Equal("Storm", GameObject.Find("Info/lbl_guild_name").GetComponent<UILabel>().text);
+			Click("btn_withdraw");
+		});
+
+		Assert.Equal("", Game.NetUserInfoMine.User.guild_uuid);
+		Assert.True(GameObject.Find("NonSubscriber") != null);
+		Assert.Contains(log, l => l == "GuildScrollView RECOMMANG: Dawn, Storm, Tide");
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
 	public void AGuildNameWithAHyphenIsRefusedBeforeAnyRequest()
 	{
 		List<string> log = LobbyTests.Log(() => CreateGuild("bad-name"));
