@@ -399,21 +399,28 @@ public class BattleTests
 		return MainGameManager.GetClass().m_listFriendInfo.Find(f => f.uid == uid).info.name;
 	}
 
+	/// <summary>The town defense from the menu, its two defenders chosen, at a level (0 to 2).</summary>
+	static void TownDefense(int level)
+	{
+		Play.Open("DEFENSE_STAGE");
+		foreach (string flag in new[] { "spr_flag_0", "spr_flag_1" })
+		{
+			Hold(flag, 0f, 0f);
+			Release(flag);
+		}
+		Play.Click("level_" + level + "/btn_icon");
+		Play.Click("ReadyForBattle/btn_start");
+		Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+	}
+
 	[Fact]
 	public void TheTownDefenseFromTheMenuIsHeldByThePlayerAndTheTwoChosenCharactersAndWonForItsReward()
 	{
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			Play.Open("DEFENSE_STAGE");
-			foreach (string flag in new[] { "spr_flag_0", "spr_flag_1" })
-			{
-				Hold(flag, 0f, 0f);
-				Release(flag);
-			}
 			int jewels = MainGameManager.GetClass().NetUserInfoMine.Inven.inven_jewel.Count;
-			Play.Click("ReadyForBattle/btn_start");
-			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			TownDefense(0);
 			Assert.Equal(new[] { 2, 3 }, CharacterManager.GetClass().m_listPartyChars.FindAll(c => c.m_charType == E_CHAR_TYPE.PARTY_AI).ConvertAll(c => c.m_charInfo.char_id).ToArray());
 
 			Play.Click("btn_auto_on");
@@ -432,15 +439,7 @@ public class BattleTests
 		List<string> log = LobbyTests.Log(() =>
 		{
 			LoginTests.Login();
-			Play.Open("DEFENSE_STAGE");
-			foreach (string flag in new[] { "spr_flag_0", "spr_flag_1" })
-			{
-				Hold(flag, 0f, 0f);
-				Release(flag);
-			}
-			Play.Click("level_2/btn_icon");
-			Play.Click("ReadyForBattle/btn_start");
-			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			TownDefense(2);
 			Play.Click("btn_auto_off");
 			Character target = CharacterManager.GetClass().GetDefenseTarget();
 			DTDefenseStageInfo stage = GameDataManager.GetClass().GetDTDefenseStageInfo(1, (the_nine_define.E_DEFENSE_STAGE_LEVEL)3);
