@@ -318,8 +318,9 @@ public class AiSubInfo
 			return m_charOwner.m_objTarget;
 
 		// A defense mode's attacker goes for the defended target first (Character.m_bNeedSetFirstTarget).
-		if (m_charOwner.m_bNeedSetFirstTarget && CheckTarget(CharacterManager.GetClass().GetDefenseTarget()))
-			return CharacterManager.GetClass().GetDefenseTarget();
+		Character charDefenseTarget = CharacterManager.GetClass().GetDefenseTarget();
+		if (m_charOwner.m_bNeedSetFirstTarget && CheckTarget(charDefenseTarget))
+			return charDefenseTarget;
 
 		List<Character> listTarget = CharacterManager.GetClass().GetOpponents(m_charOwner);
 

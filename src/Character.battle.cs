@@ -491,9 +491,10 @@ public partial class Character : MonoBehaviour
             return null;
         }
 
-        if (m_bNeedSetFirstTarget && CharacterManager.GetClass().GetDefenseTarget() != null)
+        Character defenseTarget = CharacterManager.GetClass().GetDefenseTarget();
+        if (m_bNeedSetFirstTarget && defenseTarget != null)
         {
-            return CharacterManager.GetClass().GetDefenseTarget();
+            return defenseTarget;
         }
 
         List<Character> listOpponent = CharacterManager.GetClass().GetOpponents(this);
