@@ -81,6 +81,7 @@ namespace Example
 			s_nPartyRaidTid = req.stage_id;
 			s_nRevivals = 0;
 			DTAiPartyRaidStageInfo stage = GameDataManager.GetClass().GetDTAiPartyRaidStageInfo(req.stage_id);
+			if (!CanEnter(res, E_TICKET_TYPE.AI_PARTY_RAID_TICKET, stage.nTicketCount)) return;
 			res.ticket = Ticket(E_TICKET_TYPE.AI_PARTY_RAID_TICKET, -stage.nTicketCount);
 			foreach (string uid in req.friend_uid) res.friend.Add(Character(Player(uid)));
 		}
@@ -140,6 +141,7 @@ namespace Example
 			s_defenseLevel = req.stage_level;
 			s_nRevivals = 0;
 			DTDefenseStageInfo info = GameDataManager.GetClass().GetDTDefenseStageInfo(User.GetSelectedCharacter().town_tid, req.stage_level);
+			if (!CanEnter(res, info.m_ticketType, info.nTicketCount)) return;
 			res.ticket = Ticket(info.m_ticketType, -info.nTicketCount);
 		}
 
@@ -156,7 +158,6 @@ namespace Example
 			}
 		}
 
-		/// <summary>The tickets of a type after count more (less when negative).</summary>
 		/// <summary>The items and money of a reward row (DTStageClearReward) put into the account and
 		/// into the reply: a consumable as its new count, money as the new amount.</summary>
 		static void Reward(PbufStageReward reward, int nRewardTid)

@@ -11,6 +11,8 @@ using the_nine_messages_game_event;
 using the_nine_messages_game_item;
 using the_nine_messages_game_market;
 using the_nine_messages_game_quest;
+using the_nine_messages_game_town;
+using the_nine_messages_result;
 
 namespace Example
 {
@@ -20,6 +22,8 @@ namespace Example
 		static HashSet<int> s_finishedQuests;
 		/// <summary>The items made so far (bought or drawn), for their uids.</summary>
 		static int s_madeItems;
+		/// <summary>The treasure boxes opened so far, for their draws.</summary>
+		static int s_openedBoxes;
 		/// <summary>The user's progress in the events, by event uuid: a condition per attendance
 		/// day (attended: complete; its reward taken: receive_reward), or per event goal.</summary>
 		static Dictionary<string, PbufEvent> s_events;
@@ -33,6 +37,7 @@ namespace Example
 		{
 			s_finishedQuests = new HashSet<int>();
 			s_madeItems = 0;
+			s_openedBoxes = 0;
 			s_events = new Dictionary<string, PbufEvent>();
 			s_events["event-attend-month"] = Conditions(4, 3);
 			s_events["event-attend-week"] = Conditions(3, 2);
@@ -58,6 +63,7 @@ namespace Example
 			server.Handle("game_quest_ReqQuestAccept", r => ((ResQuestAccept)r.Reply).quest = new PbufQuest { quest_tid = ((ReqQuestAccept)r.Message).quest_tid });
 			server.Handle("game_quest_ReqQuestCompleted", r => QuestCompleted((ReqQuestCompleted)r.Message, (ResQuestCompleted)r.Reply));
 			server.Handle("game_ReqBuyShopItems", r => BuyShopItems((ReqBuyShopItems)r.Message, (ResBuyShopItems)r.Reply));
+			server.Handle("game_town_ReqOpenTreasureBox", r => OpenTreasureBox((ReqOpenTreasureBox)r.Message, (ResOpenTreasureBox)r.Reply));
 			server.Handle("REQ_GET_EVENT_LIST", r =>
 			{
 				foreach (KeyValuePair<string, PbufEvent> e in s_events) ((ResGetEventList)r.Reply).event_list.Add(new MapEventEntry { key = e.Key, value = e.Value });
@@ -110,16 +116,62 @@ namespace Example
 					Buy(goods.m_itemType, goods.itemTid, goods.itemAmountValue, res);
 					continue;
 				}
-				DTRandomItemInfo box = GameDataManager.GetClass().GetDTRandomItemInfo(goods.itemTid);
-				DTPackageItemBoxGroupInfo list = box == null ? null : GameDataManager.GetClass().GetDTPackageItemBoxGroupInfo(Base64.SecureInt(box._nRandomItemBoxTid));
-				List<DTPackageItemBoxGroupSubInfo> items = list == null ? new List<DTPackageItemBoxGroupSubInfo>()
-					: new List<DTPackageItemBoxGroupSubInfo>(list.m_packageItemBoxGroupSubInfos).FindAll(i => Base64.SecureInt(i._nRewardItemTid) != 0);
+				List<DTPackageItemBoxGroupSubInfo> items = BoxItems(goods.itemTid);
 				for (int n = 0; n < goods.itemAmountValue && items.Count > 0; n++)
 				{
 					DTPackageItemBoxGroupSubInfo item = items[n % items.Count];
 					Buy(item.m_categoryType, Base64.SecureInt(item._nRewardItemTid), Base64.SecureInt(item._nRewardItemCount), res);
 				}
 			}
+		}
+
+		/// <summary>The items a lottery box (DTRandomItemInfo) draws from: its box's list.</summary>
+		static List<DTPackageItemBoxGroupSubInfo> BoxItems(int randomTid)
+		{
+			DTRandomItemInfo box = GameDataManager.GetClass().GetDTRandomItemInfo(randomTid);
+			DTPackageItemBoxGroupInfo list = box == null ? null : GameDataManager.GetClass().GetDTPackageItemBoxGroupInfo(Base64.SecureInt(box._nRandomItemBoxTid));
+			return list == null ? new List<DTPackageItemBoxGroupSubInfo>()
+				: new List<DTPackageItemBoxGroupSubInfo>(list.m_packageItemBoxGroupSubInfos).FindAll(i => Base64.SecureInt(i._nRewardItemTid) != 0);
+		}
+
+		/// <summary>A town's treasure box opened: its keys taken (refused when the account holds
+		/// fewer), one reward drawn from its lottery box (the n-th box opened takes the list's n-th,
+		/// round again past its end) into the account, and the box gone from the town. The reply
+		/// holds the keys left, the reward (money as its new total, consumables as theirs, the new
+		/// items) and the boxes left.</summary>
+		static void OpenTreasureBox(ReqOpenTreasureBox req, ResOpenTreasureBox res)
+		{
+			DTTreasureBoxInfo info = GameDataManager.GetClass().GetDTTreasureBoxInfo(req.box_tid);
+			PbufTown town = Town(req.town_tid);
+			MapTreasureBoxEntry entry = town.treasure_boxes.Find(b => b.key == req.key && b.box_tid == req.box_tid);
+			if (info == null || entry == null)
+			{
+				Result(res, E_PROTO_RESULT.E_PROTO_INVALID_STATE);
+				return;
+			}
+			if (!CanPay(res, E_MONEY_TYPE.KEY, info.nNeedKey)) return;
+			PbufMoney keys = Pay(E_MONEY_TYPE.KEY, info.nNeedKey);
+			res.money = new PbufMoney { type = keys.type, count = keys.count };
+			town.treasure_boxes.Remove(entry);
+			res.treasure_boxes.AddRange(town.treasure_boxes);
+			res.reward = new PbufStageReward();
+			List<DTPackageItemBoxGroupSubInfo> items = BoxItems(info._nRandomTreasureTid);
+			if (items.Count == 0) return;
+			DTPackageItemBoxGroupSubInfo item = items[s_openedBoxes++ % items.Count];
+			Reward(res.reward, item.m_categoryType, Base64.SecureInt(item._nRewardItemTid), Base64.SecureInt(item._nRewardItemCount));
+		}
+
+		/// <summary>Items given into the account as Buy gives them, in a reward: money as its new
+		/// total, tickets and consumables as theirs, the new items.</summary>
+		static void Reward(PbufStageReward reward, E_CATEGORY_TYPE category, int tid, int count)
+		{
+			ResBuyShopItems got = new ResBuyShopItems();
+			Buy(category, tid, count, got);
+			if (got.buy_moneys.Count > 0) reward.money = got.buy_moneys[0];
+			reward.ticket.AddRange(got.tickets);
+			reward.inven_consume.AddRange(got.consumes);
+			reward.inven_equip.AddRange(got.equips);
+			reward.inven_jewel.AddRange(got.jewels);
 		}
 
 		/// <summary>Items bought into the account, in the reply: money, tickets and consumables

@@ -17,10 +17,15 @@ namespace Example
 	{
 		/// <summary>The stone smash damage the account has dealt.</summary>
 		static long s_stoneSmashDamage;
+		/// <summary>Whether the stone smash's rank reward was taken.</summary>
+		static bool s_stoneSmashRewardTaken;
+		/// <summary>What the rank reward table's categories (E_ITEM_CATEGORY; 0 is no reward) give.</summary>
+		static readonly E_CATEGORY_TYPE[] s_stoneSmashRewardCategories = { E_CATEGORY_TYPE.NONE, E_CATEGORY_TYPE.CONSUMEITEM, E_CATEGORY_TYPE.GOLD, E_CATEGORY_TYPE.BLESS };
 
 		static partial void CreateScenes()
 		{
 			s_stoneSmashDamage = 0;
+			s_stoneSmashRewardTaken = false;
 			s_pvpRank = new PbufSyncPVPRank();
 			// Stone smash strikes with learned skills: a character that has learned none knows its
 			// job's first three.
@@ -65,10 +70,23 @@ namespace Example
 				s_stoneSmashDamage += ((ReqSendStoneSmashDamage)r.Message).damage;
 				((ResSendStoneSmashDamage)r.Reply).ticket = ticket;
 			});
+			server.Handle("game_stone_smash_ReqGetStoneSmashReward", r =>
+			{
+				// The reward of the account's rank tier (DTStoneSmashRewardRankInfo), once it has
+				// dealt damage, and once only.
+				ResGetStoneSmashReward reply = (ResGetStoneSmashReward)r.Reply;
+				if (!CanTake(reply, s_stoneSmashDamage > 0 && !s_stoneSmashRewardTaken)) return;
+				s_stoneSmashRewardTaken = true;
+				int rank = StoneSmashRanks().rank_list.Find(u => u.user_uid == User.uid).rank;
+				DTStoneSmashRewardRankInfo tier = GameDataManager.GetClass().m_listDTStoneSmashRewardRankInfo.Find(t => t.nRankRangeMin <= rank && rank <= t.nRankRangeMax);
+				reply.reward = new PbufStageReward();
+				for (int i = 0; tier != null && i < tier.m_rewardCategoryType.Length; i++)
+					Reward(reply.reward, s_stoneSmashRewardCategories[(int)tier.m_rewardCategoryType[i]], tier.GetnRewardTid(i), tier.GetnRewardValue(i));
+			});
 		}
 
 		/// <summary>The account and two other players, by damage; the account has a reward once it
-		/// has dealt any.</summary>
+		/// has dealt any, until it takes it.</summary>
 		static PbufStoneSmashRankList StoneSmashRanks()
 		{
 			List<PbufStoneSmashRankListUnit> units = new List<PbufStoneSmashRankListUnit>
@@ -79,7 +97,7 @@ namespace Example
 			if (s_stoneSmashDamage > 0)
 				units.Add(new PbufStoneSmashRankListUnit { user_uid = User.uid, nickname = User.nickname, char_id = User.my_character_idx, total_damage = s_stoneSmashDamage });
 			units.Sort((a, b) => b.total_damage.CompareTo(a.total_damage));
-			PbufStoneSmashRankList list = new PbufStoneSmashRankList { total_damage = s_stoneSmashDamage, is_get_reward = s_stoneSmashDamage > 0 };
+			PbufStoneSmashRankList list = new PbufStoneSmashRankList { total_damage = s_stoneSmashDamage, is_get_reward = s_stoneSmashDamage > 0 && !s_stoneSmashRewardTaken };
 			for (int i = 0; i < units.Count; i++)
 			{
 				units[i].rank = i + 1;

@@ -17,6 +17,8 @@ namespace Example
 	{
 		public static PbufUser User;
 		static PbufAccountInven Inven;
+		/// <summary>The towns entered, by tid: their treasure boxes not opened yet.</summary>
+		static Dictionary<int, PbufTown> s_towns;
 
 		/// <summary>A level 1 character of the first job in town 1, with its base weapon and armour and
 		/// the stages open; money and tickets; then each part's data.</summary>
@@ -29,7 +31,7 @@ namespace Example
 			Equip(character, E_EQUIP_TYPE.ARMOR, "2", info.nBaseItemArmourTid);
 			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.GOLD, count = 50000 });
 			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.MONEY, count = 300 });
-			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.KEY, count = 3 });
+			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.KEY, count = 2 });
 			Inven.moneys.Add(new PbufMoney { type = E_MONEY_TYPE.EMT_FRIENDCASH, count = 20 });
 			Inven.tickets.Add(new PbufTicket { type = E_TICKET_TYPE.STAGE, count = 10 });
 			Inven.tickets.Add(new PbufTicket { type = E_TICKET_TYPE.AI_PARTY_RAID_TICKET, count = 5 });
@@ -37,6 +39,7 @@ namespace Example
 
 			User = new PbufUser { uid = "1", name = "player", nickname = "Hero", my_character_idx = 1, tutorial_step = 100 };
 			User.characters.Add(character);
+			s_towns = new Dictionary<int, PbufTown>();
 			CreateItems(character);
 			CreateSkills(character);
 			CreateSocial();
@@ -100,6 +103,15 @@ namespace Example
 			return untaken;
 		}
 
+		/// <summary>Whether the account holds the tickets an entry takes; if not, the reply refuses
+		/// it as CanPay does and the handler takes none.</summary>
+		static bool CanEnter(object reply, E_TICKET_TYPE type, int count)
+		{
+			if (Ticket(type, 0).count >= count) return true;
+			Result(reply, E_PROTO_RESULT.E_PROTO_INVALID_STATE);
+			return false;
+		}
+
 		/// <summary>The tickets of a type that the account holds, count more (made at 0).</summary>
 		static PbufTicket Ticket(E_TICKET_TYPE type, int count)
 		{
@@ -134,10 +146,13 @@ namespace Example
 			ServeTitle(server);
 		}
 
-		/// <summary>The town with a treasure box of each kind at its three box places.</summary>
+		/// <summary>The town, made at its first entry with a treasure box of each kind at its three
+		/// box places.</summary>
 		static PbufTown Town(int tid)
 		{
-			PbufTown town = new PbufTown { town_tid = tid };
+			PbufTown town;
+			if (s_towns.TryGetValue(tid, out town)) return town;
+			s_towns[tid] = town = new PbufTown { town_tid = tid };
 			for (int i = 0; i < 3; i++) town.treasure_boxes.Add(new MapTreasureBoxEntry { key = i, box_tid = 98101 + i });
 			return town;
 		}

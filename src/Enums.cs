@@ -26,9 +26,9 @@ public enum E_COLLISION_LAYER { UI_CHECK_LAYER = 5 }
 public enum E_LAYER_NUM { CHARACTER = 8, REMOTE_CHARACTER = 25 }
 
 /// <summary>
-/// The treasure box's name for "no lobby screen open".
+/// The treasure box's name for "no other lobby screen open": the town's view.
 /// </summary>
-public static class E_LOBBY_SCENE_UI_SUB_TYPE { public const E_LOBBY_UI_SUB_TYPE NONE = E_LOBBY_UI_SUB_TYPE.NONE; }
+public static class E_LOBBY_SCENE_UI_SUB_TYPE { public const E_LOBBY_UI_SUB_TYPE NONE = E_LOBBY_UI_SUB_TYPE.BASE; }
 
 public enum E_SIMPLE_TEXT_ENUM { ITEM_INFO_ATK, ITEM_INFO_DEF }
 

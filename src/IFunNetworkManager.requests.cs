@@ -331,6 +331,11 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 	{
 		AddLoginSend(new ReqGetStoneSmashRankList(), MessageType.game_stone_smash_ReqGetStoneSmashRankList, MessageType.game_stone_smash_ResGetStoneSmashRankList, recvFunc, false);
 	}
+
+	public void RequestGetStoneSmashReward(DeleFuncIFun recvFunc)
+	{
+		AddLoginSend(new ReqGetStoneSmashReward(), MessageType.game_stone_smash_ReqGetStoneSmashReward, MessageType.game_stone_smash_ResGetStoneSmashReward, recvFunc, true);
+	}
 	#endregion
 
 	#region : World Boss

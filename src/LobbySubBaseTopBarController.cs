@@ -12,10 +12,19 @@ public class LobbySubBaseTopBarController : MonoBehaviour
 	public UILabel lbl_crystal;
 	public GameObject obj_newItem;
 
+	/// <summary>
+	/// While shown, the bar hears every change of money (UpdateMoneyEvent).
+	/// </summary>
 	public virtual void OnEnable()
 	{
+		MainGameManager.GetClass().UpdateMoneyEvent += UpdateMoney;
 		UpdateMoney();
 		CheckNewItem();
+	}
+
+	void OnDisable()
+	{
+		MainGameManager.GetClass().UpdateMoneyEvent -= UpdateMoney;
 	}
 
 	/// <summary>

@@ -182,6 +182,7 @@ public class StoneSmashController : LobbyUIControllerBase
 
     void OnReceiveReward()
     { 
+        Singleton<IFunNetworkManager>.Instance.RequestGetStoneSmashReward(RecvGetStoneSmashReward);
     }
 
     void ShowRewardList()
@@ -246,6 +247,17 @@ public class StoneSmashController : LobbyUIControllerBase
          if (reqIFun.m_objRecv == null)
          {
              return;
+         }
+
+         ResGetStoneSmashReward ResInfo = reqIFun.m_objRecv as ResGetStoneSmashReward;
+         if (ResInfo.result == 0)
+         {
+             the_nine_messages_game.PbufAccountInven inven = MainGameManager.GetClass().NetUserInfoMine.Inven;
+             MainGameManager.GetClass().UpdateMoney(ResInfo.reward.money);
+             MainGameManager.GetClass().UpdateTicketList(ResInfo.reward.ticket);
+             inven.AcquireConsumeItemList(ResInfo.reward.inven_consume);
+             inven.AcquireJewelItemList(ResInfo.reward.inven_jewel);
+             btn_recvReward.SetActiveButton(false);
          }
      }
 

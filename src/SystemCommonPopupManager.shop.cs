@@ -92,11 +92,6 @@ public partial class SystemCommonPopupManager
 
 			m_bItemBought = true;
 		}
-		else
-		{
-			OKPopup popup = GetPopup<OKPopup>();
-			popup.Show(null, GameDataManager.GetClass().GetText(29004), res.result.ToString(), string.Empty);
-		}
 	}
 
 	void CloseItemBuyPopup()

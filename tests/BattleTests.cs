@@ -218,6 +218,20 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ADefenseEntryShortOfTicketsIsRefusedAndTakesNone()
+	{
+		LoginTests.Login();
+		IFunNetworkManager net = Singleton<IFunNetworkManager>.Instance;
+		System.Func<the_nine_messages_game_town.ResEnterDefenseStage> enter = () =>
+			Reply<the_nine_messages_game_town.ResEnterDefenseStage>(f => net.RequestEnterDefenseStage(new List<int> { 2, 3 }, (the_nine_define.E_DEFENSE_STAGE_LEVEL)1, f));
+		for (int n = MainGameManager.GetClass().GetTicketCount(the_nine_define.E_TICKET_TYPE.STAGE); n > 0; n--)
+			Assert.Equal(the_nine_messages_result.E_PROTO_RESULT.OK, enter().result);
+
+		Assert.Equal(the_nine_messages_result.E_PROTO_RESULT.E_PROTO_INVALID_STATE, enter().result);
+		Assert.Equal(0, Reply<ResAccountInven>(f => net.RequestAccountInven(f)).inven.tickets.Find(t => t.type == the_nine_define.E_TICKET_TYPE.STAGE).count);
+	}
+
+	[Fact]
 	public void ASoulStoneRisesALevelOnlyWhenItsExpReachesThatLevelsTotal()
 	{
 		LoginTests.Login();

@@ -227,4 +227,34 @@ public class ContentTests
 		quests.RequestMissionQuestList();
 		Assert.Equal(new[] { 70111, 70010, 70011, 70102 }, quests.GetUserQuestList(E_QUEST_TYPE.SEQUENCE).ConvertAll(q => q.nTid));
 	}
+
+	[Fact]
+	public void ATownTreasureBoxOpensForItsKeysWithItsRewardInTheAccountAndOneShortOfKeysIsRefused()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			Town();
+			int gold = Game.GetMoney(E_MONEY_TYPE.GOLD);
+			Click("treasure_box", 2);
+			Play.Until(() => UI.m_treasureBoxGetPopup.gameObject.activeSelf, 500);
+			EngineLoop.Frame();
+			Click("m_btnUseKey");
+			Play.Until(() => UI.m_treasureBoxResultPopup.gameObject.activeSelf, 300);
+			Assert.Equal(1, Game.GetMoney(E_MONEY_TYPE.KEY));
+			Assert.Equal(gold + 30000, Game.GetMoney(E_MONEY_TYPE.GOLD));
+			Assert.Equal(UtilityEx.SetCountComma(gold + 30000), UI.m_baseTopbarController.lbl_gold.text);
+			Assert.Equal(2, Game.m_townInfo.treasure_boxes.Count);
+			Click("m_btnOk");
+
+			Click("treasure_box", 3);
+			Play.Until(() => UI.m_treasureBoxGetPopup.gameObject.activeSelf, 500);
+			Assert.Null(GameObject.Find("m_btnUseKey"));
+			the_nine_messages_result.E_PROTO_RESULT result = the_nine_messages_result.E_PROTO_RESULT.ACK;
+			Singleton<IFunNetworkManager>.Instance.SendOpenTreasureBox(1, 2, 98103, r => result = ((the_nine_messages_game_town.ResOpenTreasureBox)r.m_objRecv).result);
+			Play.Until(() => result != the_nine_messages_result.E_PROTO_RESULT.ACK, 30);
+			Assert.Equal(the_nine_messages_result.E_PROTO_RESULT.E_PROTO_INVALID_STATE, result);
+			Assert.Equal(1, Game.GetMoney(E_MONEY_TYPE.KEY));
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
 }

@@ -180,6 +180,17 @@ public class ScenesTests
 			EngineLoop.Frames(5);
 			Assert.Equal(UtilityEx.SetCountComma(damage), GameObject.Find("my_dmg_info/lbl_total_dmg").GetComponent<UILabel>().text);
 			Assert.Equal("3 (top 100%)", GameObject.Find("my_ranking_info/lbl_my_rank ").GetComponent<UILabel>().text);
+			// Rank 3's reward (ranks 2 to 10: gold and stage tickets), taken once.
+			int gold = MainGameManager.GetClass().GetMoney(the_nine_define.E_MONEY_TYPE.GOLD);
+			Play.Click("btn_recvReward");
+			Play.Until(() => MainGameManager.GetClass().GetMoney(the_nine_define.E_MONEY_TYPE.GOLD) == gold + 2000, 30);
+			Assert.Equal(UtilityEx.SetCountComma(gold + 2000), LobbySubTopBarController.GetClass().lbl_gold.text);
+			Assert.Equal(11, MainGameManager.GetClass().GetTicketCount(the_nine_define.E_TICKET_TYPE.STAGE));
+			Assert.False(GameObject.Find("btn_recvReward").GetComponent<Collider>().enabled);
+			the_nine_messages_game_stone_smash.ResGetStoneSmashReward again = null;
+			Singleton<IFunNetworkManager>.Instance.RequestGetStoneSmashReward(r => again = (the_nine_messages_game_stone_smash.ResGetStoneSmashReward)r.m_objRecv);
+			Play.Until(() => again != null, 30);
+			Assert.Equal(the_nine_messages_result.E_PROTO_RESULT.RESULT_ALREADY_BOUGHT, again.result);
 			Play.Click("btn_rewardlist");
 			EngineLoop.Frames(2);
 		});

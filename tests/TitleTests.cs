@@ -131,7 +131,7 @@ public class TitleTests
 		{
 			OpenConsole();
 			Cheat("Money", "lots");
-			Assert.Contains("E_PROTO_RESULT_ERROR_INVALID_ARG", Object.FindObjectOfType<OKPopup>().lbl_msg.text);
+			Assert.Equal("That request is not valid.", Object.FindObjectOfType<OKPopup>().lbl_msg.text);
 			Assert.Equal(50000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
 
 			// The client's own check: a test account needs "name,first,last".

@@ -55,6 +55,39 @@ namespace Example
 			}
 		}
 
+		/// <summary>The treasure box's get popup: the box model of each grade (m_boxs by the box
+		/// table's grade), the free box's open button on its panel, the key box's counts, infos
+		/// and buttons on its.</summary>
+		static void TreasureBoxGet(TreasureBoxGetPopup p)
+		{
+			p.gameObject.SetActive(false);
+			p.m_boxs = new TreasureBox[4];
+			for (int grade = 1; grade < p.m_boxs.Length; grade++)
+			{
+				p.m_boxs[grade] = UnityEngine.Object.Instantiate((GameObject)Resources.Load("Object/treasure_box"), p.transform).GetComponent<TreasureBox>();
+				p.m_boxs[grade].name = "box_" + grade;
+			}
+			p.m_btnOpen = Button(p, "m_panelFree/m_btnOpen");
+			p.m_btnUseKey = Button(p, "m_panelKey/m_btnUseKey");
+			p.m_btnBuyKey = Button(p, "m_panelKey/m_btnBuyKey");
+			p.m_labelNowKeyCount = Path<UILabel>(p, "m_panelKey/m_labelNowKeyCount", x => { });
+			p.m_labelNeedKeyCount = Path<UILabel>(p, "m_panelKey/m_labelNeedKeyCount", x => { });
+			p.m_labelInfoForKey = Path<UILabel>(p, "m_panelKey/m_labelInfoForKey", x => { });
+			p.m_labelInfoForNeedKey = Path<UILabel>(p, "m_panelKey/m_labelInfoForNeedKey", x => { });
+		}
+
+		/// <summary>The treasure box's result popup: the item slot and each money's count and icon
+		/// on their panels.</summary>
+		static void TreasureBoxResult(TreasureBoxResultPopup p)
+		{
+			p.gameObject.SetActive(false);
+			p.m_itemSlot = Path<CItemSlot>(p, "m_panelForItem/m_itemSlot", x => { });
+			p.m_labelForGold = Path<UILabel>(p, "m_panelForGold/m_labelForGold", x => { });
+			p.m_sprIconForGold = Path<UISprite>(p, "m_panelForGold/m_sprIconForGold", x => { });
+			p.m_labelForCash = Path<UILabel>(p, "m_panelForCash/m_labelForCash", x => { });
+			p.m_sprIconForCash = Path<UISprite>(p, "m_panelForCash/m_sprIconForCash", x => { });
+		}
+
 		/// <summary>The quest screen: the tabs (quests, achievements), their panels and marks.</summary>
 		static void Quest(QuestUIController s)
 		{

@@ -63,8 +63,8 @@ namespace Example
 				Button(p, "btn_hide");
 				Button(p, "btn_go_stone_smash");
 			});
-			m.m_treasureBoxGetPopup = Path<TreasureBoxGetPopup>(m, Cam + "TreasureBoxGetPopup", Hide);
-			m.m_treasureBoxResultPopup = Path<TreasureBoxResultPopup>(m, Cam + "TreasureBoxResultPopup", Hide);
+			m.m_treasureBoxGetPopup = Path<TreasureBoxGetPopup>(m, Cam + "TreasureBoxGetPopup", TreasureBoxGet);
+			m.m_treasureBoxResultPopup = Path<TreasureBoxResultPopup>(m, Cam + "TreasureBoxResultPopup", TreasureBoxResult);
 			m.m_lobbyuserPopup = Path<LobbyUserPopup>(m, Cam + "LobbyUserPopup", Hide);
 			m.m_chapterOpenNotiPopup = Path<ChapterOpenNotiPopup>(m, Cam + "ChapterOpenNotiPopup", Hide);
 			m.m_realTimePvpePopup = Path<LobbyRealTimePvpPopup>(m, Cam + "RealTimePvpPopup", Hide);

@@ -274,5 +274,7 @@ namespace Fun
 		game_sync_pvp_NotifySyncPvpMatchCancel = 8464,
 		game_sync_pvp_ReqSyncPvpMatch = 8465,
 		game_sync_pvp_NotifySyncPvpEnd = 8466,
+		game_stone_smash_ReqGetStoneSmashReward = 8467,
+		game_stone_smash_ResGetStoneSmashReward = 8468,
 	}
 }

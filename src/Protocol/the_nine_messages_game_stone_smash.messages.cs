@@ -19,6 +19,14 @@ namespace the_nine_messages_game_stone_smash
 	}
 
 	/// <summary>
+	/// Takes the reward of the player's rank; the reply is ResGetStoneSmashReward.
+	/// </summary>
+	[ProtoContract]
+	public class ReqGetStoneSmashReward : Extensible
+	{
+	}
+
+	/// <summary>
 	/// One turn's damage to the stone; the reply is ResSendStoneSmashDamage.
 	/// </summary>
 	[ProtoContract]
@@ -49,6 +57,14 @@ namespace the_nine_messages_game_stone_smash
 		the_nine_messages_result.E_PROTO_RESULT _result;
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public PbufStoneSmashRankList rank_list { get; set; }
+	}
+
+	[ProtoContract]
+	public class ResGetStoneSmashReward : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public the_nine_messages_game.PbufStageReward reward { get; set; }
 	}
 
 	[ProtoContract]
