@@ -72,7 +72,15 @@ namespace Example
 				foreach (string btn in new[] { "btn_enter_event_stage", "btn_enter_openfield", "btn_close" }) Scenes.Button(p, btn);
 				Scenes.Kids<UILabel>(p, "lbl_title", "lbl_desc_openField", "lbl_desc_quest");
 				Scenes.Kids<UILabel>(p.transform.Find("btn_enter_openfield"), "lbl_title", "lbl_ticket_count");
-				for (int i = 1; i <= 5; i++) Scenes.Path<StageItemIcon>(p, "stage_item_icons/icon_" + i, x => { });
+				// Each item icon is its own button: the item's icon and price, and the check mark the popup shows.
+				for (int i = 1; i <= 5; i++) Scenes.Path<StageItemIcon>(p, "stage_item_icons/icon_" + i, x =>
+				{
+					x.gameObject.AddComponent<CButton>();
+					x.gameObject.AddComponent<BoxCollider>();
+					Scenes.Kid<UISprite>(x, "spr_icon");
+					Scenes.Kid<UILabel>(x, "lbl_price");
+					Scenes.Kid<UISprite>(x, "spr_check").gameObject.SetActive(false);
+				});
 			});
 			RegisterItems();
 			RegisterSkills();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using the_nine_define;
 using the_nine_messages_game;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -324,6 +325,31 @@ public class BattleTests
 
 		Assert.Equal(2, log.FindAll(l => l == "Scene loaded: BattleSceneBase").Count);
 		Assert.Contains("C -> S : game_town_ReqLeaveOpenField", log);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void ABattleItemTappedInTheOpenFieldsReadyPopupIsBoughtForItsPriceOnEntry()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			OpenFieldNpc();
+			Play.Click("btn_contents");
+			EngineLoop.Frame();
+			int price = GameDataManager.GetClass().GetDTShopInfo(60003).priceValue;
+			int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
+			Assert.Equal(price.ToString(), GameObject.Find("stage_item_icons/icon_1/lbl_price").GetComponent<UILabel>().text);
+			Assert.Null(GameObject.Find("icon_1/spr_check"));
+
+			Play.Click("stage_item_icons/icon_1");
+			EngineLoop.Frame();
+			Assert.NotNull(GameObject.Find("icon_1/spr_check"));
+			Play.Click("btn_enter_openfield");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Assert.Equal(gold - price, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+		});
+
+		Assert.Contains("C -> S : game_ReqBuyShopItems", log);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
