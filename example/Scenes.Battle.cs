@@ -81,8 +81,8 @@ namespace Example
 		}
 
 		/// <summary>The battle UI: the party's HP bars, the joypad with its skill buttons, the auto
-		/// battle buttons; the result, retry and quest talk popups and the defended target's gauges
-		/// (hidden).</summary>
+		/// battle buttons; the result, retry and quest talk popups, the defended target's gauges and
+		/// the wave alarm (hidden).</summary>
 		static void BattleUI(BattleSceneUIManager m)
 		{
 			m.m_objBaseUI = Child(m, "BaseUI");
@@ -145,6 +145,17 @@ namespace Example
 				ui.m_objResult.SetActive(false);
 				Kid<UISprite>(ui, "spr_fill");
 				ui.gameObject.SetActive(false);
+			});
+			// The wave alarm: a piece per alarm type (1: the boss's), each hidden until shown.
+			m.m_waveAlarmManager = Path<WaveAlarmManager>(m, "WaveAlarm", w =>
+			{
+				w.obj_alarmType = new WaveAlarmPiece[2];
+				for (int i = 0; i < w.obj_alarmType.Length; i++)
+					w.obj_alarmType[i] = Path<WaveAlarmPiece>(w, "alarm_" + i, p =>
+					{
+						p.m_playTime = 0.5f;
+						p.gameObject.SetActive(false);
+					});
 			});
 			RealTimePvpUI(m);
 		}

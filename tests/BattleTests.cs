@@ -438,6 +438,14 @@ public class BattleTests
 			Assert.Equal(new[] { 2, 3 }, CharacterManager.GetClass().m_listPartyChars.FindAll(c => c.m_charType == E_CHAR_TYPE.PARTY_AI).ConvertAll(c => c.m_charInfo.char_id).ToArray());
 
 			Play.Click("btn_auto_on");
+			// The boss alarm shows as the wave before the boss's starts.
+			WaveAlarmPiece bossAlarm = BattleSceneUIManager.GetClass().m_waveAlarmManager.obj_alarmType[1];
+			Play.Until(() => bossAlarm.gameObject.activeSelf, 3000);
+			MonsterWaveController waves = BattleAreaManager.GetClass().GetNowMonsterWaveController();
+			Assert.False(waves.m_listMonsterWaveInfo[waves.m_nNowWaveCount].m_bBossWave);
+			Assert.True(waves.m_listMonsterWaveInfo[waves.m_nNowWaveCount + 1].m_bBossWave);
+			Assert.Equal(GameDataManager.GetClass().GetText(29382), bossAlarm.lbl_msg.text);
+
 			Play.Until(() => GameObject.Find("m_defenseResult/btn_ok") != null, 3500);
 			Assert.Equal("Victory", GameObject.Find("m_defenseResult/lbl_result").GetComponent<UILabel>().text);
 			Assert.Equal(jewels + 1, MainGameManager.GetClass().NetUserInfoMine.Inven.inven_jewel.Count);
