@@ -470,7 +470,7 @@ public class BattleTests
 			MonsterWaveController waves = BattleAreaManager.GetClass().GetNowMonsterWaveController();
 			Assert.False(waves.m_listMonsterWaveInfo[waves.m_nNowWaveCount].m_bBossWave);
 			Assert.True(waves.m_listMonsterWaveInfo[waves.m_nNowWaveCount + 1].m_bBossWave);
-			Assert.Equal(GameDataManager.GetClass().GetText(29382), bossAlarm.lbl_msg.text);
+			Assert.Equal("The boss is coming!", bossAlarm.lbl_msg.text);
 
 			Play.Until(() => GameObject.Find("m_defenseResult/btn_ok") != null, 3500);
 			Assert.Equal("Victory", GameObject.Find("m_defenseResult/lbl_result").GetComponent<UILabel>().text);

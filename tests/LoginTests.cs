@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using Fun;
+using funapi.service.multicast_message;
+using the_nine_messages;
 using the_nine_messages_game;
 using the_nine_messages_result;
 using UnityEngine;
@@ -59,6 +63,30 @@ public class ChatTests
 		Singleton<ChatManager>.Instance.SendChatMessage("hello town", eChat_Message_Type.Chat);
 
 		Play.Until(() => Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.Chat).Exists(m => m.Message == "hello town"), 30);
+	}
+
+	[Fact]
+	public void AnotherPlayersItemMessageOnTheChatShowsOnTheItemBroadcast()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			// The chat's second client: another player in the town's channel.
+			FunapiSession session = FunapiSession.Create("localhost", true);
+			session.Connect(TransportProtocol.kTcp, FunEncoding.kProtobuf, (ushort)NativePlatformManager.GetClass().GetSelectChattingServerPort());
+			FunapiMulticastClient other = new FunapiMulticastClient(session, FunEncoding.kProtobuf) { sender = "2" };
+			Play.Until(() => other.Connected, 30);
+			other.JoinChannel("normal_1", null);
+			EngineLoop.Frames(2);
+			PbufTheNineChatMessage item = new PbufTheNineChatMessage { account_uid = "2", nickname = "Rival", message_id = "2-1", message = "", type = (int)eChat_Message_Type.Get_Equip_Item, message_variable = 10001 };
+			FunMulticastMessage message = FunapiMessage.CreateMulticastMessage(item, MulticastMessageType.chat);
+			message.channel = "normal_1";
+			other.SendToChannel(message);
+
+			UILabel broadcast = LobbySceneUIManager.GetClass().m_itemAcquireBroadcastUI.transform.Find("Panel/lbl_message").GetComponent<UILabel>();
+			Play.Until(() => broadcast.text.Contains("Training Sword"), 30);
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 }
 

@@ -52,14 +52,19 @@ namespace Example
 				menu.m_btnOption = Button(menu, "btn_option");
 			});
 			m.m_charViewControllerForInven = Path<CharViewController>(m, Cam + "CharViewForInven", v => v.gameObject.SetActive(false));
-			m.m_itemAcquireBroadcastUI = Path<ItemAcquireBroadcastUI>(m, Cam + "ItemAcquireBroadcastUI", ui => Path<TweenPanelAlpha>(ui, "Panel", p => p.gameObject.AddComponent<UIPanel>()));
+			m.m_itemAcquireBroadcastUI = Path<ItemAcquireBroadcastUI>(m, Cam + "ItemAcquireBroadcastUI", ui => Path<TweenPanelAlpha>(ui, "Panel", p =>
+			{
+				p.gameObject.AddComponent<UIPanel>();
+				Kid<UILabel>(p, "lbl_message");
+			}));
 			Path<HuntQuestPopup>(m, Cam + "HuntQuestPopup", Hide);
 			Path<BannerUI>(m, Cam + "BannerUI", Hide);
 			m.obj_block = Path<Transform>(m, Cam + "BlockPanel", Hide).gameObject;
 			m.m_stoneSmashAlarmPopup = Path<LobbyStoneSmashAlarmPopup>(m, Cam + "StoneSmashAlarmPopup", p =>
 			{
 				p.gameObject.SetActive(false);
-				Kids<UILabel>(p, "lbl_title", "lbl_text");
+				Kid<UILabel>(p, "lbl_title").text = "Stone Smash";
+				Kid<UILabel>(p, "lbl_text").text = "The stone smash is open: strike the stone for a rank reward!";
 				Button(p, "btn_hide");
 				Button(p, "btn_go_stone_smash");
 			});
@@ -68,7 +73,26 @@ namespace Example
 			m.m_lobbyuserPopup = Path<LobbyUserPopup>(m, Cam + "LobbyUserPopup", Hide);
 			m.m_chapterOpenNotiPopup = Path<ChapterOpenNotiPopup>(m, Cam + "ChapterOpenNotiPopup", Hide);
 			m.m_realTimePvpePopup = Path<LobbyRealTimePvpPopup>(m, Cam + "RealTimePvpPopup", Hide);
-			m.m_worldRaidPopup = Path<LobbyWorldRaidPopup>(m, Cam + "WorldRaidPopup", Hide);
+			// The world raid notice fades its sprite in and out (the tween is the code's to play).
+			m.m_worldRaidPopup = Path<LobbyWorldRaidPopup>(m, Cam + "WorldRaidPopup", p =>
+			{
+				p.gameObject.SetActive(false);
+				p.playTime = 1f;
+				p.spr_popup = Kid<UISprite>(p, "spr_popup");
+				p.spr_popup.gameObject.AddComponent<TweenAlpha>().enabled = false;
+			});
+			// The defense event popup: its start popup (join, close) and its small continuous one,
+			// all shown by the code.
+			m.m_defenceUIController = Path<LobbyDefenceStage>(m, Cam + "DefenceStagePopup", d =>
+			{
+				d.gameObject.SetActive(false);
+				d.obj_startPopup = Child(d, "obj_startPopup");
+				d.obj_startPopup.SetActive(false);
+				d.btn_join = Button(d.obj_startPopup.transform, "btn_join");
+				d.btn_close = Button(d.obj_startPopup.transform, "btn_close");
+				d.obj_continuousPopup = Child(d, "obj_continuousPopup");
+				d.obj_continuousPopup.SetActive(false);
+			});
 			m.m_rewardSkillPopup = Path<QuestRewardSkillPopup>(m, Cam + "QuestRewardSkillPopup", Hide);
 		}
 
@@ -92,6 +116,7 @@ namespace Example
 		{
 			Button(s, "btn_all_menu").m_btnFun = m.ShowAllMenuPopup;
 			s.obj_questNotiMark = Child(s, "obj_questNotiMark");
+			s.m_worldRankingPopup = Path<LobbyWorldRaidRankingPopup>(s, "WorldRankingPopup", Hide);
 		}
 	}
 }
