@@ -12,7 +12,7 @@ public class ContentTests
 	static MainGameManager Game { get { return MainGameManager.GetClass(); } }
 
 	/// <summary>Logs in and taps through the start: the three attendance popups, then the banners.</summary>
-	static void Town()
+	internal static void Town()
 	{
 		LoginTests.Login();
 		Play.Until(() => UI.m_eventPopupforAttendMonth.gameObject.activeSelf, 400);

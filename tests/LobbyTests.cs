@@ -68,17 +68,9 @@ public class LobbyTests
 	/// popups (attendance, banner, real-time PvP) to the defense popup of step 6.</summary>
 	static LobbySceneUIManager DefensePopup()
 	{
-		LoginTests.Login();
+		ContentTests.Town();
 		MainGameManager.GetClass().GetSelectedCharacter().open_contents |= (int)(E_CONTENT_TYPE.DEFENSE_STAGE | E_CONTENT_TYPE.STONE_SMASH);
 		LobbySceneUIManager lobby = LobbySceneUIManager.GetClass();
-		Play.Until(() => lobby.m_eventPopupforAttendMonth.gameObject.activeSelf, 400);
-		for (int i = 0; i < 3; i++)
-		{
-			Play.Click("btn_screen");
-			EngineLoop.Frames(10);
-		}
-		Play.Until(() => GameObject.Find("BannerUI") != null, 30);
-		Play.Click("BannerUI/btn_close");
 		Play.Until(() => lobby.m_realTimePvpePopup.gameObject.activeSelf, 30);
 		Play.Click("RealTimePvpPopup/m_btnClose");
 		Play.Until(() => GameObject.Find("DefenceStagePopup/obj_startPopup") != null, 30);
