@@ -1,6 +1,6 @@
 // The account's items: equipment of two types and two grades (worn and not), jewels, consumables;
 // and the handlers of the item requests, which apply a request to the account with the tables'
-// numbers (prices, compose and grade-up costs, the grade-up's result) as far as the reply needs.
+// numbers (prices, level-up, compose and grade-up costs, the results) as far as the reply needs.
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
@@ -156,6 +156,36 @@ namespace Example
 				int cost = GameDataManager.GetClass().GetDtItemComponseInfo(E_CATEGORY_TYPE.EQUIP, target.m_grade).costValue;
 				foreach (string uid in uids) RemoveEquip(uid, res.change_jewel_items);
 				res.compose_item = Item((s_nextUid++).ToString(), target.nPromotionUpGradeResultEquipItemTid, 1);
+				res.money = Gold(-cost);
+			});
+			// Level-up: the materials (the account's, not the item) go for the exp and gold of their
+			// grade and level; the item rises a level each time its exp reaches the next level's need,
+			// up to its max level.
+			server.Handle("game_item_ReqReinforceEquipItem", r =>
+			{
+				ResReinforceEquipItem res = (ResReinforceEquipItem)r.Reply;
+				PbufEquipItem item = FindEquip(((ReqReinforceEquipItem)r.Message).reinforce_item_uid);
+				int exp = 0, cost = 0;
+				foreach (string uid in res.material_item_uid)
+				{
+					PbufEquipItem material = FindEquip(uid);
+					if (item == null || material == null || material == item)
+					{
+						res.result = E_PROTO_RESULT.E_PROTO_RESULT_ERROR_INVALID_ARG;
+						return;
+					}
+					DTEquipItemLevelInfo row = GameDataManager.GetClass().GetEquipItemLevelInfo(EquipInfo(uid).m_grade, material.level);
+					exp += row.nExpSacrifice;
+					cost += row.nCostSacrifice;
+				}
+				if (!CanPay(res, E_MONEY_TYPE.GOLD, cost)) return;
+				foreach (string uid in res.material_item_uid) RemoveEquip(uid, res.change_jewel_items);
+				DTEquipItemInfo info = EquipInfo(item.uid);
+				item.exp += exp;
+				DTEquipItemLevelInfo next;
+				while (item.level < info.nMaxLv && (next = GameDataManager.GetClass().GetEquipItemLevelInfo(info.m_grade, item.level + 1)) != null && next.nExpNeed <= item.exp)
+					item.level++;
+				res.reinforce_item = item;
 				res.money = Gold(-cost);
 			});
 			// Grade-up: the item goes for its next-grade item at level 1, for the table's gold and

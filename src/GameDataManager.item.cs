@@ -108,6 +108,20 @@ public partial class GameDataManager : MonoBehaviour
 		m_dicEquipItemInfo.TryGetValue(nTid, out info);
 		return info;
 	}
+
+	/// <summary>
+	/// The equipment of a set, in table order.
+	/// </summary>
+	public List<DTEquipItemInfo> GetDTEquipItemInfoListBySet(int nSetItemTid)
+	{
+		List<DTEquipItemInfo> list = new List<DTEquipItemInfo>();
+		foreach (DTEquipItemInfo info in m_dicEquipItemInfo.Values)
+		{
+			if (info.nSetItemTableTid == nSetItemTid)
+				list.Add(info);
+		}
+		return list;
+	}
 	#endregion
 
 	#region DTEquipItemLevelInfo

@@ -6,8 +6,8 @@ using the_nine_messages_game_item;
 
 /// <summary>
 /// Lobby inventory screen: the equipped slots with the character's stats, the equipment list, the
-/// character view, and the item popups opened from them (info, grade-up, compose, jewel sockets and
-/// the result popup). One instance is reachable through GetClass while it is alive.
+/// character view, and the item popups opened from them (info, level-up, grade-up, compose, jewel
+/// sockets, set and the result popup). One instance is reachable through GetClass while it is alive.
 /// </summary>
 public class InvenBaseController : LobbyUIControllerBase
 {
@@ -23,6 +23,7 @@ public class InvenBaseController : LobbyUIControllerBase
 	public ItemInfoPopup m_itemInfoPopup;
 	public InvenCharInfoPopup m_invenCharInfoPopup;
 	public InvenItemGradeupPopup m_gradeupPopup;
+	public InvenItemLevelupPopup m_levelupPopup;
 	public InvenItemComposePopup m_composePopup;
 	public InvenItemJewelEquipPopup m_jewelEquipPopup;
 	public ItemReinforceResultPopup m_resultPopup;
@@ -70,6 +71,7 @@ public class InvenBaseController : LobbyUIControllerBase
 		{
 			m_itemInfoPopup.m_funcEquipWithInvenItemInfo = OnEquipChanged;
 			m_itemInfoPopup.m_funcUnEquipWithInvenItemInfo = OnEquipChanged;
+			m_itemInfoPopup.m_funcShowItemLevelupPopup = ShowLevelupPopup;
 			m_itemInfoPopup.m_funcShowGradeupPopup = ShowGradeupPopup;
 			m_itemInfoPopup.m_funcShowItemComposePopup = ShowComposePopup;
 			m_itemInfoPopup.m_funcJewelEquipPopup = ShowJewelEquipPopup;
@@ -82,6 +84,12 @@ public class InvenBaseController : LobbyUIControllerBase
 		{
 			m_gradeupPopup.Init(ShowGradeupResult, Refresh);
 			m_gradeupPopup.gameObject.SetActive(false);
+		}
+
+		if (m_levelupPopup != null)
+		{
+			m_levelupPopup.Init(ShowLevelupResult, Refresh);
+			m_levelupPopup.gameObject.SetActive(false);
 		}
 
 		if (m_composePopup != null)
@@ -245,10 +253,30 @@ public class InvenBaseController : LobbyUIControllerBase
 			m_setItemInfoPopup.SetActive(false);
 	}
 
+	/// <summary>
+	/// Shows the item's set: its name, a row per piece of the table (those in setItems, the worn
+	/// ones, marked green) and the bonus of the full set.
+	/// </summary>
 	void ShowSetItemInfoPopup(PbufEquipItem item, List<PbufEquipItem> setItems)
 	{
-		if (m_setItemInfoPopup != null)
-			m_setItemInfoPopup.SetActive(true);
+		if (m_setItemInfoPopup == null)
+			return;
+
+		m_setItemInfoPopup.SetActive(true);
+		Transform popup = m_setItemInfoPopup.transform;
+		DTSetItemInfo setInfo = GameDataManager.GetClass().GetDTSetItemInfo(GameDataManager.GetClass().GetDTEquipItemInfo(item.tid).nSetItemTableTid);
+		popup.FindChildComponent<UILabel>("lbl_set_name").text = setInfo.GetName();
+		popup.FindChildComponent<UILabel>("lbl_bonus").text = string.Format("+{0}%", setInfo.nSetMaxEquipBonus);
+
+		List<DTEquipItemInfo> pieces = GameDataManager.GetClass().GetDTEquipItemInfoListBySet(setInfo.nTid);
+		UILabel[] rows = popup.FindChild("pieces").GetComponentsInChildren<UILabel>(true);
+		for (int i = 0; i < rows.Length; ++i)
+		{
+			if (i < pieces.Count)
+				rows[i].text = (setItems.Exists(setItem => setItem.tid == pieces[i].nTid) ? "[76fe41]" : "[808080]") + pieces[i].GetItemName();
+			else
+				rows[i].text = string.Empty;
+		}
 	}
 
 	/// <summary>
@@ -336,6 +364,15 @@ public class InvenBaseController : LobbyUIControllerBase
 			m_gradeupPopup.Show(item);
 	}
 
+	void ShowLevelupPopup(PbufEquipItem item)
+	{
+		if (m_itemInfoPopup != null)
+			m_itemInfoPopup.gameObject.SetActive(false);
+
+		if (m_levelupPopup != null)
+			m_levelupPopup.Show(item);
+	}
+
 	void ShowComposePopup(PbufEquipItem item)
 	{
 		if (m_itemInfoPopup != null)
@@ -360,6 +397,12 @@ public class InvenBaseController : LobbyUIControllerBase
 
 		if (m_resultPopup != null)
 			m_resultPopup.ShowGradeupResult(item);
+	}
+
+	void ShowLevelupResult(PbufEquipItem item, int prevLevel, int currentLevel)
+	{
+		if (m_resultPopup != null)
+			m_resultPopup.ShowLevelupResult(item, prevLevel, currentLevel);
 	}
 
 	void ShowComposeResult(PbufEquipItem item)

@@ -228,6 +228,85 @@ public class ItemsTests
 		Assert.Single(log, l => l == "C -> S : game_item_ReqUpgradeEquipItem");
 	}
 
+	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	/// <summary>The goods of that name bought from the open buy popup, which then closes.</summary>
+	static void BuyGoods(string name)
+	{
+		foreach (UILabel label in GameObject.Find("ItemBuyPopup(Clone)").GetComponentsInChildren<UILabel>())
+			if (label.name == "lbl_name" && label.text.StartsWith(name)) Example.Program.Click(label.transform.parent.Find("btn_buy").gameObject);
+		EngineLoop.Frames(5);
+		Click("ItemBuyPopup(Clone)/btn_close");
+	}
+
+	[Fact]
+	public void ALevelUpTakesItsMaterialsAndTheirGoldAndOneShortOfGoldIsRefusedTakingNothing()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			Open("INVEN");
+			Click("equip_slot_1");
+			Click("btn_levelup");
+			// The two level 10 weapons: 500 exp and 1,000 gold each take the +1 weapon to level 5.
+			Click("LevelupSourceSelectControl/slot_0", 0, 2);
+			Click("LevelupSourceSelectControl/slot_2", 0, 2);
+			Assert.Equal("Lv.5", Text("label_next_level"));
+			Assert.Equal("2,000", Text("InvenItemLevelupPopup/Label_price"));
+			Click("InvenItemLevelupPopup/btn_levelup", 0, 20);
+			Assert.Null(Equip("3"));
+			Assert.Null(Equip("5"));
+			Assert.Equal(5, Equip("1").level);
+			Assert.Equal(48000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+			Assert.Equal("Lv.1", Text("label_prev_level"));
+			Click("common/btn_close");
+
+			// The gold spent on crystals and potions: another job's level 10 armour (1,000 gold) is short.
+			SystemCommonPopupManager.Instance.ShowItemBuyPopup(E_SHOP_TAB.E_SHOP_TAB_PACKAGE_DIAMOND);
+			BuyGoods("Crystal Chest");
+			SystemCommonPopupManager.Instance.ShowItemBuyPopup(E_SHOP_TAB.E_SHOP_TAB_PACKAGE);
+			BuyGoods("Potion Package");
+			Assert.Equal(0, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
+			Click("equip_slot_1");
+			Click("btn_levelup");
+			Click("LevelupSourceSelectControl/slot_0", 0, 2);
+			Click("InvenItemLevelupPopup/btn_levelup", 0, 20);
+			Assert.NotNull(Equip("4"));
+			Assert.Equal(5, Equip("1").level);
+		});
+		Assert.Contains("OKPopup: Notice | This cannot be done now.", log);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void TheSetPopupShowsTheSetsNameItsPiecesWithTheWornOnesMarkedAndItsBonus()
+	{
+		Open("INVEN");
+		Click("equip_slot_1");
+		Click("btn_set_info");
+		Assert.Equal("Blade Set", Text("SetItemInfoPopup/lbl_set_name"));
+		Assert.Equal("+10%", Text("SetItemInfoPopup/lbl_bonus"));
+		Assert.Equal("[76fe41]Training Sword", Text("pieces/lbl_piece_0"));
+		Assert.Equal("[808080]Plain Wings", Text("pieces/lbl_piece_2"));
+	}
+
+	[Fact]
+	public void TheGradeUpsMaterialBuyOffersTheStoneAndTheBattleItemsTabNone()
+	{
+		Open("INVEN");
+		Assert.Equal("3", Row(2).uid);
+		Click("btn_upgrade");
+		Click("btn_Gradeup", 0, 120);
+		Click("common/btn_close");
+		Assert.Equal("5", Row(3).uid);
+		Click("btn_upgrade");
+		Click("Panel_consume_item_info/btn_consume_item_buy");
+		BuyGoods("Evolution Stone");
+		Click("btn_Gradeup", 0, 120);
+		Assert.Null(Equip("5"));
+		Assert.True(InvenBaseController.GetClass().m_resultPopup.gameObject.activeSelf);
+		Assert.DoesNotContain(GameDataManager.GetClass().GetDTShopInfoByTab(E_SHOP_TAB.BATTLE_ITEM), g => g.itemTid == 20101 || g.itemTid == 20102);
+	}
+
 	[Fact]
 	public void ComposeOffersOnlyUnwornTopLevelItemsOfTheTargetsGradeAndNeedsItsGold()
 	{

@@ -64,9 +64,18 @@ namespace Example
 			s.m_btnBatchSell = Button(s, "btn_batch_sell");
 			s.m_itemInfoPopup = Path<ItemInfoPopup>(s, "ItemInfoPopup", ItemInfo);
 			s.m_gradeupPopup = Path<InvenItemGradeupPopup>(s, "InvenItemGradeupPopup", Gradeup);
+			s.m_levelupPopup = Path<InvenItemLevelupPopup>(s, "InvenItemLevelupPopup", Levelup);
 			s.m_composePopup = Path<InvenItemComposePopup>(s, "InvenItemComposePopup", Compose);
 			s.m_jewelEquipPopup = Path<InvenItemJewelEquipPopup>(s, "InvenItemJewelEquipPopup", JewelEquip);
 			s.m_resultPopup = Path<ItemReinforceResultPopup>(s, "ItemReinforceResultPopup", ReinforceResult);
+			// The set popup: the set's name, a row per piece (a set has a piece per equip type at most),
+			// the full set's bonus under its fixed title.
+			s.m_setItemInfoPopup = Path<Transform>(s, "SetItemInfoPopup", p =>
+			{
+				Kids<UILabel>(p, "lbl_set_name", "lbl_bonus");
+				Kid<UILabel>(p, "lbl_bonus_title").text = "Full set bonus";
+				for (int i = 0; i < 8; i++) Path<UILabel>(p, "pieces/lbl_piece_" + i, l => { });
+			}).gameObject;
 			s.m_autoEquipConfirm = Path<AutoEquipConfirm>(s, "AutoEquipConfirm", p =>
 			{
 				Button(p, "btn_cancel");
@@ -130,6 +139,22 @@ namespace Example
 			Button(p, "Panel_consume_item_info/btn_consume_item_buy");
 			Slot(p, "panel_direction/direction_item_slot");
 			Path<UITexture>(p, "panel_direction/bg_texture", t => { });
+		}
+
+		/// <summary>The level-up popup: the item, the materials picked from the list, the exp they add,
+		/// the level it reaches and their gold.</summary>
+		static void Levelup(InvenItemLevelupPopup p)
+		{
+			Slot(p, "inven_slot_item_Panel");
+			Button(p, "btn_levelup");
+			Button(p, "btn_exit");
+			Kid<UILabel>(p, "Label_price");
+			Kid<UILabel>(p, "Label_price_text").text = "Level-up cost";
+			Path<UILabel>(p, "Panel_top_info/label_name", l => { });
+			Path<UILabel>(p, "Panel_top_info/label_Lv", l => { });
+			Path<UILabel>(p, "Panel_levelup_info/label_add_exp", l => { });
+			Path<UILabel>(p, "Panel_levelup_info/label_next_level", l => { });
+			Source(p, "LevelupSourceSelectControl");
 		}
 
 		/// <summary>The name, type, level and exp bar at the top of the grade-up and compose popups.</summary>

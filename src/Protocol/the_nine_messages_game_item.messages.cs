@@ -142,6 +142,17 @@ namespace the_nine_messages_game_item
 	}
 
 	[ProtoContract]
+	public class ResReinforceEquipItem : Extensible
+	{
+		the_nine_messages_result.E_PROTO_RESULT _result;
+		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
+		[ProtoMember(2)] public List<PbufJewelItem> change_jewel_items { get; } = new List<PbufJewelItem>();
+		[ProtoMember(3)] public PbufEquipItem reinforce_item { get; set; }
+		[ProtoMember(4)] public List<string> material_item_uid { get; } = new List<string>();
+		[ProtoMember(5)] public the_nine_messages_game_account.PbufMoney money { get; set; }
+	}
+
+	[ProtoContract]
 	public class ResSellEquipItem : Extensible
 	{
 		the_nine_messages_result.E_PROTO_RESULT _result;
