@@ -101,13 +101,13 @@ namespace Example
 			Inven.inven_jewel.Add(res.reward);
 		}
 
-		/// <summary>A soul stone battle takes its tickets (DTWeaponBlessingStageInfo); a won one
-		/// gives the stone the stage's blessing exp, and the stone's level follows the exp (the
-		/// table's cumulative exp per level).</summary>
+		/// <summary>A soul stone battle takes its tickets (DTWeaponBlessingStageInfo), the reply
+		/// carrying those left; a won one gives the stone the stage's blessing exp, and the stone's
+		/// level follows the exp (the table's cumulative exp per level).</summary>
 		static void ClearSinsu(ReqClearWeaponBlessingStage req, ResClearWeaponBlessingStage res)
 		{
 			DTWeaponBlessingStageInfo stage = GameDataManager.GetClass().GetDTWeaponBlessingStageInfo(req.stage_tid);
-			Ticket(stage.m_ticketType, -stage._nTicketCount);
+			res.ticket = Ticket(stage.m_ticketType, -stage._nTicketCount);
 			PbufSoulStone stone = User.GetSelectedCharacter().GetSoulStone(req.soulstone_type);
 			int level = stone.level;
 			if (req.is_clear)

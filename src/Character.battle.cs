@@ -906,6 +906,7 @@ public partial class Character : MonoBehaviour
 
         if (recv.result == the_nine_messages_result.E_PROTO_RESULT.RESULT_SUCCESS)
         {
+            MainGameManager.GetClass().UpdateTicket(recv.ticket);
             BattleSceneManager.GetClass().SetBattleState(E_BATTLE_STATE.DIE);
         }
     }

@@ -150,6 +150,7 @@ public partial class MonsterWaveController : MonoBehaviour
                 Invoke("RunGameWin", 1.0f);
 
             giCharInfo.SetSoulStone(Recv.soulstone);
+            MainGameManager.GetClass().UpdateTicket(Recv.ticket);
 
             MainGameManager.GetClass().m_bNewCheckSinsuBattle = false;
 

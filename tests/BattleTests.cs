@@ -169,6 +169,7 @@ public class BattleTests
 			BackToTown("RaidBattleUI/Result/btn_ok");
 			PbufCharacter mine = MainGameManager.GetClass().GetSelectedCharacter();
 			Assert.Equal(1, mine.GetSoulStone(the_nine_define.E_SOULSTONE_TYPE.SHOUT).level);
+			Assert.Equal(4, MainGameManager.GetClass().GetTicketCount(E_TICKET_TYPE.AI_PARTY_RAID_TICKET));
 
 			// The worn weapon's info, its blessing button, the slot's equip button.
 			Play.Open("INVEN");

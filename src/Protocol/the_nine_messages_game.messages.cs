@@ -261,6 +261,7 @@ namespace the_nine_messages_game
 		[ProtoMember(1)] public the_nine_messages_result.E_PROTO_RESULT result { get { return _result; } set { _result = value; } }
 		[ProtoMember(2)] public the_nine_messages_game_account.PbufSoulStone soulstone { get; set; }
 		[ProtoMember(3)] public bool soulstone_levelup { get; set; }
+		[ProtoMember(4)] public the_nine_messages_game_account.PbufTicket ticket { get; set; }
 	}
 
 	[ProtoContract]
