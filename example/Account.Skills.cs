@@ -12,15 +12,15 @@ namespace Example
 {
 	public static partial class Account
 	{
-		/// <summary>Three of the first job's five skills learned, the first with its book; a preset
-		/// of each type; spare books of the first skill's series (one of a higher grade), a book of the
-		/// fourth skill's series to learn it with and one of another job; bronze money, which taking a
-		/// book out of a skill costs.</summary>
+		/// <summary>Four of the first job's five skills learned, the first with its book; a preset
+		/// of each type (the fifth skill costs more than the default one has left); spare books of the
+		/// first skill's series (one of a higher grade), a book of the fourth skill's series to learn
+		/// it with and one of another job; bronze money, which taking a book out of a skill costs.</summary>
 		static partial void CreateSkills(PbufCharacter character)
 		{
 			character.skill_cost = 8;
 			Money(E_MONEY_TYPE.BRONZE_MONEY).count = 500;
-			foreach (int tid in new[] { 1101, 1102, 1103 })
+			foreach (int tid in new[] { 1101, 1102, 1103, 1105 })
 				character.skills.Add(new PbufSkill { tid = tid, type = E_SKILL_TYPE.ACTIVE, cost = GameDataManager.GetClass().GetDTSkillInfo(tid).nEquipCost });
 
 			Inven.inven_skillbook.Add(new PbufSkillbook { uid = "sb1", tid = 3101, exp = 150, equipped = true });

@@ -1,7 +1,8 @@
 // The account's social part: the other players it knows (friends, recommendations, friend requests
 // each way), the guild it may make with the players who ask to join it, the other players' guilds
 // it may find and ask to join, and its mail with their attachments. The handlers answer the friend,
-// guild and mail requests from these lists and apply each request to them as far as its reply needs.
+// guild, mail and whisper requests from these lists and apply each request to them as far as its
+// reply needs.
 using System.Collections.Generic;
 using the_nine_define;
 using the_nine_messages_game;
@@ -108,6 +109,13 @@ namespace Example
 			return s_players.Find(p => p.account_uid == uid);
 		}
 
+		/// <summary>The uid of the other player of that name that the account knows; null if none.</summary>
+		public static string Uid(string name)
+		{
+			PbufFriendInfo player = s_players == null ? null : s_players.Find(p => p.name == name);
+			return player == null ? null : player.account_uid;
+		}
+
 		/// <summary>A player's character as others see it: its job's character with its base weapon and armour.</summary>
 		static PbufOtherCharacterInfo Character(PbufFriendInfo player)
 		{
@@ -123,6 +131,8 @@ namespace Example
 			ServeFriends(server);
 			ServeGuild(server);
 			ServeMail(server);
+			// A whisper to a player the account knows is taken; one to a uid it does not know, refused.
+			server.Handle("game_ReqDirectChatMessage", r => { if (Player(((ReqDirectChatMessage)r.Message).receiver_uid) == null) ((ResDirectChatMessage)r.Reply).result = E_PROTO_RESULT.E_PROTO_RESULT_ERROR_INVALID_ARG; });
 		}
 
 		static void ServeFriends(GameServer.Server server)

@@ -11,6 +11,10 @@
 //   hold <object> [x y]   a finger put down on that object (its OnPress) and held there, moved by
 //                         x, y pixels once down (a joypad steered that way)
 //   release <object>      the finger lifted from it
+//   drag <object> <target>
+//                         a drag from that object dropped on the target (as NGUI delivers it)
+//   say <name> <text>     that player of the game server's account says the text on the town's
+//                         chat channel, through the chat's second client
 //   close-session         the game server closes the sessions it has (as a restart of it does)
 //   show <object>         what the screen shows of the active object of that name or path: the
 //                         texts of its active labels, the motions its models play
@@ -26,6 +30,9 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
+using Fun;
+using funapi.service.multicast_message;
+using the_nine_messages;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -112,6 +119,32 @@ namespace Example
 			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		}
 
+		/// <summary>A drag from the object dropped on the target, as NGUI delivers it: the object's
+		/// OnDragStart, OnDrag by the way to the target and OnDragEnd over it, then the target's OnDrop.</summary>
+		public static void Drag(GameObject go, GameObject target)
+		{
+			go.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnDrag", (Vector2)(target.transform.position - go.transform.position), SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnDragEnd", target, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnDrop", go, SendMessageOptions.DontRequireReceiver);
+		}
+
+		/// <summary>A line that the game server's account's player of that name says on the chat
+		/// channel the game joined, through the chat's second client; false for no such player.</summary>
+		public static bool Say(string name, string text)
+		{
+			string uid = Account.Uid(name);
+			if (uid == null) return false;
+			FunapiSession session = FunapiSession.Create("localhost", true);
+			session.Connect(TransportProtocol.kTcp, FunEncoding.kProtobuf, (ushort)NativePlatformManager.GetClass().GetSelectChattingServerPort());
+			FunapiMulticastClient chat = new FunapiMulticastClient(session, FunEncoding.kProtobuf) { sender = uid };
+			EngineLoop.Frames(2);
+			FunMulticastMessage line = FunapiMessage.CreateMulticastMessage(new PbufTheNineChatMessage { account_uid = uid, nickname = name, message_id = Guid.NewGuid().ToString(), message = text, type = (int)eChat_Message_Type.Chat }, MulticastMessageType.chat);
+			line.channel = "normal_" + Singleton<ChatManager>.Instance.JoinedChannel;
+			chat.JoinChannel(line.channel, null);
+			return chat.SendToChannel(line);
+		}
+
 		/// <summary>The n-th active object (from 1) of that name or path, in the order the scene
 		/// holds them.</summary>
 		public static GameObject Nth(string name, int n)
@@ -187,6 +220,14 @@ namespace Example
 					if (move.Length == 2) Hold(pad, float.Parse(move[0]), float.Parse(move[1]));
 					else Hold(pad, 0f, 0f);
 					break;
+				case "drag":
+					GameObject dragged = words.Length < 3 ? null : GameObject.Find(words[1]), onto = dragged == null ? null : GameObject.Find(words[2]);
+					if (onto == null) Console.WriteLine("no active objects named " + string.Join(" and ", words, 1, words.Length - 1));
+					else Drag(dragged, onto);
+					break;
+				case "say":
+					if (words.Length < 3 || !Say(words[1], words[2])) Console.WriteLine("say <name> <text>: the name of a player the account knows");
+					break;
 				case "click":
 				case "type":
 					int nth;
@@ -198,7 +239,7 @@ namespace Example
 					else go.SendMessage("OnInput", words.Length > 2 ? words[2] : "", SendMessageOptions.DontRequireReceiver);
 					break;
 				default:
-					Console.WriteLine("commands: click <object> [n] | type <object> <text> | tap | key <name> | press <label> | hold <object> [x y] | release <object> | close-session | show <object> | wait <frames> | quit");
+					Console.WriteLine("commands: click <object> [n] | type <object> <text> | tap | key <name> | press <label> | hold <object> [x y] | release <object> | drag <object> <target> | say <name> <text> | close-session | show <object> | wait <frames> | quit");
 					return true;
 			}
 			EngineLoop.Frame();

@@ -3,11 +3,13 @@ using UnityEngine;
 
 /// <summary>
 /// One cell of the active skill grid: the skill's icon, dimmed until learned, with marks for the
-/// selection and for skills placed in the current preset. A tap reports the cell to the list.
+/// selection and for skills placed in the current preset. A tap reports the cell to the list; a
+/// learned skill's icon is dragged onto a preset's slot.
 /// </summary>
 public class SkillListItem : MonoBehaviour
 {
 	UISprite _sprIcon;
+	DraggableSkillIcon _dragIcon;
 	GameObject _objLock;
 	GameObject _objSelect;
 	GameObject _objRegister;
@@ -34,6 +36,9 @@ public class SkillListItem : MonoBehaviour
 		_index = index;
 
 		_sprIcon = transform.FindChildComponent<UISprite>("spr_icon");
+		_dragIcon = _sprIcon != null ? _sprIcon.GetComponent<DraggableSkillIcon>() : null;
+		if (_dragIcon != null)
+			_dragIcon.Init();
 		_objLock = FindObject("spr_lock");
 		_objSelect = FindObject("spr_select");
 		_objRegister = FindObject("spr_register");
@@ -58,6 +63,12 @@ public class SkillListItem : MonoBehaviour
 	public void SetItem(int skillTid, bool isLearned)
 	{
 		_skillTid = skillTid;
+
+		if (_dragIcon != null)
+		{
+			_dragIcon.SetIcon(skillTid);
+			_dragIcon.Block_Drag = !isLearned;
+		}
 
 		DTSkillInfo skillInfo = GameDataManager.GetClass().GetDTSkillInfo(skillTid);
 		if (_sprIcon != null)

@@ -41,6 +41,32 @@ public class SkillsTests
 		return LobbySkillController.GetClass().GetBookLeveupController();
 	}
 
+	static void Drag(string name, string target)
+	{
+		Example.Program.Drag(GameObject.Find(name), GameObject.Find(target));
+		EngineLoop.Frames(3);
+	}
+
+	[Fact]
+	public void ALearnedSkillDraggedOntoAnEmptySlotJoinsThePresetAndIsSavedButOnePastTheCostIsRefused()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			Open(E_LOBBY_UI_SUB_TYPE.SKILL);
+			Drag("item_4/spr_icon", "slot_2/skill_icon/icon_0");
+			Assert.Equal("Not enough skill cost.", Text("OKPopup(Clone)/lbl_msg"));
+			Tap("btn_ok", "tab_pvp");
+			Drag("item_0/spr_icon", "slot_1/skill_icon/icon_0");
+			Assert.Equal("4/8", Text("lbl_total_cost"));
+			Tap("btn_back", "btn_yes");
+		});
+
+		Assert.Equal(new List<int> { 1101 }, Example.Account.User.characters[0].GetSkillSlot(E_SKILL_PRESET_TYPE.PVP, 1).skills);
+		Assert.Empty(Example.Account.User.characters[0].GetSkillSlot(E_SKILL_PRESET_TYPE.DEFAULT, 2).skills);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
 	[Fact]
 	public void J7TheSkillScreensShowTheSlotsAndDetailLearnAndLevelUpSkillsAndBooks()
 	{

@@ -184,6 +184,32 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void AnotherPlayersNameTappedInTheChatTakesAWhisperAndAnUnknownUidIsRefused()
+	{
+		UILabel target = null;
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			Assert.True(Example.Program.Say("Aria", "hello town"));
+			Click("btn_show_main_chat");
+			Click("chat_normal/ChatSlot(Clone)", 2);
+			target = GameObject.Find("btn_chat_target/lbl_name").GetComponent<UILabel>();
+			Assert.Equal("Aria", target.text);
+			Play.Type("chat_input", "see you");
+			Click("btn_send");
+			Click("btn_chat_target");
+			Singleton<IFunNetworkManager>.Instance.RequestDirectChatMessage("999", "Nobody", "anyone?", eChat_Message_Type.Whisper);
+			EngineLoop.Frames(5);
+		});
+
+		Assert.Contains("ChatUI chat_normal: [FF80FF]To Aria:[FFFFFF]see you", log);
+		Assert.Single(Singleton<ChatManager>.Instance.GetMessages(eChat_Message_Group.Normal, eChat_Message_Type.Whisper), m => m.MessageType == eChat_Message_Type.Whisper);
+		Assert.Equal("Everyone", target.text);
+		Assert.Equal("That request is not valid.", Popup().lbl_msg.text);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
 	public void MailGivesOneAttachmentThenAllTheOthersItCanTake()
 	{
 		LoginTests.Login();

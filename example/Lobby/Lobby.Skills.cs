@@ -13,8 +13,9 @@ namespace Example
 			Screen<LobbySkillDetailInfoController>(m, E_LOBBY_UI_SUB_TYPE.SKILL_DETAIL_INFO, SkillDetail);
 		}
 
-		/// <summary>The skill screen: the list of the job's skills, the preset's four slots, the
-		/// skill's info with its book slot, the book screen, its confirmation and the book level-up.</summary>
+		/// <summary>The skill screen: the list of the job's skills (an icon dragged onto a preset's
+		/// slot equips it), the preset's four slots, the skill's info with its book slot, the book
+		/// screen, its confirmation and the book level-up.</summary>
 		static void Skill(LobbySkillController s)
 		{
 			Path<ActiveSkillListUI>(s, "panel_skill_list", list =>
@@ -23,7 +24,8 @@ namespace Example
 				{
 					CButton item = Button(list, "skill_list/item_" + i);
 					item.gameObject.AddComponent<SkillListItem>();
-					Kids<UISprite>(item, "spr_icon", "spr_lock", "spr_select", "spr_register");
+					Kid<UISprite>(item, "spr_icon").gameObject.AddComponent<DraggableSkillIcon>().IconType = DraggableSkillIcon.eIconType.Skill_List;
+					Kids<UISprite>(item, "spr_lock", "spr_select", "spr_register");
 				}
 			});
 			Path<EquipSkillSlotPanel>(s, "panel_equip_slot", EquipSlots);
