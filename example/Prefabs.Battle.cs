@@ -27,9 +27,13 @@ namespace Example
 		}
 
 		/// <summary>The fighting AI of a body (its auto battle) and of a monster: go for the nearest
-		/// enemy and attack, then a short pause, over and over.</summary>
+		/// enemy and attack, then a short pause, over and over. An open field's monster keeps to its
+		/// chase area: an enemy within 10 of it, 5 around its place, back there after 3 s alone.</summary>
 		static void Ai(AiController ai)
 		{
+			ai.m_fChaseRange = 10f;
+			ai.m_fMoveRange = 5f;
+			ai.m_fChaseRamdomMoveDelayTime = 3f;
 			ai.m_aiInfos = new[]
 			{
 				new AiInfo

@@ -267,9 +267,10 @@ public class BattleSceneManager : MonoBehaviour
 		}
 
 		// The raids and the event stages have no result popup of their own: the raid screen shows
-		// the won battle.
-		if (state == E_BATTLE_STATE.WIN && (m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID || m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID ||
-			m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE || m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE) &&
+		// the won battle, and the soul stone battle's loss too.
+		if ((state == E_BATTLE_STATE.WIN && (m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID || m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID ||
+			m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE || m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE) ||
+			(bNowLost && m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID)) &&
 			BattleSceneUIManager.GetClass() != null && BattleSceneUIManager.GetClass().m_raidBattleUIController != null)
 		{
 			BattleSceneUIManager.GetClass().m_raidBattleUIController.ShowResult();

@@ -265,7 +265,7 @@ public class InvenBaseController : LobbyUIControllerBase
 		m_setItemInfoPopup.SetActive(true);
 		Transform popup = m_setItemInfoPopup.transform;
 		DTSetItemInfo setInfo = GameDataManager.GetClass().GetDTSetItemInfo(GameDataManager.GetClass().GetDTEquipItemInfo(item.tid).nSetItemTableTid);
-		popup.FindChildComponent<UILabel>("lbl_set_name").text = setInfo.GetName();
+		popup.FindChildComponent<UILabel>("lbl_set_name").text = setInfo.GetName() + " " + GameDataManager.GetClass().GetText(900000);
 		popup.FindChildComponent<UILabel>("lbl_bonus").text = string.Format("+{0}%", setInfo.nSetMaxEquipBonus);
 
 		List<DTEquipItemInfo> pieces = GameDataManager.GetClass().GetDTEquipItemInfoListBySet(setInfo.nTid);

@@ -27,7 +27,7 @@ public class RaidBattleUIController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The won raid's result, until its ok button takes the player back to town.
+	/// The raid's result, won or lost, until its ok button takes the player back to town.
 	/// </summary>
 	public void ShowResult()
 	{
@@ -41,7 +41,7 @@ public class RaidBattleUIController : MonoBehaviour
 			m_btnResultOk.m_btnFun = OnBtnResultOk;
 		}
 
-		Debug.Log("RaidBattleUIController: the raid is won");
+		Debug.Log("RaidBattleUIController: the raid is " + (BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.WIN ? "won" : "lost"));
 	}
 
 	void OnBtnResultOk()

@@ -196,6 +196,29 @@ public class BattleTests
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
+	[Fact]
+	public void ALostSoulStoneBattleShowsTheRaidsResultWhoseOkGoesToTownAndTheReadyPopupThenShowsOneTicketFewer()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			Play.Open("SINSU_BATTLE");
+			Play.Click("slot_SHOUT/btn_ready");
+			Assert.Equal("5/1", GameObject.Find("PopupReady/lbl_ticket").GetComponent<UILabel>().text);
+			Play.Click("btn_stage_1");
+			StartStage();
+			Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 3500);
+			Assert.Equal(E_BATTLE_STATE.DIE, BattleSceneManager.GetClass().m_battleState);
+			BackToTown("RaidBattleUI/Result/btn_ok");
+			Play.Open("SINSU_BATTLE");
+			Play.Click("slot_SHOUT/btn_ready");
+			Assert.Equal("4/1", GameObject.Find("PopupReady/lbl_ticket").GetComponent<UILabel>().text);
+		});
+
+		Assert.Contains("RaidBattleUIController: the raid is lost", log);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
 	static string WeaponUid()
 	{
 		return MainGameManager.GetClass().GetSelectedCharacter().map_equip_item.Find(e => e.key == (int)the_nine_define.E_EQUIP_TYPE.WEAPON).value;
@@ -325,6 +348,27 @@ public class BattleTests
 		});
 
 		Assert.Equal(2, log.FindAll(l => l == "Scene loaded: BattleSceneBase").Count);
+		Assert.Contains("C -> S : game_town_ReqLeaveOpenField", log);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void AnOpenFieldsMonstersAttackThePlayerStandingAmongThemWhoFallsAndTheRetrysCancelGoesToTown()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			OpenFieldNpc();
+			Play.Click("btn_contents");
+			EngineLoop.Frame();
+			Play.Click("btn_enter_openfield");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Play.Until(() => GameObject.Find("PopupStageModeRetry/btn_cancel") != null, 4000);
+			Assert.Equal(0, CharacterManager.GetClass().m_NowSelectChar.m_charStatus.m_lNowHp);
+			Play.Click("PopupStageModeRetry/btn_cancel");
+			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
+		});
+
+		Assert.Contains(log, l => l.StartsWith("Damage") && l.EndsWith("to the player's side"));
 		Assert.Contains("C -> S : game_town_ReqLeaveOpenField", log);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}

@@ -33,7 +33,7 @@ namespace Example
 			Path<UICheckbox>(chat, "check_whisper", c => { });
 			Button(chat, "btn_send");
 			Path<UIInput>(chat, "chat_input", Input);
-			Button(chat, "btn_chat_target");
+			Path<UILabel>(Button(chat, "btn_chat_target"), "lbl_name", l => l.text = "Everyone");
 			Path<ChatUI>(chat, "chat_normal", ChatLog);
 			Path<ChatUI>(chat, "chat_guild", ChatLog);
 		}

@@ -212,6 +212,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_toDestroy.Clear();
 			Time.Reset();
+			Random.Reset();
 			Input.Reset();
 			PlayerPrefs.file = null;
 			SceneManagement.SceneManager.Reset();

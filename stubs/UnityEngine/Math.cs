@@ -214,10 +214,11 @@ namespace UnityEngine
 		public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
 	}
 
-	/// <summary>Seeded, so a run repeats.</summary>
+	/// <summary>Seeded, so a run repeats; a fresh engine starts the sequence again.</summary>
 	public static class Random
 	{
 		static System.Random s_random = new System.Random(0);
+		internal static void Reset() { s_random = new System.Random(0); }
 		public static float value { get { return (float)s_random.NextDouble(); } }
 		/// <summary>Integer range: max is exclusive.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
