@@ -290,6 +290,17 @@ public class ItemsTests
 	}
 
 	[Fact]
+	public void TheWornWeaponsInfoPopupNamesEachOfItsAbilities()
+	{
+		Open("INVEN");
+		Click("equip_slot_1");
+		List<string> names = new List<string>();
+		foreach (UILabel label in InvenBaseController.GetClass().m_itemInfoPopup.m_scrollView.GetComponentsInChildren<UILabel>())
+			if (label.name == "lbl_name") names.Add(label.text);
+		Assert.Equal(new[] { "Attack", "[D1B498]Critical Rate", "[D1B498]Critical Damage", "[D1B498]Attack Speed", "[FFFFFF]Attack" }, names);
+	}
+
+	[Fact]
 	public void TheGradeUpsMaterialBuyOffersTheStoneAndTheBattleItemsTabNone()
 	{
 		Open("INVEN");
