@@ -306,6 +306,16 @@ public class BattleTests
 		Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
 	}
 
+	/// <summary>From the open field NPC's ready popup into the field, until the fight is on.</summary>
+	static void EnterOpenField()
+	{
+		OpenFieldNpc();
+		Play.Click("btn_contents");
+		EngineLoop.Frame();
+		Play.Click("btn_enter_openfield");
+		Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+	}
+
 	static void Hold(string name, float x, float y) { Example.Program.Hold(GameObject.Find(name), x, y); }
 	static void Release(string name) { Example.Program.Release(GameObject.Find(name)); }
 
@@ -314,11 +324,7 @@ public class BattleTests
 	{
 		List<string> log = LobbyTests.Log(() =>
 		{
-			OpenFieldNpc();
-			Play.Click("btn_contents");
-			EngineLoop.Frame();
-			Play.Click("btn_enter_openfield");
-			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			EnterOpenField();
 			Assert.Equal(98603, MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid);
 
 			// Auto battle for a while, then the pad held to the right turns and runs the character so.
@@ -357,11 +363,7 @@ public class BattleTests
 	{
 		List<string> log = LobbyTests.Log(() =>
 		{
-			OpenFieldNpc();
-			Play.Click("btn_contents");
-			EngineLoop.Frame();
-			Play.Click("btn_enter_openfield");
-			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			EnterOpenField();
 			Play.Until(() => GameObject.Find("PopupStageModeRetry/btn_cancel") != null, 4000);
 			Assert.Equal(0, CharacterManager.GetClass().m_NowSelectChar.m_charStatus.m_lNowHp);
 			Play.Click("PopupStageModeRetry/btn_cancel");
