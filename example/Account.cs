@@ -136,6 +136,7 @@ namespace Example
 			server.Handle("game_ReqPlatformLogin", r => Login((ResPlatformLogin)r.Reply));
 			server.Handle("game_ReqAccountInven", r => ((ResAccountInven)r.Reply).inven = Inven);
 			server.Handle("game_town_ReqEnterTown", r => ((ResEnterTown)r.Reply).town = Town(((ReqEnterTown)r.Message).town_tid));
+			server.Handle("game_town_ReqEnterTownAndEnterOpenField", r => ((ResEnterTownAndEnterOpenField)r.Reply).town = Town(((ReqEnterTownAndEnterOpenField)r.Message).town_tid));
 			ServeItems(server);
 			ServeSkills(server);
 			ServeSocial(server);

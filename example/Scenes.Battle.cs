@@ -81,8 +81,8 @@ namespace Example
 		}
 
 		/// <summary>The battle UI: the party's HP bars, the joypad with its skill buttons, the auto
-		/// battle buttons; the result, retry and quest talk popups, the defended target's gauges and
-		/// the wave alarm (hidden).</summary>
+		/// battle buttons; the result, retry and quest talk popups, the defended target's gauges,
+		/// the wave alarm (hidden) and the open field's quest rows.</summary>
 		static void BattleUI(BattleSceneUIManager m)
 		{
 			m.m_objBaseUI = Child(m, "BaseUI");
@@ -156,6 +156,20 @@ namespace Example
 						p.m_playTime = 0.5f;
 						p.gameObject.SetActive(false);
 					});
+			});
+			// The open field's quest rows and its alarm for a quest's monster (hidden until shown).
+			m.m_openFieldQuestNavigationUI = Path<OpenFieldQuestNavigationUI>(m, "OpenFieldQuestNavigation", nav =>
+			{
+				nav.m_lblQuestTitles = new UILabel[3];
+				nav.m_lblQuestTargets = new UILabel[3];
+				for (int i = 0; i < 3; i++)
+				{
+					nav.m_lblQuestTitles[i] = Kid<UILabel>(nav, "lbl_title_" + i);
+					nav.m_lblQuestTargets[i] = Kid<UILabel>(nav, "lbl_target_" + i);
+				}
+				nav.m_objAlarm = Child(nav, "alarm");
+				nav.m_lblAlarm = Kid<UILabel>(nav.m_objAlarm.transform, "lbl_alarm");
+				nav.m_objAlarm.SetActive(false);
 			});
 			RealTimePvpUI(m);
 		}

@@ -165,6 +165,15 @@ public class BattleSceneManager : MonoBehaviour
 		if (BattleSceneUIManager.GetClass() != null)
 		{
 			BattleSceneUIManager.GetClass().ShowBaseUI(true);
+
+			// The open field shows the quests under way; entered for a quest, the player walks to
+			// its goal.
+			if (m_battleModeType == E_BATTLE_MODE_TYPE.OPEN_FIELD)
+			{
+				BattleSceneUIManager.GetClass().m_openFieldQuestNavigationUI.UpdateNavigationUI();
+				if (MainGameManager.GetClass().m_nHaveToGoOpenFieldQuestTid != -1)
+					BattleSceneUIManager.GetClass().SetOpenFieldQuestAuto(true, MainGameManager.GetClass().m_nHaveToGoOpenFieldQuestTid);
+			}
 		}
 	}
 

@@ -455,9 +455,9 @@ public class BattleSceneUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts or stops the player's quest walk; no quest is named here (the callers stop it).
+	/// Starts the player's walk to the quest's goal, or stops it (no quest named).
 	/// </summary>
-	public void SetOpenFieldQuestAuto(bool bAuto)
+	public void SetOpenFieldQuestAuto(bool bAuto, int nQuestTid = -1)
 	{
 		if (CharacterManager.GetClass() == null || CharacterManager.GetClass().m_NowSelectChar == null)
 		{
@@ -466,7 +466,7 @@ public class BattleSceneUIManager : MonoBehaviour
 
 		Character myChar = CharacterManager.GetClass().m_NowSelectChar;
 		myChar.MakeOpenFieldAutoController();
-		myChar.OnChangeOpenFieldAutoState(bAuto, -1);
+		myChar.OnChangeOpenFieldAutoState(bAuto, nQuestTid);
 	}
 	#endregion
 }

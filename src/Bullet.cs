@@ -200,8 +200,8 @@ public class Bullet : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The enemies of the bullet's owner that can be hit. A bullet whose owner is gone hits the side
-	/// it was fired at, the enemies, unless it came from the other side of a network battle.
+	/// The enemies of the bullet's owner that can be hit. A bullet whose owner is gone (it fell)
+	/// hits no one, unless it came from the other side of a network battle.
 	/// </summary>
 	internal List<Character> GetTargetList()
 	{
@@ -214,7 +214,7 @@ public class Bullet : MonoBehaviour
 
 		if (charOwner == null && m_bBulletNet)
 			listTarget.AddRange(CharacterManager.GetClass().m_listPartyChars);
-		else
+		else if (charOwner != null)
 			listTarget.AddRange(CharacterManager.GetClass().GetOpponents(charOwner));
 
 		listTarget.RemoveAll(charTarget => charTarget == charOwner || CharacterManager.CheckTargetable(charTarget) == false);

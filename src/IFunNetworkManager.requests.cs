@@ -137,7 +137,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 			return;
 
 		if (recv_msg.town != null)
-			MainGameManager.GetClass().m_townInfo = recv_msg.town;
+			MainGameManager.GetClass().SetTown(recv_msg.town);
 
 		m_nowGameSessionType = E_NINE_NET_SESSION_TYPE.TOWN;
 		MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.LOBBY, "Lobby");
@@ -190,7 +190,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 			return;
 
 		if (recv_town != null && recv_town.town != null)
-			MainGameManager.GetClass().m_townInfo = recv_town.town;
+			MainGameManager.GetClass().SetTown(recv_town.town);
 
 		m_nowGameSessionType = E_NINE_NET_SESSION_TYPE.OPEN_FIELD;
 		MainGameManager.GetClass().RunSceneChaneForCreateFade(E_SCENE_TYPE.OPEN_FIELD, "BattleSceneBase");

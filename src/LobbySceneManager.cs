@@ -482,6 +482,11 @@ public class LobbySceneManager : MonoBehaviour {
                 LobbySceneUIManager.GetClass().ShowHuntQuestPopup();
             }
         }
+        else
+        {
+            // The hunt under way, if any, is shown on the town's view.
+            LobbySceneUIManager.GetClass().ShowHuntQuestPopup();
+        }
     }
 
     public int GetNPCObjectTid(E_NPC_TYPE npcType)

@@ -76,6 +76,16 @@ public partial class MainGameManager : MonoBehaviour
 	// Stage entry conditions are lifted (cheat).
 	bool m_bFreeStage = false;
 
+	/// <summary>
+	/// The town the server put the user in: the selected character's town from now on, so each
+	/// way back from a battle enters it.
+	/// </summary>
+	public void SetTown(PbufTown town)
+	{
+		m_townInfo = town;
+		GetSelectedCharacter().town_tid = town.town_tid;
+	}
+
 	public void SetLastMeetTownNPC(int nNpcTid)
 	{
 		m_nLastMeetNPCTid = nNpcTid;

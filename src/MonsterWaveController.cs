@@ -1890,10 +1890,12 @@ public partial class MonsterWaveController : MonoBehaviour
             }
             else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE)
             {
+				MainGameManager.GetClass().GetQuestManager().ClearEventStage();
 				RunGameWin ();
             }
 			else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE)
 			{
+				MainGameManager.GetClass().GetQuestManager().ClearEventStage();
 				RunGameWin ();
 			}
             else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.INFINITI_TOWER)

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Quest list of the open field screen (the quests in progress, titles and targets), and a short
-/// alarm when a monster a quest asks for is killed.
+/// Quest list of the open field screen (the quests in progress, titles and targets: the hunts
+/// first, with their kills so far), and a short alarm when a monster a quest asks for is killed.
 /// </summary>
 public class OpenFieldQuestNavigationUI : MonoBehaviour
 {
@@ -18,7 +18,10 @@ public class OpenFieldQuestNavigationUI : MonoBehaviour
 
 	public void UpdateNavigationUI()
 	{
-		List<int> listQuest = MainGameManager.GetClass().GetQuestManager().GetProgressMissionAndScenarioQuest();
+		QuestManager questManager = MainGameManager.GetClass().GetQuestManager();
+		List<UserQuestData> listHunt = questManager.GetUserQuestList(the_nine_define.E_QUEST_TYPE.HUNT).FindAll(quest => quest.IsProgress());
+		List<int> listQuest = listHunt.ConvertAll(quest => quest.nTid);
+		listQuest.AddRange(questManager.GetProgressMissionAndScenarioQuest());
 
 		int nCount = (m_lblQuestTitles != null) ? m_lblQuestTitles.Length : 0;
 		for (int i = 0; i < nCount; ++i)
@@ -35,6 +38,8 @@ public class OpenFieldQuestNavigationUI : MonoBehaviour
 			{
 				m_lblQuestTargets[i].gameObject.SetActive(dtQuest != null);
 				m_lblQuestTargets[i].text = (dtQuest != null) ? dtQuest.GetTarget() : string.Empty;
+				if (i < listHunt.Count)
+					m_lblQuestTargets[i].text = string.Format("{0} ({1}/{2})", dtQuest.GetTarget(), listHunt[i].nCount, listHunt[i].GetGoalValue());
 			}
 		}
 	}

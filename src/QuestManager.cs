@@ -81,10 +81,11 @@ public class QuestManager
 	enum E_GOAL
 	{
 		AREA_POINT = 0,
+		// The hunt: the player walks to its open field area (AREA_POINT) and kills its monster.
+		KILL_MONSTER = AREA_POINT,
 		COLLECT,
 		TALK,
-		KILL_MONSTER,
-		CLEAR_STAGE,
+		CLEAR_STAGE = 4,
 		ACQUIRE_EQUIP,
 		ACQUIRE_JEWEL,
 		ACQUIRE_SKILLBOOK,
@@ -117,15 +118,15 @@ public class QuestManager
 	public bool OpenScenarioQuest = false;
 
 	/// <summary>
-	/// The quests of a type the user has. Missions and achievements come from the table the first
-	/// time: the first step of each group the user's class may take.
+	/// The quests of a type the user has. Missions, hunts and achievements come from the table the
+	/// first time: the first step of each group the user's class may take.
 	/// </summary>
 	public List<UserQuestData> GetUserQuestList(E_QUEST_TYPE questType)
 	{
 		List<UserQuestData> list = GetList(questType);
 
 		if (m_setLoadedType.Contains(questType) == false &&
-			(questType == E_QUEST_TYPE.QUEST_TYPE_ACHIEVEMENT || questType == E_QUEST_TYPE.SEQUENCE))
+			(questType == E_QUEST_TYPE.QUEST_TYPE_ACHIEVEMENT || questType == E_QUEST_TYPE.SEQUENCE || questType == E_QUEST_TYPE.HUNT))
 		{
 			LoadFromTable(questType);
 		}
@@ -163,8 +164,9 @@ public class QuestManager
 			if (m_setCompleteQuestTid.Contains(dt.nTid) || list.Exists((UserQuestData q) => q.nTid == dt.nTid))
 				continue;
 
-			// Missions come one step of a group at a time; the next step follows the finished one.
-			if (questType == E_QUEST_TYPE.SEQUENCE)
+			// Missions and hunts come one step of a group at a time; the next step follows the
+			// finished one.
+			if (questType == E_QUEST_TYPE.SEQUENCE || questType == E_QUEST_TYPE.HUNT)
 			{
 				if (setGroup.Contains(dt.nGroup) || list.Exists((UserQuestData q) => GetGroup(q.nTid) == dt.nGroup))
 					continue;
@@ -384,7 +386,8 @@ public class QuestManager
 
 	/// <summary>
 	/// Sends the player toward the quest: an event stage's ready popup (the quest's goal is its
-	/// defense), the lobby screen it names, or its NPC, who then talks about it first.
+	/// defense), the ready popup of the open field group that holds its field (a hunt), the lobby
+	/// screen it names, or its NPC, who then talks about it first.
 	/// </summary>
 	public void FastGoQuest(DTQuestInfo dtQuestInfo)
 	{
@@ -394,6 +397,15 @@ public class QuestManager
 		if (dtQuestInfo.m_eGoalType == E_QUEST_GOALTYPE.EVENT_DEFENSE || dtQuestInfo.m_eGoalType == E_QUEST_GOALTYPE.EVENT_DEFENSE_MOVING)
 		{
 			SystemCommonPopupManager.Instance.GetPopup<SpecialStageBattleReadyPopup>().ShowForQuest(dtQuestInfo.nTid);
+			return;
+		}
+
+		if (dtQuestInfo.m_eFastGoType == E_QUEST_TALK_ACTION_TYPE.OPEN_FIELD_STAGE)
+		{
+			DTOpenFieldGroup dtGroup = GameDataManager.GetClass().m_listDTOpenFieldGroup.Find((DTOpenFieldGroup g) =>
+				System.Array.Exists(g.m_openFieldStageTids, (int tid) => Base64.SecureInt(tid) == dtQuestInfo.nFastgoStageTidForOpenField));
+			if (dtGroup != null)
+				SystemCommonPopupManager.Instance.GetPopup<SpecialStageBattleReadyPopup>().ShowForOpenField(dtGroup.nTid, dtQuestInfo.nTid);
 			return;
 		}
 
@@ -433,6 +445,7 @@ public class QuestManager
 
 		GetUserQuestList(E_QUEST_TYPE.QUEST_TYPE_ACHIEVEMENT);
 		GetUserQuestList(E_QUEST_TYPE.SEQUENCE);
+		GetUserQuestList(E_QUEST_TYPE.HUNT);
 
 		foreach (List<UserQuestData> list in m_dicUserQuest.Values)
 		{
@@ -462,11 +475,41 @@ public class QuestManager
 	}
 
 	/// <summary>
-	/// Returns whether the monster counts for a quest.
+	/// Returns whether the monster counts for a quest. The kill that reaches a hunt's goal
+	/// completes the hunt: the server gives its reward and the next hunt of its line.
 	/// </summary>
 	public bool KillMonster(int mobTid)
 	{
-		return AddCount(E_GOAL.KILL_MONSTER, mobTid, 1);
+		bool bCounted = AddCount(E_GOAL.KILL_MONSTER, mobTid, 1);
+
+		foreach (UserQuestData quest in GetList(E_QUEST_TYPE.HUNT).FindAll((UserQuestData q) => q.IsProgress() && q.nCount == q.GetGoalValue()))
+			Singleton<IFunNetworkManager>.Instance.RequestQuestCompleted(E_QUEST_TYPE.HUNT, quest.nTid, RecvHuntComplete);
+
+		return bCounted;
+	}
+
+	void RecvHuntComplete(RequestIFun reqIFun)
+	{
+		ResQuestCompleted recv = reqIFun.m_objRecv as ResQuestCompleted;
+		if (recv == null || recv.result != the_nine_messages_result.E_PROTO_RESULT.PROTO_SUCCESS)
+			return;
+
+		DailyQuestListItem.ApplyQuestCompleted(recv);
+		if (BattleSceneUIManager.GetClass() != null)
+			BattleSceneUIManager.GetClass().m_openFieldQuestNavigationUI.UpdateNavigationUI();
+	}
+
+	/// <summary>
+	/// An event defense was won: the mission it was entered from (MainGameManager's
+	/// m_nEventStageQuestTid, 0 none) counts it, once.
+	/// </summary>
+	public void ClearEventStage()
+	{
+		UserQuestData quest = FindQuest(MainGameManager.GetClass().m_nEventStageQuestTid);
+		MainGameManager.GetClass().m_nEventStageQuestTid = 0;
+
+		if (quest != null && quest.IsProgress())
+			quest.nCount++;
 	}
 
 	public void ClearStageCount(int stageTid)

@@ -368,10 +368,61 @@ public class BattleTests
 			Assert.Equal(0, CharacterManager.GetClass().m_NowSelectChar.m_charStatus.m_lNowHp);
 			Play.Click("PopupStageModeRetry/btn_cancel");
 			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
+			EngineLoop.Frame();
+			Assert.NotNull(GameObject.Find("npc_80007"));
 		});
 
 		Assert.Contains(log, l => l.StartsWith("Damage") && l.EndsWith("to the player's side"));
 		Assert.Contains("C -> S : game_town_ReqLeaveOpenField", log);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void AHuntShownInTheTownIsWalkedToInItsFieldWhereItsMonstersKillsCompleteItAndTheTownThenShowsTheNext()
+	{
+		QuestManager quests = null;
+		List<string> log = LobbyTests.Log(() =>
+		{
+			ContentTests.Town();
+			quests = MainGameManager.GetClass().GetQuestManager();
+			Play.Until(() => LobbySceneUIManager.GetClass().m_realTimePvpePopup.gameObject.activeSelf, 30);
+			Play.Click("RealTimePvpPopup/m_btnClose");
+			Play.Until(() => GameObject.Find("HuntQuestPopup") != null, 60);
+			Assert.Equal("Goblin Hunt", GameObject.Find("HuntQuestPopup/m_lblTitle").GetComponent<UILabel>().text);
+			Play.Click("HuntQuestPopup/m_btnGo");
+			EngineLoop.Frame();
+			Play.Click("btn_enter_openfield");
+			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
+			Assert.Equal(98601, MainGameManager.GetClass().m_nNowSelectOpenFieldStageTid);
+
+			// The player walks toward the hunt's area until the pad takes over.
+			Character mine = CharacterManager.GetClass().m_NowSelectChar;
+			Play.Until(() => mine.transform.position.z > 10f, 600);
+			Assert.True(BattleSceneUIManager.GetClass().IsOpenFieldQuestAuto());
+			Hold("btn_move", 0f, 100f);
+			EngineLoop.Frame();
+			Assert.False(BattleSceneUIManager.GetClass().IsOpenFieldQuestAuto());
+			Play.Until(() => BattleAreaManager.GetClass().m_nNowAreaNum == 1, 600);
+			Release("btn_move");
+
+			// Each goblin counts on the field's quest rows; the tenth completes the hunt.
+			UserQuestData hunt = quests.GetUserQuestList(E_QUEST_TYPE.HUNT).Find(q => q.nTid == 70007);
+			Play.Click("btn_auto_on");
+			Play.Until(() => hunt.nCount > 0, 1200);
+			Assert.Equal("Defeat 10 Cave Goblins (" + hunt.nCount + "/10)", GameObject.Find("OpenFieldQuestNavigation/lbl_target_0").GetComponent<UILabel>().text);
+			Assert.Equal("Cave Goblin", GameObject.Find("OpenFieldQuestNavigation/alarm/lbl_alarm").GetComponent<UILabel>().text);
+			Play.Until(() => quests.IsCompleteQuest(70007), 2400);
+
+			Input.Key(KeyCode.Escape);
+			EngineLoop.Frames(2);
+			Play.Click("btn_yes");
+			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
+			ContentTests.StartPopups();
+			Play.Until(() => GameObject.Find("HuntQuestPopup") != null, 120);
+			Assert.Equal("The Goblin Pack", GameObject.Find("HuntQuestPopup/m_lblTitle").GetComponent<UILabel>().text);
+		});
+
+		Assert.Single(log, l => l == "C -> S : game_quest_ReqQuestCompleted");
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
@@ -401,18 +452,16 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheOpenFieldNpcsMissionsOpenTheEventDefenseAndTheMovingDefenseWhichAreWonBackToTown()
+	public void TheOpenFieldNpcsMissionsEventDefensesWonCompleteTheMissionsBackInTheSecondTownWhereTheNpcGivesTheReward()
 	{
+		QuestManager quests = null;
 		List<string> log = LobbyTests.Log(() =>
 		{
 			OpenFieldNpc();
+			quests = MainGameManager.GetClass().GetQuestManager();
 			foreach (int quest in new[] { 1, 2 })
 			{
-				if (quest == 2)
-				{
-					Play.Click("npc_80007");
-					Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
-				}
+				UserQuestData mission = quests.GetUserQuestList(E_QUEST_TYPE.SEQUENCE).Find(q => q.nTid == 70009 + quest);
 				Play.Click("btn_quest_" + quest);
 				EngineLoop.Frame();
 				Play.Click("MissionQuestTalkPopup/btn_ok");
@@ -421,23 +470,28 @@ public class BattleTests
 				Play.Click("btn_enter_event_stage");
 				Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
 				Assert.Equal(quest == 1 ? E_BATTLE_MODE_TYPE.EVENT_BATTLE_DEFENSE : E_BATTLE_MODE_TYPE.EVENT_BATTLE_MOVING_DEFENSE, BattleSceneManager.GetClass().m_battleModeType);
+				Assert.False(mission.EnableQuestReward());
 				Play.Click("btn_auto_on");
 				Play.Until(() => GameObject.Find("RaidBattleUI/Result/btn_ok") != null, 5000);
-				Assert.Equal(E_BATTLE_STATE.WIN, BattleSceneManager.GetClass().m_battleState);
+				Assert.True(mission.EnableQuestReward());
+
+				// Back in the second town, beside the NPC.
 				BackToTown("RaidBattleUI/Result/btn_ok");
-				if (quest == 1)
-				{
-					// Back in the home town: through the gate again.
-					Play.Click("npc_80005");
-					Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
-					Play.Click("btn_contents");
-					Play.Until(() => MainGameManager.GetClass().m_townInfo.town_tid == 2 && LobbySceneManager.GetClass() != null && GameObject.Find("npc_80007") != null, 400);
-					EngineLoop.Frames(5);
-				}
+				Assert.Equal(2, MainGameManager.GetClass().m_townInfo.town_tid);
+				Play.Click("npc_80007");
+				Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
 			}
+
+			// The first mission's closing talk takes its reward.
+			Play.Click("btn_quest_1");
+			EngineLoop.Frame();
+			Assert.Equal("The gate held. Well fought.", GameObject.Find("MissionQuestTalkPopup/lbl_talk").GetComponent<UILabel>().text);
+			Play.Click("MissionQuestTalkPopup/btn_ok");
+			Play.Until(() => quests.IsCompleteQuest(70010), 30);
 		});
 
 		Assert.Equal(2, log.FindAll(l => l == "RaidBattleUIController: the raid is won").Count);
+		Assert.False(quests.IsCompleteQuest(70011));
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 

@@ -15,7 +15,14 @@ public class ContentTests
 	internal static void Town()
 	{
 		LoginTests.Login();
-		Play.Until(() => UI.m_eventPopupforAttendMonth.gameObject.activeSelf, 400);
+		StartPopups();
+	}
+
+	/// <summary>Taps through the town's start popups (shown at each entry until the sequence is
+	/// completed): the three attendance popups, then the banners.</summary>
+	internal static void StartPopups()
+	{
+		Play.Until(() => UI.m_eventPopupforAttendMonth.gameObject.activeSelf, 600);
 		for (int i = 0; i < 3; i++)
 		{
 			Play.Click("btn_screen");
