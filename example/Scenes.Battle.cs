@@ -88,7 +88,13 @@ namespace Example
 			m.m_objBaseUI = Child(m, "BaseUI");
 			m.m_objBaseUI.SetActive(false);
 			// The player's and its two party members' (friends in the friend raid).
-			for (int i = 0; i < 3; i++) m.m_listBattleCharInfoUi.Add(Kid<BattleCharcterUI>(m.m_objBaseUI.transform, "CharInfo_" + i));
+			for (int i = 0; i < 3; i++)
+			{
+				BattleCharcterUI info = Kid<BattleCharcterUI>(m.m_objBaseUI.transform, "CharInfo_" + i);
+				// Its HP gauge, whose fill the character sets.
+				Kid<UISprite>(info.m_gaugeCtrl = Kid<GauageCtrl>(info, "hp_gauge"), "spr_fill");
+				m.m_listBattleCharInfoUi.Add(info);
+			}
 			m.m_joyPad = Path<JoyPadEx>(m, "JoyPad", JoyPad);
 			m.m_joyPad.m_objTarget = null;
 			m.m_joyPad.gameObject.SetActive(false);
