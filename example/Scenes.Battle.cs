@@ -129,6 +129,8 @@ namespace Example
 			{
 				raid.m_objResult = Child(raid, "Result");
 				raid.m_objResult.SetActive(false);
+				raid.m_lblResult = Kid<UILabel>(raid.m_objResult.transform, "lbl_result");
+				raid.m_lblReward = Kid<UILabel>(raid.m_objResult.transform, "lbl_reward");
 				raid.m_btnResultOk = Button(raid.m_objResult.transform, "btn_ok");
 				raid.m_objReward = Child(raid, "Reward");
 				raid.m_objReward.SetActive(false);

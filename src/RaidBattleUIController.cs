@@ -14,8 +14,10 @@ public class RaidBattleUIController : MonoBehaviour
 	public GameObject m_objReward;
 	public ItemIcon m_rewardIcon;
 
-	// The result: the raid is over; its ok button goes back to town.
+	// The result: the raid is over, won or lost (and the soul stone won's reward); its ok button goes back to town.
 	public GameObject m_objResult;
+	public UILabel m_lblResult;
+	public UILabel m_lblReward;
 	public CButton m_btnResultOk;
 
 	public void BattleUIShowHide(bool bShow)
@@ -36,12 +38,31 @@ public class RaidBattleUIController : MonoBehaviour
 			m_objResult.SetActive(true);
 		}
 
+		bool bWin = BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.WIN;
+
+		if (m_lblResult != null)
+		{
+			m_lblResult.text = GameDataManager.GetClass().GetEnumText(bWin ? the_nine_define.E_PVP_RESULT.WIN : the_nine_define.E_PVP_RESULT.LOSE);
+		}
+
+		// A won soul stone battle's reward: the blessing exp its stone gained since the stone kept before the win.
+		if (m_lblReward != null)
+		{
+			m_lblReward.text = string.Empty;
+			if (bWin && BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.SINSU_RAID)
+			{
+				the_nine_messages_game_account.PbufSoulStone before = MainGameManager.GetClass().m_beforeSoulStone;
+				the_nine_messages_game_account.PbufSoulStone stone = MainGameManager.GetClass().GetSelectedCharacter().GetSoulStone(MainGameManager.GetClass().m_nowSoulStoneType);
+				m_lblReward.text = string.Format("{0} Lv {1} EXP +{2}", GameDataManager.GetClass().GetEnumText(stone.type), stone.level, stone.exp - (before != null ? before.exp : 0));
+			}
+		}
+
 		if (m_btnResultOk != null)
 		{
 			m_btnResultOk.m_btnFun = OnBtnResultOk;
 		}
 
-		Debug.Log("RaidBattleUIController: the raid is " + (BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.WIN ? "won" : "lost"));
+		Debug.Log("RaidBattleUIController: the raid is " + (bWin ? "won" : "lost"));
 	}
 
 	void OnBtnResultOk()
