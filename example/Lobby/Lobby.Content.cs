@@ -157,7 +157,7 @@ namespace Example
 				Path<NGUIScrollList>(p, "item_list", list => list.itemPrefab = Prefab<PaymentEventItemInfoPiece>("PaymentEventItemInfoPiece", piece =>
 				{
 					Kids<UILabel>(piece, "lbl_name", "lbl_count");
-					Path<CItemSlot>(piece, "item_slot", slot => { });
+					Slot(piece, "item_slot");
 				}));
 			});
 		}
@@ -186,7 +186,7 @@ namespace Example
 				Path<NGUIScrollList>(p, "item_list", list => list.itemPrefab = Prefab<NormalPackagePopupPiece>("NormalPackagePopupPiece", piece =>
 				{
 					Kid<UILabel>(piece, "lbl_name");
-					Path<CItemSlot>(piece, "item_slot", slot => { });
+					Slot(piece, "item_slot");
 				}));
 			});
 			s.m_levelupPackagePopup = Path<LevelupPackagePopup>(s, "LevelupPackagePopup", p =>
@@ -195,7 +195,7 @@ namespace Example
 				Path<NGUIScrollList>(p, "item_list", list => list.itemPrefab = Prefab<LevelupPackagePopupPiece>("LevelupPackagePopupPiece", piece =>
 				{
 					Kids<UILabel>(piece, "lbl_name", "lbl_level");
-					Path<CItemSlot>(piece, "item_slot", slot => { });
+					Slot(piece, "item_slot");
 					Button(piece, "btn_get_reward");
 					foreach (string mark in new[] { "btn_deco", "btn_complete", "complete_mark", "enable_reward_effect" }) Child(piece, mark);
 					piece.RewardSequence = Kid<WellFired.USSequencer>(piece, "reward_sequence");
