@@ -48,6 +48,11 @@ namespace Example
 				npc.m_lblMessageBallon = Kid<UILabel>(npc.m_sprMessageBallonBG, "lbl_message_ballon");
 				npc.meetNPCPos = Child(npc, "meet_pos").transform;
 				npc.meetNPCPos.localPosition = new Vector3(0f, 0f, -2f);
+				// The area near it, where its balloon shows.
+				LobbyArea area = Kid<LobbyArea>(npc, "npc_area");
+				area.areaType = LobbyArea.E_AREA_TYPE.NPC_AREA;
+				area.target = npc.gameObject;
+				area.gameObject.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
 
 				LobbyNPCTalkViewObject view = Kid<LobbyNPCTalkViewObject>(m.m_npcTalkViewOjbectGroup.transform, "npc_talk_view_" + tid);
 				view.nNPCTid = tid;
@@ -152,7 +157,7 @@ namespace Example
 				Path<NGUIScrollList>(p, "item_list", list => list.itemPrefab = Prefab<PaymentEventItemInfoPiece>("PaymentEventItemInfoPiece", piece =>
 				{
 					Kids<UILabel>(piece, "lbl_name", "lbl_count");
-					Path<CItemSlot>(piece, "item_slot", slot => { });
+					Slot(piece, "item_slot");
 				}));
 			});
 		}
@@ -181,7 +186,7 @@ namespace Example
 				Path<NGUIScrollList>(p, "item_list", list => list.itemPrefab = Prefab<NormalPackagePopupPiece>("NormalPackagePopupPiece", piece =>
 				{
 					Kid<UILabel>(piece, "lbl_name");
-					Path<CItemSlot>(piece, "item_slot", slot => { });
+					Slot(piece, "item_slot");
 				}));
 			});
 			s.m_levelupPackagePopup = Path<LevelupPackagePopup>(s, "LevelupPackagePopup", p =>
@@ -190,7 +195,7 @@ namespace Example
 				Path<NGUIScrollList>(p, "item_list", list => list.itemPrefab = Prefab<LevelupPackagePopupPiece>("LevelupPackagePopupPiece", piece =>
 				{
 					Kids<UILabel>(piece, "lbl_name", "lbl_level");
-					Path<CItemSlot>(piece, "item_slot", slot => { });
+					Slot(piece, "item_slot");
 					Button(piece, "btn_get_reward");
 					foreach (string mark in new[] { "btn_deco", "btn_complete", "complete_mark", "enable_reward_effect" }) Child(piece, mark);
 					piece.RewardSequence = Kid<WellFired.USSequencer>(piece, "reward_sequence");
