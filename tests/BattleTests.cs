@@ -364,6 +364,8 @@ public class BattleTests
 		List<string> log = LobbyTests.Log(() =>
 		{
 			EnterOpenField();
+			UISprite hpFill = GameObject.Find("CharInfo_0/hp_gauge/spr_fill").GetComponent<UISprite>();
+			Play.Until(() => hpFill.fillAmount > 0f && hpFill.fillAmount < 0.5f, 4000);
 			Play.Until(() => GameObject.Find("PopupStageModeRetry/btn_cancel") != null, 4000);
 			Assert.Equal(0, CharacterManager.GetClass().m_NowSelectChar.m_charStatus.m_lNowHp);
 			Play.Click("PopupStageModeRetry/btn_cancel");
