@@ -417,8 +417,7 @@ public class BattleTests
 
 			Input.Key(KeyCode.Escape);
 			EngineLoop.Frames(2);
-			Play.Click("btn_yes");
-			Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);
+			BackToTown("btn_yes");
 			ContentTests.StartPopups();
 			Play.Until(() => GameObject.Find("HuntQuestPopup") != null, 120);
 			Assert.Equal("The Goblin Pack", GameObject.Find("HuntQuestPopup/m_lblTitle").GetComponent<UILabel>().text);
