@@ -11,6 +11,7 @@ using the_nine_messages_game_event;
 using the_nine_messages_game_item;
 using the_nine_messages_game_market;
 using the_nine_messages_game_quest;
+using the_nine_messages_game_skillbook;
 using the_nine_messages_game_town;
 using the_nine_messages_result;
 
@@ -212,13 +213,14 @@ namespace Example
 		}
 
 		/// <summary>The quest is finished: its table rewards go to the account (the money held now,
-		/// the items added), and the quest that follows it in its line is given.</summary>
+		/// the items added), and the quest that follows it in its line is given. A quest whose
+		/// reward was taken is refused.</summary>
 		static void QuestCompleted(ReqQuestCompleted req, ResQuestCompleted res)
 		{
 			DTQuestInfo quest = GameDataManager.GetClass().GetDTQuestInfo(req.quest_tid);
 			res.quest = new PbufQuest { quest_tid = req.quest_tid };
 			res.reward = new PbufStageReward();
-			s_finishedQuests.Add(req.quest_tid);
+			if (!CanTake(res, s_finishedQuests.Add(req.quest_tid))) return;
 			if (quest == null) return;
 			foreach (int reward in quest.m_listReward)
 			{
@@ -236,7 +238,8 @@ namespace Example
 		}
 
 		/// <summary>A reward into the account: money (its new total in moneys), consumables (the
-		/// amount added, in reward).</summary>
+		/// amount added, in reward), tickets (their new count), new equipment, jewels and skill
+		/// books; a lottery box gives the items it draws, draw n its list's n-th.</summary>
 		static void Give(E_CATEGORY_TYPE category, int tid, int count, List<PbufMoney> moneys, PbufStageReward reward)
 		{
 			switch (category)
@@ -249,6 +252,29 @@ namespace Example
 				case E_CATEGORY_TYPE.CONSUMEITEM:
 					Consume(tid, count);
 					reward.inven_consume.Add(new PbufConsumeItem { tid = tid, num = count });
+					break;
+				case E_CATEGORY_TYPE.SKILLBOOK:
+					for (int i = 0; i < count; i++)
+					{
+						PbufSkillbook book = new PbufSkillbook { uid = "content-" + (++s_madeItems), tid = tid };
+						Inven.inven_skillbook.Add(book);
+						reward.inven_skillbook.Add(book);
+					}
+					break;
+				case E_CATEGORY_TYPE.RANDOM_BOX:
+					List<DTPackageItemBoxGroupSubInfo> items = BoxItems(tid);
+					for (int n = 0; n < count && items.Count > 0; n++)
+					{
+						DTPackageItemBoxGroupSubInfo item = items[n % items.Count];
+						Give(item.m_categoryType, Base64.SecureInt(item._nRewardItemTid), Base64.SecureInt(item._nRewardItemCount), moneys, reward);
+					}
+					break;
+				default:
+					ResBuyShopItems got = new ResBuyShopItems();
+					Buy(category, tid, count, got);
+					reward.ticket.AddRange(got.tickets);
+					reward.inven_equip.AddRange(got.equips);
+					reward.inven_jewel.AddRange(got.jewels);
 					break;
 			}
 		}

@@ -135,8 +135,8 @@ namespace Example
 		{
 			server.Handle("game_ReqPlatformLogin", r => Login((ResPlatformLogin)r.Reply));
 			server.Handle("game_ReqAccountInven", r => ((ResAccountInven)r.Reply).inven = Inven);
-			server.Handle("game_town_ReqEnterTown", r => ((ResEnterTown)r.Reply).town = Town(((ReqEnterTown)r.Message).town_tid));
-			server.Handle("game_town_ReqEnterTownAndEnterOpenField", r => ((ResEnterTownAndEnterOpenField)r.Reply).town = Town(((ReqEnterTownAndEnterOpenField)r.Message).town_tid));
+			server.Handle("game_town_ReqEnterTown", r => ((ResEnterTown)r.Reply).town = EnterTown(((ReqEnterTown)r.Message).town_tid));
+			server.Handle("game_town_ReqEnterTownAndEnterOpenField", r => ((ResEnterTownAndEnterOpenField)r.Reply).town = EnterTown(((ReqEnterTownAndEnterOpenField)r.Message).town_tid));
 			ServeItems(server);
 			ServeSkills(server);
 			ServeSocial(server);
@@ -156,6 +156,14 @@ namespace Example
 			s_towns[tid] = town = new PbufTown { town_tid = tid };
 			for (int i = 0; i < 3; i++) town.treasure_boxes.Add(new MapTreasureBoxEntry { key = i, box_tid = 98101 + i });
 			return town;
+		}
+
+		/// <summary>The town entered, the selected character's town from now on (its defense
+		/// stages are that town's).</summary>
+		static PbufTown EnterTown(int tid)
+		{
+			User.GetSelectedCharacter().town_tid = tid;
+			return Town(tid);
 		}
 
 		static void Login(ResPlatformLogin reply)

@@ -114,8 +114,8 @@ public class DailyQuestListItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies money, items, tickets and the quest's new state from the reply, then rebuilds the
-	/// list the row belongs to.
+	/// Applies money, items, tickets and the quest's new state from the reply, redraws the quest
+	/// guide, then rebuilds the list the row belongs to.
 	/// </summary>
 	void RecvQuestComplete(RequestIFun reqIFun)
 	{
@@ -132,6 +132,9 @@ public class DailyQuestListItem : MonoBehaviour
 
 			if (LobbySubTopBarController.GetClass() != null)
 				LobbySubTopBarController.GetClass().UpdateMoney();
+
+			if (LobbySceneUIManager.GetClass() != null)
+				LobbySceneUIManager.GetClass().UpdateQuestNavigationUI();
 		}
 		else if (_btnGetReward != null)
 		{
@@ -144,8 +147,8 @@ public class DailyQuestListItem : MonoBehaviour
 
 	/// <summary>
 	/// Applies a successful quest completion reply, as the achievement list's claim-all does: money,
-	/// items and tickets to the account, the quest's new state and its follow-up quest, and the
-	/// character's values for the quests that raise them.
+	/// items, skill books and tickets to the account, the quest's new state and its follow-up
+	/// quest, and the character's values for the quests that raise them.
 	/// </summary>
 	public static void ApplyQuestCompleted(ResQuestCompleted recv)
 	{
@@ -168,6 +171,8 @@ public class DailyQuestListItem : MonoBehaviour
 
 			if (recv.reward.ticket != null)
 				mainGame.UpdateTicketList(recv.reward.ticket);
+
+			inven.AcquireSkillBookItemList(recv.reward.inven_skillbook);
 		}
 
 		DTQuestInfo questInfo = GameDataManager.GetClass().GetDTQuestInfo(recv.quest.quest_tid);

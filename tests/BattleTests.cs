@@ -291,9 +291,8 @@ public class BattleTests
 		}
 	}
 
-	/// <summary>From the login through the town gate to the second town, to the talk of its open
-	/// field NPC.</summary>
-	static void OpenFieldNpc()
+	/// <summary>From the login through the town gate to the second town.</summary>
+	static void SecondTown()
 	{
 		LoginTests.Login();
 		EngineLoop.Frames(30);
@@ -302,6 +301,12 @@ public class BattleTests
 		Play.Click("btn_contents");
 		Play.Until(() => MainGameManager.GetClass().m_townInfo != null && MainGameManager.GetClass().m_townInfo.town_tid == 2 && LobbySceneManager.GetClass() != null && GameObject.Find("npc_80007") != null, 400);
 		EngineLoop.Frames(5);
+	}
+
+	/// <summary>From the login to the second town, to the talk of its open field NPC.</summary>
+	static void OpenFieldNpc()
+	{
+		SecondTown();
 		Play.Click("npc_80007");
 		Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
 	}
@@ -483,12 +488,14 @@ public class BattleTests
 				Play.Until(() => LobbySceneUIManager.GetClass().m_npcText.gameObject.activeSelf, 600);
 			}
 
-			// The first mission's closing talk takes its reward.
+			// The first mission's closing talk takes its reward, a box: its first draw, 10,000 gold.
+			int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
 			Play.Click("btn_quest_1");
 			EngineLoop.Frame();
 			Assert.Equal("The gate held. Well fought.", GameObject.Find("MissionQuestTalkPopup/lbl_talk").GetComponent<UILabel>().text);
 			Play.Click("MissionQuestTalkPopup/btn_ok");
 			Play.Until(() => quests.IsCompleteQuest(70010), 30);
+			Assert.Equal(gold + 10000, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
 		});
 
 		Assert.Equal(2, log.FindAll(l => l == "RaidBattleUIController: the raid is won").Count);
@@ -580,6 +587,26 @@ public class BattleTests
 			BackToTown("m_defenseResult/btn_ok");
 		});
 
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void TheSecondTownsDefenseIsWonForOneTicketAndGoesBackToTheSecondTown()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			SecondTown();
+			int tickets = MainGameManager.GetClass().GetTicketCount(E_TICKET_TYPE.STAGE);
+			TownDefense(0);
+			Play.Click("btn_auto_on");
+			Play.Until(() => GameObject.Find("m_defenseResult/btn_ok") != null, 6500);
+			Assert.Equal("Victory", GameObject.Find("m_defenseResult/lbl_result").GetComponent<UILabel>().text);
+			BackToTown("m_defenseResult/btn_ok");
+			Assert.Equal(2, MainGameManager.GetClass().m_townInfo.town_tid);
+			Assert.Equal(tickets - 1, MainGameManager.GetClass().GetTicketCount(E_TICKET_TYPE.STAGE));
+		});
+
+		Assert.Contains("RequestEnterDefenseStage  stageLevel : 1", log);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 

@@ -85,8 +85,13 @@ public class ContentTests
 			Click("npc_80001");
 			Play.Until(() => UI.m_missionQuestTalkPopup.gameObject.activeSelf, 600);
 			Assert.StartsWith("Well equipped", Text("MissionQuestTalkPopup/lbl_talk"));
+			// A double tap: the second completion is refused.
+			Play.Click("MissionQuestTalkPopup/btn_ok");
 			Click("MissionQuestTalkPopup/btn_ok");
 			Play.Until(() => Game.GetMoney(E_MONEY_TYPE.GOLD) == gold + 1000, 30);
+			EngineLoop.Frames(5);
+			Assert.Equal("Already taken.", Text("OKPopup(Clone)/lbl_msg"));
+			Click("OKPopup(Clone)/btn_ok");
 			Assert.Equal(UtilityEx.SetCountComma(gold + 1000), UI.m_baseTopbarController.lbl_gold.text);
 			Assert.Contains(Game.GetQuestManager().GetUserQuestList(E_QUEST_TYPE.SEQUENCE), q => q.nTid == 70102);
 

@@ -48,11 +48,12 @@ namespace Example
 				npc.m_lblMessageBallon = Kid<UILabel>(npc.m_sprMessageBallonBG, "lbl_message_ballon");
 				npc.meetNPCPos = Child(npc, "meet_pos").transform;
 				npc.meetNPCPos.localPosition = new Vector3(0f, 0f, -2f);
-				// The area near it, where its balloon shows.
+				// The area near it, where its balloon shows: narrower than the 4 between the NPCs, so
+				// a walk that stops beside the next NPC leaves it.
 				LobbyArea area = Kid<LobbyArea>(npc, "npc_area");
 				area.areaType = LobbyArea.E_AREA_TYPE.NPC_AREA;
 				area.target = npc.gameObject;
-				area.gameObject.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
+				area.gameObject.AddComponent<BoxCollider>().size = new Vector3(3f, 4f, 4f);
 
 				LobbyNPCTalkViewObject view = Kid<LobbyNPCTalkViewObject>(m.m_npcTalkViewOjbectGroup.transform, "npc_talk_view_" + tid);
 				view.nNPCTid = tid;

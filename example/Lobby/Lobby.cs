@@ -73,6 +73,13 @@ namespace Example
 			m.m_lobbyuserPopup = Path<LobbyUserPopup>(m, Cam + "LobbyUserPopup", Hide);
 			m.m_chapterOpenNotiPopup = Path<ChapterOpenNotiPopup>(m, Cam + "ChapterOpenNotiPopup", Hide);
 			m.m_realTimePvpePopup = Path<LobbyRealTimePvpPopup>(m, Cam + "RealTimePvpPopup", Hide);
+			// The town's name shows and hides with its content (hidden until the town is entered).
+			m.m_townNamePopup = Path<TownNamePopup>(m, Cam + "TownNamePopup", p =>
+			{
+				p.m_objContent = Child(p, "content");
+				p.m_lblTownName = Kid<UILabel>(p.m_objContent.transform, "lbl_town_name");
+				p.m_objContent.SetActive(false);
+			});
 			// The world raid notice fades its sprite in and out (the tween is the code's to play).
 			m.m_worldRaidPopup = Path<LobbyWorldRaidPopup>(m, Cam + "WorldRaidPopup", p =>
 			{
