@@ -270,11 +270,7 @@ namespace Example
 					}
 					break;
 				default:
-					ResBuyShopItems got = new ResBuyShopItems();
-					Buy(category, tid, count, got);
-					reward.ticket.AddRange(got.tickets);
-					reward.inven_equip.AddRange(got.equips);
-					reward.inven_jewel.AddRange(got.jewels);
+					Reward(reward, category, tid, count);
 					break;
 			}
 		}
