@@ -209,10 +209,15 @@ public class QuestManager
 	#region Server
 	/// <summary>
 	/// The server gave the user a quest (from an NPC, or the one that follows a finished quest).
+	/// A quest already under way (a scenario quest's next one starts at its clear) keeps its count.
 	/// </summary>
 	public void QuestAccepted(E_QUEST_TYPE questType, PbufQuest quest)
 	{
 		if (quest == null)
+			return;
+
+		UserQuestData userQuest = FindQuest(quest.quest_tid);
+		if (userQuest != null && userQuest.IsProgress())
 			return;
 
 		List<UserQuestData> list = GetList(questType);
@@ -259,12 +264,14 @@ public class QuestManager
 	}
 
 	/// <summary>
-	/// A scenario quest was cleared in battle: it is finished, the next one in its line starts, and
-	/// the lobby shows the scenario quests when it loads.
+	/// A scenario quest's stage was cleared: the quest stays under way for the clear to count it, so
+	/// its reward is taken on the scenario tab; the next one in its line starts, and the lobby shows
+	/// the scenario quests when it loads.
 	/// </summary>
 	public void AddNextScenarioQuest(int questTid)
 	{
-		SetQuestState(E_QUEST_TYPE.QUEST_SCANARIO, questTid, E_QUEST_STATE.COMPLETE);
+		if (FindQuest(questTid) == null)
+			GetList(E_QUEST_TYPE.QUEST_SCANARIO).Add(new UserQuestData(questTid));
 
 		DTQuestInfo dt = GameDataManager.GetClass().GetDTQuestInfo(questTid);
 		DTQuestInfo dtNext = (dt != null) ? dt.GetNextSequenceQuest() : null;

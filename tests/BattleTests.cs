@@ -8,7 +8,7 @@ using Xunit;
 public class BattleTests
 {
 	/// <summary>From the login to the stage info popup of the stage at that place of the chapter map.</summary>
-	static void OpenStage(int nIndex)
+	internal static void OpenStage(int nIndex)
 	{
 		Play.Click("btn_all_menu");
 		EngineLoop.Frame();
@@ -19,7 +19,7 @@ public class BattleTests
 	}
 
 	/// <summary>Starts the stage of the popup and waits until the fight is on.</summary>
-	static void StartStage()
+	internal static void StartStage()
 	{
 		Play.Click("btn_start");
 		Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
@@ -147,7 +147,7 @@ public class BattleTests
 	}
 
 	/// <summary>The battle's result popup's ok, then the town again.</summary>
-	static void BackToTown(string ok)
+	internal static void BackToTown(string ok)
 	{
 		Play.Click(ok);
 		Play.Until(() => MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY && LobbySceneUIManager.GetClass() != null, 300);

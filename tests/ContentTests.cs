@@ -117,6 +117,47 @@ public class ContentTests
 	}
 
 	[Fact]
+	public void AClearedScenarioQuestsRewardIsTakenOnTheScenarioTabTheLobbyOpens()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			Town();
+			int gold = Game.GetMoney(E_MONEY_TYPE.GOLD);
+			int equips = Game.NetUserInfoMine.Inven.inven_equip.Count;
+			foreach (int stage in new[] { 0, 1 })
+			{
+				BattleTests.OpenStage(stage);
+				BattleTests.StartStage();
+				Play.Click("btn_auto_on");
+				Play.Until(() => GameObject.Find("QuestTalk") != null, 3000);
+				Play.Click("btn_next");
+				Play.Until(() => GameObject.Find("PopupStageClear/Panel") != null, 300);
+				BattleTests.BackToTown("btn_ok");
+
+				// The lobby opens the scenario tab after its start popups, if it shows them.
+				Play.Until(() => GameObject.Find("quest_list_ui") != null || UI.m_eventPopupforAttendMonth.gameObject.activeSelf, 600);
+				if (GameObject.Find("quest_list_ui") == null)
+					StartPopups();
+				Play.Until(() => GameObject.Find("quest_list_ui") != null, 300);
+				Assert.True(LobbyBaseController.GetClass().obj_questNotiMark.activeSelf);
+				Click("btn_back");
+			}
+
+			// Both rewards wait; the first quest's reply gives the second again, which keeps its clear.
+			Play.Open("QUEST_INFO");
+			Click("btn_get_reward", 1);
+			EngineLoop.Frames(5);
+			Click("btn_get_reward", 1);
+			EngineLoop.Frames(5);
+
+			Assert.Equal(gold + 500, Game.GetMoney(E_MONEY_TYPE.GOLD));
+			Assert.Equal(equips + 1, Game.NetUserInfoMine.Inven.inven_equip.Count);
+			Assert.True(Game.GetQuestManager().IsCompleteQuest(70002));
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
 	public void TheAttendancePopupsShowTheirDaysAndTakeTodaysRewardThenTheEventScreenReopensThem()
 	{
 		List<string> log = LobbyTests.Log(() =>
