@@ -140,11 +140,11 @@ public class ContentTests
 					StartPopups();
 				Play.Until(() => GameObject.Find("quest_list_ui") != null, 300);
 				Assert.True(LobbyBaseController.GetClass().obj_questNotiMark.activeSelf);
-				Click("btn_back");
+				if (stage == 0)
+					Click("btn_back");
 			}
 
 			// Both rewards wait; the first quest's reply gives the second again, which keeps its clear.
-			Play.Open("QUEST_INFO");
 			Click("btn_get_reward", 1);
 			EngineLoop.Frames(5);
 			Click("btn_get_reward", 1);
