@@ -115,7 +115,7 @@ public class DailyQuestListItem : MonoBehaviour
 
 	/// <summary>
 	/// Applies money, items, tickets and the quest's new state from the reply, redraws the quest
-	/// guide, then rebuilds the list the row belongs to.
+	/// guide and the quest marks, then rebuilds the list the row belongs to.
 	/// </summary>
 	void RecvQuestComplete(RequestIFun reqIFun)
 	{
@@ -134,7 +134,12 @@ public class DailyQuestListItem : MonoBehaviour
 				LobbySubTopBarController.GetClass().UpdateMoney();
 
 			if (LobbySceneUIManager.GetClass() != null)
+			{
 				LobbySceneUIManager.GetClass().UpdateQuestNavigationUI();
+				LobbySceneUIManager.GetClass().FindLobbySubUIObject<QuestUIController>().UpdateQuestNoti();
+			}
+
+			MainGameManager.GetClass().GetQuestManager().UpdateQuestStateUI();
 		}
 		else if (_btnGetReward != null)
 		{

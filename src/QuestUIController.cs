@@ -134,8 +134,14 @@ public class QuestUIController : LobbyUIControllerBase
 			if (m_tabNewMarks[i] == null)
 				continue;
 
-			List<UserQuestData> list = questManager.GetUserQuestList(GetQuestType((eTab)i));
-			bool bReward = list != null && list.Exists(quest => quest.EnableQuestReward());
+			// A quest list tab counts every kind it lists.
+			QuestListUI listUI = m_tabUIs != null && i < m_tabUIs.Length ? m_tabUIs[i] as QuestListUI : null;
+			E_QUEST_TYPE[] types = listUI != null ? listUI.m_questTypes : new E_QUEST_TYPE[] { GetQuestType((eTab)i) };
+			bool bReward = System.Array.Exists(types, type =>
+			{
+				List<UserQuestData> list = questManager.GetUserQuestList(type);
+				return list != null && list.Exists(quest => quest.EnableQuestReward());
+			});
 			m_tabNewMarks[i].SetActive(bReward);
 		}
 	}

@@ -153,6 +153,19 @@ public class ContentTests
 			Assert.Equal(gold + 500, Game.GetMoney(E_MONEY_TYPE.GOLD));
 			Assert.Equal(equips + 1, Game.NetUserInfoMine.Inven.inven_equip.Count);
 			Assert.True(Game.GetQuestManager().IsCompleteQuest(70002));
+
+			// 70002's equipment makes mission 70101 (listed on this tab) and achievement 70201 ready;
+			// each reward taken redraws the tab's mark and the lobby's.
+			GameObject[] marks = UI.FindLobbySubUIObject<QuestUIController>().m_tabNewMarks;
+			Assert.True(marks[0].activeSelf);
+			Click("btn_get_reward", 4);
+			EngineLoop.Frames(5);
+			Assert.False(marks[0].activeSelf);
+			Click("tab_achievement");
+			Click("btn_get_reward", 1);
+			EngineLoop.Frames(5);
+			Assert.False(marks[1].activeSelf);
+			Assert.False(LobbyBaseController.GetClass().obj_questNotiMark.activeSelf);
 		});
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
