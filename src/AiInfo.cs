@@ -110,7 +110,8 @@ public class AiInfo {
 			break;
 		}
 
-		// The loop-start search keeps the old index when the new list has no marked entry.
+		// The loop-start search falls back to the first entry when the new list has no marked entry.
+		m_nLoopStartIndex = 0;
 		for (int i = 0; i < m_aiSubInfos.Length; i++)
 		{
 			if (m_aiSubInfos [i].m_bLoopStart)
@@ -152,6 +153,7 @@ public class AiInfo {
 			m_aiSubInfos = m_aiSubInfosExForRandom [m_nNowRandomIndex].m_aiSubInfos;
 		}
 
+		m_nLoopStartIndex = 0;
 		for (int i = 0; i < m_aiSubInfos.Length; i++)
 		{
 			if (m_aiSubInfos [i].m_bLoopStart)
