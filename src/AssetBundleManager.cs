@@ -53,6 +53,7 @@ public class AssetBundleManager: UnityEngine.MonoBehaviour {
                         // Dependencies are fetched one at a time, before the requested bundle is
                         // stored in the dictionary. While they download, ContainsKey for this
                         // bundle stays false, so a second request for it starts another download.
+                        bool bDependencyFailed = false;
                         string[] arrDependencies = GamePathManager.GetClass().m_assetBundleManifest.GetAllDependencies(strBundleName);
                         for(int i = 0; i < arrDependencies.Length; ++i) {
                             // A dependency that is already loaded is skipped, and its node keeps
@@ -66,20 +67,28 @@ public class AssetBundleManager: UnityEngine.MonoBehaviour {
                                         if(strWWW2.error == null) {
                                             // A dependency loaded here takes the same bRemoveAll
                                             // and bIgnoreRemove flags as the bundle that needed
-                                            // it. A dependency that fails to download is skipped
-                                            // silently, and the main bundle is still stored.
+                                            // it. A dependency that fails to download keeps the
+                                            // main bundle from being stored.
                                             AssetBundleNode abnAssetBundle2 = new AssetBundleNode(arrDependencies[i], bRemoveAll, bIgnoreRemove, strWWW2.assetBundle);
                                             m_dicAssetBundle[arrDependencies[i]] = abnAssetBundle2;
+                                        }
+                                        else {
+                                            bDependencyFailed = true;
                                         }
                                     }
                                 }
                             }
                         }
 
-                        AssetBundleNode abnAssetBundle = new AssetBundleNode(strBundleName, bRemoveAll, bIgnoreRemove, strWWW.assetBundle);
-                        m_dicAssetBundle[strBundleName] = abnAssetBundle;
-                        if(func != null) {
-                            func();
+                        if(bDependencyFailed == true) {
+                            strWWW.assetBundle.Unload(false);
+                        }
+                        else {
+                            AssetBundleNode abnAssetBundle = new AssetBundleNode(strBundleName, bRemoveAll, bIgnoreRemove, strWWW.assetBundle);
+                            m_dicAssetBundle[strBundleName] = abnAssetBundle;
+                            if(func != null) {
+                                func();
+                            }
                         }
                     }
                 }
@@ -241,11 +250,16 @@ public class AssetBundleManager: UnityEngine.MonoBehaviour {
 
     public void UnLoadMyAsset() {
         
-        // Bundles with a main asset are unloaded here, but their entries stay in the dictionary.
+        // Bundles with a main asset are unloaded here, and their entries are removed from the dictionary.
+        System.Collections.Generic.List<string> vecRemove = new System.Collections.Generic.List<string>();
         foreach(System.Collections.Generic.KeyValuePair<string, AssetBundleNode> item in m_dicAssetBundle) {
             if(item.Value.m_assetBundle.mainAsset != null) {
                 item.Value.m_assetBundle.Unload(false);
+                vecRemove.Add(item.Key);
             }
+        }
+        for(int i = 0; i < vecRemove.Count; ++i) {
+            m_dicAssetBundle.Remove(vecRemove[i]);
         }
     }
 
@@ -307,32 +321,40 @@ public class AssetBundleManager: UnityEngine.MonoBehaviour {
 
     public System.Collections.IEnumerator LoadAssetBundleBase(System.Action func) {
         m_funcLoadBaseBundleComplete = func;
+        m_nNowCountLoadeBaseBundleComplete = 0;
 
         if(MainGameManager.GetClass().m_bLocalResLoadMode == false) {
-            // Each bundle is marked as base only after its load coroutine finishes, and the entry
-            // must exist in the dictionary by then. The order here matches the checks in
+            // Each bundle is marked as base only after its load coroutine finishes, and a bundle
+            // whose load failed is left unmarked. The order here matches the checks in
             // CheckLoadAssetBundleForBase.
             yield return StartCoroutine(LoadAssetBundle("ngui_atals", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["ngui_atals"].m_bBaseAsset = true;
+            MarkBaseAsset("ngui_atals");
             yield return StartCoroutine(LoadAssetBundle("monster_bundle", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["monster_bundle"].m_bBaseAsset = true;
+            MarkBaseAsset("monster_bundle");
             yield return StartCoroutine(LoadAssetBundle("charani_bundel", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["charani_bundel"].m_bBaseAsset = true;
+            MarkBaseAsset("charani_bundel");
             yield return StartCoroutine(LoadAssetBundle("chardata_bundle", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["chardata_bundle"].m_bBaseAsset = true;
+            MarkBaseAsset("chardata_bundle");
             yield return StartCoroutine(LoadAssetBundle("charequip_bundle", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["charequip_bundle"].m_bBaseAsset = true;
+            MarkBaseAsset("charequip_bundle");
             yield return StartCoroutine(LoadAssetBundle("portrait_bundle_texture", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["portrait_bundle_texture"].m_bBaseAsset = true;
+            MarkBaseAsset("portrait_bundle_texture");
             yield return StartCoroutine(LoadAssetBundle("loading_bundle_texture", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["loading_bundle_texture"].m_bBaseAsset = true;
+            MarkBaseAsset("loading_bundle_texture");
             yield return StartCoroutine(LoadAssetBundle("bg_chapter_bundle_texture", false, true, CountBaseBundleLoad));
-            m_dicAssetBundle["bg_chapter_bundle_texture"].m_bBaseAsset = true;
+            MarkBaseAsset("bg_chapter_bundle_texture");
         }
         else if(m_funcLoadBaseBundleComplete != null) {
             m_funcLoadBaseBundleComplete();
         }
         yield return null;
+    }
+
+    private void MarkBaseAsset(string strBundleName) {
+        AssetBundleNode abn;
+        if(m_dicAssetBundle.TryGetValue(strBundleName, out abn) == true) {
+            abn.m_bBaseAsset = true;
+        }
     }
 
     void CountBaseBundleLoad() {
