@@ -81,10 +81,12 @@ public class AtkRangeMarkCtrl : MonoBehaviour {
 				// Width and length are both doubled, so they act as half-extents of the rectangle.
 				m_atkRangeMarks[m_nNowSelectAtkRangeMarkIndex].transform.localScale = new Vector3(fWidth * 2.0f, 1.0f, fLenght * 2.0f);
 				break;
+
+			default:
+				return;
 			}
 
-			// Any other check type leaves the index as it was; if that is -1 this indexes out of
-			// range.
+			// Any other check type returns above without playing a marker.
 			m_atkRangeMarks[m_nNowSelectAtkRangeMarkIndex].Play(transform.position);
 		}
 	}
