@@ -144,7 +144,10 @@ public partial class BannerManager : Singleton<BannerManager>
             yield return dataWWW;
             string imageLocalPath = GetBannerImageLocalSaveDirectory() + Path.DirectorySeparatorChar + fileName;
 
-            TextureUtility.SaveTexture(imageLocalPath, dataWWW.texture);
+            if (string.IsNullOrEmpty(dataWWW.error))
+            {
+                TextureUtility.SaveTexture(imageLocalPath, dataWWW.texture);
+            }
         }
         yield return null;
     }
