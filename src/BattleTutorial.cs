@@ -67,6 +67,7 @@ public class BattleTutorial : Singleton<BattleTutorial>
     List<int> _listWawponTid = new List<int>();
     List<int> _listArmorTid = new List<int>();
     List<PbufEquipItem> _listequipWingItem = new List<PbufEquipItem>();
+    List<PbufEquipItem> _listOriginWingItem = new List<PbufEquipItem>();
 
     List<Transform> _bossStart = new List<Transform>();
     List<Transform> _bossEnd = new List<Transform>();
@@ -138,6 +139,7 @@ public class BattleTutorial : Singleton<BattleTutorial>
         _listWawponTid.Clear();
         _listArmorTid.Clear();
         _listequipWingItem.Clear();
+        _listOriginWingItem.Clear();
     }
 
     // 튜토리얼을 여러번 돌릴 수 없도록 한다.
@@ -151,9 +153,8 @@ public class BattleTutorial : Singleton<BattleTutorial>
         NetUserInfo user = MainGameManager.GetClass().NetUserInfoMine;
 
         // Restoring runs only if every backup list has entries, so a tutorial that never started
-        // leaves the inventory untouched. Armor is backed up only when armor is equipped, so a
-        // character without armor leaves _listArmorTid shorter than the character list and shifts
-        // the armor restore for every later index.
+        // leaves the inventory untouched. Every backup list holds one entry per character, even
+        // when nothing was equipped, so index i always belongs to characters[i].
         if(user != null &&
            _listWawponTid.Count > 0 &&
            _listArmorTid.Count > 0 &&
@@ -169,21 +170,27 @@ public class BattleTutorial : Singleton<BattleTutorial>
                 // The restore is by position: entry i of each backup list belongs to
                 // characters[i]. This only holds if the character list has the same order and
                 // count as when TutorialStart filled the backups.
-                equip.tid = _listWawponTid[i];
+                if (equip != null)
+                    equip.tid = _listWawponTid[i];
 
                 equip = inven.GetEquipItem(charInfo.class_type, E_EQUIP_TYPE.ARMOR, charInfo);
-                equip.tid = _listArmorTid[i];
+                if (equip != null)
+                    equip.tid = _listArmorTid[i];
 
-                // This removes the wing that TutorialStart lent, whether it was created there or
-                // taken from the inventory. The map_equip_item entry added during setup is not
+                // This removes the wing that TutorialStart created and puts back the character's
+                // own wing, if it had one. The map_equip_item entry added during setup is not
                 // removed here.
                 inven.inven_equip.Remove((PbufEquipItem)_listequipWingItem[i]);
+                if (_listOriginWingItem[i] != null)
+                    inven.inven_equip.Add(_listOriginWingItem[i]);
                 PbufSkillPreset skillPtr = charInfo.GetSkillPreset(E_SKILL_PRESET_TYPE.E_SKILL_PRESET_TYPE_MAP);
+                if (skillPtr == null || _skills.ContainsKey(i) == false)
+                    continue;
 
                 List<MapSkillSlotEntry> originalSkillSlot = skillPtr.map_skill_preset;
 
                 // This backup was stored under the same index i by TutorialAddSkill. If the skill
-                // preset was null at setup, no key exists for i and this lookup throws.
+                // preset was null at setup, no key exists for i and the skills are left as they are.
                 List<MapSkillSlotEntry> backUpSkillSlot = _skills[i];
 
                 // Every slot is emptied before copying, including slots that TutorialAddSkill left
@@ -253,26 +260,35 @@ public class BattleTutorial : Singleton<BattleTutorial>
                 }
                 else
                 {
+                    // A placeholder keeps the backup index aligned with the character list.
+                    _listArmorTid.Add(0);
                     equipInfo = GameDataManager.GetClass().GetDTEquipItemInfo(dtCharacter.nBaseItemArmourTid);
                 }
 
                 equipInfo = null;
 
                 equip = inven.GetEquipItem(charInfo.class_type, E_EQUIP_TYPE.WEAPON, charInfo);
-                // Unlike armor, the weapon is assumed to exist; a character with no equipped
-                // weapon throws here.
-                _listWawponTid.Add(equip.tid);
-                equip.tid = tutorialCharInfo._nWeaponTid;
+                // As with armor, a placeholder keeps the backup index aligned when no weapon is
+                // equipped.
+                if (equip != null)
+                {
+                    _listWawponTid.Add(equip.tid);
+                    equip.tid = tutorialCharInfo._nWeaponTid;
+                }
+                else
+                    _listWawponTid.Add(0);
                 equipInfo = null;
 
                 equip = inven.GetEquipItem(charInfo.class_type, E_EQUIP_TYPE.WING, charInfo);
 
-                // A character without a wing gets a new item, and both kinds are added to the
-                // inventory list and tracked in _listequipWingItem. The uid and equipped fields
-                // are set to the char id so that the equip lookup finds the item for this
-                // character.
-                if(equip == null)
-                    equip = new PbufEquipItem();
+                // The character's own wing, if any, is taken out of the inventory list and kept in
+                // _listOriginWingItem, and a new item is added and tracked in _listequipWingItem.
+                // The uid and equipped fields are set to the char id so that the equip lookup finds
+                // the item for this character.
+                _listOriginWingItem.Add(equip);
+                if(equip != null)
+                    inven.inven_equip.Remove(equip);
+                equip = new PbufEquipItem();
 
                 equip.uid = charInfo.char_id.ToString();
                 equip.tid = tutorialCharInfo._nWingTid;
