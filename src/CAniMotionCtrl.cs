@@ -665,11 +665,11 @@ public class CAniMotionCtrl : MonoBehaviour
 		}
 		
 		
- 		// The back-idle move uses the previous motion's settings, so m_beforeMotionData must still
- 		// be set whenever the timer turns m_bMoveActiveForBack on.
+ 		// The back-idle move uses the previous motion's settings, so it only runs while
+ 		// m_beforeMotionData is set.
  		if(m_bNowCharStateIdle)
       	{	
-			if(m_bMoveActiveForBack)
+			if(m_bMoveActiveForBack && m_beforeMotionData != null)
 			{
 				Vector3 moveVec = Vector3.zero;
 				
