@@ -36,11 +36,17 @@ public class CharResPathInfoManager : MonoBehaviour {
 		DontDestroyOnLoad(s_instance.gameObject);
 
 		m_charResPathInfos = new CharResPathInfos[4];		
-		// Children must be named CharInfo_00 to CharInfo_03; a missing child throws here.
-		m_charResPathInfos[0] = transform.FindChild("CharInfo_00").gameObject.GetComponent<CharResPathInfos>();
-		m_charResPathInfos[1] = transform.FindChild("CharInfo_01").gameObject.GetComponent<CharResPathInfos>();
-		m_charResPathInfos[2] = transform.FindChild("CharInfo_02").gameObject.GetComponent<CharResPathInfos>();
-		m_charResPathInfos[3] = transform.FindChild("CharInfo_03").gameObject.GetComponent<CharResPathInfos>();
+		// Children must be named CharInfo_00 to CharInfo_03; a missing child leaves its entry null.
+		m_charResPathInfos[0] = FindCharInfo("CharInfo_00");
+		m_charResPathInfos[1] = FindCharInfo("CharInfo_01");
+		m_charResPathInfos[2] = FindCharInfo("CharInfo_02");
+		m_charResPathInfos[3] = FindCharInfo("CharInfo_03");
+	}
+
+	private CharResPathInfos FindCharInfo(string strChildName)
+	{
+		Transform child = transform.FindChild(strChildName);
+		return child != null ? child.gameObject.GetComponent<CharResPathInfos>() : null;
 	}
 
 	private void OnDestroy()
