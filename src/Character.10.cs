@@ -116,22 +116,22 @@ public partial class Character : MonoBehaviour
     {
         if (m_objArmour != null)
         {
-            DestroyImmediate(m_objArmour.GetComponent<Material>());
+            DestroyRendererMaterial(m_objArmour);
             DestroyImmediate(m_objArmour);
         }
         if (m_objWeaponLeft != null)
         {
-            DestroyImmediate(m_objWeaponLeft.GetComponent<Material>());
+            DestroyRendererMaterial(m_objWeaponLeft);
             DestroyImmediate(m_objWeaponLeft);
         }
         if (m_objWeaponRight != null)
         {
-            DestroyImmediate(m_objWeaponRight.GetComponent<Material>());
+            DestroyRendererMaterial(m_objWeaponRight);
             DestroyImmediate(m_objWeaponRight);
         }
         if (m_objWing != null)
         {
-            DestroyImmediate(m_objWing.GetComponent<Material>());
+            DestroyRendererMaterial(m_objWing);
             DestroyImmediate(m_objWing);
         }
 
@@ -139,6 +139,13 @@ public partial class Character : MonoBehaviour
         m_objWeaponLeft = null;
         m_objWeaponRight = null;
         m_objWing = null;
+    }
+
+    private static void DestroyRendererMaterial(GameObject obj)
+    {
+        Renderer renderer = obj.GetComponent<Renderer>();
+        if (renderer != null)
+            DestroyImmediate(renderer.material);
     }
 
     #endregion

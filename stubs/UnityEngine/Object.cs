@@ -117,6 +117,8 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type)
 		{
+			if (!typeof(Component).IsAssignableFrom(type) && !type.IsInterface)
+				throw new ArgumentException("GetComponent requires that the requested component '" + type.Name + "' derives from MonoBehaviour or Component or is an interface.");
 			foreach (Component c in m_components) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
