@@ -491,7 +491,8 @@ public partial class Character : MonoBehaviour
 
             if (m_charType == E_CHAR_TYPE.MONSTER)
             {
-                if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.OPEN_FIELD)
+                if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.OPEN_FIELD &&
+                    damageInfo.m_charOnwer != null)
                 {
                     if (damageInfo.m_charOnwer.m_charType == E_CHAR_TYPE.PARTY)
                     {
