@@ -274,13 +274,16 @@ public partial class ChatMessageItemList
 	}
 	
     /// <summary>
-    /// Takes no lock, unlike AddMessage and GetMessages.
+    /// Holds _lock, like AddMessage and GetMessages.
     /// </summary>
     public ChatMessageItem DequeueMessage()
     {
-        if (_messages.Count > 0)
+        lock (_lock)
         {
-            return _messages.Dequeue();
+            if (_messages.Count > 0)
+            {
+                return _messages.Dequeue();
+            }
         }
 
         return null;
