@@ -212,6 +212,8 @@ ChatManager : Singleton<ChatManager>
 
 		if(Singleton<IFunNetworkManager>.Instance.InChannel(channelID) == true)
 			Singleton<IFunNetworkManager>.Instance.LeaveChannel(channelID);
+
+		_joinedGuildChannel = string.Empty;
 	}
 	
 	public void SendChatMessage(string message, eChat_Message_Type messageType, int param)

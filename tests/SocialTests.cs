@@ -114,11 +114,20 @@ public class SocialTests
 			Click("btn_ok");
 			Assert.Equal("Storm", GameObject.Find("Info/lbl_guild_name").GetComponent<UILabel>().text);
 			Click("btn_withdraw");
+			Assert.Equal("", Game.NetUserInfoMine.User.guild_uuid);
+			Assert.True(GameObject.Find("NonSubscriber") != null);
+			Click("btn_join", 2);
+			Click("btn_ok");
+			Click("btn_back");
+			Click("btn_show_main_chat");
+			Click("tab_guild");
+			Play.Type("chat_input", "back again");
+			Click("btn_send");
+			EngineLoop.Frames(5);
 		});
 
-		Assert.Equal("", Game.NetUserInfoMine.User.guild_uuid);
-		Assert.True(GameObject.Find("NonSubscriber") != null);
 		Assert.Contains(log, l => l == "GuildScrollView RECOMMANG: Dawn, Storm, Tide");
+		Assert.Contains(log, l => l.StartsWith("ChatUI chat_guild:") && l.EndsWith("back again"));
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
