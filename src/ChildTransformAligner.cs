@@ -49,7 +49,7 @@ public class ChildTransformAligner : MonoBehaviour
 			}
 			else if( this.alignAxis == eAlign_Axis.Z )
 			{
-				startPos = ( ( totalInterval / 2.0f ) - halfInterval );
+				startPos = -( ( totalInterval / 2.0f ) - halfInterval );
 			}
 		}
 
