@@ -53,7 +53,7 @@ public class DTContentsTimeInfo
 	public int GetStartHour()
 	{
 		int h =  System.DateTime.Now.Hour;
-		for (int i = 0; i < _openTimes.Length; i++)
+		for (int i = 0; i < _openTimes.Length && i < _closeTimes.Length; i++)
 		{
 			if ( h >= _openTimes[i] && h <_closeTimes[i])
 			{
