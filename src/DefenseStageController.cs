@@ -126,6 +126,7 @@ public class DefenseStageController : LobbyUIControllerBase
 			btn_select[i].SetBtnAlpha( 0.5f );
 			lbl_select_msg[i].gameObject.SetActive(true);
 		}
+		list_partyCharacterId = new List<int>();
 		town_id = MainGameManager.GetClass().GetSelectedCharacter().town_tid;
 		list_defenseStageInfo = GameDataManager.GetClass().GetDefenseStageList( town_id );
 		// One reward slot is filled per stage entry, so the town may list no more stages than
@@ -363,6 +364,7 @@ public class DefenseStageController : LobbyUIControllerBase
 			}
 			else
 			{
+				KeyListener.GetClass().isPlaySequence = false;
 				OKPopup popup = SystemCommonPopupManager.Instance.GetPopup<OKPopup>( null );
 				if( popup != null )
 				{

@@ -548,15 +548,20 @@ public class BattleTests
 		return MainGameManager.GetClass().m_listFriendInfo.Find(f => f.uid == uid).info.name;
 	}
 
-	/// <summary>The town defense from the menu, its two defenders chosen, at a level (0 to 2).</summary>
-	static void TownDefense(int level)
+	static void ChooseDefenders()
 	{
-		Play.Open("DEFENSE_STAGE");
 		foreach (string flag in new[] { "spr_flag_0", "spr_flag_1" })
 		{
 			Hold(flag, 0f, 0f);
 			Release(flag);
 		}
+	}
+
+	/// <summary>The town defense from the menu, its two defenders chosen, at a level (0 to 2).</summary>
+	static void TownDefense(int level)
+	{
+		Play.Open("DEFENSE_STAGE");
+		ChooseDefenders();
 		Play.Click("level_" + level + "/btn_icon");
 		Play.Click("ReadyForBattle/btn_start");
 		Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
@@ -569,6 +574,14 @@ public class BattleTests
 		{
 			LoginTests.Login();
 			int jewels = MainGameManager.GetClass().NetUserInfoMine.Inven.inven_jewel.Count;
+			Play.Open("DEFENSE_STAGE");
+			ChooseDefenders();
+			Play.Click("btn_back");
+			EngineLoop.Frames(5);
+			Play.Open("DEFENSE_STAGE");
+			Assert.False(GameObject.Find("ReadyForBattle/btn_start").GetComponent<UIButton>().isEnabled);
+			Play.Click("btn_back");
+			EngineLoop.Frames(5);
 			TownDefense(0);
 			Assert.Equal(new[] { 2, 3 }, CharacterManager.GetClass().m_listPartyChars.FindAll(c => c.m_charType == E_CHAR_TYPE.PARTY_AI).ConvertAll(c => c.m_charInfo.char_id).ToArray());
 
