@@ -260,6 +260,7 @@ public class DevBattleSceneUserData : MonoBehaviour {
 
 			// 인벤
 			foreach( PbufEquipItem inven in userInfo.Inven.inven_equip) {
+				if( DummyUserData.characters.Count > 0) break;
 				DevPbufEquipItem			devInven			=new DevPbufEquipItem();
 				devInven.MakeUID();
 				devInven.tid						=inven.tid;
