@@ -102,7 +102,7 @@ public class DraggableSkillIcon : UIDragDropItem
 				DraggableSkillIcon targetIcon = surface.GetComponent<DraggableSkillIcon>();
 				if(targetIcon != null && targetIcon.IconType == eIconType.Equip_Skill)
 				{
-					if(EnoughSkillCost())
+					if(EnoughSkillCost(targetIcon.Skill_Tid))
 					{
 						// During the tutorial, only a drop onto slot 0, position 1 is accepted and
 						// moves the tutorial to its next step; any other drop changes nothing.
@@ -219,6 +219,11 @@ public class DraggableSkillIcon : UIDragDropItem
 	//--------------------------------------------------------------------------------------------------
 	bool EnoughSkillCost()
 	{
+		return EnoughSkillCost(-1);
+	}
+
+	bool EnoughSkillCost(int replacedTid)
+	{
 		the_nine_messages_game.PbufCharacter character = LobbySkillController.GetClass().GetCharacterData();
 		the_nine_messages_game_skill.PbufSkillPreset skillPreset = character.GetSkillPreset(LobbySkillController.GetClass().Preset_Type);
 
@@ -232,6 +237,11 @@ public class DraggableSkillIcon : UIDragDropItem
 		// Example: skill_cost 20 with 14 already used leaves 6, so a skill costing 6 fits and one
 		// costing 7 does not. Unknown skill tids always fail.
 		int remainCost = character.skill_cost - character.GetUseSkillTotalCost(LobbySkillController.GetClass().Preset_Type);
+		DTSkillInfo replacedInfo = (replacedTid != -1) ? GameDataManager.GetClass().GetDTSkillInfo(replacedTid) : null;
+		if(replacedInfo != null)
+		{
+			remainCost += replacedInfo.nEquipCost;
+		}
 		DTSkillInfo skillInfo = GameDataManager.GetClass().GetDTSkillInfo(Skill_Tid);
 		if(skillInfo != null)
 		{

@@ -56,7 +56,11 @@ public class SkillsTests
 			Open(E_LOBBY_UI_SUB_TYPE.SKILL);
 			Drag("item_4/spr_icon", "slot_2/skill_icon/icon_0");
 			Assert.Equal("Not enough skill cost.", Text("OKPopup(Clone)/lbl_msg"));
-			Tap("btn_ok", "tab_pvp");
+			Tap("btn_ok");
+			Drag("item_4/spr_icon", "slot_1/skill_icon/icon_0");
+			Assert.Null(GameObject.Find("OKPopup(Clone)"));
+			Assert.Equal("6/8", Text("lbl_total_cost"));
+			Tap("tab_pvp");
 			Drag("item_0/spr_icon", "slot_1/skill_icon/icon_0");
 			Assert.Equal("4/8", Text("lbl_total_cost"));
 			Tap("btn_back", "btn_yes");
@@ -64,6 +68,7 @@ public class SkillsTests
 
 		Assert.Equal(new List<int> { 1101 }, Example.Account.User.characters[0].GetSkillSlot(E_SKILL_PRESET_TYPE.PVP, 1).skills);
 		Assert.Empty(Example.Account.User.characters[0].GetSkillSlot(E_SKILL_PRESET_TYPE.DEFAULT, 2).skills);
+		Assert.Equal(new List<int> { 1105 }, Example.Account.User.characters[0].GetSkillSlot(E_SKILL_PRESET_TYPE.DEFAULT, 1).skills);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
