@@ -209,9 +209,11 @@ public class FriendController : LobbyUIControllerBase
 	/// repeat.
 	/// </summary>
 	void CheckRefreshTime() {
-		if (lbl_limit_time [(int)indexTap] != null) {
+		UILabel lbl_time = lbl_limit_time [(int)indexTap];
+		{
 			if ( limit_refreshTime < 0 ) {
-				lbl_limit_time[(int)indexTap].gameObject.SetActive(false);
+				if (lbl_time != null)
+					lbl_time.gameObject.SetActive(false);
 				btn_refresh.gameObject.GetComponent<BoxCollider>().enabled  =true;
 				btn_refresh.gameObject.GetComponent<UISprite>().alpha = 0.4f;
 				
@@ -224,10 +226,12 @@ public class FriendController : LobbyUIControllerBase
 					Singleton<IFunNetworkManager>.Instance.ReqAcceptFriendList(RecvAcceptFriendList);
 			}
 			else {
-				lbl_limit_time[(int)indexTap].gameObject.SetActive(true);
+				if (lbl_time != null)
+					lbl_time.gameObject.SetActive(true);
 				btn_refresh.gameObject.GetComponent<BoxCollider>().enabled  =false;
 				btn_refresh.gameObject.GetComponent<UISprite>().alpha = 0.1f;
-				lbl_limit_time[(int)indexTap].text = limit_refreshTime.ToString("00:00");
+				if (lbl_time != null)
+					lbl_time.text = limit_refreshTime.ToString("00:00");
 				limit_refreshTime--;
 			}
 			

@@ -39,11 +39,14 @@ public class SocialTests
 			Click("btn_yes");
 			Click("tab_accept");
 			Click("btn_accept_friend", 1);
+			Click("tab_friend");
+			EngineLoop.Frames(180);
 		});
 
 		Assert.Equal(30, Game.GetMoney(E_MONEY_TYPE.EMT_FRIENDCASH));
 		Assert.Equal(new[] { "Aria", "Borin", "Finn" }, Game.m_listFriendInfo.ConvertAll(f => f.info.name));
 		Assert.Equal(2, Game.m_listRequestFriendInfo.Count);
+		Assert.True(GameObject.Find("btn_refresh").GetComponent<BoxCollider>().enabled);
 		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 
