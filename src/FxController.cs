@@ -123,7 +123,7 @@ public class FxController : MonoBehaviour
         // 스탭을 기준으로 값 어떻게 할껏냐!
         FxControllerInfo prevInfo = null;
         FxControllerInfo nextInfo = null;
-        int nIndex = 0;
+        int nIndex = -1;
         for (int i = 0; i < m_listControllerInfoAlpha.Count; ++i)
         {
             FxControllerInfo info = m_listControllerInfoAlpha[i];
