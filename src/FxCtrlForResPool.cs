@@ -151,7 +151,11 @@ public class FxCtrlForResPool : MonoBehaviour
 
     public void DeleteFx()
     {
-        DestroyImmediate(gameObject.GetComponent<Material>());
+        Renderer fxRenderer = gameObject.GetComponent<Renderer>();
+        if (fxRenderer != null)
+        {
+            DestroyImmediate(fxRenderer.material);
+        }
         DestroyImmediate(gameObject);
         _bStart = false;
         m_effectDataParent = null;
