@@ -100,6 +100,10 @@ public class FxUtility : MonoBehaviour
 	MeshFilter GetMrf(string name)
 	{
 		// The first child with a matching name wins, so duplicate names reach only that one.
+		if(m_msfs == null)
+		{
+			return null;
+		}
 		foreach(MeshFilter m in m_msfs)
 		{
 			if(m.gameObject.name == name)
