@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using the_nine_define;
 
 public partial class GameDataManager : MonoBehaviour
@@ -225,10 +226,10 @@ public partial class GameDataManager : MonoBehaviour
 
             _read._nResourceTid = Value.GetInt(ref _data[_index++], true);
             // The arguments are evaluated left to right, so the three scale columns map to x, y, z
-            // in that order. float.Parse follows the current culture's decimal separator.
-            _read.m_npcScaleValue.Set(float.Parse(_data[_index++]),
-                                        float.Parse(_data[_index++]),
-                                        float.Parse(_data[_index++]));
+            // in that order. float.Parse uses the invariant culture, so '.' is the decimal separator.
+            _read.m_npcScaleValue.Set(float.Parse(_data[_index++], CultureInfo.InvariantCulture),
+                                        float.Parse(_data[_index++], CultureInfo.InvariantCulture),
+                                        float.Parse(_data[_index++], CultureInfo.InvariantCulture));
 
             _read._nPortraitResTid = Value.GetInt(ref _data[_index++], true);
 
@@ -438,11 +439,13 @@ public partial class GameDataManager : MonoBehaviour
     /// <summary>
     /// Returns exactly two strings, start message then end message, for the first boss row on this
     /// stage whose monster matches. Returns null when no row matches. GetDTOpenFieldBossInfos
-    /// returns null for a stage with no bosses, and then _info.Count throws.
+    /// returns null for a stage with no bosses, and then this also returns null.
     /// </summary>
     public List<string> GetDTOpenFieldBossAppeareString(Int32 nOpenFieldStageTid, Int32 nMobTid)
     {
         List<DTOpenFieldBossInfo> _info = GetDTOpenFieldBossInfos(nOpenFieldStageTid);
+        if (_info == null)
+            return null;
 
         List<string> _strings = new List<string>();
         for(int i = 0; i < _info.Count; i++)
