@@ -67,6 +67,9 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 			{
 				if( MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY )
 				{
+					if( LobbySceneUIManager.GetClass() == null )
+						return;
+
 					if( LobbySceneUIManager.GetClass().m_nowSelectUISubType == E_LOBBY_UI_SUB_TYPE.SHOP )
 						LobbySceneUIManager.GetClass().FindLobbySubUIObject<ShopUI>().UpdateUI();
 					else if( LobbySceneUIManager.GetClass().m_nowSelectUISubType == E_LOBBY_UI_SUB_TYPE.EVENT )
