@@ -356,10 +356,11 @@ public class InvenItemComposePopup : MonoBehaviour
 
     private void FinishDirection()
     {
-        // composeDirection_Sound is dereferenced here without a null check, unlike the guarded
-        // Play calls in RecvEquipCompose.
+        // composeDirection_Sound is checked for null here, like the guarded Play calls in
+        // RecvEquipCompose.
         composeDirection.Stop();
-        composeDirection_Sound.Stop();
+        if (composeDirection_Sound != null)
+            composeDirection_Sound.Stop();
 
         // This relies on _resComposeEquipItem having been set by a successful reply before the
         // sequence was played.
