@@ -348,10 +348,11 @@ public class InvenItemGradeupPopup : MonoBehaviour
     #region Direction
     private void FinishDirection()
     {
-        // Stop is called on both sequencers, although each was only null-checked when it was
-        // started.
+        // Stop is called on the effect sequencer that raised this, and on the sound sequencer
+        // when one is configured.
         gradeUpDirection.Stop();
-        gradeUpDirection_Sound.Stop();
+        if (gradeUpDirection_Sound != null)
+            gradeUpDirection_Sound.Stop();
         // _resUpgradeEquipItem is set before the sequence starts playing, so it holds the current
         // response by the time this runs.
         _showResultAction(_resUpgradeEquipItem.upgrade_item);
