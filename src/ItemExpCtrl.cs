@@ -64,8 +64,8 @@ public class ItemExpCtrl : MonoBehaviour {
 
             targetSprite.fillAmount = fillAmount;
 
-            // Ends only once the lerped value compares exactly equal to the target.
-            if (currentValue == _targetValue) {
+            // Ends once the lerped value equals the target or the animation time has run out.
+            if (currentValue == _targetValue || _accumAnimateTime >= animateTotalTime) {
                 _currentValue = _targetValue;
                 if (expPoint)
                 {
