@@ -56,6 +56,11 @@ public class ItemIcon : MonoBehaviour {
         // Init runs its body only once, so SetIcon can be called without an explicit Init first.
         Init();
 
+        for (int i = 0; i < _sprGradeBgList.Count; ++i)
+        {
+            _sprGradeBgList[i].gameObject.SetActive(false);
+        }
+
         _itemObject = itemObject;
         int iconAtlasId = 0;
         string iconName = string.Empty;
