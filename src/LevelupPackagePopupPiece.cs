@@ -91,6 +91,7 @@ public class LevelupPackagePopupPiece : MonoBehaviour
                     _btnComplete.SetActive(false);
                     _completeMark.SetActive(false);
                     _btnGetReward.gameObject.SetActive(true);
+                    _btnGetReward.SetActiveButton(true);
                     _enableRewardEffect.SetActive(true);
                 }
             }
