@@ -82,6 +82,10 @@ public class LobbyDefenceStage : MonoBehaviour
             bool isOpenTime = GameDataManager.GetClass().InContentsTime( E_CONTENT_TYPE.DEFENSE_STAGE );
             bool isDupest = MainGameManager.GetClass().isDefensePopupRepeat;
             PbufTown townInfo = MainGameManager.GetClass().m_townInfo;
+            if( townInfo == null )
+            {
+                return;
+            }
             bool isNoTutorial = LobbySceneUIManager.GetClass().m_nowSelectUISubType == E_LOBBY_UI_SUB_TYPE.BASE;
             // 도전횟수 제한
             bool playCount = townInfo.defense_stage_enter_count < GameDataManager.GetClass().m_dtFixValue.nDefenseStagePlayAbleCount;
