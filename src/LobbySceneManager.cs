@@ -76,14 +76,14 @@ public class LobbySceneManager : MonoBehaviour {
         m_npcObjectGroup = null;
         m_npcTalkViewOjbectGroup = null;
 
-        for (int i = 0; i < m_dicLobbyNPCTable.Count; i++)
+        foreach (int key in new List<int>(m_dicLobbyNPCTable.Keys))
         {
-            m_dicLobbyNPCTable[i] = null;
+            m_dicLobbyNPCTable[key] = null;
         }
 
-        for (int i = 0; i < m_dicLobbyNPCTalkViewObject.Count; i++)
+        foreach (int key in new List<int>(m_dicLobbyNPCTalkViewObject.Keys))
         {
-            m_dicLobbyNPCTalkViewObject[i] = null;
+            m_dicLobbyNPCTalkViewObject[key] = null;
         }
     }
 
