@@ -941,7 +941,7 @@ public class LobbySceneUIManager : MonoBehaviour
     {
         if (null != m_lobbyAllMenuPopup)
         {
-            if (obj_block.gameObject.activeSelf)
+            if (obj_block == null || obj_block.gameObject.activeSelf)
                 SetVisibleBlockPanel(false);
             // Selecting NONE hides the sub top bar and the character view before the full menu
             // opens.
