@@ -31,6 +31,13 @@ public class LogoSceneUIManager : MonoBehaviour
 
 		yield return StartCoroutine(GameDataManager.GetClass().ParserDTTextInfoXML((Resources.Load("Text/ResourcesText_Table") as TextAsset).text));
 
+        if (sequence == null)
+        {
+            if (m_asyncs != null)
+                m_asyncs.allowSceneActivation = true;
+            yield break;
+        }
+
         sequence.PlaybackFinished = delegate(USSequencer seq)
         {
             if (m_asyncs != null)
