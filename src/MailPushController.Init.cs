@@ -169,7 +169,7 @@ public class MailPushController : LobbyUIControllerBase
 	public void OnAcceptItem(PbufMail mail)
 	{
 		// bWaitingServer blocks a second claim while one is in flight. It is cleared by
-		// CheckFullInven when the inventory is full, or by a successful RecvGetMailAttachItem.
+		// CheckFullInven when the inventory is full, or by RecvGetMailAttachItem on any reply.
 		if (!bWaitingServer)
 		{
 			seq_accept.Stop();
@@ -430,6 +430,7 @@ public class MailPushController : LobbyUIControllerBase
 
 	private void RecvGetMailAttachItem(RequestIFun reqIFun)
 	{
+		bWaitingServer = false;
 		if (reqIFun.m_objRecv != null)
 		{
 			ResGetMailAttachItem resGetMailAttachItem = reqIFun.m_objRecv as ResGetMailAttachItem;
