@@ -51,11 +51,7 @@ public class MotionStateInfo : MonoBehaviour
     {
         m_directionCam = null;
         m_charOnwer = null;
-
-        if (m_objTargetBuffer != null)
-        {
-            GameObject.Destroy(m_objTargetBuffer);   
-        }
+        m_objTargetBuffer = null;
 
         int i;
         int j = 0;
@@ -898,7 +894,7 @@ public class MotionStateInfo : MonoBehaviour
             for (int i = 0; i < m_camInfos.Length; i++)
             {
                 MotionCamInfo infoBuffer = m_camInfos[i];
-                if (!infoBuffer.m_bCamDirectionEnd)
+                if (infoBuffer.m_bCamDirectionStart && !infoBuffer.m_bCamDirectionEnd)
                 {
                     infoBuffer.m_bCamDirectionEnd = true;
 
