@@ -239,7 +239,12 @@ public partial class NativePlatformManager : MonoBehaviour
 				{
 					Gamebase.Util.ShowToast("Initialize Fail", 3);
 				}
+				else
+				{
+					Gamebase.Util.ShowToast(string.Format("Initialize failed. status is {0}", launchingInfo.launching.status.code), 3);
+				}
 			} else {
+				ShowRetryPopup(string.Format("Initialize failed. error is {0}", error), OnCloudToastInitialize);
 			}
 		});
 	}
@@ -257,6 +262,19 @@ public partial class NativePlatformManager : MonoBehaviour
 		return false;
 	}
 	
+	private void ShowRetryPopup(string msg, Action retry)
+	{
+		OKPopup okPopup = SystemCommonPopupManager.Instance.GetPopup<OKPopup>();
+		if(okPopup != null)
+		{
+			okPopup.Show((bool b)=>{ retry(); }, GameDataManager.GetClass().GetStaticText(30000921), msg, string.Empty);
+		}
+		else
+		{
+			Gamebase.Util.ShowToast(msg, 3);
+		}
+	}
+
 	private void LoginForLastLoggedInProvider()
 	{
 		Gamebase.LoginForLastLoggedInProvider((AuthToken authToken, GamebaseError error) => {
@@ -421,6 +439,10 @@ public partial class NativePlatformManager : MonoBehaviour
 			}
 
 			TitleSceneUIManager.GetClass().CompleteMakeServerList();
+		}
+		else
+		{
+			ShowRetryPopup(string.Format("Server list download failed. error is {0}", serverjson.error), () => { StartCoroutine(DownLoadServerListJson()); });
 		}
 	}
 
@@ -830,6 +852,9 @@ public partial class NativePlatformManager : MonoBehaviour
 				Singleton<NineEventManager>.Instance.RequestEventList(()=>{
 					if(MainGameManager.GetClass().m_nowSceneType == E_SCENE_TYPE.LOBBY)
 					{
+						if(LobbySceneUIManager.GetClass() == null)
+							return;
+
 						if(LobbySceneUIManager.GetClass().m_nowSelectUISubType == E_LOBBY_UI_SUB_TYPE.SHOP)
 						{
 							LobbySceneUIManager.GetClass().FindLobbySubUIObject<ShopUI>().UpdateUI();
