@@ -161,6 +161,7 @@ public class PackageShopItemControl : MonoBehaviour
                 _lblMonthPackageRemainDay.text = string.Empty;
             }
 
+            _lblNoticeMsg.gameObject.SetActive(true);
             _lblNoticeMsg.text = GameDataManager.GetClass().GetText(29843);
 
             _lblBuyCount.gameObject.SetActive(false);
@@ -175,6 +176,7 @@ public class PackageShopItemControl : MonoBehaviour
             _btnGetReward.gameObject.SetActive(haveData);
             _lblMonthPackageRemainDay.text = string.Empty;
 
+            _lblNoticeMsg.gameObject.SetActive(true);
             _lblNoticeMsg.text = GameDataManager.GetClass().GetText(29844);
 
             _lblBuyCount.gameObject.SetActive(false);

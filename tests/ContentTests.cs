@@ -241,6 +241,7 @@ public class ContentTests
 			Assert.Equal("Starter Package", Text("PackageShopItem(Clone)/lbl_package_name"));
 			Click("tab_diamond");
 			EngineLoop.Frames(2);
+			Assert.Equal("Paid at once; level rewards arrive by mail.", Text("PackageShopItem(Clone)/lbl_notice"));
 			Click("btn_get_reward");
 			NGUIScrollList rows = GameObject.Find("LevelupPackagePopup/item_list").GetComponent<NGUIScrollList>();
 			Assert.Equal("Lv. 10", rows.GetItem(2).transform.Find("lbl_level").GetComponent<UILabel>().text);
