@@ -140,6 +140,8 @@ public class PartyComposeBase : MonoBehaviour {
 
 		ResetData();
 
+		CompareCombatPower();
+
 		m_readyForBattle.btn_start.SetActiveButton(false);
 
 	}

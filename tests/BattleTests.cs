@@ -521,6 +521,20 @@ public class BattleTests
 			Play.Click("MemberInfoSlot(Clone)", 3);
 			EngineLoop.Frames(5);
 			Assert.Equal("2/2", GameObject.Find("PartyCompose/lbl_select_friend_count").GetComponent<UILabel>().text);
+			Play.Click("btn_back");
+			EngineLoop.Frames(5);
+			Play.Open("FRIEND_RAID");
+			Play.Click("dungeon_2/btn_enter");
+			EngineLoop.Frames(5);
+			Play.Click("InfoDungeon/btn_start");
+			EngineLoop.Frames(5);
+			Assert.Equal("0/2", GameObject.Find("PartyCompose/lbl_select_friend_count").GetComponent<UILabel>().text);
+			Play.Click("tab_friend");
+			EngineLoop.Frames(5);
+			Play.Click("MemberInfoSlot(Clone)", 1);
+			EngineLoop.Frames(5);
+			Play.Click("MemberInfoSlot(Clone)", 3);
+			EngineLoop.Frames(5);
 			Play.Click("ReadyForBattle/btn_start");
 			Play.Until(() => BattleSceneManager.GetClass() != null && BattleSceneManager.GetClass().m_battleState == E_BATTLE_STATE.PLAY, 300);
 
