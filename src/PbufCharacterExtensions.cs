@@ -263,9 +263,8 @@ public static class PbufCharacterExtensions
         else
         {
             DTChapterInfo chapterInfo = null;
-            // The lookup uses chapterNum, which is still 0 at this point and not className, and
-            // lastStageEntry is assumed non-null here.
-            GameDataManager.GetClass().GetDTChapterInfoByChapterNum(lastStageEntry.key, chapterNum, out chapterInfo);
+            // The lookup uses className, and lastStageEntry is assumed non-null here.
+            GameDataManager.GetClass().GetDTChapterInfoByChapterNum(lastStageEntry.key, className, out chapterInfo);
             PbufStage jStage = lastStageEntry.stages.Last<PbufStage>();
             int stageCount = chapterInfo.GetStageCount();
 
