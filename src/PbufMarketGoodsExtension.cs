@@ -35,9 +35,9 @@ public static class PbufMarketGoodsExtension {
     /// <returns>The expire time.</returns>
     /// <param name="goods">Goods.</param>
     public static System.DateTime GetExpireTime(this the_nine_messages_game_market.PbufMarketGoods goods) {
-        // Epoch is converted to local time before the seconds are added, so the result is a local
-        // date; e.g. expire_at 86400 gives one day past the local epoch instant.
-        return new System.DateTime(1970, 1, 1).ToLocalTime().AddSeconds(goods.expire_at);
+        // Seconds are added to the UTC epoch and the instant is then converted to local time, so
+        // the result is a local date; e.g. expire_at 86400 gives one day past the epoch instant.
+        return new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds(goods.expire_at).ToLocalTime();
     }
     /// <summary>
     /// 获取市场的条件
