@@ -21,7 +21,7 @@ public class RebirthResultPopup : MonoBehaviour
         UIAtlasManager.Instance.LoadUIAtlasMat(E_ATLAS_TYPE.ChallengePvpEffectAtlas, false);
     }
 
-    void OnDisalbe()
+    void OnDisable()
     {
         if (UIAtlasManager.Instance != null)
         {
