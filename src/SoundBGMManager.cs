@@ -28,8 +28,7 @@ public class SoundBGMManager : MonoBehaviour
 	public bool m_bLoadComplete = false;
 
 	/// <summary>
-	/// Disabling pauses the music; re-enabling calls PlayBgm with the current id, which returns
-	/// early because that id already matches.
+	/// Disabling pauses the music; re-enabling resumes the paused source for the current id.
 	/// </summary>
 	public void SetEnableBGMSound(bool bEnable)
 	{
@@ -48,7 +47,7 @@ public class SoundBGMManager : MonoBehaviour
 		{
 			if (m_nNowPlayBgmID != -1)
 			{
-				PlayBgm(m_nNowPlayBgmID);
+				m_BgmAudioSource.UnPause();
 			}
 		}
 	}

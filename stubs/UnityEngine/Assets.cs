@@ -91,6 +91,7 @@ namespace UnityEngine
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
+		public void UnPause() { isPlaying = clip != null; }
 	}
 
 	public static class Resources
