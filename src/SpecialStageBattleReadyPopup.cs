@@ -469,7 +469,8 @@ public class SpecialStageBattleReadyPopup : SystemCommonPopupBase
 
         // 입장권 보유량 체크
         DTOpenFieldGroup groupInfo = GameDataManager.GetClass().GetDTOpenFieldGroup(_openFieldTid);
-        int ticketCount = MainGameManager.GetClass().GetTicket(groupInfo.m_ticketType).count;
+        TicketDataInfo groupTicket = MainGameManager.GetClass().GetTicket(groupInfo.m_ticketType);
+        int ticketCount = (groupTicket != null) ? groupTicket.count : 0;
 
         // 입장권이 모자랄 시
         if (ticketCount < groupInfo.nTicketCount)
