@@ -632,6 +632,10 @@ public class TitleSceneUIManager : MonoBehaviour
                 }
                 else
                 {
+                    if (popup != null)
+                    {
+                        popup.Hide();
+                    }
                     m_panel_createAccount.gameObject.SetActive(false);
                     m_nicknamePanel.gameObject.SetActive(true);
                 }
@@ -694,6 +698,10 @@ public class TitleSceneUIManager : MonoBehaviour
                 }
                 else
                 {
+                    if (popup != null)
+                    {
+                        popup.Hide();
+                    }
                     m_panel_createAccount.gameObject.SetActive(false);
                     m_nicknamePanel.gameObject.SetActive(true);
                 }

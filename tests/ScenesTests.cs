@@ -23,6 +23,7 @@ public class ScenesTests
 		Play.Click("m_BtnExit");
 		Play.Click("m_btnGameStart");
 		Play.Until(() => title.m_nicknamePanel.gameObject.activeSelf, 120);
+		Assert.False(SystemCommonPopupManager.Instance.GetPopup<WaitServerResponsePopup>().gameObject.activeSelf);
 
 		Play.Click("m_btnSetNIckname");
 		title.m_inputNickname.value = "Bad_Name";
