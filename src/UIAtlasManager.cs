@@ -62,7 +62,7 @@ public class UIAtlasManager : MonoBehaviour
 
 			for (i = 0; i < uiAtlas.Length; i++)
 			{
-				if (_dicSprites.Contains(uiAtlas[i].name) == false && uiAtlas[i].spriteMaterial != null )
+				if (uiAtlas[i] != null && _dicSprites.Contains(uiAtlas[i].name) == false && uiAtlas[i].spriteMaterial != null )
 				{
                     uiAtlas[i].spriteMaterial.mainTexture = null;
 				}
@@ -132,7 +132,7 @@ public class UIAtlasManager : MonoBehaviour
 			{
 				for (int n = 0; n < sprites.Length; n++)
 				{
-					if (sprites [n] != null && sprites [n].atlas !=  null && sprites [n].atlas.name.CompareTo(UIAtlasManager.Instance.uiAtlas [i].name)==0) 
+					if (UIAtlasManager.Instance.uiAtlas [i] != null && sprites [n] != null && sprites [n].atlas !=  null && sprites [n].atlas.name.CompareTo(UIAtlasManager.Instance.uiAtlas [i].name)==0) 
 					{
 						sprites [n].atlas = UIAtlasManager.Instance.uiAtlas [i];
 					}
@@ -274,6 +274,8 @@ public class UIAtlasManager : MonoBehaviour
 		}
 
 		uiAtlas[(int)enAtlas].spriteMaterial.mainTexture = Resources.Load("LoadUI/" + enAtlas + "_t") as Texture;
+
+		atlas = this.uiAtlas[(int)enAtlas];
 	}
 
 	public void UnLoadAllDelayed( float delay )
