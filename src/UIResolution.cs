@@ -52,13 +52,9 @@ public class UIResolution : MonoBehaviour
 		switch(this.scalePolicy) {
 		case ScalePolicy.EXACT_FIT :
 			this._targetCam.aspect = desiredRatio;		// ui카메라 ratio만 같으면 화면비율을 다른거라도 fit로 체워서 나옴. 
-			// On a wider screen the size shrinks by scaleRatio so the desired width fills the
-			// view, and the top and bottom are cropped.
-			if(windowRatio >= desiredRatio) { // more wide
-				orthoSize = orthoHeight*scaleRatio;
-			} else { // less wide
-				orthoSize = orthoHeight;
-			}
+			// With the aspect forced to the desired ratio, the size stays at orthoHeight so the
+			// whole desired area is shown on any screen.
+			orthoSize = orthoHeight;
 			break;
 			
 		case ScalePolicy.FIXED_WIDTH :
