@@ -42,21 +42,28 @@ public class FxCtrlForWeapon : MonoBehaviour
 
 		if (m_objFxFire != null)
 		{
-			Object.DestroyImmediate(m_objFxFire.GetComponent<Material>());
+			DestroyRendererMaterial(m_objFxFire);
 			Object.DestroyImmediate(m_objFxFire);
 		}
 
 		if (m_objFxWater != null)
 		{
-			Object.DestroyImmediate(m_objFxWater.GetComponent<Material>());
+			DestroyRendererMaterial(m_objFxWater);
 			Object.DestroyImmediate(m_objFxWater);
 		}
 
 		if (m_objFxThunder != null)
 		{
-			Object.DestroyImmediate(m_objFxThunder.GetComponent<Material>());
+			DestroyRendererMaterial(m_objFxThunder);
 			Object.DestroyImmediate(m_objFxThunder);
 		}
+	}
+
+	static void DestroyRendererMaterial(GameObject obj)
+	{
+		Renderer renderer = obj.GetComponent<Renderer>();
+		if (renderer != null)
+			Object.DestroyImmediate(renderer.material);
 	}
 
 	// 아이템 timeout이 되어 무기가 다시 만들어질때 호출...
