@@ -148,9 +148,9 @@ public class FriendInfoSlot : MonoBehaviour
 			string staticText = GameDataManager.GetClass().GetStaticText(30000730);
 			return staticText;
 		}
-		// Treats lticks as seconds since 1970-01-01, converted to local time, so the gap is
+		// Treats lticks as seconds since 1970-01-01 UTC, converted to local time, so the gap is
 		// measured against local DateTime.Now.
-		DateTime dT = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(lticks);
+		DateTime dT = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(lticks).ToLocalTime();
 		// Abs makes past and future timestamps read the same; any gap of a whole day or more shows
 		// only the day count, e.g. 2 days 5 hours shows 2.
 		int num = Mathf.Abs((dT - DateTime.Now).Days);

@@ -172,7 +172,7 @@ public class GuildScrollView : MonoBehaviour
 		if (lastLogin == 0)
 			return GameDataManager.GetClass().GetStaticText(30000730);
 
-		TimeSpan span = DateTime.Now - new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(lastLogin);
+		TimeSpan span = DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(lastLogin).ToLocalTime();
 		int nDays = Mathf.Abs(span.Days);
 		if (nDays > 0)
 			return nDays + GameDataManager.GetClass().GetStaticText(30000731);

@@ -198,7 +198,7 @@ public class MemberInfoSlot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The value is read as seconds since 1970-01-01 converted to local time, despite the name. A
+	/// The value is read as seconds since 1970-01-01 UTC converted to local time, despite the name. A
 	/// value of 0 shows a fixed text instead.
 	/// </summary>
 	string CovertTicksToDateTime(long lticks)
@@ -209,7 +209,7 @@ public class MemberInfoSlot : MonoBehaviour
 			return ct;
 		}
 		
-		DateTime InvDate = new DateTime(1970,1,1).ToLocalTime().AddSeconds(lticks);
+		DateTime InvDate = new DateTime(1970,1,1,0,0,0,DateTimeKind.Utc).AddSeconds(lticks).ToLocalTime();
 		// Only the magnitude of the gap is used. For example, a gap of 1 day 5 h shows days, while
 		// 0 days 3 h 20 min shows hours and minutes.
 		int diff_d = Mathf.Abs((InvDate-DateTime.Now).Days);

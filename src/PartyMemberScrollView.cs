@@ -81,14 +81,14 @@ public class PartyMemberScrollView : MonoBehaviour {
     {
         if (slot_type == E_FRIEND_SLOT_TYPE.NORMAL)
         {
-            // Friends whose assist_time, in Unix seconds read as local time, is still in the
+            // Friends whose assist_time, in Unix seconds converted to local time, is still in the
             // future are left out, e.g. a time one hour ahead excludes that friend until then.
             long nowTime = DateTime.Now.Ticks;
 
             for (int i = 0; i < MainGameManager.GetClass().m_listFriendInfo.Count; ++i)
             {
                 long dTime = MainGameManager.GetClass().m_listFriendInfo[i].assist_time;
-                DateTime date = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(dTime);
+                DateTime date = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(dTime).ToLocalTime();
                 long d = date.Ticks;
 
                 if (d < nowTime)

@@ -1746,11 +1746,10 @@ public static class PbufCharacterExtensions
         }
 
         DTTrainingTimeInfo dtInfo = GameDataManager.GetClass().GetDTTrainingTimeInfoByLevel(character.level);
-        // training_start is taken as seconds after 1970-01-01 with that base shifted by
-        // ToLocalTime, so the end time is compared against local DateTime.Now. For example, a
-        // start value of 1000 plus a training time of 3600 gives an end 4600 seconds after that
-        // base.
-        DateTime PrevTime = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(character.training_start);
+        // training_start is taken as seconds after 1970-01-01 UTC, converted to local time, so the
+        // end time is compared against local DateTime.Now. For example, a start value of 1000 plus
+        // a training time of 3600 gives an end 4600 seconds after the epoch.
+        DateTime PrevTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(character.training_start).ToLocalTime();
         PrevTime = PrevTime.AddSeconds(dtInfo.nTrainingTime);
         TimeSpan timeSpan = PrevTime - DateTime.Now;
 
@@ -1775,7 +1774,7 @@ public static class PbufCharacterExtensions
         // The training length is looked up by the current level, so a level change during training
         // moves the computed end time.
         DTTrainingTimeInfo dtInfo = GameDataManager.GetClass().GetDTTrainingTimeInfoByLevel(character.level);
-        DateTime PrevTime = new DateTime(1970, 1, 1).ToLocalTime().AddSeconds(character.training_start);
+        DateTime PrevTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(character.training_start).ToLocalTime();
         PrevTime = PrevTime.AddSeconds(dtInfo.nTrainingTime);
         TimeSpan timeSpan = PrevTime - DateTime.Now;
 
