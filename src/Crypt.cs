@@ -217,8 +217,7 @@ public class Crypt
 	public static string EncodeTo64(string toEncode)
 	{
 		byte[] toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes(toEncode);
-		string returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
-		return returnValue;
+		return System.Convert.ToBase64String(toEncodeAsBytes);
 	}
 
 	// * 함수설명 Base64 Decode
@@ -230,7 +229,6 @@ public class Crypt
 	public static string DecodeFrom64(string encodedData)
 	{
 		byte[] encodedDataAsBytes = System.Convert.FromBase64String(encodedData);
-		string returnValue = System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
-		return returnValue;
+		return System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
 	}
 }

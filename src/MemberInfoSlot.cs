@@ -205,8 +205,7 @@ public class MemberInfoSlot : MonoBehaviour
 	{
 		if(lticks == 0)
 		{
-			string ct = GameDataManager.GetClass().GetStaticText(30000730);
-			return ct;
+			return GameDataManager.GetClass().GetStaticText(30000730);
 		}
 		
 		DateTime InvDate = new DateTime(1970,1,1,0,0,0,DateTimeKind.Utc).AddSeconds(lticks).ToLocalTime();
@@ -216,19 +215,16 @@ public class MemberInfoSlot : MonoBehaviour
 		
 		if(diff_d > 0)
 		{
-			string ct = diff_d + GameDataManager.GetClass().GetStaticText(30000731);
-			return ct;
+			return diff_d + GameDataManager.GetClass().GetStaticText(30000731);
 		}else{
 			int diff_h = Mathf.Abs((InvDate-DateTime.Now).Hours);
 			int diff_m = Mathf.Abs((InvDate-DateTime.Now).Minutes);
 			
 			if(diff_h > 0)
 			{
-				string ct = string.Format(GameDataManager.GetClass().GetStaticText(30000732), diff_h,diff_m);
-				return ct;
+				return string.Format(GameDataManager.GetClass().GetStaticText(30000732), diff_h,diff_m);
 			}else{
-				string ct = diff_m + GameDataManager.GetClass().GetStaticText(30000733);
-				return ct;
+				return diff_m + GameDataManager.GetClass().GetStaticText(30000733);
 			}
 		}
 		

@@ -69,62 +69,52 @@ public partial class NativePlatformManager : MonoBehaviour
 	//-------------------------------------------------------------
 	public string GetSDKVersion()
 	{
-		string sdkVersion = Gamebase.GetSDKVersion();
-		return sdkVersion;
+		return Gamebase.GetSDKVersion();
 	}
 
 	public string GetUserID()
 	{
-		string userId = Gamebase.GetUserID();
-		return userId;
+		return Gamebase.GetUserID();
 	}
 
 	public string GetAccessToken()
 	{
-		string accessToken = Gamebase.GetAccessToken();
-		return accessToken;
+		return Gamebase.GetAccessToken();
 	}
 
 	public string GetLastLoggedInProvider()
 	{
-		string lastLoggedInProvider = Gamebase.GetLastLoggedInProvider();
-		return lastLoggedInProvider;
+		return Gamebase.GetLastLoggedInProvider();
 	}
 
 	public string GetLanguageCode()
 	{
-		string languageCode = Gamebase.GetLanguageCode();
-		return languageCode;
+		return Gamebase.GetLanguageCode();
 	}
 
 	public string GetCarrierCode()
 	{
-		string carrierCode = Gamebase.GetCarrierCode();
-		return carrierCode;
+		return Gamebase.GetCarrierCode();
 	}
 
 	public string GetCarrierName()
 	{
-		string carrierName = Gamebase.GetCarrierName();
-		return carrierName;
+		return Gamebase.GetCarrierName();
 	}
 
 	public string GetCountryCode()
 	{
-		string countryCode = Gamebase.GetCountryCode();
-		return countryCode;
+		return Gamebase.GetCountryCode();
 	}
 
 	public string GetCountryCodeOfUSIM()
 	{
-		string countryCodeOfUSIM = Gamebase.GetCountryCodeOfUSIM();
-		return countryCodeOfUSIM;
+		return Gamebase.GetCountryCodeOfUSIM();
 	}
 
 	public string GetCountryCodeOfDevice()
 	{
-		string countryCodeOfDevice = Gamebase.GetCountryCodeOfDevice();
-		return countryCodeOfDevice;
+		return Gamebase.GetCountryCodeOfDevice();
 	}
 
 	public int GetStoreCodes()
@@ -804,8 +794,7 @@ public partial class NativePlatformManager : MonoBehaviour
 
 	public bool GetPushStatus()
 	{
-		bool bStatus = false;
-		return bStatus;
+		return false;
 	}
 
 	public void RunInappCharge(string strProductId)

@@ -346,10 +346,7 @@ public class SoundBGMManager : MonoBehaviour
 
 	public int GetNowGameStateBGMID()
 	{
-		int nNowGameSateID = 0;
-
-
-		return nNowGameSateID;
+		return 0;
 	}
 
 
