@@ -215,7 +215,7 @@ public class AiSubInfo
 		CharStatusSkillInfo skillInfo = m_charOwner.m_charStatus.GetSkillInfoBySlotIdx(nSkillSlot);
 		if (skillInfo == null)
 		{
-			nSkillSlot = -1;
+			nSkillSlot = E_SKILL_SLOT.BASE;
 			skillInfo = m_charOwner.m_charStatus.GetSkillInfoBySlotIdx(nSkillSlot);
 		}
 
@@ -245,7 +245,7 @@ public class AiSubInfo
 		m_charOwner.setLookPos(charTarget.transform.position);
 		m_charOwner.RunUseSkill(nSkillSlot);
 
-		if (nSkillSlot != -1)
+		if (nSkillSlot != E_SKILL_SLOT.BASE)
 			m_nLastUseSkillSlot = nSkillSlot;
 	}
 

@@ -556,7 +556,7 @@ public partial class Character : MonoBehaviour
             endInfo.m_bNowStepChange = true;
             endInfo.m_bGoNextSkill = false;
 
-            if (endInfo.m_nIngameUseBtnSlotIndex != -1 && endInfo.m_bPlay)
+            if (endInfo.m_nIngameUseBtnSlotIndex != E_SKILL_SLOT.BASE && endInfo.m_bPlay)
             {
                 endInfo.m_bPlay = false;
                 endInfo.m_bAcitveSkill = false;
@@ -564,7 +564,7 @@ public partial class Character : MonoBehaviour
             }
         }
 
-        if (skillInfo != null && skillInfo.m_nIngameUseBtnSlotIndex != -1 && skillInfo.m_bAcitveSkill == false && skillInfo.m_bPlay == false)
+        if (skillInfo != null && skillInfo.m_nIngameUseBtnSlotIndex != E_SKILL_SLOT.BASE && skillInfo.m_bAcitveSkill == false && skillInfo.m_bPlay == false)
         {
             skillInfo = null;
         }

@@ -382,12 +382,12 @@ public partial class Character : MonoBehaviour {
 				if(m_nowSelectSkillInfo != null)
 				{
 					//인게임 슬롯이 아니면.
-					if(m_nowSelectSkillInfo.m_nIngameUseBtnSlotIndex == -1)
+					if(m_nowSelectSkillInfo.m_nIngameUseBtnSlotIndex == E_SKILL_SLOT.BASE)
 					{
 						// In PVP, a skill not bound to an in-game slot blocks only hits whose
 						// source skill also has slot -1; slotted skills block every hit while
 						// super armour is on.
-						if(info.m_nSkillSlot == -1 && m_bNowSuperArmour == true)
+						if(info.m_nSkillSlot == E_SKILL_SLOT.BASE && m_bNowSuperArmour == true)
 						{
 							return false;
 						}
@@ -418,7 +418,7 @@ public partial class Character : MonoBehaviour {
 					//기본 공격은 보스몹 슈퍼 아머 무시해라.
 					if(m_nowSelectSkillInfo != null)
 					{
-						if(m_nowSelectSkillInfo.m_nIngameUseBtnSlotIndex != -1 && m_bNowSuperArmour == true)
+						if(m_nowSelectSkillInfo.m_nIngameUseBtnSlotIndex != E_SKILL_SLOT.BASE && m_bNowSuperArmour == true)
 						{
 							return false;
 						}

@@ -196,7 +196,7 @@ public partial class Character : MonoBehaviour
                     {
                         // On the last step, only a user's basic attack (slot -1) keeps looping.
                         // Monsters and slot skills stop here.
-                        if (m_charType == E_CHAR_TYPE.MONSTER || m_nNowUseSkillSlot != -1)
+                        if (m_charType == E_CHAR_TYPE.MONSTER || m_nNowUseSkillSlot != E_SKILL_SLOT.BASE)
                         {
                             m_nowSelectSkillInfo.m_bGoNextSkill = false;
                         }
@@ -211,7 +211,7 @@ public partial class Character : MonoBehaviour
         else if (m_nowMotionStateInfo.m_bPlayMotion == false)
         {
             //if check : 스킬이 사용중이 아닐 때 현재슬롯 변경으로 스킬 사용
-            if (nSkillSlotIndex != -1)
+            if (nSkillSlotIndex != E_SKILL_SLOT.BASE)
             {
                 SetNowSkillStateInfo(null);
 
@@ -223,7 +223,7 @@ public partial class Character : MonoBehaviour
         else
         {
             // A slot skill already in progress cannot be interrupted by another request.
-            if (m_nNowUseSkillSlot != -1)
+            if (m_nNowUseSkillSlot != E_SKILL_SLOT.BASE)
             {
                 return;
             }
@@ -395,7 +395,7 @@ public partial class Character : MonoBehaviour
 	{
         if (m_nowSelectSkillInfo == null) return;
 
-        if (m_nNowUseSkillSlot == -1)
+        if (m_nNowUseSkillSlot == E_SKILL_SLOT.BASE)
         {
             if (MainGameManager.GetClass().m_reqSceneType == E_SCENE_TYPE.OPEN_FIELD)
             {
@@ -446,7 +446,7 @@ public partial class Character : MonoBehaviour
 
                     // Only basic attacks outside the open field and world raid dash toward the
                     // target. The early return leaves the skill unstarted until the dash ends.
-                    if (m_nNowUseSkillSlot == -1 && MainGameManager.GetClass().m_reqSceneType != E_SCENE_TYPE.OPEN_FIELD
+                    if (m_nNowUseSkillSlot == E_SKILL_SLOT.BASE && MainGameManager.GetClass().m_reqSceneType != E_SCENE_TYPE.OPEN_FIELD
 						&& MainGameManager.GetClass().m_reqSceneType != E_SCENE_TYPE.WORLD_RAID)
                     {
                         if (CheckSkillDistence(m_nowSelectSkillInfo) == false)
@@ -503,7 +503,7 @@ public partial class Character : MonoBehaviour
                 m_skillChangeListener(this, m_nowSelectSkillInfo.GetNowDtSkillInfo().nTid);
 
             // skill name view
-            if(m_nNowUseSkillSlot != -1 && m_charType == E_CHAR_TYPE.USER)
+            if(m_nNowUseSkillSlot != E_SKILL_SLOT.BASE && m_charType == E_CHAR_TYPE.USER)
             {
                 if(BattleSceneUIManager.GetClass() != null)
                 {

@@ -474,7 +474,7 @@ public partial class Character : MonoBehaviour
     {
         // Slot -1 selects the base skill set. Both the motion list and the data list must hold the
         // step, because SetAniMotion and MakeBulletForNetOther index each of them.
-        if ( nSkillSlot == -1 )
+        if ( nSkillSlot == E_SKILL_SLOT.BASE )
             return IsIndexInRange( m_charStatus.m_baseSkillMotionStateInfos, nSkillStep )
                 && IsIndexInRange( m_charStatus.m_baseSkillInfo.m_dtSkillInfos, nSkillStep );
 
@@ -506,14 +506,14 @@ public partial class Character : MonoBehaviour
 
         if ( motionState == E_CHAR_MOTION_STATE.UES_SKILL )
         {
-            if ( nSkillSlot == -1 )
+            if ( nSkillSlot == E_SKILL_SLOT.BASE )
                 m_nowMotionStateInfo = m_charStatus.m_baseSkillMotionStateInfos[nNowSkillStep];
             else
                 m_nowMotionStateInfo = m_charStatus.m_listSkillInfos[nSkillSlot].m_motionStateInfos[nNowSkillStep];
 
             E_ATTRIBUTE_TYPE attributeType = E_ATTRIBUTE_TYPE.NON;
 
-            if ( nSkillSlot == -1 )
+            if ( nSkillSlot == E_SKILL_SLOT.BASE )
                 attributeType = m_charStatus.m_baseSkillInfo.m_dtSkillInfos[nNowSkillStep].m_attType;
             else
                 attributeType = m_charStatus.m_listSkillInfos[nSkillSlot].m_dtSkillInfos[nNowSkillStep].m_attType;

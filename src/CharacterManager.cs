@@ -720,7 +720,7 @@ public class CharacterManager : MonoBehaviour
 
 			if (nSkill == 0)
 			{
-				skillInfo.m_nIngameUseBtnSlotIndex = -1;
+				skillInfo.m_nIngameUseBtnSlotIndex = E_SKILL_SLOT.BASE;
 				status.m_baseSkillInfo = skillInfo;
 				status.m_baseSkillMotionStateInfos = skillInfo.m_motionStateInfos;
 			}
@@ -794,7 +794,7 @@ public class CharacterManager : MonoBehaviour
 		}
 
 		status.m_baseSkillInfo = MakeSkillInfo(listBase.ToArray(), listBaseMotion.ToArray());
-		status.m_baseSkillInfo.m_nIngameUseBtnSlotIndex = -1;
+		status.m_baseSkillInfo.m_nIngameUseBtnSlotIndex = E_SKILL_SLOT.BASE;
 		status.m_baseSkillMotionStateInfos = status.m_baseSkillInfo.m_motionStateInfos;
 
 		// 장착 스킬
