@@ -596,7 +596,7 @@ public partial class Character : MonoBehaviour
 
         for (int i = 0; i < dtBuffInfo.m_abilityTypes.Length; ++i)
         {
-            if ((int)dtBuffInfo.m_abilityTypes[i] == 0)
+            if (dtBuffInfo.m_abilityTypes[i] == E_BUFF_BASIC_ABILITY.NONE)
                 continue;
 
             AbilityStateInfo abilityInfo = new AbilityStateInfo();

@@ -356,7 +356,7 @@ public class FriendController : LobbyUIControllerBase
 	/// </summary>
 	public void RemoveFriend(string uid, string name)
 	{
-		if ((int)indexTap != 0)
+		if (indexTap != E_FRIEND_TAP.MY_FRIEND)
 			return;
 
 		if (removeFriend_Count < MainGameManager.GetClass().GetMaxRemoveFriendCount()) {

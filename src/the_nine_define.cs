@@ -237,7 +237,7 @@ namespace the_nine_define
 	/// </summary>
 	public static class E_BUFF_BASIC_ABILITY
 	{
-		public const E_ABILITY_TYPE NONE = (E_ABILITY_TYPE)0;
+		public const E_ABILITY_TYPE NONE = E_ABILITY_TYPE.Normal;
 	}
 
 	public enum E_BULLET_TYPE
