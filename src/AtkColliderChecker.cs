@@ -33,11 +33,11 @@ public class AtkColliderChecker : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider col)
 	{
-		// Only objects on layers 8, 9 or 19 are recorded; the stored Character may be null if the
-		// object has none.
-		if(col.gameObject.layer == 8
-			|| col.gameObject.layer == 19
-			|| col.gameObject.layer == 9
+		// Only objects on the CHAR, ENEMY or CHAR_PARTY layers are recorded; the stored Character
+		// may be null if the object has none.
+		if(col.gameObject.layer == (int)E_GAME_LAYER.CHAR
+			|| col.gameObject.layer == (int)E_GAME_LAYER.CHAR_PARTY
+			|| col.gameObject.layer == (int)E_GAME_LAYER.ENEMY
 			)
 		{
 			m_listChar.Add(col.gameObject.GetComponent<Character>());

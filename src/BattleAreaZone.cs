@@ -16,8 +16,8 @@ public class BattleAreaZone : MonoBehaviour {
 	
 	public void OnTriggerEnter(Collider other)
 	{
-		// Only layers 8 and 15 count, and only for the currently selected character.
-		if(other.gameObject.layer != 8 && other.gameObject.layer != 15) return;
+		// Only the CHAR and EVADE layers count, and only for the currently selected character.
+		if(other.gameObject.layer != (int)E_GAME_LAYER.CHAR && other.gameObject.layer != (int)E_GAME_LAYER.EVADE) return;
 
 		if (CharacterManager.GetClass().m_NowSelectChar.gameObject != other.gameObject)
 			return;

@@ -27,7 +27,7 @@ public partial class Character : MonoBehaviour
 
     //베이스 레이어
     [HideInInspector]
-    public int m_nBaseLayer = 8;
+    public int m_nBaseLayer = (int)E_GAME_LAYER.CHAR;
 
     [HideInInspector]
     public bool m_bDodgeMove = false;        //닷지 무브 체크
@@ -811,8 +811,8 @@ public partial class Character : MonoBehaviour
         }
 
 
-        // Characters on layer 15 are never rotated here.
-        if (this.gameObject.layer == 15)
+        // Characters on the EVADE layer are never rotated here.
+        if (this.gameObject.layer == (int)E_GAME_LAYER.EVADE)
         {
             return;
         }

@@ -187,8 +187,8 @@ public partial class Character : MonoBehaviour
             return;
         }
 
-        // Objects on layer 15 take no damage.
-        if (gameObject.layer == 15)
+        // Objects on the EVADE layer take no damage.
+        if (gameObject.layer == (int)E_GAME_LAYER.EVADE)
         {
             return;
         }

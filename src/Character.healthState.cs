@@ -24,9 +24,9 @@ public partial class Character : MonoBehaviour {
 		   BattleSceneManager.GetClass().m_battleModeType != E_BATTLE_MODE_TYPE.WORLD_RAID)
 
 		{
-			// Layer 15 makes AddHealthStateCheck reject crowd control for the dodge; raids keep
+			// Layer EVADE makes AddHealthStateCheck reject crowd control for the dodge; raids keep
 			// the normal layer, so dodging grants no immunity there.
-			gameObject.layer = 15;
+			gameObject.layer = (int)E_GAME_LAYER.EVADE;
 		}
 		m_bDodgeMove = false;
 		
@@ -44,7 +44,7 @@ public partial class Character : MonoBehaviour {
 	public void StopDodge()
 	{
 		GetComponent<NavMeshAgent>().avoidancePriority = 50;
-		// Restores the layer that RunDodge may have changed to 15, even when that branch was
+		// Restores the layer that RunDodge may have changed to EVADE, even when that branch was
 		// skipped.
 		gameObject.layer = m_nBaseLayer ;
 
@@ -446,9 +446,9 @@ public partial class Character : MonoBehaviour {
 			}
 		}
 		
-		// Layer 15 is the layer RunDodge sets outside raid modes, so a dodging character is
+		// EVADE is the layer RunDodge sets outside raid modes, so a dodging character is
 		// excluded here even if the motion state has already changed.
-		if(gameObject.layer == 15)
+		if(gameObject.layer == (int)E_GAME_LAYER.EVADE)
 		{
 			return false;
 		}

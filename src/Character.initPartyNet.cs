@@ -520,9 +520,9 @@ public partial class Character : MonoBehaviour
         m_meshs = GetComponentsInChildren<MeshRenderer>();
 
         m_nBaseLayer = this.gameObject.layer;
-        // This overwrites the layer read on the line above with 9, so the object's own layer is
+        // This overwrites the layer read on the line above with ENEMY, so the object's own layer is
         // not kept.
-        m_nBaseLayer = 9;
+        m_nBaseLayer = (int)E_GAME_LAYER.ENEMY;
 
         m_line = this.gameObject.GetComponent<LineRenderer>();
         if (m_line != null)

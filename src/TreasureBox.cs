@@ -112,8 +112,8 @@ public class TreasureBox : PickableObject
 
     void setGravity(int num)
     {
-        // Only objects on layer 18 are pulled down.
-        if (gameObject.layer != 18)
+        // Only objects on the TREASURE_BOX layer are pulled down.
+        if (gameObject.layer != (int)E_GAME_LAYER.TREASURE_BOX)
             return;
         
         if (m_charCtrl.enabled == false)
