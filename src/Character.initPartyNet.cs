@@ -519,9 +519,7 @@ public partial class Character : MonoBehaviour
         m_skinnedMeshs = GetComponentsInChildren<SkinnedMeshRenderer>();
         m_meshs = GetComponentsInChildren<MeshRenderer>();
 
-        m_nBaseLayer = this.gameObject.layer;
-        // This overwrites the layer read on the line above with ENEMY, so the object's own layer is
-        // not kept.
+        // The object's own layer is not kept: the base layer is ENEMY.
         m_nBaseLayer = (int)E_GAME_LAYER.ENEMY;
 
         m_line = this.gameObject.GetComponent<LineRenderer>();
