@@ -588,9 +588,7 @@ public partial class Character : MonoBehaviour
     /// </summary>
     public float GetHpRate()
     {
-        float fRate = m_charStatus.m_lNowHp / (float)m_charStatus.m_lMaxHp;
-
-        return fRate;
+        return m_charStatus.m_lNowHp / (float)m_charStatus.m_lMaxHp;
     }
 
     public void SetHpGauage()
