@@ -9,7 +9,7 @@ public class LV0_RQChanger : MonoBehaviour
 	// 값을 변경할 Renderer Component
 	public Renderer _render;
 
-	private int _q;
+	private int _originalRenderQueue;
 
 	// Use this for initialization
 	void Start ()
@@ -17,7 +17,7 @@ public class LV0_RQChanger : MonoBehaviour
 		if(_render != null)
 		{
 			// 값을 먼저 보관한다
-			_q = _render.sharedMaterials[0].renderQueue;
+			_originalRenderQueue = _render.sharedMaterials[0].renderQueue;
 			// 값을 변경해준다
 			_render.sharedMaterials[0].renderQueue = _renderQueue;
 		}
@@ -28,7 +28,7 @@ public class LV0_RQChanger : MonoBehaviour
 		if(_render != null && _render.sharedMaterials[0] != null)
 		{
 			// 값을 원상복귀 시켜준다
-			_render.sharedMaterials[0].renderQueue = _q;
+			_render.sharedMaterials[0].renderQueue = _originalRenderQueue;
 		}
 	}
 }
