@@ -105,64 +105,64 @@ public class FriendDetailInfo : MonoBehaviour
 			//능력치 표시
 			m_labelAtk.text = UtilityEx.SetCountComma( atk );
 			
-			// isMaxValue returns a prefix string that is prepended to the value, so each capped
+			// GetMaxValueText returns a prefix string that is prepended to the value, so each capped
 			// stat passes its own ability type along with the already scaled value.
-			string head  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.CRITICAL, criticalRate);
+			string head  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.CRITICAL, criticalRate);
 			m_labelCritical.text = head + UtilityEx.SetCountComma(criticalRate) + "%";
 			
-			string head1  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.CRITICAL_DAMAGE, criticalDamageRate);
+			string head1  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.CRITICAL_DAMAGE, criticalDamageRate);
 			m_labelCriticalDamage.text = head1 + UtilityEx.SetCountComma(criticalDamageRate) + "%"; 
 			
 			//공격속도 예외처리
-			string head2  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ATK_SPEED, atkSpeed);
+			string head2  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ATK_SPEED, atkSpeed);
 			// Attack speed is shown multiplied by 1000 with no comma formatting or percent sign;
 			// for example 0.85 shows as 850. The gain label at line 182 uses the same factor.
 			m_labelAtkSpeed.text = head2 + ( atkSpeed * 1000 ).ToString();
 			
-			string head3  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.SKILL_DMG, skillDmg);
+			string head3  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.SKILL_DMG, skillDmg);
 			m_labelSkillDmg.text = head3 + UtilityEx.SetCountComma(skillDmg) + "%";
 			
 			m_labelDef.text = UtilityEx.SetCountComma( def );
 			m_labelHp.text = UtilityEx.SetCountComma( maxHp );
 			
 			//이동속도 예외처리
-			string head4  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.MOVE_SPEED, moveSpeed);
+			string head4  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.MOVE_SPEED, moveSpeed);
 			// Move speed is shown raw with no comma formatting or percent sign, unlike the rate
 			// stats.
 			m_labelMoveSpeed.text = head4 + moveSpeed.ToString();
 			
 			//스킬 감소 시간 예외처리
-			string head5  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.SKILL_COOLTIME, reduceSkillCoolTime);
+			string head5  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.SKILL_COOLTIME, reduceSkillCoolTime);
 			m_labelSkillCoolTime.text = head5 + UtilityEx.SetCountComma(reduceSkillCoolTime) + "%"; // 0 ~ FLT_MAX
 			
-			string head6  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.FIRE_ATTACK, fireAtk);
+			string head6  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.FIRE_ATTACK, fireAtk);
 			m_labelFireAtk.text = head6 + UtilityEx.SetCountComma(fireAtk) + "%";
 			
-			string head7  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.WATER_ATTACK, waterAtk);
+			string head7  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.WATER_ATTACK, waterAtk);
 			m_labelWaterAtk.text = head7 + UtilityEx.SetCountComma(waterAtk) + "%";
 			
-			string head8  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.THUNDER_ATTACK, thunderAtk);
+			string head8  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.THUNDER_ATTACK, thunderAtk);
 			m_labelThunderAtk.text = head8 + UtilityEx.SetCountComma(thunderAtk) + "%";
 			
-			string head9  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ANTI_FIRE_ATTACK, fireDef);
+			string head9  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ANTI_FIRE_ATTACK, fireDef);
 			m_labelFireDef.text = head9 + UtilityEx.SetCountComma(fireDef) + "%";
 			
-			string head10  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ANTI_WATER_ATTACK, waterDef);
+			string head10  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ANTI_WATER_ATTACK, waterDef);
 			m_labelWaterDef.text = head10 + UtilityEx.SetCountComma(waterDef) + "%";
 			
-			string head11  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ANTI_THUNDER_ATTACK, thunderDef);
+			string head11  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ANTI_THUNDER_ATTACK, thunderDef);
 			m_labelThunderDef.text = head11 + UtilityEx.SetCountComma(thunderDef) + "%";
 			
-			string head12  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.PVP_ADD_DAMAGE, pvpAtk);
+			string head12  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.PVP_ADD_DAMAGE, pvpAtk);
 			m_labelPvpAtk.text = head12 + UtilityEx.SetCountComma(pvpAtk) + "%";
 			
-			string head13  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.PVP_REDUCE_DAMAGE, pvpDef);
+			string head13  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.PVP_REDUCE_DAMAGE, pvpDef);
 			m_labelPvpDef.text = head13 + UtilityEx.SetCountComma(pvpDef) + "%";
 			
-			string head14  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.RAID_ADD_DAMAGE, raidAtk);
+			string head14  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.RAID_ADD_DAMAGE, raidAtk);
 			m_labelRaidAtk.text = head14 + UtilityEx.SetCountComma(raidAtk) + "%";
 			
-			string head15  = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.RAID_REDUCE_DAMAGE, raidDef);
+			string head15  = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.RAID_REDUCE_DAMAGE, raidDef);
 			m_labelRaidDef.text = head15 + UtilityEx.SetCountComma(raidDef) + "%";
 		}
 		

@@ -249,7 +249,7 @@ public partial class GameDataManager : MonoBehaviour
         ms.Close();
     }
     // 최대 수치에 도달했다면 텍스트를 얻는다.
-    public string isMaxValue(E_ABILITY_TYPE type, float value)
+    public string GetMaxValueText(E_ABILITY_TYPE type, float value)
     {
         // The text is looked up on every call, even when the value is below the limit and the text
         // is not used.

@@ -132,25 +132,25 @@ public class InvenCharInfoPopup : MonoBehaviour {
 
 
 		m_labelAtk.text = UtilityEx.SetCountComma(Atk);
-        // isMaxValue is given the same value that is displayed, already scaled or shifted, and its
+        // GetMaxValueText is given the same value that is displayed, already scaled or shifted, and its
         // result is prefixed to the text.
         m_labelCritical.text
-      = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_CRITICAL_ATTACK_RATE, Critical)
+      = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_CRITICAL_ATTACK_RATE, Critical)
       + UtilityEx.SetCountComma(Critical) + "%";
 
         m_labelCriticalDamage.text
-          = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_CRITICAL_ATTACK_ADD_DAMAGE_RATE, CriticalDamage)
+          = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_CRITICAL_ATTACK_ADD_DAMAGE_RATE, CriticalDamage)
           + UtilityEx.SetCountComma(CriticalDamage) + "%";
 
 
         // Attack speed is shown times 1000 with no percent sign, e.g. 0.85 shows as 850; the Up
         // label uses the same factor.
         m_labelAtkSpeed.text
-          = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_BASIC_ATTACK_COOL_TIME_REDUCE_RATE, AtkSpeed)
+          = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_BASIC_ATTACK_COOL_TIME_REDUCE_RATE, AtkSpeed)
           + (AtkSpeed * 1000).ToString();
 
         m_labelSkillDmg.text
-          = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_ADD_SKILL_DAMAGE_RATE, SkillDamage)
+          = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_ADD_SKILL_DAMAGE_RATE, SkillDamage)
           + UtilityEx.SetCountComma(SkillDamage) + "%";
 
         m_labelDef.text = UtilityEx.SetCountComma(Def);
@@ -158,51 +158,51 @@ public class InvenCharInfoPopup : MonoBehaviour {
         m_labelHp.text = UtilityEx.SetCountComma(MaxHp);
 
         m_labelMoveSpeed.text
-          = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_MOVE_SPEED, MoveSpeed)
+          = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_MOVE_SPEED, MoveSpeed)
           + MoveSpeed.ToString();
 
         m_labelSkillCoolTime.text
-          = GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_REDUCE_SKILL_COOL_TIME_RATE, SkillCoolDield)
+          = GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_REDUCE_SKILL_COOL_TIME_RATE, SkillCoolDield)
           + UtilityEx.SetCountComma(SkillCoolDield) + "%";
 
         m_labelFireAtk.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_FIRE_ATT_DMG_ADD_RATE, FireAtk)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_FIRE_ATT_DMG_ADD_RATE, FireAtk)
         + UtilityEx.SetCountComma(FireAtk) + "%";
 
         m_labelWaterAtk.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_WATER_ATT_DMG_ADD_RATE, WaterAtk)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_WATER_ATT_DMG_ADD_RATE, WaterAtk)
         + UtilityEx.SetCountComma(WaterAtk) + "%";
 
         m_labelThunderAtk.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_THUNDER_ATT_DMG_ADD_RATE, ThunderAtk)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_THUNDER_ATT_DMG_ADD_RATE, ThunderAtk)
         + UtilityEx.SetCountComma(ThunderAtk) + "%";
 
         m_labelFireDef.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_FIRE_ATT_DMG_REDUCE_RATE, FireDef)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_FIRE_ATT_DMG_REDUCE_RATE, FireDef)
         + UtilityEx.SetCountComma(FireDef) + "%";
 
         m_labelWaterDef.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_WATER_ATT_DMG_REDUCE_RATE, WaterDef)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_WATER_ATT_DMG_REDUCE_RATE, WaterDef)
         + UtilityEx.SetCountComma(WaterDef) + "%";
 
         m_labelThunderDef.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_THUNDER_ATT_DMG_REDUCE_RATE, ThunderDef)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_THUNDER_ATT_DMG_REDUCE_RATE, ThunderDef)
         + UtilityEx.SetCountComma(ThunderDef) + "%";
 
         m_labelPvpAtk.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_PVP_ADD_DAMAGE_RATE, PvpAtk)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_PVP_ADD_DAMAGE_RATE, PvpAtk)
         + UtilityEx.SetCountComma(PvpAtk) + "%";
 
         m_labelPvpDef.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_PVP_REDUCE_DAMAGE_RATE, PvpDef)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_PVP_REDUCE_DAMAGE_RATE, PvpDef)
         + UtilityEx.SetCountComma(PvpDef) + "%";
 
         m_labelRaidAtk.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_RAID_ADD_DAMAGE_RATE, RaidAtk)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_RAID_ADD_DAMAGE_RATE, RaidAtk)
         + UtilityEx.SetCountComma(RaidAtk) + "%";
 
         m_labelRaidDef.text =
-        GameDataManager.GetClass().isMaxValue(E_ABILITY_TYPE.ABILITY_TYPE_RAID_REDUCE_DAMAGE_RATE, RaidDef)
+        GameDataManager.GetClass().GetMaxValueText(E_ABILITY_TYPE.ABILITY_TYPE_RAID_REDUCE_DAMAGE_RATE, RaidDef)
         + UtilityEx.SetCountComma(RaidDef) + "%";
 
 
