@@ -5,5 +5,5 @@
 [System.Serializable]
 public class DTTextInfo
 {
-	public string	m_strKr;		// : 현재 언어의 텍스트
+	public string	m_strText;		// : 현재 언어의 텍스트
 }

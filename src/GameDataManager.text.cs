@@ -45,7 +45,7 @@ public partial class GameDataManager : MonoBehaviour
 			DTTextInfo	dtTextInfo = new DTTextInfo();
 			// The element name is the current language, so each row must contain a child element
 			// with that name. Otherwise SelectSingleNode returns null and InnerText throws.
-			dtTextInfo.m_strKr = ReplaceCharacter( nodeList[i].SelectSingleNode(m_strNowLangage).InnerText );
+			dtTextInfo.m_strText = ReplaceCharacter( nodeList[i].SelectSingleNode(m_strNowLangage).InnerText );
 			
 			if( m_dicDTTextInfo.ContainsKey( tid ) == false )
 				m_dicDTTextInfo[tid] = dtTextInfo;
@@ -76,7 +76,7 @@ public partial class GameDataManager : MonoBehaviour
             int tid = int.Parse(nodeList[i].SelectSingleNode("TID").InnerText);
 
             DTTextInfo dtTextInfo = new DTTextInfo();
-            dtTextInfo.m_strKr = ReplaceCharacter(nodeList[i].SelectSingleNode(m_strNowLangage).InnerText);
+            dtTextInfo.m_strText = ReplaceCharacter(nodeList[i].SelectSingleNode(m_strNowLangage).InnerText);
 
             if (m_dicDTTextInfo.ContainsKey(tid) == false)
                 m_dicDTTextInfo[tid] = dtTextInfo;
@@ -111,7 +111,7 @@ public partial class GameDataManager : MonoBehaviour
 			// Commas inside text are stored as backticks so they survive Split(','). They are
 			// turned back into commas only after splitting. For example, "Hello` world" becomes
 			// "Hello, world".
-			cls.m_strKr = strArray[1].Replace('`', ',');
+			cls.m_strText = strArray[1].Replace('`', ',');
 
 			// If a TID appears twice, the first row wins and later rows are skipped. This matches
 			// the XML parsers.
@@ -131,7 +131,7 @@ public partial class GameDataManager : MonoBehaviour
         if (m_dicDTTextInfo.ContainsKey(tid))
         {
             var data = m_dicDTTextInfo[tid];
-            value = data.m_strKr;
+            value = data.m_strText;
         }
         else
         {
@@ -141,7 +141,7 @@ public partial class GameDataManager : MonoBehaviour
             if ( m_dicDTTextInfo.ContainsKey(tid))
             {
                 var data = m_dicDTTextInfo[tid];
-                value = data.m_strKr;
+                value = data.m_strText;
             }
         }
         return value;
@@ -197,7 +197,7 @@ public partial class GameDataManager : MonoBehaviour
         if (GetClass().m_dicDTTextInfo.ContainsKey(tid))
         {
             var data = GetClass().m_dicDTTextInfo[tid];
-            value = data.m_strKr;
+            value = data.m_strText;
         }
         else
         {
@@ -205,7 +205,7 @@ public partial class GameDataManager : MonoBehaviour
             if (GetClass().m_dicDTTextInfo.ContainsKey( tid ))
             {
                 var data = GetClass().m_dicDTTextInfo[tid];
-                value = data.m_strKr;
+                value = data.m_strText;
             }
         }
         return value;
