@@ -117,7 +117,7 @@ public partial class GameDataManager : MonoBehaviour
 		{
 			// In the language that MainGameManager picks as it wakes.
 			MainGameManager.GetClass();
-			ParserDTTextInfoXMLTwo((Resources.Load("Text/ResourcesText_Table") as TextAsset).text);
+			ParserDTTextInfoXMLAtOnce((Resources.Load("Text/ResourcesText_Table") as TextAsset).text);
 		}
 		StartCoroutine(LoadDataTables());
 	}

@@ -58,7 +58,7 @@ public partial class GameDataManager : MonoBehaviour
     /// <summary>
     /// This has the same result as ParserDTTextInfoXML but runs in one call, with no frame yields.
     /// </summary>
-    public void	ParserDTTextInfoXMLTwo( object obj )
+    public void	ParserDTTextInfoXMLAtOnce( object obj )
     {
         m_dicDTTextInfo.Clear();
 
