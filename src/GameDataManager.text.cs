@@ -20,7 +20,7 @@ public partial class GameDataManager : MonoBehaviour
 		
 		string			xmlString = (string)obj;
 		XmlDocument		doc = new XmlDocument();
-		// A null resolver stops LoadLooksXml from fetching external DTDs or entities referenced by
+		// A null resolver stops LoadXml from fetching external DTDs or entities referenced by
 		// the text.
 		doc.XmlResolver = null;
 		
