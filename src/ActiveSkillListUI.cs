@@ -56,12 +56,12 @@ public class ActiveSkillListUI : MonoBehaviour
 
 	public void UpdateUI()
 	{
-		the_nine_messages_game.PbufCharacter sk = MainGameManager.GetClass().GetSelectedCharacter();
+		the_nine_messages_game.PbufCharacter selectedChar = MainGameManager.GetClass().GetSelectedCharacter();
 
 		// 장착중인 스킬리스트 Tid
 		List<int> slot_list = new List<int>();
 
-		DTCharacterInfo dtChar = GameDataManager.GetClass().GetDTCharacterInfo(sk.char_id);
+		DTCharacterInfo dtChar = GameDataManager.GetClass().GetDTCharacterInfo(selectedChar.char_id);
 		//로비, 전투 프리셋을 가진다    장착중인 Slot Tid를 리턴
 		// 4개의 장착 슬롯
 		for (int i = 0; i < 4; ++i)
@@ -91,7 +91,7 @@ public class ActiveSkillListUI : MonoBehaviour
 				{
 
 					int skillTid = dtChar.GetActiveSkillTid(i);
-					the_nine_messages_game_skill.PbufSkill netSkill = sk.GetLearnSkillInfo(the_nine_define.E_SKILL_TYPE.E_SKILL_TYPE_ACTIVE, skillTid);
+					the_nine_messages_game_skill.PbufSkill netSkill = selectedChar.GetLearnSkillInfo(the_nine_define.E_SKILL_TYPE.E_SKILL_TYPE_ACTIVE, skillTid);
 					bool isLearned = !(netSkill == null);
 
 

@@ -664,16 +664,16 @@ public class SkillBookLevelUpController : MonoBehaviour
 			if (recvData.skill != null)
 			{
 				// 이전 전투력 저장
-				the_nine_messages_game.PbufCharacter sk = MainGameManager.GetClass().GetSelectedCharacter();
+				the_nine_messages_game.PbufCharacter selectedChar = MainGameManager.GetClass().GetSelectedCharacter();
 				// Combat power is read before and after the skill update so the popup can show the
 				// size and direction of the change.
-				int old_cp = (int)sk.GetCombatPower(MainGameManager.GetClass().NetUserInfoMine);
+				int old_cp = (int)selectedChar.GetCombatPower(MainGameManager.GetClass().NetUserInfoMine);
 
 				// 스킬 데이터 갱신
-				sk.UpdateSkill(recvData.skill);
+				selectedChar.UpdateSkill(recvData.skill);
 
 				// 새로운 전투력
-				int new_cp = (int)sk.GetCombatPower(MainGameManager.GetClass().NetUserInfoMine);
+				int new_cp = (int)selectedChar.GetCombatPower(MainGameManager.GetClass().NetUserInfoMine);
 
 				// 전투력 차이값
 				int compare_cp = Mathf.Abs(new_cp - old_cp);
