@@ -203,8 +203,8 @@ public class PopupStageModeRetry : MonoBehaviour
 			int battleRevivalCount = MainGameManager.GetClass().GetBattleRevivalCount();
 			int challengePvpRevivalCount = MainGameManager.GetClass().GetChallengePvpRevivalCount();
 			int challenge_win_count = selectedCharacter.challenge_win_count;
-			int num = 0;
-			int num2 = 0;
+			int nMoney = 0;
+			int nCost = 0;
 			int value = 0;
 			// The zero value of the battle mode enum is handled as the stage mode here and in
 			// OnBtnCancel.
@@ -213,23 +213,23 @@ public class PopupStageModeRetry : MonoBehaviour
 				_objNormalUI.SetActive(true);
 				_objWorldRaidUI.SetActive(false);
 				_contentType = E_CONTENT_TYPE.STAGE;
-				num = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_stageModeRetryMoneyType);
-				num2 = GameDataManager.GetClass().m_dtFixValue.nStageModeRetryCost;
+				nMoney = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_stageModeRetryMoneyType);
+				nCost = GameDataManager.GetClass().m_dtFixValue.nStageModeRetryCost;
 				// Each revival in this run costs one more unit, so the check is against the next
 				// one. Example: cost 100, 2 revivals used, money 1000: needs 300, enough, and the
 				// label reads "800 / 100".
-				_bEnoughMoney = num >= (battleRevivalCount + 1) * num2;
-				value = Mathf.Max(0, num - battleRevivalCount * num2);
+				_bEnoughMoney = nMoney >= (battleRevivalCount + 1) * nCost;
+				value = Mathf.Max(0, nMoney - battleRevivalCount * nCost);
 			}
 			else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.FRIEND_RAID)
 			{
 				_objNormalUI.SetActive(true);
 				_objWorldRaidUI.SetActive(false);
 				_contentType = E_CONTENT_TYPE.FRIEND_RAID;
-				num = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_friendRaidModeRivivalMoneyType);
-				num2 = GameDataManager.GetClass().m_dtFixValue.nFriendRaidModeRivivalCost;
-				_bEnoughMoney = num >= (battleRevivalCount + 1) * num2;
-				value = Mathf.Max(0, num - battleRevivalCount * num2);
+				nMoney = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_friendRaidModeRivivalMoneyType);
+				nCost = GameDataManager.GetClass().m_dtFixValue.nFriendRaidModeRivivalCost;
+				_bEnoughMoney = nMoney >= (battleRevivalCount + 1) * nCost;
+				value = Mathf.Max(0, nMoney - battleRevivalCount * nCost);
 			}
 			else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.PVP)
 			{
@@ -238,57 +238,57 @@ public class PopupStageModeRetry : MonoBehaviour
 				// Resets the player's HP bar to full while the PVP revive offer is shown.
 				BattleSceneUIManager.GetClass().m_challengePvpBattleUIController.m_challengePvpBattleUI.bar_myHp.fillAmount = 1f;
 				_contentType = E_CONTENT_TYPE.CHALLENGE_PVP;
-				num = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_stageModeRetryMoneyType);
+				nMoney = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_stageModeRetryMoneyType);
 				int nChallengeWinRetryCalculation = GameDataManager.GetClass().m_dtFixValue.nChallengeWinRetryCalculation;
 				// The PVP price grows with the character's challenge win count. Example: 5 wins,
 				// factor 20: (5 + 10) * 20 = 300 per revival; after 1 revival, 600 is needed.
-				num2 = (challenge_win_count + 10) * nChallengeWinRetryCalculation;
+				nCost = (challenge_win_count + 10) * nChallengeWinRetryCalculation;
 				// PVP keeps its own revival count, apart from the one used by stage and friend
 				// raid.
-				_bEnoughMoney = num >= (challengePvpRevivalCount + 1) * num2;
-				value = Mathf.Max(0, num - challengePvpRevivalCount * num2);
+				_bEnoughMoney = nMoney >= (challengePvpRevivalCount + 1) * nCost;
+				value = Mathf.Max(0, nMoney - challengePvpRevivalCount * nCost);
 			}
 			else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.OPEN_FIELD)
 			{
 				_objNormalUI.SetActive(true);
 				_objWorldRaidUI.SetActive(false);
 				_contentType = E_CONTENT_TYPE.OPEN_FIELD;
-				num = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_nOpenFieldCostMoneyType);
-				num2 = GameDataManager.GetClass().m_dtFixValue.nOpenFieldCostMoneyValue;
+				nMoney = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_nOpenFieldCostMoneyType);
+				nCost = GameDataManager.GetClass().m_dtFixValue.nOpenFieldCostMoneyValue;
 				// Open field, defense stage and world raid charge a flat price with no revival
 				// count, and show the whole balance.
-				_bEnoughMoney = num >= num2;
-				value = Mathf.Max(0, num);
+				_bEnoughMoney = nMoney >= nCost;
+				value = Mathf.Max(0, nMoney);
 			}
 			else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.DEFENSE_STAGE)
 			{
 				_objNormalUI.SetActive(true);
 				_objWorldRaidUI.SetActive(false);
 				_contentType = E_CONTENT_TYPE.DEFENSE_STAGE;
-				num = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_nDefenseStageCostMoneyType);
-				num2 = GameDataManager.GetClass().m_dtFixValue.nDefenseStageCostMoneyValue;
-				_bEnoughMoney = num >= num2;
-				value = Mathf.Max(0, num);
+				nMoney = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_nDefenseStageCostMoneyType);
+				nCost = GameDataManager.GetClass().m_dtFixValue.nDefenseStageCostMoneyValue;
+				_bEnoughMoney = nMoney >= nCost;
+				value = Mathf.Max(0, nMoney);
 			}
 			else if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.WORLD_RAID)
 			{
 				_objNormalUI.SetActive(false);
 				_objWorldRaidUI.SetActive(true);
 				_contentType = E_CONTENT_TYPE.WORLD_RAID;
-				num = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_nWorldRaidRetryMoneyType);
-				num2 = GameDataManager.GetClass().m_dtFixValue.nWorldRaidRetryValue;
-				_bEnoughMoney = num >= num2;
-				value = Mathf.Max(0, num);
+				nMoney = MainGameManager.GetClass().GetMoney(GameDataManager.GetClass().m_dtFixValue.m_nWorldRaidRetryMoneyType);
+				nCost = GameDataManager.GetClass().m_dtFixValue.nWorldRaidRetryValue;
+				_bEnoughMoney = nMoney >= nCost;
+				value = Mathf.Max(0, nMoney);
 			}
 			if (_bEnoughMoney)
 			{
-				_labelHaveMoneyNum.text = $"{UtilityEx.SetCountComma(value)} / {UtilityEx.SetCountComma(num2)}";
+				_labelHaveMoneyNum.text = $"{UtilityEx.SetCountComma(value)} / {UtilityEx.SetCountComma(nCost)}";
 			}
 			else
 			{
 				// NGUI color markup: the owned amount is shown in red when it cannot cover the
 				// price.
-				_labelHaveMoneyNum.text = $"[FF0000]{UtilityEx.SetCountComma(value)}[-] / {UtilityEx.SetCountComma(num2)}";
+				_labelHaveMoneyNum.text = $"[FF0000]{UtilityEx.SetCountComma(value)}[-] / {UtilityEx.SetCountComma(nCost)}";
 			}
 		}
 	}
@@ -300,27 +300,27 @@ public class PopupStageModeRetry : MonoBehaviour
 	public void MyWorldRaidInfo()
 	{
 		PbufCharacter selectedCharacter = MainGameManager.GetClass().GetSelectedCharacter();
-		int num = 0;
-		long num2 = 0L;
+		int nRank = 0;
+		long lTotalDamage = 0L;
 		for (int i = 0; i < MainGameManager.GetClass().m_nNowMyWorldRaidRankList.Count; i++)
 		{
 			if (MainGameManager.GetClass().m_nNowMyWorldRaidRankList[i].nickname == selectedCharacter.name)
 			{
-				num = MainGameManager.GetClass().m_nNowMyWorldRaidRankList[i].rank;
-				num2 = MainGameManager.GetClass().m_nNowMyWorldRaidRankList[i].total_damage;
+				nRank = MainGameManager.GetClass().m_nNowMyWorldRaidRankList[i].rank;
+				lTotalDamage = MainGameManager.GetClass().m_nNowMyWorldRaidRankList[i].total_damage;
 			}
 		}
-		if (num != 0)
+		if (nRank != 0)
 		{
-			_lblWorldRank.text = UtilityEx.SetCountComma(num);
+			_lblWorldRank.text = UtilityEx.SetCountComma(nRank);
 		}
 		else
 		{
 			_lblWorldRank.text = "-";
 		}
-		if (num2 != 0L)
+		if (lTotalDamage != 0L)
 		{
-			_lblWorldDamage.text = UtilityEx.SetCountComma(num2);
+			_lblWorldDamage.text = UtilityEx.SetCountComma(lTotalDamage);
 		}
 		else
 		{
