@@ -153,22 +153,22 @@ public class FriendInfoSlot : MonoBehaviour
 		DateTime dT = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(lticks).ToLocalTime();
 		// Abs makes past and future timestamps read the same; any gap of a whole day or more shows
 		// only the day count, e.g. 2 days 5 hours shows 2.
-		int num = Mathf.Abs((dT - DateTime.Now).Days);
-		if (num > 0)
+		int nDays = Mathf.Abs((dT - DateTime.Now).Days);
+		if (nDays > 0)
 		{
-			string str = num + GameDataManager.GetClass().GetStaticText(30000731);
+			string str = nDays + GameDataManager.GetClass().GetStaticText(30000731);
 			return str;
 		}
 		// Under a day, hours and minutes come from the same gap; with zero hours only minutes are
 		// shown, so a gap under one minute shows 0.
-		int num2 = Mathf.Abs((dT - DateTime.Now).Hours);
-		int num3 = Mathf.Abs((dT - DateTime.Now).Minutes);
-		if (num2 > 0)
+		int nHours = Mathf.Abs((dT - DateTime.Now).Hours);
+		int nMinutes = Mathf.Abs((dT - DateTime.Now).Minutes);
+		if (nHours > 0)
 		{
-			string str2 = string.Format(GameDataManager.GetClass().GetStaticText(30000732), num2, num3);
+			string str2 = string.Format(GameDataManager.GetClass().GetStaticText(30000732), nHours, nMinutes);
 			return str2;
 		}
-		string str3 = num3 + GameDataManager.GetClass().GetStaticText(30000733);
+		string str3 = nMinutes + GameDataManager.GetClass().GetStaticText(30000733);
 		return str3;
 	}
 
@@ -282,17 +282,17 @@ public class FriendInfoSlot : MonoBehaviour
 			// The amount shown in the popup is the friend-point balance after minus before
 			// UpdateMoney, e.g. 120 before and 130 after shows 10; a zero difference shows the
 			// plain OK popup instead.
-			int money = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.E_MONEY_TYPE_FRIEND_POINT);
+			int nPointBefore = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.E_MONEY_TYPE_FRIEND_POINT);
 			MainGameManager.GetClass().UpdateMoney(resReceiveFriendPoint.friend_point);
-			int money2 = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.E_MONEY_TYPE_FRIEND_POINT);
-			int num = money2 - money;
+			int nPointAfter = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.E_MONEY_TYPE_FRIEND_POINT);
+			int nPointGain = nPointAfter - nPointBefore;
 			string text = GameDataManager.GetClass().GetText(29004);
-			if (num != 0)
+			if (nPointGain != 0)
 			{
 				// The pending-point counter goes down only when the balance actually changed.
 				MainGameManager.GetClass().b_newFriendPointCount--;
 				FriendController.GetClass().ForceVisibleNewFriendPoint();
-				FriendController.GetClass().popup_freindPoint.Show(text, GameDataManager.GetClass().GetStaticText(30000927), money2 - money);
+				FriendController.GetClass().popup_freindPoint.Show(text, GameDataManager.GetClass().GetStaticText(30000927), nPointAfter - nPointBefore);
 			}
 			else
 			{
