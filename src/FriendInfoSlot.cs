@@ -145,8 +145,7 @@ public class FriendInfoSlot : MonoBehaviour
 		// A zero timestamp gets its own fixed text instead of a time since 1970.
 		if (lticks == 0L)
 		{
-			string staticText = GameDataManager.GetClass().GetStaticText(30000730);
-			return staticText;
+			return GameDataManager.GetClass().GetStaticText(30000730);
 		}
 		// Treats lticks as seconds since 1970-01-01 UTC, converted to local time, so the gap is
 		// measured against local DateTime.Now.
@@ -156,8 +155,7 @@ public class FriendInfoSlot : MonoBehaviour
 		int nDays = Mathf.Abs((dT - DateTime.Now).Days);
 		if (nDays > 0)
 		{
-			string str = nDays + GameDataManager.GetClass().GetStaticText(30000731);
-			return str;
+			return nDays + GameDataManager.GetClass().GetStaticText(30000731);
 		}
 		// Under a day, hours and minutes come from the same gap; with zero hours only minutes are
 		// shown, so a gap under one minute shows 0.
@@ -165,11 +163,9 @@ public class FriendInfoSlot : MonoBehaviour
 		int nMinutes = Mathf.Abs((dT - DateTime.Now).Minutes);
 		if (nHours > 0)
 		{
-			string str2 = string.Format(GameDataManager.GetClass().GetStaticText(30000732), nHours, nMinutes);
-			return str2;
+			return string.Format(GameDataManager.GetClass().GetStaticText(30000732), nHours, nMinutes);
 		}
-		string str3 = nMinutes + GameDataManager.GetClass().GetStaticText(30000733);
-		return str3;
+		return nMinutes + GameDataManager.GetClass().GetStaticText(30000733);
 	}
 
 	/// <summary>
