@@ -218,10 +218,10 @@ public class MailPushController : LobbyUIControllerBase
 			if (flag)
 			{
 				result = true;
-				OKPopup popup5;
-				if ((popup5 = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
+				OKPopup popup;
+				if ((popup = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
 				{
-					popup5.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29847));
+					popup.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29847));
 				}
 			}
 			break;
@@ -232,10 +232,10 @@ public class MailPushController : LobbyUIControllerBase
 			if (flag2)
 			{
 				result = true;
-				OKPopup popup4;
-				if ((popup4 = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
+				OKPopup popup;
+				if ((popup = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
 				{
-					popup4.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29848));
+					popup.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29848));
 				}
 			}
 			break;
@@ -246,10 +246,10 @@ public class MailPushController : LobbyUIControllerBase
 			if (flag3)
 			{
 				result = true;
-				OKPopup popup3;
-				if ((popup3 = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
+				OKPopup popup;
+				if ((popup = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
 				{
-					popup3.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29850));
+					popup.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29850));
 				}
 			}
 			break;
@@ -260,10 +260,10 @@ public class MailPushController : LobbyUIControllerBase
 			if (flag4)
 			{
 				result = true;
-				OKPopup popup2;
-				if ((popup2 = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
+				OKPopup popup;
+				if ((popup = SystemCommonPopupManager.Instance.GetPopup<OKPopup>()) != null)
 				{
-					popup2.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29849));
+					popup.Show(null, GameDataManager.GetClass().GetText(29004), GameDataManager.GetClass().GetText(29849));
 				}
 			}
 			break;
