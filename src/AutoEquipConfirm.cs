@@ -91,22 +91,22 @@ public class AutoEquipConfirm : MonoBehaviour
 		// Power is cast to int so the gap can be negative, e.g. 1200 to 1150 gives -50.
 		character_beforeCombatPower = (int)beforeCombatPower;
 		character_afterCombatPower = (int)afterCombatPower;
-		int num = character_afterCombatPower - character_beforeCombatPower;
+		int nGap = character_afterCombatPower - character_beforeCombatPower;
 		base.gameObject.SetActive(true);
 		indexNum = 0;
 		listEquipItemUid = list_equipUid;
 		lbl_beforeCombatPower.text = $"{UtilityEx.SetCountComma(beforeCombatPower)}";
 		lbl_afterCombatPower.text = $"{UtilityEx.SetCountComma(afterCombatPower)}";
 		// A gap of zero also takes the red branch and shows "(0)".
-		if (num > 0)
+		if (nGap > 0)
 		{
 			string text = "[47FF7B]";
-			lbl_gapCombatPower.text = $"{text}(+{UtilityEx.SetCountComma(num)})";
+			lbl_gapCombatPower.text = $"{text}(+{UtilityEx.SetCountComma(nGap)})";
 		}
 		else
 		{
 			string text2 = "[FF0000]";
-			lbl_gapCombatPower.text = $"{text2}({UtilityEx.SetCountComma(num)})";
+			lbl_gapCombatPower.text = $"{text2}({UtilityEx.SetCountComma(nGap)})";
 		}
 		lbl_noticeMsg.text = GameDataManager.GetClass().GetText(29332);
 	}

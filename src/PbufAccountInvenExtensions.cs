@@ -308,12 +308,12 @@ public static class PbufAccountInvenExtensions
 	public static bool isConsumItemFull(this the_nine_messages_game.PbufAccountInven inven)
 	{
 		bool result = false;
-		int num = 0;
+		int nStackAmount = 0;
 		for (int i = 0; i < inven.inven_consume.Count; i++)
 		{
 			// Assumes every held tid has a consume table entry; a missing one throws here.
-			num = GameDataManager.GetClass().GetDTConsumeItemInfo(inven.inven_consume[i].tid).nStackAmount;
-			if (inven.inven_consume[i].num >= num)
+			nStackAmount = GameDataManager.GetClass().GetDTConsumeItemInfo(inven.inven_consume[i].tid).nStackAmount;
+			if (inven.inven_consume[i].num >= nStackAmount)
 			{
 				result = true;
 			}

@@ -128,12 +128,12 @@ public class StoneSmashController : LobbyUIControllerBase
 
             // Defaults to index 0 when the player is not in the list, so the first slot gets
             // highlighted and the rank label keeps its old text.
-            int num=0;
+            int nMyIndex=0;
             for (int i = 0; i < m_userList.Count; i++)
             {
                 if (tempPbufUser.uid == m_userList[i].user_uid)
                {
-                   num = i;
+                   nMyIndex = i;
                     // Shows the rank and percentage; the static text supplies the opening part,
                     // and ")" closes it here.
                     lbl_my_rank.text = m_userList[i].rank + GameDataManager.GetClass().GetStaticText((int)the_nine_define.E_STATIC_TEXT_GROUP2.Dscore) + m_userList[i].percentage+ "%)";
@@ -141,8 +141,8 @@ public class StoneSmashController : LobbyUIControllerBase
                 }
             }
 
-            // Num is a list index, not the rank value.
-            m_scrollview_userInfo.ResetData(m_userList,num);
+            // nMyIndex is a list index, not the rank value.
+            m_scrollview_userInfo.ResetData(m_userList,nMyIndex);
             
   
         }
