@@ -175,9 +175,9 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
 		if (notifyChangeGuildPoint == null)
 			return;
 		
-		the_nine_messages_game_guild.NotifyChangeGuildPoint NCGPmsg = notifyChangeGuildPoint as the_nine_messages_game_guild.NotifyChangeGuildPoint;
+		the_nine_messages_game_guild.NotifyChangeGuildPoint notifyMsg = notifyChangeGuildPoint as the_nine_messages_game_guild.NotifyChangeGuildPoint;
 		
-		MainGameManager.GetClass ().UpdateMoney (NCGPmsg.point);
+		MainGameManager.GetClass ().UpdateMoney (notifyMsg.point);
 	}
 	#endregion Guild Request & Notify Function
 
