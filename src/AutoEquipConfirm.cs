@@ -100,13 +100,11 @@ public class AutoEquipConfirm : MonoBehaviour
 		// A gap of zero also takes the red branch and shows "(0)".
 		if (nGap > 0)
 		{
-			string text = "[47FF7B]";
-			lbl_gapCombatPower.text = $"{text}(+{UtilityEx.SetCountComma(nGap)})";
+			lbl_gapCombatPower.text = $"[47FF7B](+{UtilityEx.SetCountComma(nGap)})";
 		}
 		else
 		{
-			string text2 = "[FF0000]";
-			lbl_gapCombatPower.text = $"{text2}({UtilityEx.SetCountComma(nGap)})";
+			lbl_gapCombatPower.text = $"[FF0000]({UtilityEx.SetCountComma(nGap)})";
 		}
 		lbl_noticeMsg.text = GameDataManager.GetClass().GetText(29332);
 	}

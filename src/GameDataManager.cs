@@ -257,8 +257,7 @@ public partial class GameDataManager : MonoBehaviour
         // The reached-limit test is an exact float equality, so a value computed by arithmetic
         // that lands just below or above the stored limit does not count as reaching it; an
         // ability type with no row compares against 0, so a value of exactly 0 returns the text.
-        bool flag = value == this.GetLimitValue(type);
-        if (flag)
+        if (value == this.GetLimitValue(type))
         {
             return txt;
         }

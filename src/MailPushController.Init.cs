@@ -214,8 +214,7 @@ public class MailPushController : LobbyUIControllerBase
 		{
 		case E_CATEGORY_TYPE.EQUIP:
 		{
-			bool flag = inven.EquipInvenIsFull();
-			if (flag)
+			if (inven.EquipInvenIsFull())
 			{
 				result = true;
 				OKPopup popup;
@@ -228,8 +227,7 @@ public class MailPushController : LobbyUIControllerBase
 		}
 		case E_CATEGORY_TYPE.JEWEL:
 		{
-			bool flag2 = inven.JewelInvenIsFull();
-			if (flag2)
+			if (inven.JewelInvenIsFull())
 			{
 				result = true;
 				OKPopup popup;
@@ -242,8 +240,7 @@ public class MailPushController : LobbyUIControllerBase
 		}
 		case E_CATEGORY_TYPE.CONSUMEITEM:
 		{
-			bool flag3 = inven.isConsumItemFull();
-			if (flag3)
+			if (inven.isConsumItemFull())
 			{
 				result = true;
 				OKPopup popup;
@@ -256,8 +253,7 @@ public class MailPushController : LobbyUIControllerBase
 		}
 		case E_CATEGORY_TYPE.SKILLBOOK:
 		{
-			bool flag4 = inven.SkillBookInvenIsFull();
-			if (flag4)
+			if (inven.SkillBookInvenIsFull())
 			{
 				result = true;
 				OKPopup popup;
