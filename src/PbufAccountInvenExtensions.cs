@@ -67,7 +67,7 @@ public static class PbufAccountInvenExtensions
 			DTEquipItemInfo dTEquipItemInfo2 = GameDataManager.GetClass().GetDTEquipItemInfo(equipItem.tid);
 			// Only grade 5 and above is announced in chat; an item with no table entry is never
 			// announced. The announcement is not tied to whether the uid was new.
-			if (dTEquipItemInfo2 != null && (int)dTEquipItemInfo2.m_grade >= 5)
+			if (dTEquipItemInfo2 != null && dTEquipItemInfo2.m_grade >= E_ITEM_GRADE.LEGEND)
 			{
 				Singleton<ChatManager>.Instance.SendChatMessage(string.Empty, eChat_Message_Type.Get_Equip_Item, equipItem.tid);
 			}
@@ -380,7 +380,7 @@ public static class PbufAccountInvenExtensions
 				DTJewelInfo dTJewelInfo = GameDataManager.GetClass().GetDTJewelInfo(jewelItem.tid);
 				// Jewels of grade 5 and above are announced whenever bNotifyAcquireMsg is set,
 				// including on replacement.
-				if (dTJewelInfo != null && (int)dTJewelInfo.m_jewelGrade >= 5)
+				if (dTJewelInfo != null && dTJewelInfo.m_jewelGrade >= E_ITEM_GRADE.LEGEND)
 				{
 					Singleton<ChatManager>.Instance.SendChatMessage(string.Empty, eChat_Message_Type.Get_Jewel_Item, jewelItem.tid);
 				}

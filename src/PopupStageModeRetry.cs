@@ -206,9 +206,9 @@ public class PopupStageModeRetry : MonoBehaviour
 			int nMoney = 0;
 			int nCost = 0;
 			int value = 0;
-			// The zero value of the battle mode enum is handled as the stage mode here and in
+			// NORMAL, the zero value of the battle mode enum, is handled as the stage mode here and in
 			// OnBtnCancel.
-			if ((int)BattleSceneManager.GetClass().m_battleModeType == 0)
+			if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.NORMAL)
 			{
 				_objNormalUI.SetActive(true);
 				_objWorldRaidUI.SetActive(false);
@@ -364,7 +364,7 @@ public class PopupStageModeRetry : MonoBehaviour
 
 	public void OnBtnCancel()
 	{
-		if ((int)BattleSceneManager.GetClass().m_battleModeType == 0)
+		if (BattleSceneManager.GetClass().m_battleModeType == E_BATTLE_MODE_TYPE.NORMAL)
 		{
 			Singleton<IFunNetworkManager>.Instance.RequestClearStage(false, 0, RecvClearStageFail);
 			Singleton<TutorialManager>.Instance.SkipTutorial();
