@@ -73,7 +73,7 @@ public class ActiveSkillListUI : MonoBehaviour
 				//장착 가능한 슬롯의 Tid가 넣어지는 곳
 				for (int j = 0; j < skillSlotPbuf.skills.Count; j++)
 				{
-					slot_list.Add((int)skillSlotPbuf.skills[j]);
+					slot_list.Add(skillSlotPbuf.skills[j]);
 				}
 			}
 		}

@@ -169,8 +169,8 @@ public class FriendDetailInfo : MonoBehaviour
 		// 캐릭터 기본 스텟 차이 표시 
 		{
 			// 기본 스텟
-			int nBaseAtk = (int)atk - (int)( characterInfo.nAtk + ( selectCharacter.level -1) * characterInfo.nLvAddAtk);
-			int nBaseDef = (int)def - (int)( characterInfo.nDef + ( selectCharacter.level -1) * characterInfo.nLvAddDef);
+			int nBaseAtk = (int)atk - ( characterInfo.nAtk + ( selectCharacter.level -1) * characterInfo.nLvAddAtk);
+			int nBaseDef = def - ( characterInfo.nDef + ( selectCharacter.level -1) * characterInfo.nLvAddDef);
 			// 일반 + 퍼센트
 			float fBaseCritical = criticalRate - characterInfo.fCriticalRate * 0.01f;
 			float fBaseCriticalDamage = criticalDamageRate - characterInfo.fCriticalAddDamageRate;

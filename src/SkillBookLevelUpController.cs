@@ -687,7 +687,7 @@ public class SkillBookLevelUpController : MonoBehaviour
 				}
 
 				// 스킬 다시 출력
-				LobbySkillController.GetClass().SkillListItemSelect((int)recvData.skill.tid);
+				LobbySkillController.GetClass().SkillListItemSelect(recvData.skill.tid);
 			}
 			else
 			{
