@@ -180,7 +180,7 @@ public class BattleTutorial : Singleton<BattleTutorial>
                 // This removes the wing that TutorialStart created and puts back the character's
                 // own wing, if it had one. The map_equip_item entry added during setup is not
                 // removed here.
-                inven.inven_equip.Remove((PbufEquipItem)_listequipWingItem[i]);
+                inven.inven_equip.Remove(_listequipWingItem[i]);
                 if (_listOriginWingItem[i] != null)
                     inven.inven_equip.Add(_listOriginWingItem[i]);
                 PbufSkillPreset skillPtr = charInfo.GetSkillPreset(E_SKILL_PRESET_TYPE.E_SKILL_PRESET_TYPE_MAP);

@@ -93,7 +93,7 @@ public class ChangeSymbolPopup : MonoBehaviour
         lbl_change_price.text = string.Format("{0}", change_price.SetCountComma());
         // Selects the main tab without its callback, then calls OnRadioChange directly so the
         // scroll view is filled exactly once.
-        m_radioTab.SetSelectWithOutCallback((int)EMBLEM_TYPE_MAIN);
+        m_radioTab.SetSelectWithOutCallback(EMBLEM_TYPE_MAIN);
         OnRadioChange(EMBLEM_TYPE_MAIN);
     }
 

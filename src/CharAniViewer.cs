@@ -81,7 +81,7 @@ public class CharAniViewer : MonoBehaviour
 		}
 
 		// The camera follows the bone root taken from the selected character's armor BoneLinks.
-		m_cam.TargetObject = (GameObject)m_boneRoots[(int)m_charJob];
+		m_cam.TargetObject = m_boneRoots[(int)m_charJob];
 		switch( m_charJob )
 		{
 			case E_CHAR_JOB_TYPE.YUTIL:			break;
@@ -220,7 +220,7 @@ public class CharAniViewer : MonoBehaviour
 		{
 			DTCharacterInfo charInfo = GameDataManager.GetClass().GetDTCharacterInfo( (E_CHAR_JOB_TYPE)i );
 
-			m_CharBases[i] = GameObject.Instantiate( m_CharBasePrefabs[i], Vector3.zero, Quaternion.identity ) as GameObject;
+			m_CharBases[i] = GameObject.Instantiate( m_CharBasePrefabs[i], Vector3.zero, Quaternion.identity );
 			
 			m_CharBases[i].gameObject.SetActive( true );
 			m_CharBases[i].transform.parent = this.gameObject.transform;
@@ -238,7 +238,7 @@ public class CharAniViewer : MonoBehaviour
 			m_CharBases[i].GetComponent<CharStatus>().enabled = false;
 
 			//기본 갑옷 주입
-			GameObject armor = GameObject.Instantiate( m_charArmorPrefabs[i], Vector3.zero, Quaternion.identity ) as GameObject;
+			GameObject armor = GameObject.Instantiate( m_charArmorPrefabs[i], Vector3.zero, Quaternion.identity );
 			armor.transform.parent = m_CharBases[i].transform;
 			armor.transform.localPosition = Vector3.zero;
 			armor.transform.localScale = new Vector3( 1f, 1f, 1f );
@@ -255,7 +255,7 @@ public class CharAniViewer : MonoBehaviour
 				{
 					// The same weapon prefab is used for both hands. Each hand gets one only if
 					// its link bone exists.
-					GameObject weapon = GameObject.Instantiate( m_charWeaponPrefabs[i], Vector3.zero, Quaternion.identity ) as GameObject;
+					GameObject weapon = GameObject.Instantiate( m_charWeaponPrefabs[i], Vector3.zero, Quaternion.identity );
 					weapon.transform.parent = boneinfos.m_weaponLinkRight;
 					weapon.transform.localPosition = Vector3.zero;
 					weapon.transform.localScale = new Vector3( 1f, 1f, 1f );
@@ -270,7 +270,7 @@ public class CharAniViewer : MonoBehaviour
 
 				if( boneinfos.m_weaponLinkLeft != null )
 				{
-					GameObject weapon = GameObject.Instantiate( m_charWeaponPrefabs[i], Vector3.zero, Quaternion.identity ) as GameObject;
+					GameObject weapon = GameObject.Instantiate( m_charWeaponPrefabs[i], Vector3.zero, Quaternion.identity );
 					weapon.transform.parent = boneinfos.m_weaponLinkLeft;
 					weapon.transform.localPosition = Vector3.zero;
 					weapon.transform.localScale = new Vector3( 1f, 1f, 1f );
@@ -288,7 +288,7 @@ public class CharAniViewer : MonoBehaviour
 			// but left unparented at the origin.
 			if( m_charWingPrefabs[i] != null )
 			{
-				GameObject wing = GameObject.Instantiate( m_charWingPrefabs[i], Vector3.zero, Quaternion.identity ) as GameObject;
+				GameObject wing = GameObject.Instantiate( m_charWingPrefabs[i], Vector3.zero, Quaternion.identity );
 				if( boneinfos != null )
 				{
 					wing.transform.parent = boneinfos.m_wingPos;

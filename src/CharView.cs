@@ -159,7 +159,7 @@ public class CharView : MonoBehaviour
 		if (objPrefab == null)
 			return null;
 
-		return Instantiate(objPrefab) as GameObject;
+		return Instantiate(objPrefab);
 	}
 
 	static void AttachTo(GameObject obj, Transform parent)

@@ -486,9 +486,8 @@ public partial class Character : MonoBehaviour
                             if( BattleSceneUIManager.GetClass() != null)
                             {
                                 // In friend raid and defense stage, the gauge is the party UI slot
-                                // at m_nCharListIndex. The index must be inside that list, and the
-                                // gauge is null if the slot's control is not a GauageCtrl.
-                                this.m_hpGauageCtrl = ( BattleSceneUIManager.GetClass().m_listBattleCharInfoUi[ this.m_nCharListIndex].m_gaugeCtrl) as GauageCtrl;
+                                // at m_nCharListIndex. The index must be inside that list.
+                                this.m_hpGauageCtrl = BattleSceneUIManager.GetClass().m_listBattleCharInfoUi[ this.m_nCharListIndex].m_gaugeCtrl;
                             }
                         }
                         break;
@@ -497,7 +496,7 @@ public partial class Character : MonoBehaviour
                         {
                             if( BattleSceneUIManager.GetClass() != null)
                             {
-                                this.m_hpGauageCtrl = ( BattleSceneUIManager.GetClass().m_listBattleCharInfoUi[ this.m_nCharListIndex].m_gaugeCtrl) as GauageCtrl;
+                                this.m_hpGauageCtrl = BattleSceneUIManager.GetClass().m_listBattleCharInfoUi[ this.m_nCharListIndex].m_gaugeCtrl;
                             }
                         }
                         break;

@@ -60,7 +60,7 @@ public class CustomInputController : MonoBehaviour
 		if (fX == 0.0f && fY == 0.0f)
 			return;
 
-		Vector2 v2Angle = (Vector2)lobby.m_cam.Angle;
+		Vector2 v2Angle = lobby.m_cam.Angle;
 		v2Angle.x += fX * m_fRotateSpeed;
 		v2Angle.y -= fY * m_fRotateSpeed;
 		lobby.m_cam.Angle = v2Angle;

@@ -600,7 +600,7 @@ public class DTEquipItemInfo
 		
 		for(int i = 0; i < m_listSetAbility.Count; ++i)
 		{
-			SetAbility setAbility = m_listSetAbility[i] as SetAbility;
+			SetAbility setAbility = m_listSetAbility[i];
 			if(setAbility.nTargetSkillTid == skillTid &&
 				setAbility.m_abilityType == type)
 			{
@@ -626,7 +626,7 @@ public class DTEquipItemInfo
 	{
 		if(nIndex >= 0 && nIndex < m_listSetAbility.Count)
 		{
-			SetAbility setAbility = m_listSetAbility[nIndex] as SetAbility;
+			SetAbility setAbility = m_listSetAbility[nIndex];
 			
 			if(setAbility.nTargetSkillTid != 0)
 			{

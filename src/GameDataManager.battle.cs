@@ -158,17 +158,17 @@ public partial class GameDataManager : MonoBehaviour
 
 			for (int i = 0; i < m_dicDTBattleWaveInfo[nChapterUID].Count; ++i)
 			{
-				var stageInfo = m_dicDTBattleWaveInfo[nChapterUID][i] as BattleWaveInfoEx;
+				var stageInfo = m_dicDTBattleWaveInfo[nChapterUID][i];
 				if (stageInfo.m_nStageUID == nStageUID)
 				{
 					for (int j = 0; j < stageInfo.m_listBattleWaveAreaInfo.Count; ++j)
 					{
-						var areaInfo = stageInfo.m_listBattleWaveAreaInfo[j] as BattleWaveAreaInfo;
+						var areaInfo = stageInfo.m_listBattleWaveAreaInfo[j];
 						if (areaInfo.m_nAreaIndex == nAreaNum)
 						{
 							for (int a = 0; a < areaInfo.m_listDTBattleWaveInfos.Count; ++a)
 							{
-								DTBattleWaveInfo waveInfo = areaInfo.m_listDTBattleWaveInfos[a] as DTBattleWaveInfo;
+								DTBattleWaveInfo waveInfo = areaInfo.m_listDTBattleWaveInfos[a];
 								if (waveInfo.m_nWaveNum == nWave)
 								{
 									returnInfo = waveInfo;
@@ -201,12 +201,12 @@ public partial class GameDataManager : MonoBehaviour
 
 			for (int i = 0; i < m_dicDTBattleWaveInfo[nChapterUID].Count; ++i)
 			{
-				var stageInfo = m_dicDTBattleWaveInfo[nChapterUID][i] as BattleWaveInfoEx;
+				var stageInfo = m_dicDTBattleWaveInfo[nChapterUID][i];
 				if (stageInfo.m_nStageUID == nStageUID)
 				{
 					for (int j = 0; j < stageInfo.m_listBattleWaveAreaInfo.Count; ++j)
 					{
-						var areaInfo = stageInfo.m_listBattleWaveAreaInfo[j] as BattleWaveAreaInfo;
+						var areaInfo = stageInfo.m_listBattleWaveAreaInfo[j];
 						if (areaInfo.m_nAreaIndex == nAreaNum)
 						{
 							returnInfo = areaInfo;
@@ -232,7 +232,7 @@ public partial class GameDataManager : MonoBehaviour
 		{
 			for (int i = 0; i < m_dicDTBattleWaveInfo[nChapterTID].Count; ++i)
 			{
-				BattleWaveInfoEx tempWaveInfo = m_dicDTBattleWaveInfo[nChapterTID][i] as BattleWaveInfoEx;
+				BattleWaveInfoEx tempWaveInfo = m_dicDTBattleWaveInfo[nChapterTID][i];
 				if (tempWaveInfo.m_nStageUID == nStageUID)
 				{
 					waveInfo = tempWaveInfo;

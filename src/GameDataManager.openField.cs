@@ -1008,8 +1008,8 @@ public partial class GameDataManager : MonoBehaviour
     /// </summary>
     public bool GetQuestSequenceInfo(Int32 nQuestTid, out Int32 nTotalSquence, out Int32 nCurrentSequence)
     {
-        nTotalSquence = (Int32)0;
-        nCurrentSequence = (Int32)0;
+        nTotalSquence = 0;
+        nCurrentSequence = 0;
 
         DTQuestInfo dt = GetDTQuestInfo(nQuestTid);
         if(dt != null)

@@ -106,7 +106,7 @@ public class GuildCreatePopup : MonoBehaviour
 
         SetSymbolImage(unity_symbolID);
 
-        m_radioTab.SetSelectWithOutCallback((int)EMBLEM_TYPE_MAIN);
+        m_radioTab.SetSelectWithOutCallback(EMBLEM_TYPE_MAIN);
         OnRadioChange(EMBLEM_TYPE_MAIN);
     }
 

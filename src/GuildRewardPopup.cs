@@ -28,7 +28,7 @@ public class GuildRewardPopup : MonoBehaviour
     {
         this.gameObject.SetActive(true);
 
-        DTMoneyInfo dt = GameDataManager.GetClass().GetDTMoneyInfoByType((E_MONEY_TYPE)money.type);
+        DTMoneyInfo dt = GameDataManager.GetClass().GetDTMoneyInfoByType(money.type);
         icon.SetMoneyItemInfo(dt);
         icon.lbl_count.text = string.Format("x{0}", value);
         lbl_title.text = title;

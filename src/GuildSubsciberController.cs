@@ -130,9 +130,9 @@ public class GuildSubsciberController : MonoBehaviour
 			listMember.Sort( 
 				delegate(PbufGuildMember a,PbufGuildMember b)
 				{
-					if ((int)a.grade < (int)b.grade)
+					if (a.grade < b.grade)
 						return 1;
-					else if ((int)a.grade > (int)b.grade)
+					else if (a.grade > b.grade)
 						return -1;
 					else
 						return 0;
@@ -344,7 +344,7 @@ public class GuildSubsciberController : MonoBehaviour
 		else
 			string_message = string.Format(GameDataManager.GetClass().GetText(30000757), name);
 
-		YesNoPopup popup = SystemCommonPopupManager.Instance.GetPopup<YesNoPopup>(null) as YesNoPopup;
+		YesNoPopup popup = SystemCommonPopupManager.Instance.GetPopup<YesNoPopup>(null);
 		popup.Show
 		(
 			(bool b) =>

@@ -300,7 +300,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
             var req = new the_nine_messages_game.ReqLogout();
             req.uid = MainGameManager.GetClass().NetUserInfoMine.User.uid;
 
-            var message = Fun.FunapiMessage.CreateFunMessage(req, Fun.MessageType.kReqLogout) as funapi.network.fun_message.FunMessage;
+            var message = Fun.FunapiMessage.CreateFunMessage(req, Fun.MessageType.kReqLogout);
             session_.SendMessage(Fun.MessageType.kReqLogout, message, Fun.TransportProtocol.kDefault, Fun.EncryptionType.kDefaultEncryption);
 
             ClearChatSessoin(false);
@@ -354,7 +354,7 @@ public partial class IFunNetworkManager : Singleton<IFunNetworkManager>
         // still returned and the request is marked SEND.
         if (m_encodingType == Fun.FunEncoding.kProtobuf)
         {
-            var message = Fun.FunapiMessage.CreateFunMessage(request.m_objSend, request.m_sendMsgType) as funapi.network.fun_message.FunMessage;
+            var message = Fun.FunapiMessage.CreateFunMessage(request.m_objSend, request.m_sendMsgType);
             // Fun.EncryptionType.kDefaultEncryption 값에 약속된 encryptionType 사용함.
             session_.SendMessage(request.m_sendMsgType, message, request.m_protocol, Fun.EncryptionType.kDefaultEncryption);
         }

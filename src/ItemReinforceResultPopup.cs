@@ -320,11 +320,11 @@ public class ItemReinforceResultPopup : MonoBehaviour
 
         // Clamp(x, x, max) returns level+1 unless it exceeds maxLevel, in which case max wins. At
         // max level the next-level row is therefore the current one.
-        DTEquipItemLevelInfo levelInfo = GameDataManager.GetClass().GetEquipItemLevelInfo((the_nine_define.E_ITEM_GRADE)equipInfo.m_grade, Mathf.Clamp(_targetItemInfo.level + 1, _targetItemInfo.level + 1, maxLevel));
+        DTEquipItemLevelInfo levelInfo = GameDataManager.GetClass().GetEquipItemLevelInfo(equipInfo.m_grade, Mathf.Clamp(_targetItemInfo.level + 1, _targetItemInfo.level + 1, maxLevel));
         int totalNeedExp = levelInfo.nExpNeed;
         int currentExp = _targetItemInfo.exp;
 
-        DTEquipItemLevelInfo currentLevelInfo = GameDataManager.GetClass().GetEquipItemLevelInfo((the_nine_define.E_ITEM_GRADE)equipInfo.m_grade, _targetItemInfo.level);
+        DTEquipItemLevelInfo currentLevelInfo = GameDataManager.GetClass().GetEquipItemLevelInfo(equipInfo.m_grade, _targetItemInfo.level);
         // Experience is cumulative, so both values are rebased to the current level's threshold.
         // For example, thresholds of 100 and 250 with exp 175 give 75/150, which is 50%.
         totalNeedExp -= currentLevelInfo.nExpNeed;

@@ -275,14 +275,14 @@ public class LobbySceneManager : MonoBehaviour {
         PbufAccountInven pbufAccountInven = MainGameManager.GetClass().NetUserInfoMine.Inven;
         PbufCharacter pbufcharSelect = MainGameManager.GetClass().NetUserInfoMine.User.GetSelectedCharacter();
 
-        PbufEquipItem pbufUseEquip = pbufAccountInven.GetEquipItem((E_CHAR_JOB_TYPE)pbufcharSelect.class_type, E_EQUIP_TYPE.WEAPON, pbufcharSelect);
+        PbufEquipItem pbufUseEquip = pbufAccountInven.GetEquipItem(pbufcharSelect.class_type, E_EQUIP_TYPE.WEAPON, pbufcharSelect);
 
         DTCharacterInfo dtCharInfo = null;
         DTResourcesInfo dtResInfo = null;
 
-        dtCharInfo = GameDataManager.GetClass().GetDTCharacterInfo((int)pbufcharSelect.char_id);
+        dtCharInfo = GameDataManager.GetClass().GetDTCharacterInfo(pbufcharSelect.char_id);
 
-        pbufUseEquip = pbufAccountInven.GetEquipItem((E_CHAR_JOB_TYPE)pbufcharSelect.class_type, E_EQUIP_TYPE.HAND, pbufcharSelect);
+        pbufUseEquip = pbufAccountInven.GetEquipItem(pbufcharSelect.class_type, E_EQUIP_TYPE.HAND, pbufcharSelect);
 
         if (pbufUseEquip != null)
         {
@@ -316,7 +316,7 @@ public class LobbySceneManager : MonoBehaviour {
 
     public void StartCamAni()
     {
-        Vector2 v2Angle = (Vector2)m_cam.Angle;
+        Vector2 v2Angle = m_cam.Angle;
         v2Angle.x += 180; v2Angle.y = 2.0f;
         m_cam.Angle = v2Angle;
         m_cam.distance = 4f;
@@ -327,7 +327,7 @@ public class LobbySceneManager : MonoBehaviour {
 
     private void EndCamAni()
     {
-        Vector2 v2Angle = (Vector2)m_cam.Angle;
+        Vector2 v2Angle = m_cam.Angle;
         v2Angle.x -= 180f; v2Angle.y = 21.1f;
         m_cam.Angle = v2Angle;
         m_cam.distance = 9.5f;

@@ -230,7 +230,7 @@ public class MobAniViewer : MonoBehaviour
         m_mobBases = new GameObject[m_mobBasePrefabs.Length];
         for (int i = 0; i < m_mobBasePrefabs.Length; i++)
         {
-            m_mobBases[i] = Instantiate(m_mobBasePrefabs[i], Vector3.zero, Quaternion.identity) as GameObject;
+            m_mobBases[i] = Instantiate(m_mobBasePrefabs[i], Vector3.zero, Quaternion.identity);
             // Kept active while setting up, so the components and children found below are
             // reachable; it is hidden again at the end of the loop.
             m_mobBases[i].gameObject.SetActive(true);

@@ -300,7 +300,7 @@ public static class PbufCharacterExtensions
 
                 if (stageInfo != null)
                 {
-                    return (int)stageInfo.star_count;
+                    return stageInfo.star_count;
                 }
             }
         }
@@ -321,7 +321,7 @@ public static class PbufCharacterExtensions
 
                 for (int k = 0; k < stageEntry.stages.Count; k++)
                 {
-                    starCount += (int)stageEntry.stages[k].star_count;
+                    starCount += stageEntry.stages[k].star_count;
                 }
             }
         }

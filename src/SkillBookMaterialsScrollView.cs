@@ -74,13 +74,13 @@ public class SkillBookMaterialsScrollView : MonoBehaviour
                 var skillBooks = m_listDummy[index];
                 if (skillBooks != null)
                 {
-                    itemSlot.SetItemID(m_listDummy[(int)index], the_nine_define.E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK);
+                    itemSlot.SetItemID(m_listDummy[index], the_nine_define.E_CATEGORY_TYPE.CATEGORY_SKILL_BOOK);
 
                 }
                 else
                 {
                     // Empty cells use CATEGORY_NONE so the slot draws blank.
-                    itemSlot.SetItemID(m_listDummy[(int)index], the_nine_define.E_CATEGORY_TYPE.CATEGORY_NONE);
+                    itemSlot.SetItemID(m_listDummy[index], the_nine_define.E_CATEGORY_TYPE.CATEGORY_NONE);
 
                 }
 			});

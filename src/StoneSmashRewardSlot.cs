@@ -34,7 +34,7 @@ public class StoneSmashRewardSlot : MonoBehaviour
             {
                 lbl_count[i].text =UtilityEx.SetCountComma(data.GetnRewardValue(i));
 
-                ItemCategory((int)data.m_rewardCategoryType[i], (int)data.GetnRewardTid(i), i);
+                ItemCategory((int)data.m_rewardCategoryType[i], data.GetnRewardTid(i), i);
 
             }
             else
