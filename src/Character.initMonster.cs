@@ -606,7 +606,7 @@ public partial class Character : MonoBehaviour
 		
 		this.m_skinnedMeshs = this.GetComponentsInChildren< SkinnedMeshRenderer >();
 		this.m_meshs = this.GetComponentsInChildren< MeshRenderer >();
-		this.m_nBaseLayer = 19;// 파티 기준 : 원정 map 에 사용하는 레이어 >> 몬스터의 기본 레이어는 바뀌어서 쓰이지 않는 게 나은 듯.
+		this.m_nBaseLayer = (int)E_GAME_LAYER.CHAR_PARTY;// 파티 기준 : 원정 map 에 사용하는 레이어 >> 몬스터의 기본 레이어는 바뀌어서 쓰이지 않는 게 나은 듯.
 		this.m_line = this.gameObject.GetComponent< LineRenderer >();
 		if (m_line != null)
 		{
