@@ -16,8 +16,8 @@ public class CInvenItemController : MonoBehaviour
 	public GameObject m_objOnlyMyTypeCheck;
 
 	/// <summary>
-	/// Read by the scroll views: with false only items of the selected character's class (and
-	/// common items) are listed, with true every item of the tab's type.
+	/// Read by the scroll views: with true only items of the selected character's class (and
+	/// common items) are listed, with false every item of the tab's type.
 	/// </summary>
 	public bool isOnlyMyType = false;
 	/// <summary>Grade to list, 0 for every grade.</summary>

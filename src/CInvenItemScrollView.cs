@@ -78,12 +78,12 @@ public class CInvenItemScrollView : MonoBehaviour
 				//전체 무기탭
 				if (nowClassifyGrade == 0)
 				{
-					// With grade 0 (all grades) and isOnlyMyType false, only common items and
-					// items of the selected character's class pass; with isOnlyMyType true every
+					// With grade 0 (all grades) and isOnlyMyType true, only common items and
+					// items of the selected character's class pass; with isOnlyMyType false every
 					// item of this type passes.
-					if (!isOnlyMyType)
+					if (isOnlyMyType)
 					{
-						//다른 캐릭터 아이템도 포함일때
+						//나와 같은 케릭터 아이템만 일때
 						if (equipInfo.m_classType != E_CHAR_JOB_TYPE.E_CHAR_JOB_TYPE_commonuse)
 						{
 							//나와 같은 케릭터 아이템 일때..
@@ -100,7 +100,7 @@ public class CInvenItemScrollView : MonoBehaviour
 					}
 					else
 					{
-						//나와 같은 케릭터 아이템 일때.. 무조건 포함!
+						//다른 캐릭터 아이템도 포함일때.. 무조건 포함!
 						isCheckOk = true;
 					}
 				}
@@ -109,9 +109,9 @@ public class CInvenItemScrollView : MonoBehaviour
 					// same class rule.
 					if (equipInfo.m_grade == (E_ITEM_GRADE)nowClassifyGrade)
 					{
-						if (!isOnlyMyType)
+						if (isOnlyMyType)
 						{
-							//다른 캐릭터 아이템도 포함일때
+							//나와 같은 케릭터 아이템만 일때
 							if (equipInfo.m_classType == thePbufCharacter.class_type || equipInfo.m_classType == E_CHAR_JOB_TYPE.E_CHAR_JOB_TYPE_commonuse)
 							{
 								isCheckOk = true;
@@ -119,7 +119,7 @@ public class CInvenItemScrollView : MonoBehaviour
 						}
 						else
 						{
-							//나와 같은 케릭터 아이템 일때.. 무조건 포함!
+							//다른 캐릭터 아이템도 포함일때.. 무조건 포함!
 							isCheckOk = true;
 						}
 					}

@@ -63,10 +63,11 @@ public class ItemsTests
 			Assert.Equal("6", Worn(E_EQUIP_TYPE.WEAPON));
 			Assert.Equal(after, UtilityEx.SetCountComma(InvenBaseController.GetClass().m_equipCtrl.GetCharacterCombatPower()));
 
-			// Sell the spare armour, then the two wings of other jobs at once.
+			// Sell the spare armour (after another job's level 10 one and the worn one), then the
+			// two wings of other jobs at once.
 			int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
 			Click("tab_armor");
-			Assert.Equal("7", Row(2).uid);
+			Assert.Equal("7", Row(3).uid);
 			Click("btn_sell");
 			Click("btn_sell_ok", 0, 20);
 			Assert.Null(Equip("7"));
@@ -337,7 +338,7 @@ public class ItemsTests
 	}
 
 	[Fact]
-	public void ABatchSellLeavesTheWornItemAndOtherPartsAndTheListHidesOtherJobsItemsUntilAsked()
+	public void ABatchSellLeavesTheWornItemAndOtherPartsAndOnlyMyTypeHidesOtherJobsItems()
 	{
 		Open("INVEN");
 		int gold = MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD);
@@ -352,11 +353,11 @@ public class ItemsTests
 		Assert.NotNull(Equip("6"));
 		Assert.Equal(gold + 200, MainGameManager.GetClass().GetMoney(E_MONEY_TYPE.GOLD));
 
-		// Another job's level 10 armour shows once the list is asked for every job's items.
+		// Another job's level 10 armour shows until the list is asked for the character's own job's items.
 		Click("tab_armor");
-		Assert.Null(Example.Program.Nth("inven_slot(Clone)", 3).GetComponent<CItemSlot>().m_itemObject);
+		Assert.Equal("4", ((PbufEquipItem)Example.Program.Nth("inven_slot(Clone)", 1).GetComponent<CItemSlot>().m_itemObject).uid);
 		Click("btn_only_my_type");
-		Assert.Equal("4", Row(1).uid);
+		Assert.Null(Example.Program.Nth("inven_slot(Clone)", 3).GetComponent<CItemSlot>().m_itemObject);
 	}
 
 	[Fact]
