@@ -31,9 +31,9 @@ public class CUIButtonTweenMove : MonoBehaviour {
         if (bPlay)
             return;
 
-        bPlay = true;
         if (bHide) {
             if (gameObject.GetComponent<TweenPosition>() == null) {
+                bPlay = true;
                 TweenPosition tween = gameObject.AddComponent<TweenPosition>();
                 tween.from = new Vector3(hidePosX, 22, 0);
                 tween.to = new Vector3(destinyPosX, 22, 0);
@@ -57,10 +57,10 @@ public class CUIButtonTweenMove : MonoBehaviour {
         if (bPlay)
             return;
 
-        bPlay = true;
         if (!bHide) {
 
             if (gameObject.GetComponent<TweenPosition>() == null) {
+                bPlay = true;
                 TweenPosition tween = gameObject.AddComponent<TweenPosition>();
                 tween.from = new Vector3(destinyPosX, 22, 0);
                 tween.to = new Vector3(hidePosX, 22, 0); 
