@@ -86,13 +86,13 @@ public class EquipSkillSlotPanel : MonoBehaviour
         _btnTestSkillBook = transform.FindChild("btn_skillbook").GetComponent<CButton>();
         _btnTestSkillBook.m_btnFun = CheckChangeSkillForSkillBook;
 
+        _lblTotalCost = transform.FindChild("lbl_total_cost").GetComponent<UILabel>();
+
         _presetTabs = transform.FindChild("preset_tab").GetComponent<CRadioBtnCtrl>();
         _presetTabs.m_funcSelect = PresetTabChanged;
         // Selecting tab 0 during Init runs PresetTabChanged, which calls UpdateUI, so the
         // controller and the character data must already exist here.
         _presetTabs.SetSelectIndex(0);
-
-        _lblTotalCost = transform.FindChild("lbl_total_cost").GetComponent<UILabel>();
 
         _subSlot.Init();
 
