@@ -719,9 +719,9 @@ public partial class GameDataManager : MonoBehaviour
         }
 
         // Also reached when no route of up to three warps is found: falls back to the first warp
-        // slot of the current stage, which may be 0. If nCurrentStageTid has no row, dtCurrent is
-        // null here and this call throws instead of returning.
-        return dtCurrent.GetnWarpStageTids(0);
+        // slot of the current stage, which may be 0. If nCurrentStageTid has no row, there is no
+        // move: -1.
+        return (dtCurrent != null) ? dtCurrent.GetnWarpStageTids(0) : -1;
     }
     #endregion // OpenField
 
