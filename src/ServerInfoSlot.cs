@@ -61,7 +61,7 @@ public class ServerInfoSlot : MonoBehaviour
 		switch ( m_serverInfo.m_nStatus )
 		{
 			case 0: 		// 오픈예정
-				m_labelServerState.text = GameDataManager.GetClass().GetStaticText(30000934);
+				m_labelServerState.text = GameDataManager.GetClass().GetStaticText(30000933);
 				m_sprMarkNew.gameObject.SetActive( false );
 				break;
 				
