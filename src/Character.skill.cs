@@ -570,14 +570,18 @@ public partial class Character : MonoBehaviour
 
             AddBuff(nAtkIndex, damageInfo);
 
+            float fSkillDamageRate = damageInfo.m_fSkillDamageRate;
             for (int i = 0; i < m_nowSelectSkillInfo.m_dtSkillInfos[m_nowSelectSkillInfo.m_nNowStep].nApplyCount; ++i)
             {
                 if (listTarget.Count <= i) break;
 
-                // The extra damage rate accumulates on the shared damageInfo, so it also carries
-                // into damage for later targets in this loop.
+                // Each target starts from the attack's own rate (a hit folds the extra rate into the
+                // shared damageInfo), and the extra rate goes only to a target that meets its health
+                // condition.
+                damageInfo.m_fSkillDamageRate = fSkillDamageRate;
+                damageInfo.m_fAddSkillDamageRate = 0f;
                 if (listTarget[i].CheckHealthStateForIgnoreDestoryValue(m_nowSelectSkillInfo.m_dtSkillInfos[m_nowSelectSkillInfo.m_nNowStep].m_addDamageRateType))
-                    damageInfo.m_fAddSkillDamageRate += m_nowSelectSkillInfo.m_dtSkillInfos[m_nowSelectSkillInfo.m_nNowStep].addDamageRateValue;
+                    damageInfo.m_fAddSkillDamageRate = m_nowSelectSkillInfo.m_dtSkillInfos[m_nowSelectSkillInfo.m_nNowStep].addDamageRateValue;
 
 				// 실시간 pvp에서는 서버로 패킷 전송
 				if (BattleSceneManager.GetClass () != null && BattleSceneManager.GetClass ().m_battleModeType == E_BATTLE_MODE_TYPE.REAL_TIME_PVP) {
