@@ -1778,10 +1778,9 @@ public static class PbufCharacterExtensions
         PrevTime = PrevTime.AddSeconds(dtInfo.nTrainingTime);
         TimeSpan timeSpan = PrevTime - DateTime.Now;
 
-        // Despite the method name, this returns whole minutes and not seconds, truncated toward
-        // zero. For example, 150 seconds left gives 2, and once training is past its end the value
-        // is zero or negative.
-        return (int)timeSpan.TotalMinutes;
+        // Whole seconds, truncated toward zero; once training is past its end the value is zero or
+        // negative.
+        return (int)timeSpan.TotalSeconds;
     }
 
     /// <summary>
