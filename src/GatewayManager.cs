@@ -14,7 +14,7 @@ public class GatewayManager : MonoBehaviour
 	public string m_strChatVersion = Application.version;
 
 	/// <summary>Where web resources (banners, lists) are downloaded from.</summary>
-	public string m_strBaseUrl = "http://localhost/";
+	public string m_strBaseUrl = "https://localhost/";
 	/// <summary>The chat server the game servers share.</summary>
 	public string m_strChatServerAddr = "localhost";
 	public int m_nChatServerPort = 8023;
