@@ -247,9 +247,13 @@ public static class PbufCharacterExtensions
         if (lastChapterNum == className)
         {
             // Once the last chapter of the Hard difficulty is reached, the player stays there. Any
-            // lower difficulty instead advances to chapter 0 of the next level, which relies on
-            // the E_CHAPTER_LEVEL values being consecutive.
-            if (lastStageEntry.key == the_nine_define.E_CHAPTER_LEVEL.Hard)
+            // lower difficulty stays there too until its final stage is cleared, then advances to
+            // chapter 0 of the next level, which relies on the E_CHAPTER_LEVEL values being
+            // consecutive.
+            DTChapterInfo lastChapterInfo = null;
+            GameDataManager.GetClass().GetDTChapterInfoByChapterNum(lastStageEntry.key, className, out lastChapterInfo);
+            if (lastStageEntry.key == the_nine_define.E_CHAPTER_LEVEL.Hard
+                || lastChapterInfo.GetStageTID(lastChapterInfo.GetStageCount() - 1) != lastStageEntry.stages.Last<PbufStage>().stage_id)
             {
                 chapterNum = className;
                 chapterLevel = lastStageEntry.key;

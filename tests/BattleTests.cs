@@ -27,6 +27,21 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AfterTheLastChaptersFirstStageTheStageSelectStaysOnThatChapter()
+	{
+		List<string> log = LobbyTests.Log(() =>
+		{
+			LoginTests.Login();
+			PbufCharacter character = MainGameManager.GetClass().GetSelectedCharacter();
+			foreach (int stage in new[] { 101, 102, 103, 104, 105, 201 })
+				character.UpdateClearStage(new PbufStage { stage_id = stage, star_count = 3 });
+			OpenStage(0);
+		});
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+		Assert.Contains(log, l => l.StartsWith("StageInfoPopup:") && l.EndsWith("Old Mine 1-1"));
+	}
+
+	[Fact]
 	public void AStageIsChosenFoughtOnAutoAndClearedAndItsStarsOpenTheNextStage()
 	{
 		List<string> log = LobbyTests.Log(() =>
