@@ -297,7 +297,7 @@ public partial class NativePlatformManager : MonoBehaviour
 				TitleSceneUIManager.GetClass().SetLoginStep(E_LOGIN_STEP.CHECK_SEVER_HEALTH);
 			} else {
 				//실패
-				Gamebase.Util.ShowToast(string.Format("Login failed. error is {0}", error), 3);
+				ShowRetryPopup(string.Format("Login failed. error is {0}", error), () => { Login(providerName); });
 			}
 		});
 	}
